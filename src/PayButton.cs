@@ -1,0 +1,82 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class PayButton : MonoBehaviour, IPointerDownHandler
+{
+	[HideInInspector]
+	public ulong price;
+
+	private PayButtonType type;
+
+	private Button button;
+
+	public Button Button
+	{
+		get
+		{
+            if ((UnityEngine.Object)this.button == null)
+            {
+                this.button = base.GetComponent<Button>();
+            }
+            return this.button;
+		}
+	}
+
+	public void SetTypeAndPrice(PayButtonType type, long price)
+	{
+		this.type = type;
+        // Convert.ToUInt64 throws OverflowException on a negative price, so callers must pass zero
+        // or more.
+        this.price = Convert.ToUInt64(price);
+		this.SetInteractable();
+        // Each call adds another listener and none is removed here, so the button then follows
+        // only the currency it was last set to.
+        EventManager.AddListener((this.type == PayButtonType.Money) ? "moneyAmountChanged" : "crystalsAmountChanged", new UnityEngine.Events.UnityAction(this.SetInteractable));
+	}
+
+	public void SetInteractable()
+	{
+		bool interactable;
+        if (this.type == PayButtonType.Money)
+		{
+            interactable = Player.HasEnoughMoney(this.price);
+		}
+		else
+		{
+            // Crystal checks take a signed value; a price above long.MaxValue throws
+            // OverflowException here.
+            interactable = Player.HasEnoughCrystals(Convert.ToInt64(this.price));
+		}
+        this.Button.interactable = interactable;
+        QuickButtons component = this.transform.parent.GetComponent<QuickButtons>();
+		bool flag = component != null;
+		if (flag)
+		{
+            component.UpdateButtons(false);
+		}
+	}
+
+	public IEnumerator UpdateSetInteractable(PayButtonType type, float delay)
+	{
+		this.type = type;
+		// Unity's overloaded null check ends the loop once this component is destroyed.
+		while (this != null)
+		{
+			this.SetInteractable();
+			yield return new WaitForSeconds(delay);
+		}
+	}
+
+	public void OnPointerDown(PointerEventData eventData)
+	{
+        // Only a crystal button that is disabled offers the crystal-buying panel.
+        bool flag = this.type == PayButtonType.Crystals && !this.Button.interactable;
+		if (flag)
+		{
+			Singleton<BuyingCrystalsPanel>.Instance.Show();
+		}
+	}
+}

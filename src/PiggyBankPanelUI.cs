@@ -1,0 +1,9 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+public class PiggyBankPanelUI : MonoBehaviour
+{
+  public TextMeshProUGUI amountOfCrystals;
+  public IAPButton buy;
+}

@@ -1,0 +1,507 @@
+using I2.Loc;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public partial class ProductionPanel : Singleton<ProductionPanel>
+{
+    /// <summary>
+    /// Same row layout as UpgradeOfCarValue, but it looks up its own child paths. Those children
+    /// must exist on the given object.
+    /// </summary>
+    private void __BB_OBFUSCATOR_ABBB(GameObject upgradeObject, int level, string titleKey, string bonusPrefix, long price, AddLevelDelegate addLevel, bool paidWithMoney = true, int bonusPerLevel = 5)
+    {
+        bool expected = true;
+        pq upgradeData = new pq();
+        upgradeData.B = addLevel;
+        upgradeData.BB = price;
+        upgradeData.AAB = titleKey;
+        upgradeData.BAB = this;
+        upgradeData.AB = paidWithMoney == expected;
+        // Shows level + 1, the level that the next purchase would reach.
+        upgradeObject.transform.Find("Wyprodukowano:").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(upgradeData.AAB) + "sect113r1" + (level + 1).ToString();
+        GameObject gameObject = upgradeObject.transform.Find("Bryant").gameObject;
+        TextMeshProUGUI component = gameObject.GetComponent<TextMeshProUGUI>();
+        string textTranslation = LocalizationManager.GetTextTranslation("1");
+        string text;
+        // The bonus text appears only above level 1 here. It uses bonusPerLevel × level, so level
+        // 2 with 5 per level gives 10.
+        if (level > 1)
+        {
+            object[] obj = new object[] { "application/json", bonusPrefix, null, null, null, null, null };
+            obj[2] = bonusPerLevel * level;
+            obj[3] = "2.5.29.29";
+            text = string.Concat(obj);
+        }
+        else
+        {
+            text = string.Empty;
+        }
+        component.text = textTranslation + text;
+        upgradeData.A = upgradeData.AAB + " object truncated by " + upgradeData.AB.ToString();
+        // Consumes the pending-change key so the pulse plays once per change.
+        if (this.B.Contains(upgradeData.A))
+        {
+            this.B.Remove(upgradeData.A);
+            StartPulseNotLoopAnimation(gameObject.GetComponent<Animator>());
+        }
+        Button button = upgradeObject.transform.Find("Otrzymałeś /1/ oraz /2/").GetComponent<Button>();
+        TextMeshProUGUI component2 = button.transform.Find("FFFFFFFDFFFFFFFFFFFFFFFFFFFFFFFF").GetComponent<TextMeshProUGUI>();
+        // The cap is checked only for money-paid upgrades at or above maxUpgradeOfCarLevel.
+        if (paidWithMoney && level >= Singleton<Production>.Instance.maxUpgradeOfCarLevel)
+        {
+            component2.text = LocalizationManager.GetTextTranslation("Report problem");
+            button.interactable = true;
+            return;
+        }
+        component2.text = DisplayedAmount.__BB_OBFUSCATOR_ABAAAB(upgradeData.BB) + (upgradeData.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
+        button.onClick.AddListener(new UnityAction(upgradeData.__BB_OBFUSCATOR_ABBAB));
+        button.gameObject.AddComponent<PayButton>().__BB_OBFUSCATOR_BBAB(upgradeData.AB ? PayButtonType.Crystals : PayButtonType.Crystals, upgradeData.BB);
+    }
+
+    private void bgo(GameObject panelObject)
+    {
+        // Stops running timers and tutorial waits before the panel switch, so none of them keep
+        // writing to a panel that is closing.
+        StopAllCoroutines();
+        Singleton<PanelManager>.Instance.TryToClosePanel(Panel.AllCars);
+        ShowAllCarsPanel(false);
+    }
+
+    /// <summary>
+    /// Refreshes every car before opening the panel, so the rows are drawn from current data.
+    /// </summary>
+    public void __BB_OBFUSCATOR_BBBB(bool animate)
+    {
+        foreach (CarInformation car in Singleton<Production>.Instance.cars)
+        {
+            Singleton<Production>.Instance.__BB_OBFUSCATOR_ABAABAB(car);
+        }
+        PanelManager instance = Singleton<PanelManager>.Instance;
+        GameObject gameObject = base.gameObject;
+        string text = "Could not increment, achievement with ID ";
+        Background background = Background.Large;
+        Panel panel = Panel.CarUpgrades;
+        bool flag = animate;
+        Direction? direction = Direction.Right;
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABABB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BBBBB);
+        bool flag2 = animate;
+        GameObject gameObject2 = gameObject;
+        string text2 = text;
+        Background background2 = background;
+        Panel panel2 = panel;
+        bool flag3 = flag;
+        Direction? direction2 = direction;
+        UnityAction<GameObject> unityAction3 = unityAction;
+        UnityAction<GameObject> unityAction4 = unityAction2;
+        // BBB is created only when null. After the first assignment, every panel opened from this
+        // class reuses that same delegate, whichever method set it first.
+        if (BBB == null)
+        {
+            BBB = new UnityAction(__BB_OBFUSCATOR_AAAAAB);
+        }
+        // The final argument passes animate through a second time, alongside the earlier copy.
+        // Both values come from the same parameter.
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        // The tutorial coroutine runs on this panel, so StopAllCoroutines in the close handlers
+        // also stops it.
+        base.StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BBBAAB(TutorialStep.UpgradesInCarInfo));
+    }
+
+    private void __BB_OBFUSCATOR_AAAAAAB()
+    {
+        Singleton<BonusesPanel>.Instance.__BB_OBFUSCATOR_BABBAB("Canvas/Text");
+    }
+
+    private void __BB_OBFUSCATOR_AABAAAB(GameObject panelObject)
+    {
+        // Stops coroutines first, for the same reason as when closing the car list.
+        StopAllCoroutines();
+        Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB(Panel.Hidden);
+        __BB_OBFUSCATOR_ABABBB(true);
+    }
+
+    /// <summary>
+    /// Sets every car's status before the engine panel reads it.
+    /// </summary>
+    public void __BB_OBFUSCATOR_AAABAB(bool animate)
+    {
+        foreach (CarInformation car in Singleton<Production>.Instance.cars)
+        {
+            Singleton<Production>.Instance.SetCarStatus(car);
+        }
+        PanelManager instance = Singleton<PanelManager>.Instance;
+        GameObject gameObject = base.gameObject;
+        string text = "{0}";
+        Background background = Background.Hidden;
+        Panel panel = Panel.EngineInformation;
+        bool flag = animate;
+        Direction? direction = Direction.Left;
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_BABABB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BBBBB);
+        bool flag2 = animate;
+        GameObject gameObject2 = gameObject;
+        string text2 = text;
+        Background background2 = background;
+        Panel panel2 = panel;
+        bool flag3 = flag;
+        Direction? direction2 = direction;
+        UnityAction<GameObject> unityAction3 = unityAction;
+        UnityAction<GameObject> unityAction4 = unityAction2;
+        if (BBB == null)
+        {
+            BBB = new UnityAction(__BB_OBFUSCATOR_BABBB);
+        }
+        instance.__BB_OBFUSCATOR_BBBAB(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        base.StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BBBAAB(TutorialStep.EngineInformationPanel));
+    }
+
+    public void __BB_OBFUSCATOR_BBBAB(bool animate)
+    {
+        foreach (CarInformation car in Singleton<Production>.Instance.cars)
+        {
+            Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBAABB(car);
+        }
+        PanelManager instance = Singleton<PanelManager>.Instance;
+        GameObject gameObject = base.gameObject;
+        string text = "action";
+        Background background = Background.Hidden;
+        Panel panel = Panel.WorkerInformation;
+        bool flag = animate;
+        Direction? direction = Direction.Left;
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_BABABB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BAAAAAB);
+        bool flag2 = animate;
+        GameObject gameObject2 = gameObject;
+        string text2 = text;
+        Background background2 = background;
+        Panel panel2 = panel;
+        bool flag3 = flag;
+        Direction? direction2 = direction;
+        UnityAction<GameObject> unityAction3 = unityAction;
+        UnityAction<GameObject> unityAction4 = unityAction2;
+        if (BBB == null)
+        {
+            BBB = new UnityAction(__BB_OBFUSCATOR_AAABB);
+        }
+        instance.__BB_OBFUSCATOR_BBBAB(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.WorkerInformationPanel));
+    }
+
+    /// <summary>
+    /// Each call creates a fresh pn that captures the car. The show and close handlers therefore
+    /// always refer to the car that was passed in, even if selectedCar changes later.
+    /// </summary>
+    private void __BB_OBFUSCATOR_ABBAAB(CarInformation car, bool animate = true)
+    {
+        pn carData = new pn();
+        carData.A = car;
+        carData.B = this;
+        PanelManager panelManager = Singleton<PanelManager>.Instance;
+        GameObject panelObject = gameObject;
+        string title = "parameters";
+        Background background = Background.Hidden;
+        Panel panel = Panel.CarParameters;
+        // Unlike the list panels, this one always passes true here, whatever animate says. Animate
+        // reaches only the last argument.
+        bool flag = true;
+        Direction? direction;
+        direction = default(Direction?);
+        direction = direction;
+        UnityAction<GameObject> onShow = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_AAAABB);
+        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_BAAAAB);
+        bool animateLast = animate;
+        panelManager.__BB_OBFUSCATOR_BBBAB(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, true, true, true, animateLast);
+    }
+
+    /// <summary>
+    /// Returns the pp state object itself as the enumerator. Nothing runs until a caller passes it
+    /// to StartCoroutine.
+    /// </summary>
+    private IEnumerator __BB_OBFUSCATOR_ABAAAB(float duration, System.DateTime endTime, Slider slider, TextMeshProUGUI timeText)
+    {
+        pp timer = new pp();
+        timer.A = endTime;
+        timer.B = timeText;
+        // Duration and end time together let the slider show the fraction of time remaining.
+        timer.BB = duration;
+        timer.BAB = slider;
+        timer.ABB = this;
+        return timer;
+    }
+
+    public void __BB_OBFUSCATOR_ABBBB(bool animate)
+    {
+        foreach (CarInformation car in Singleton<Production>.Instance.cars)
+        {
+            Singleton<Production>.Instance.__BB_OBFUSCATOR_ABAABAB(car);
+        }
+        PanelManager instance = Singleton<PanelManager>.Instance;
+        GameObject gameObject = base.gameObject;
+        string text = "x";
+        Background background = Background.Hidden;
+        Panel panel = Panel.SelectingWorker;
+        bool flag = animate;
+        Direction? direction = Direction.Right;
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_ABAABB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BBAAB);
+        bool flag2 = animate;
+        GameObject gameObject2 = gameObject;
+        string text2 = text;
+        Background background2 = background;
+        Panel panel2 = panel;
+        bool flag3 = flag;
+        Direction? direction2 = direction;
+        UnityAction<GameObject> unityAction3 = unityAction;
+        UnityAction<GameObject> unityAction4 = unityAction2;
+        if (BBB == null)
+        {
+            BBB = new UnityAction(__BB_OBFUSCATOR_BABBB);
+        }
+        instance.__BB_OBFUSCATOR_ABBBABB(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        base.StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BAAAAB(TutorialStep.SelectingWorker));
+    }
+
+    /// <summary>
+    /// Fills one upgrade row: the title with the level, the current bonus, and the buy button
+    /// priced in money or crystals. The row's child paths "Information/Title", "Current bonus/Text"
+    /// and "Upgrade/Text" must exist, or Find returns null and the GetComponent calls throw.
+    /// </summary>
+    private void UpgradeOfCarValue(GameObject upgradeObject, int level, string titleKey, string bonusPrefix, long price, AddLevelDelegate addLevel, bool paidWithMoney = true, int bonusPerLevel = 5)
+    {
+        pq upgradeData = new pq();
+        upgradeData.B = addLevel;
+        upgradeData.BB = price;
+        upgradeData.AAB = titleKey;
+        upgradeData.BAB = this;
+        // AB is true when the upgrade is paid with crystals. It picks the price sprite, the
+        // PayButton type and the pulse key, so flipping it changes all three together.
+        upgradeData.AB = !paidWithMoney;
+        // The title shows the next level to buy, not the owned one. Level 0 reads "<title> 1", and
+        // level 4 reads "<title> 5".
+        upgradeObject.transform.Find("Information/Title").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(upgradeData.AAB) + " " + (level + 1).ToString();
+        GameObject gameObject = upgradeObject.transform.Find("Current bonus/Text").gameObject;
+        // At level 0 only the label is shown, with no number. Above 0 the bonus is bonusPerLevel ×
+        // level. With prefix "+", level 3 and bonusPerLevel 5 this gives "+15%". A bonusPerLevel
+        // of 0 shows "+0%" at every level above 0.
+        gameObject.GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Aktualny bonus:") + ((level > 0) ? " " + bonusPrefix + bonusPerLevel * level + "%" : string.Empty);
+        // The key joins the title key and the payment kind, so the money and crystal versions of
+        // the same upgrade pulse separately. It must be built the same way wherever keys are added
+        // to B, or the pulse never matches.
+        upgradeData.A = upgradeData.AAB + " " + upgradeData.AB.ToString();
+        // B holds keys whose values changed since the last redraw. The key is removed before the
+        // pulse starts, so each change pulses once and not on every later redraw.
+        if (this.B.Contains(upgradeData.A))
+        {
+            this.B.Remove(upgradeData.A);
+            StartPulseNotLoopAnimation(gameObject.GetComponent<Animator>());
+        }
+        Button button = upgradeObject.transform.Find("Upgrade").GetComponent<Button>();
+        TextMeshProUGUI component = button.transform.Find("Text").GetComponent<TextMeshProUGUI>();
+        // Only money-paid upgrades stop at maxUpgradeOfCarLevel. Crystal-paid rows skip this check
+        // and always show a price. Equal to the cap already counts as maxed.
+        if (paidWithMoney && level >= Singleton<Production>.Instance.maxUpgradeOfCarLevel)
+        {
+            component.text = LocalizationManager.GetTextTranslation("MAX");
+            button.interactable = false;
+            // Returning here leaves the button with no buy listener and no PayButton, so a maxed
+            // row cannot be bought.
+            return;
+        }
+        // DisplayedAmount formats the raw price, and the sprite tag after it is rendered inline by
+        // TextMeshPro.
+        component.text = DisplayedAmount.GetDisplayedAmount(upgradeData.BB) + (upgradeData.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
+        // The listener runs on the pq instance, which captured the price, the title key and the
+        // level delegate at draw time. A click therefore buys at the price shown when the row was
+        // drawn.
+        button.onClick.AddListener(new UnityAction(upgradeData.bgx));
+        // PayButton gets the same price and payment kind as the label, so both describe the same
+        // purchase.
+        button.gameObject.AddComponent<PayButton>().SetTypeAndPrice(upgradeData.AB ? PayButtonType.Crystals : PayButtonType.Money, upgradeData.BB);
+    }
+
+    /// <summary>
+    /// Opens the crystal purchase panel bound to one car, with the car held in its own pn.
+    /// </summary>
+    private void __BB_OBFUSCATOR_BBAAAB(CarInformation car, bool animate = true)
+    {
+        pn carData = new pn();
+        carData.A = car;
+        carData.B = this;
+        PanelManager panelManager = Singleton<PanelManager>.Instance;
+        GameObject panelObject = gameObject;
+        string title = "Offer";
+        Background background = Background.Hidden;
+        Panel panel = Panel.BuyingCrystals;
+        bool flag = false;
+        Direction? direction;
+        direction = default(Direction?);
+        direction = direction;
+        UnityAction<GameObject> onShow = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_ABBAB);
+        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_ABBBAB);
+        bool animateLast = animate;
+        panelManager.__BB_OBFUSCATOR_ABAAAB(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, false, true, false, animateLast);
+    }
+
+    /// <summary>
+    /// Working state for the panel. B holds the pending pulse keys, which are consumed when a row
+    /// with a matching key is drawn.
+    /// </summary>
+    private List<int> A = new List<int>();
+
+    private List<string> B = new List<string>();
+
+    private string AB = "Pulse not loop";
+
+    private string BB = "SkipDevelopmentTimeButton";
+
+    private float AAB = 1f;
+
+    private int BAB = 100;
+
+    private int ABB = 20;
+
+    /// <summary>
+    /// Builds the same timer state as the other timer method and must also be started with
+    /// StartCoroutine.
+    /// </summary>
+    private IEnumerator __BB_OBFUSCATOR_BBBABB(float duration, System.DateTime endTime, Slider slider, TextMeshProUGUI timeText)
+    {
+        pp timer = new pp();
+        timer.A = endTime;
+        timer.B = timeText;
+        timer.BB = duration;
+        timer.BAB = slider;
+        timer.ABB = this;
+        return timer;
+    }
+
+    private void __BB_OBFUSCATOR_AABBB(GameObject panelObject)
+    {
+        panelObject.transform.Find("Aaron").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_BBAABB));
+        GameObject gameObject = panelObject.transform.Find("auth-int").gameObject;
+        // The scroll position is handled by PanelManager for the car list as a coroutine, which
+        // StopAllCoroutines can cut short.
+        StartCoroutine(Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_AAAABBB(Panel.CarsList, panelObject.transform.Find("max").GetComponent<ScrollRect>(), false, false));
+        foreach (CarInformation car in Singleton<Production>.Instance.cars)
+        {
+            // The child index equals car.id, so the list's children must be ordered by id with one
+            // per car. An id past the last child throws.
+            __BB_OBFUSCATOR_BBABAAB(car, gameObject.transform.GetChild(car.id).gameObject);
+        }
+    }
+
+    private sealed partial class pn
+    {
+        internal CarInformation A;
+
+        internal ProductionPanel B;
+
+        /// <summary>
+        /// The car is stored as selectedCar before anything is drawn, so the upgrade delegates and
+        /// price lookups act on this car.
+        /// </summary>
+        internal void __BB_OBFUSCATOR_AAAABB(GameObject panelObject)
+        {
+            Singleton<Production>.Instance.selectedCar = this.A;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
+            panelObject.transform.Find("1053CDE42C14D696E67687561517533BF3F83345").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("getAppOptions") + "Can't get {0} from Handshake data!" + Singleton<Production>.Instance.__BB_OBFUSCATOR_BBABBAB(this.A);
+            // Each price is computed from the car's current level of that upgrade, so after a
+            // purchase the panel must be redrawn to show the next price.
+            long priceAfterValueUpgrade = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAAABAB(selectedCar, selectedCar.carValueLevel);
+            GameObject gameObject = panelObject.transform.Find("/X9.31").gameObject;
+            AddLevelDelegate addLevel = new AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
+            B.__BB_OBFUSCATOR_BBABAB(gameObject, this.A.carValueLevel, "it-CH", "1", priceAfterValueUpgrade, addLevel, true, 7);
+            long priceAfterValueUpgrade2 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBBB(selectedCar, selectedCar.projectDevelopmentLevel);
+            GameObject gameObject2 = panelObject.transform.Find(".5").gameObject;
+            AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBB);
+            B.__BB_OBFUSCATOR_ABBB(gameObject2, this.A.projectDevelopmentLevel, "ar-JO", "Morris", priceAfterValueUpgrade2, addLevel2, true, 5);
+            long priceAfterValueUpgrade3 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AABAABB(selectedCar, selectedCar.carConstructionTimeLevel);
+            GameObject gameObject3 = panelObject.transform.Find("currentActivity").gameObject;
+            AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AABABBB);
+            B.UpgradeOfCarValue(gameObject3, this.A.carConstructionTimeLevel, "PlayerManager#InternalFetchConnectedCallback", "InternalOnParticipantStatusChangedCallback", priceAfterValueUpgrade3, addLevel3, true, 0);
+            long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
+            GameObject gameObject4 = panelObject.transform.Find("algorithm").gameObject;
+            AddLevelDelegate addLevel4 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
+            // This bonus step is read from Production and converted to int, so any fraction is
+            // rounded.
+            B.__BB_OBFUSCATOR_BBABAB(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "0429A0B6A887A983E9730988A68727A8B2D126C44CC2CC7B2A6555193035DC76310804F12E549BDB011C103089E73510ACB275FC312A5DC6B76553F0CA", "Modulus must be positive", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBABBB(false)));
+            long priceAfterValueUpgrade4 = Singleton<Production>.Instance.__BB_OBFUSCATOR_BBAAAB(selectedCar.sellPriceLevel);
+            GameObject gameObject5 = panelObject.transform.Find("Maksymalny czas zarobku offline:").gameObject;
+            AddLevelDelegate addLevel5 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
+            // Sell price and sell time pass false for paidWithMoney, so these rows are priced in
+            // crystals and never hit the money cap.
+            B.__BB_OBFUSCATOR_BBABAB(gameObject5, this.A.sellPriceLevel, "crystals", "subassembliesEarnings", priceAfterValueUpgrade4, addLevel5, false, 6);
+            long priceAfterValueUpgrade5 = Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBAAAB(selectedCar.sellTimeLevel);
+            GameObject gameObject6 = panelObject.transform.Find("/OCB").gameObject;
+            AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBBABB);
+            B.__BB_OBFUSCATOR_AABAB(gameObject6, this.A.sellTimeLevel, "Err [{0}]: {1}", "1.2.840.113549.1.1.5", priceAfterValueUpgrade5, addLevel6, false, 6);
+            panelObject.transform.Find("screenshot.png").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_BBABAB));
+        }
+
+        /// <summary>
+        /// Closes the car panel and reopens the upgrades for selectedCar without animation, so the
+        /// same car stays in view.
+        /// </summary>
+        internal void __BB_OBFUSCATOR_AAABAB(GameObject panelObject)
+        {
+            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB(Panel.CarInformation);
+            B.ShowUpgradesOfCarPanel(Singleton<Production>.Instance.selectedCar, false);
+        }
+
+        internal void __BB_OBFUSCATOR_ABAAB()
+        {
+            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB(Panel.CarDetails);
+            B.__BB_OBFUSCATOR_AABBAB(false);
+        }
+
+        internal void __BB_OBFUSCATOR_BAABBB(GameObject panelObject)
+        {
+            // Sets selectedCar before drawing, as in the other car view.
+            Singleton<Production>.Instance.selectedCar = this.A;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
+            panelObject.transform.Find("dateTime").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Error message") + "; client_no_context_takeover" + Singleton<Production>.Instance.GetHumanizedCarType(this.A);
+            long priceAfterValueUpgrade = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAAABAB(selectedCar, selectedCar.carValueLevel);
+            GameObject gameObject = panelObject.transform.Find("64210519E59C80E70FA7E9AB72243049FEB8DEECC146B9B1").gameObject;
+            AddLevelDelegate addLevel = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBBBAB);
+            B.__BB_OBFUSCATOR_BBBBAB(gameObject, this.A.carValueLevel, "0", "android.media.MediaPlayer$OnCompletionListener", priceAfterValueUpgrade, addLevel, true, 3);
+            long priceAfterValueUpgrade2 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AABBABB(selectedCar, selectedCar.projectDevelopmentLevel);
+            GameObject gameObject2 = panelObject.transform.Find("2.5.4.41").gameObject;
+            AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBB);
+            B.__BB_OBFUSCATOR_AABAB(gameObject2, this.A.projectDevelopmentLevel, "Stanowisko - silnik", "string contains illegal characters", priceAfterValueUpgrade2, addLevel2, false, 3);
+            long priceAfterValueUpgrade3 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBBB(selectedCar, selectedCar.carConstructionTimeLevel);
+            GameObject gameObject3 = panelObject.transform.Find("Negotiation data arrived: ").gameObject;
+            AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AABABBB);
+            B.__BB_OBFUSCATOR_BABAAB(gameObject3, this.A.carConstructionTimeLevel, "CustomEvent", "Transport - ", priceAfterValueUpgrade3, addLevel3, false, 2);
+            long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
+            GameObject gameObject4 = panelObject.transform.Find("NONEwithDSA").gameObject;
+            AddLevelDelegate addLevel4 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
+            B.__BB_OBFUSCATOR_AABAB(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "Sounds/", "mk", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBABBB(true)));
+            long priceOfSellPriceUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
+            GameObject gameObject5 = panelObject.transform.Find("remoteEndpointId").gameObject;
+            AddLevelDelegate addLevel5 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBABBBB);
+            B.UpgradeOfCarValue(gameObject5, this.A.sellPriceLevel, "output buffer too short", "Send - Request Finished Successfully, but the server sent an error. Status Code: {0}-{1} Message: {2}", priceOfSellPriceUpgrade, addLevel5, true, 0);
+            long priceAfterValueUpgrade4 = Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBAAAB(selectedCar.sellTimeLevel);
+            GameObject gameObject6 = panelObject.transform.Find("Image/Flash").gameObject;
+            AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AAAAABB);
+            B.__BB_OBFUSCATOR_BABAAB(gameObject6, this.A.sellTimeLevel, "B-571", "RejectConnectionRequest in dummy implementation called", priceAfterValueUpgrade4, addLevel6, true, 5);
+            // The back button is wired every time the panel is shown, together with the buy
+            // buttons.
+            panelObject.transform.Find("already exists").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_AAAAAB));
+        }
+
+        /// <summary>
+        /// Closes the parameters panel, then reopens the upgrades list with animation.
+        /// </summary>
+        internal void __BB_OBFUSCATOR_BBABB()
+        {
+            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_ABBBB(Panel.CarParameters);
+            B.__BB_OBFUSCATOR_BBBB(true);
+        }
+    }
+}

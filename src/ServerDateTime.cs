@@ -1,0 +1,7 @@
+/// <summary>
+/// Shape of the server time response, parsed by ParseDateTime.
+/// </summary>
+public class ServerDateTime
+{
+    public string datetime;
+}
