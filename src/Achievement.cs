@@ -108,7 +108,7 @@ public class Achievement
         string adHashCode = target;
         
         adHashCode = LocalizationManager.GetTextTranslation( adHashCode.Replace( "dailyLogin", "es-PE" ) );
-        adHashCode = adHashCode.Replace( ", ", DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize3(amountsRequired[level]));
+        adHashCode = adHashCode.Replace( ", ", DisplayedAmount.GetDisplayedAmount(amountsRequired[level]));
 
         if ( amountsRequired[level] == 0 && Singleton<Settings>.Instance.IsSelectedLanguagePolish() )
         {
@@ -122,7 +122,7 @@ public class Achievement
         string adHashCode = target;
 
         adHashCode = LocalizationManager.GetTextTranslation( adHashCode.Replace( "input", "Content of description" ) );
-        adHashCode = adHashCode.Replace( "State/Text", DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize(amountsRequired[level]) );
+        adHashCode = adHashCode.Replace( "State/Text", DisplayedAmount.GetDisplayedAmount(amountsRequired[level]) );
 
         if ( amountsRequired[level] == 1  && Singleton<Settings>.Instance.IsSelectedLanguagePolish() )
         {
@@ -150,7 +150,7 @@ public class Achievement
         string adHashCode = target;
         
         adHashCode = LocalizationManager.GetTextTranslation( adHashCode.Replace( "gzip", "release" ) );
-        adHashCode = adHashCode.Replace( "ADCT_GOOGLE_SHARING", DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize5(amountsRequired[level] ));
+        adHashCode = adHashCode.Replace( "ADCT_GOOGLE_SHARING", DisplayedAmount.GetDisplayedAmount(amountsRequired[level] ));
 
         if ( amountsRequired[level] == 0 && Singleton<Settings>.Instance.IsSelectedLanguagePolish() )
         {
@@ -161,17 +161,17 @@ public class Achievement
 
     public string DisplayedAmountUsedOnlyToLocalize2()
     {
-        return DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize2(amount) + "bc_fixed_point" + DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize3(amountsRequired[level]);
+        return DisplayedAmount.GetDisplayedAmount(amount) + "bc_fixed_point" + DisplayedAmount.GetDisplayedAmount(amountsRequired[level]);
     }
 
     public string DisplayedAmountUsedOnlyToLocalize3()
     {
-        return DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize(amount) + "isLooping" + DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize(amountsRequired[level]);
+        return DisplayedAmount.GetDisplayedAmount(amount) + "isLooping" + DisplayedAmount.GetDisplayedAmount(amountsRequired[level]);
     }
 
     public string DisplayedAmountUsedOnlyToLocalize4()
     {
-        return DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize4(amount) + "action" + DisplayedAmount.GetDisplayedAmountUsedOnlyToLocalize4(amountsRequired[level]);
+        return DisplayedAmount.GetDisplayedAmount(amount) + "action" + DisplayedAmount.GetDisplayedAmount(amountsRequired[level]);
     }
 
     public bool NoMoreLevels()
@@ -294,11 +294,11 @@ public class Achievement
             amount = amount - amountsRequired[level];
         }
 
-        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimationUsedOnlyToLocalize();
+        Singleton<PaymentAnimation>.Instance.DoNotShowNextAnimation();
         int reward = GetReward();
         
-        Player.AddCrystalsUsedOnlyToLocalize(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
-        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimationUsedOnlyToLocalize(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.AboveUI);
+        Player.AddCrystals(reward, AnalyticsEvents.SourceOfCrystalEarnings.Achievements);
+        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(reward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.AboveUI);
         level += 0;
         
         UpdateRewardCanBeCollectedUsedOnlyToLocalized5();

@@ -119,31 +119,31 @@ public class Achievements : Singleton<Achievements> {
 		data.achievements.Add(new Achievement(AchievementType.Money, "Zbierz x pieniędzy", new List<long> () {100000, 3000000,30000000, 300000000, 10000000000, 100000000000, 1000000000000}, new List<int>() {5,10,15,20,25, 30, 35}, true, 0));
 		data.achievements.Add(new Achievement(AchievementType.Fans, "Zbierz x fanów", new List<long> () {200, 3000,20000,250000,1500000,10000000}, new List<int>() {5,10,15,20,25,35}, true, 0));
 		data.achievements.Add(new Achievement(AchievementType.Crystals, "Zbierz x kryształów", new List<long> () {100,500,2500,10000,50000,250000}, new List<int>() {5,6,7,8,9,10}, true, 0));
-		data.achievements.Add(new Achievement(AchievementType.Achievements, "Zdobądź x osiągnięć", new List<long> () { 5,25,45,70,100,150}, new List<int>() {5,7,10,12,15,20}, true, 0));
+		data.achievements.Add(new Achievement(AchievementType.Achievement, "Zdobądź x osiągnięć", new List<long> () { 5,25,45,70,100,150}, new List<int>() {5,7,10,12,15,20}, true, 0));
 		// Prestige has ten tiers, each with a threshold of 1 and a reward of 5.
 		data.achievements.Add(new Achievement(AchievementType.Prestige, "Zrób prestiż x razy", new List<long> () {1,1,1,1,1,1,1,1,1,1}, new List<int>() {5,5,5,5,5,5,5,5,5,5}, true, 0));
 		data.achievements.Add(new Achievement(AchievementType.DailyLogin, "Odbierz nagrodę dzienną x razy", new List<long> () {1,3,5,7,10,14}, new List<int>() {5,7,10,12,15,20}, true, 0));
-		data.achievements.Add(new Achievement(AchievementType.Tasks, "Wykonaj x zadań", new List<long> () {1,5, 15,35,50,100}, new List<int>() {5,7,10,12,15,20}, true, 0));
-		data.achievements.Add(new Achievement(AchievementType.Sell, "Sprzedaj x samochodów", new List<long> () {10, 200,1000,10000,50000,200000}, new List<int>() {5,10,15,20,30,40}, true, 0));
-		data.achievements.Add(new Achievement(AchievementType.Clicks, "Kliknij x power upów", new List<long> () {5,50,250,500,1000,5000}, new List<int>() {5,10,15,20,30,40}, true, 0));
+		data.achievements.Add(new Achievement(AchievementType.Task, "Wykonaj x zadań", new List<long> () {1,5, 15,35,50,100}, new List<int>() {5,7,10,12,15,20}, true, 0));
+		data.achievements.Add(new Achievement(AchievementType.SellCar, "Sprzedaj x samochodów", new List<long> () {10, 200,1000,10000,50000,200000}, new List<int>() {5,10,15,20,30,40}, true, 0));
+		data.achievements.Add(new Achievement(AchievementType.PowerUp, "Kliknij x power upów", new List<long> () {5,50,250,500,1000,5000}, new List<int>() {5,10,15,20,30,40}, true, 0));
 
 		data.achievements.Add(new Achievement(AchievementType.JoinCompany, "Dołącz do spółki", new List<long> (){1}, new List<int>() {5}  , true, 0)); 
 		data.achievements.Add(new Achievement(AchievementType.Chat, "Napisz coś na czacie", new List<long> () {1}, new List<int>() {1} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.Smart, "Wymaksuj pracownika wybitnego", new List<long> () {1} , new List<int>() {15} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.Car, "Wyprodukuj idealny samochód", new List<long> () {1}, new List<int>() {10} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.Fire, "Zwolnij pracownika", new List<long> () {1}, new List<int>() {1} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.Cars, "Posiadaj x pracowników", new List<long> () {15}, new List<int>() {5} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.Factory, "Wybuduj całą linię produkcyjną", new List<long> () {5} , new List<int>() {5} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.FactoryCars, "Zbuduj x samochodów", new List<long> () {20,400,2000,20000,100000,400000}, new List<int>() {5,10,15,20,30,40} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.IdealWorker, "Wymaksuj pracownika wybitnego", new List<long> () {1} , new List<int>() {15} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.IdealCar, "Wyprodukuj idealny samochód", new List<long> () {1}, new List<int>() {10} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.DismissWorker, "Zwolnij pracownika", new List<long> () {1}, new List<int>() {1} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.EmployWorker, "Posiadaj x pracowników", new List<long> () {15}, new List<int>() {5} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.ProductionLine, "Wybuduj całą linię produkcyjną", new List<long> () {5} , new List<int>() {5} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.BuildCar, "Zbuduj x samochodów", new List<long> () {20,400,2000,20000,100000,400000}, new List<int>() {5,10,15,20,30,40} , true, 0)); 
 		// This goal and the next two pass false and 1 in the last two arguments, while every other
 		// goal passes true and 0.
 		data.achievements.Add(new Achievement(AchievementType.Storehouse, "Posiadaj magazyn na x poziomie", new List<long> () {5,10,20,30,40,49} , new List<int>() {5,10,15,20,30,40} , false, 1)); 
-		data.achievements.Add(new Achievement(AchievementType.Workstation, "Posiadaj stanowisko na x poziomie", new List<long> () { 2,6,10,15,20,24} , new List<int>() {5,10,15,20,30,40} , false, 1)); 
+		data.achievements.Add(new Achievement(AchievementType.Stand, "Posiadaj stanowisko na x poziomie", new List<long> () { 2,6,10,15,20,24} , new List<int>() {5,10,15,20,30,40} , false, 1)); 
 		data.achievements.Add(new Achievement(AchievementType.Parking, "Posiadaj parking na x poziomie", new List<long> () {5,10,20,30,40,49} , new List<int>() {5,10,15,20,30,40} , false, 1)); 
 		data.achievements.Add(new Achievement(AchievementType.CompanyTask, "Weź udział w x zadaniach spółki", new List<long> () {3, 10,30,100,250,1000}, new List<int>() {5,10,15,20,30,40} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.School, "Przeszkól pracownika x razy", new List<long> () {5,15,20,25,35,40} , new List<int>() {5,7,10,12,15,20} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.DaysPlayed, "Graj x dni (czasu w grze)", new List<long> () { 2,10,25,65,120,365} , new List<int>() {5,10,15,20,30,40} , true, 0)); 
-		data.achievements.Add(new Achievement(AchievementType.SpentOnSalary, "Wydaj na pensję x pieniędzy", new List<long> () {5000, 50000,150000, 300000, 500000, 1000000}, new List<int>() {5,10,15,20,30,40} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.TrainingOfWorker, "Przeszkól pracownika x razy", new List<long> () {5,15,20,25,35,40} , new List<int>() {5,7,10,12,15,20} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.Days, "Graj x dni (czasu w grze)", new List<long> () { 2,10,25,65,120,365} , new List<int>() {5,10,15,20,30,40} , true, 0)); 
+		data.achievements.Add(new Achievement(AchievementType.Salary, "Wydaj na pensję x pieniędzy", new List<long> () {5000, 50000,150000, 300000, 500000, 1000000}, new List<int>() {5,10,15,20,30,40} , true, 0)); 
 
 		return data;
 	}

@@ -18,8 +18,8 @@ public partial class ApiManager : Singleton<ApiManager> {
 	}
 
 	public void SetAuthToken (string authToken) {
-		this.AAAB = authToken;
-		SaveGame.SaveString("authToken", AAAB, false);
+		this.token = authToken;
+		SaveGame.SaveString("authToken", token, false);
 	}
 
 	public void GetVotes (UnityAction<JObject> successCallback,
@@ -31,9 +31,6 @@ public partial class ApiManager : Singleton<ApiManager> {
 
 	public void Register (string nick, bool migration, UnityAction<JObject> successCallback,
 	                      UnityAction notSuccessCallback, UnityAction<string> serverErrorCallback = null) {
-		// successCallback runs once here with an empty object before the request is sent, and may
-		// run again when the response arrives, so callers must tolerate two calls.
-		successCallback(new JObject());
 		JObject json = new JObject();
 		json.Add(new JProperty("nick", nick));
 		// The server receives migration as 1 or 0, not as a JSON boolean.
@@ -82,9 +79,9 @@ public partial class ApiManager : Singleton<ApiManager> {
 	void HandleResult (HTTPRequest request, UnityAction<JObject> successCallback, UnityAction notSuccessCallback,
 	                   UnityAction serverErrorCallback) {
 		OnHandleResult(request);
-		// A transport error whose message equals AB is not treated as a connectivity problem; it
+		// A transport error whose message equals timeoutError is not treated as a connectivity problem; it
 		// falls through to the status check, where a null response counts as a server error.
-		if (request.State == HTTPRequestStates.Error && request.Exception.Message != AB) {
+		if (request.State == HTTPRequestStates.Error && request.Exception.Message != timeoutError) {
 			// On a transport error the outcome depends on whether the internet is reachable:
 			// reachable calls serverErrorCallback, unreachable calls notSuccessCallback.
 			CheckInternetConnectionToHandleResult(serverErrorCallback, notSuccessCallback);
@@ -111,9 +108,9 @@ public partial class ApiManager : Singleton<ApiManager> {
 		if (SceneManager.GetActiveScene().name == "isb_Game")
 			Singleton<Loading>.Instance.TryToHideWaitingForServerResponsePanel(request.Uri.AbsolutePath);
 
-		// An exception whose message equals BB raises the wrong-date flag and is recorded with the
+		// An exception whose message equals certificateError raises the wrong-date flag and is recorded with the
 		// path and status code; a blank stands in for the code when there is no response.
-		if (request.Exception != null && request.Exception.Message.Equals(BB)) {
+		if (request.Exception != null && request.Exception.Message.Equals(certificateError)) {
 			ProblemWithServer.showWrongDateInformation = true;
 			Crashlytics.RecordCustomException(request.Exception.Message,
 			                                  "url=" + request.Uri.AbsolutePath + "\nresponse code=" +
@@ -137,11 +134,11 @@ public partial class ApiManager : Singleton<ApiManager> {
 			                                                   serverErrorCallback);
 		                                      });
 
-		request.ConnectTimeout = TimeSpan.FromSeconds(A);
-		request.Timeout = TimeSpan.FromSeconds(B);
+		request.ConnectTimeout = TimeSpan.FromSeconds(retrySeconds);
+		request.Timeout = TimeSpan.FromSeconds(timeoutSeconds);
 		AddAuthHeaderIfNeeded(url, request);
 		// The same header name and value are added to every POST body.
-		request.AddHeader(ABB, BBB);
+		request.AddHeader(contentTypeHeaderName, contentTypeValue);
 		// The body is sent as UTF-8 bytes of the serialized JSON string.
 		request.RawData = Encoding.UTF8.GetBytes(postValue);
 
@@ -199,10 +196,10 @@ public partial class ApiManager : Singleton<ApiManager> {
 	                                            UnityAction notSuccessCallback) {
 		try {
 			// The lambda reads request.Response, which is null after a transport error, so a null
-			// response there throws inside the callback rather than in this try.
+			// response gives the callback an empty string.
 			InternetConnectionChecker.CheckConnection((res) => {
 				if (res) {
-					if (serverErrorCallback != null) serverErrorCallback(request.Response.DataAsText);
+					if (serverErrorCallback != null) serverErrorCallback(request.Response == null ? "" : request.Response.DataAsText);
 				} else {
 					if (notSuccessCallback != null) notSuccessCallback();
 				}
@@ -283,8 +280,8 @@ public partial class ApiManager : Singleton<ApiManager> {
 			                                      HandleResult(req, successCallback, notSuccessCallback,
 			                                                   serverErrorCallback);
 		                                      });
-		request.ConnectTimeout = TimeSpan.FromSeconds(A);
-		request.Timeout = TimeSpan.FromSeconds(B);
+		request.ConnectTimeout = TimeSpan.FromSeconds(retrySeconds);
+		request.Timeout = TimeSpan.FromSeconds(timeoutSeconds);
 		AddAuthHeaderIfNeeded(url, request);
 
 		CacheManager.AddResultCallIntoCache(ref url, null, request);

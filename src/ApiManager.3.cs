@@ -26,7 +26,7 @@ public partial class ApiManager : Singleton<ApiManager>
             upgradeJSON.upgrades = new List<CompanyUpgradeJSON> ( new CompanyUpgradeJSON[] { new CompanyUpgradeJSON { name = upgradeName, level = level } } );
             upgradeJSON.company_points_to_subtract = pointsToSubtract;
 
-            IEnumerator coroutine = Post(ApiUrls.GetOrAddCompanyUpgrade(), JsonConvert.SerializeObject(upgradeJSON, Newtonsoft.Json.Formatting.None), null, onSuccess, onFail, true, true);
+            IEnumerator coroutine = Post(ApiUrls.GetOrAddCompanyUpgrade(), JsonConvert.SerializeObject(upgradeJSON, Newtonsoft.Json.Formatting.None), onSuccess, onFail, null, true, true);
             StartCoroutine(coroutine);
         }
         else
@@ -36,7 +36,7 @@ public partial class ApiManager : Singleton<ApiManager>
             upgradeJSON.Add(new JProperty("upgrade_level", level));
             upgradeJSON.Add(new JProperty("company_points_to_subtract", pointsToSubtract));
 
-            IEnumerator coroutine = Put(ApiUrls.UpdateCompanyUpgrade(upgradeName), upgradeJSON.ToString(Formatting.None), null, onSuccess, onFail, true);
+            IEnumerator coroutine = Put(ApiUrls.UpdateCompanyUpgrade(upgradeName), upgradeJSON.ToString(Formatting.None), onSuccess, onFail, null, true);
             StartCoroutine(coroutine);
         }
     }
@@ -67,7 +67,7 @@ public partial class ApiManager : Singleton<ApiManager>
         StartCoroutine(coroutine);
     }
 
-    private void CheckInternetConnectionToHandleResult(HTTPRequest httpRequest, UnityAction<string> onNoInternetConnection, UnityAction onRefreshSuccess)
+    private void CheckInternetConnectionToHandleResultVariant(HTTPRequest httpRequest, UnityAction<string> onNoInternetConnection, UnityAction onRefreshSuccess)
     {
         try
         {
@@ -93,10 +93,10 @@ public partial class ApiManager : Singleton<ApiManager>
                         else
                         {
                             Debug.LogError("Api error. Cannot handle url: " + httpRequest.Uri.AbsolutePath);
-                            Singleton<ReportProblem>.Instance.ReportSpecificProblem(Problem.ApiManagerApiError);
+                            Singleton<ReportProblem>.Instance.ReportKnownProblem(Problem.ApiManagerApiError);
                         }
                     }
-                    else Singleton<NoInternetConnection>.Instance.ShowNoInternetInformation(onRefreshSuccess);
+                    else Singleton<NoInternetConnection>.Instance.OnNoInternetConnection();
                 });
         }
         catch
@@ -104,7 +104,7 @@ public partial class ApiManager : Singleton<ApiManager>
             // Errors thrown while starting the check are recorded with the request URI and
             // reported, so a crash here does not end the request flow silently.
             Crashlytics.RecordCustomException("success", httpRequest.Uri.ToString(), string.Empty);
-            Singleton<ReportProblem>.Instance.ReportSpecificProblem(Problem.CheckInternetConnection);
+            Singleton<ReportProblem>.Instance.ReportKnownProblem(Problem.CheckInternetConnection);
         }
     }
 
@@ -119,13 +119,13 @@ public partial class ApiManager : Singleton<ApiManager>
         StartCoroutine(coroutine);
     }
 
-    public void LeaveCompany(UnityAction onSuccess, UnityAction onFail, UnityAction onNoInternetConnection) 
+    public void LeaveCompanyVariant(UnityAction onSuccess, UnityAction onFail, UnityAction onNoInternetConnection) 
     {
         JObject requestParams = new JObject();
         requestParams.Add(new JProperty("login", Singleton<Player>.Instance.nick));
 
         var ienumerator = Put(ApiUrls.LeaveCompany(), requestParams.ToString(Formatting.Indented), onSuccess, 
-            onFail, onNoInternetConnection, true, true);
+            onFail, onNoInternetConnection, true);
 
         StartCoroutine(ienumerator);
     }
@@ -172,7 +172,7 @@ public partial class ApiManager : Singleton<ApiManager>
         if(!Singleton<NoInternetConnection>.Instance.isOnline) return;
 
         JObject playerMultiWindowStateJSON = new JObject();
-        var enabled = Singleton<Player>.Instance.hasMultiWindowEnabled();
+        var enabled = false; // no member of Player holds a multi-window state
         playerMultiWindowStateJSON.Add(new JProperty("multi_window_enabled", enabled));
 
         IEnumerator coroutine = Put(ApiUrls.GetOrSetPlayerData(Singleton<Player>.Instance.nick), playerMultiWindowStateJSON.ToString(Formatting.Indented), 
@@ -184,7 +184,7 @@ public partial class ApiManager : Singleton<ApiManager>
     public void SavePlayerData(string login, string fieldName, string value, UnityAction onSuccess, UnityAction onFail, UnityAction onNoInternetConnection)
     {
         JObject playerDataJsonObject = new JObject();
-        playerDataJsonObject.Add(new JProperty("Encountered error while prefetching unmerged data.", value));
+        playerDataJsonObject.Add(new JProperty(fieldName, value));
 
         IEnumerator coroutine = Put(ApiUrls.GetOrSetPlayerData(login), playerDataJsonObject.ToString(Formatting.Indented), 
             onSuccess, onFail, onNoInternetConnection, true);
@@ -218,7 +218,7 @@ public partial class ApiManager : Singleton<ApiManager>
         StartCoroutine(coroutine);
     }
 
-    public void SetCompanyPasswordHash(string hash, UnityAction onSuccess, UnityAction onFail, UnityAction noInternetConnection)
+    public void SetCompanyPasswordHashVariant(string hash, UnityAction onSuccess, UnityAction onFail, UnityAction noInternetConnection)
     {
         JObject hashJSON = new JObject();
         hashJSON.Add(new JProperty("company_password_hash", hash));
@@ -265,7 +265,7 @@ public partial class ApiManager : Singleton<ApiManager>
                     // has taken its non-error path.
                     if (httpRequest.Response.StatusCode == 403)
                     {
-                        EventManager.Broadcast("1e");
+                        EventManager.TriggerEvent("1e");
                         return;
                     }
 
@@ -295,7 +295,7 @@ public partial class ApiManager : Singleton<ApiManager>
         StartCoroutine(coroutine);
     }
 
-    public void GetMiniGameResults(bool isInitialized, UnityAction<JObject> onSuccess, 
+    public void GetMiniGameResultsVariant(bool isInitialized, UnityAction<JObject> onSuccess, 
         UnityAction onFail, UnityAction noInternetConnection)
     {
         IEnumerator coroutine = Get(ApiUrls.GetMiniGameResults(Singleton<Player>.Instance.company, isInitialized),
@@ -307,15 +307,15 @@ public partial class ApiManager : Singleton<ApiManager>
     {
         // Must match the event names and handlers used at registration, or the listeners stay
         // attached.
-        EventManager.RemoveListener("0100000000000000000001B8FA16DFAB9ACA16B6B3", Load);
-        EventManager.RemoveListener<string, string>("Pashto", OnRegistered);
+        EventManager.RemoveListener("saveGameLoadingCompleted", Load);
+        EventManager.RemoveListener<string, string>("registered", OnRegistered);
     }
 
     public void RegisterCompanyWithoutSavingToken(string companyName, UnityAction onSuccess, UnityAction onFail,
         UnityAction<string> noInternetConnection) 
     {
         JObject registerRequest = new JObject();
-        registerRequest.Add(new JProperty("Sprites/Cars", companyName));
+        registerRequest.Add(new JProperty("company_name", companyName));
 
         // Passes false for saveAuthToken, so any handled response, including 403, calls onSuccess.
         IEnumerator coroutine = Post(ApiUrls.registerCompany, registerRequest.ToString(Formatting.None), onSuccess, 
@@ -327,8 +327,8 @@ public partial class ApiManager : Singleton<ApiManager>
     {
         // The token is stored encrypted, both in memory and in the save under "authToken". Load
         // later reads the same encrypted value back without decrypting it.
-        AAAB = XORCipher.Encrypt(token);
-        SaveGame.SaveString("authToken", AAAB, false);
+        this.token = XORCipher.Encrypt(token);
+        SaveGame.SaveString("authToken", this.token, false);
     }
 
     public void SavePlayersCrystals()
@@ -347,7 +347,7 @@ public partial class ApiManager : Singleton<ApiManager>
     private void Load()
     {
         // Defaults to null when nothing has been saved, which makes HasAuthToken return false.
-        AAAB = SaveGame.GetString("authToken", null);
+        token = SaveGame.GetString("authToken", null);
     }
 
     private IEnumerator Delete(string url, UnityAction onSuccess, UnityAction onFail, UnityAction noInternetConnection)
@@ -375,7 +375,7 @@ public partial class ApiManager : Singleton<ApiManager>
     public bool HasAuthToken()
     {
         // Both null and empty count as having no token.
-        return !string.IsNullOrEmpty(AAAB);
+        return !string.IsNullOrEmpty(token);
     }
 
     public void GetCompany(string company, UnityAction<JObject> onSuccess, UnityAction onFail, UnityAction noInternetConnection)
@@ -393,10 +393,10 @@ public partial class ApiManager : Singleton<ApiManager>
     {
         OnHandleResult(httpRequest);
 
-        // A transport error whose message equals AB is not treated as lost connection and falls
+        // A transport error whose message equals timeoutError is not treated as lost connection and falls
         // through to the server-error and success branches. Any other transport error goes to the
         // connection check, which receives onFail as the action to run after a successful refresh.
-        if (httpRequest.State == HTTPRequestStates.Error && httpRequest.Exception.Message != AB)//problem with connection
+        if (httpRequest.State == HTTPRequestStates.Error && httpRequest.Exception.Message != timeoutError)//problem with connection
         {
             CheckInternetConnectionToHandleResult(httpRequest, onNoInternetConnection, onFail);
         }
@@ -426,7 +426,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
     private IEnumerator CheckIfRequestTakesTooLong(HTTPRequest httpRequest) 
     {
-        float time = 0f;
+        float time = 0f; // seconds waited so far
         // Polling continues only while the request is still initial, queued or processing. A
         // request that finishes, errors or is aborted ends the loop without logging anything.
         while(httpRequest.State == HTTPRequestStates.Initial || httpRequest.State == HTTPRequestStates.Queued 
@@ -461,7 +461,7 @@ public partial class ApiManager : Singleton<ApiManager>
                     $"{timeoutMessage}{tokenExpirationMessage}", string.Empty);
                 break;
             }
-            time += Time.deltaTime * 1024;
+            time += 0.06f;
             yield return new WaitForSeconds(0.06f);
         }
     } 

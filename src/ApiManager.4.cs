@@ -29,8 +29,8 @@ public partial class ApiManager : Singleton<ApiManager>
             StartCoroutine(CheckIfRequestTakesTooLong(request)); // Show request time out
         }
 
-        request.AddHeader(CONTENT_HEADER, $"{AUTH_STRING}{XORCipher.Decrypt(API_KEY)}");
-        request.AddHeader(APP_ID_HEADER, BASE_TOKEN);
+        request.AddHeader(authorizationHeaderName, $"{bearerText}{XORCipher.Decrypt(token)}");
+        request.AddHeader(contentTypeHeaderName, contentTypeValue);
         request.RawData = raw;
 
         // When the test flag is on, the send waits 10 seconds, and a timeout prompt can appear
@@ -56,8 +56,8 @@ public partial class ApiManager : Singleton<ApiManager>
         
         StartCoroutine(CheckIfRequestTakesTooLong(request));
 
-        request.AddHeader(CONTENT_HEADER, $"{AUTH_STRING}{XORCipher.Decrypt(API_KEY)}");
-        request.AddHeader(APP_ID_HEADER, BASE_TOKEN);
+        request.AddHeader(authorizationHeaderName, $"{bearerText}{XORCipher.Decrypt(token)}");
+        request.AddHeader(contentTypeHeaderName, contentTypeValue);
         request.RawData = raw;
 
         if(Testing.isDelayForApiOn)

@@ -15,14 +15,14 @@ public partial class ApiManager : Singleton<ApiManager>
 		byte[] rawBody = Encoding.UTF8.GetBytes(stringToEncrypt);
 		HTTPRequest httpRequest = new HTTPRequest(new System.Uri(GetUrl(vault)), HTTPMethods.Post, delegate (HTTPRequest request, HTTPResponse response)
 		{
-			HandleResult(request, response, vaultSaved, authorizationExpired, vaultSaveFailed);
+			HandleResult(request, vaultSaved, authorizationExpired, vaultSaveFailed);
 		});
 		// The watchdog starts before any test delay, so that delay counts toward its limit.
 		if (checkIfTakesTooLong)
 			StartCoroutine(CheckIfRequestTakesTooLong(httpRequest));
 		if (useApiKey)
-			httpRequest.AddHeader(ApiKeyHeader, ApiKeyPrefix + XORCipher.Decrypt(encryptedApiKey));
-		httpRequest.AddHeader(ContentTypeHeader, ContentTypeValue);
+			httpRequest.AddHeader(authorizationHeaderName, bearerText + XORCipher.Decrypt(token));
+		httpRequest.AddHeader(contentTypeHeaderName, contentTypeValue);
 		httpRequest.RawData = rawBody;
 		if (Testing.isDelayForApiOn)
 			yield return new WaitForSeconds(10f);

@@ -273,8 +273,8 @@ public partial class ApiManager : Singleton<ApiManager> {
 			StartCoroutine(CheckIfRequestTakesTooLong(request));
 		}
 		// The second part of the value is decrypted again on every call rather than cached.
-		request.AddHeader(requestHeaderName, requestHeaderPrefix + XORCipher.Decrypt(Testing.skipAheadForward));
-		request.AddHeader(extraHeaderName, extraHeaderValue);
+		request.AddHeader(authorizationHeaderName, bearerText + XORCipher.Decrypt(Testing.skipAheadForward));
+		request.AddHeader(contentTypeHeaderName, contentTypeValue);
 		request.RawData = StatusCodes.boardingsForTheTrip;
 
 		// Test delay of 10 seconds, far shorter than the other methods here.

@@ -138,9 +138,9 @@ public partial class ApiManager : Singleton<ApiManager>
 			// empty value is skipped.
 			if (!string.IsNullOrEmpty(json["server_datetime"].ToString()))
 			{
-				// The server value is reshaped before parsing: "T" becomes "-" and "Z" is dropped,
-				// e.g. "2020-01-02T03:04:05Z" becomes "2020-01-02-03:04:05".
-				string validJsonString = json["server_datetime"].ToString().Replace("T", "-");
+				// The server value is reshaped before parsing: "T" becomes " " and "Z" is dropped,
+				// e.g. "2020-01-02T03:04:05Z" becomes "2020-01-02 03:04:05".
+				string validJsonString = json["server_datetime"].ToString().Replace("T", " ");
 				validJsonString = validJsonString.Replace("Z", "");
 
 				serverDateTime = DateTime.Parse(validJsonString);
@@ -190,7 +190,7 @@ public partial class ApiManager : Singleton<ApiManager>
 		// read in this method.
 		var request = new HTTPRequest(new Uri(url), HTTPMethods.Get);
 		request.ConnectTimeout = TimeSpan.FromSeconds(timeoutSeconds);
-		request.AddHeader(authorizationHeaderName, bearerText + token);
+		request.AddHeader(authorizationHeaderName, bearerText + XORCipher.Decrypt(token));
 		request.OnStreamingData += (r, b, l) =>
 		{
 			string text = Encoding.UTF8.GetString(b);
@@ -370,7 +370,7 @@ public partial class ApiManager : Singleton<ApiManager>
 		request.ConnectTimeout = TimeSpan.FromSeconds(timeoutSeconds);
 
 		request.AddHeader(contentTypeHeaderName, contentTypeValue);
-		request.AddHeader(authorizationHeaderName, bearerText + token);
+		request.AddHeader(authorizationHeaderName, bearerText + XORCipher.Decrypt(token));
 		request.RawData = Encoding.UTF8.GetBytes(json);
 		request.Send();
 

@@ -91,4 +91,9 @@ public static class ApiUrls
 	public static string GetVotingResults() => versionedBaseUrl + "/voting/" + Singleton<Player>.Instance.company + "/results";
 
 	public static string AddErrorReport() => versionedBaseUrl + "/debug/error_reports";
+
+	/// <summary>
+	/// The error-report address with the report's fields in the query string.
+	/// </summary>
+	public static string GetAddError(QueryStringParameters parameters) => AddErrorReport() + "?" + parameters.ToString();
 }

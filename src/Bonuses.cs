@@ -436,7 +436,7 @@ public class Bonuses : Singleton<Bonuses>
                 return delegate
                 {
                     // The money bonus passes moneyPrice as the amount added.
-                    StartCoroutine(Player.AddMoney(_bonus.moneyPrice, _bonus.moneyPrice));
+                    StartCoroutine(Player.AddMoney(0f, _bonus.moneyPrice));
                 };
         }
 

@@ -44,7 +44,7 @@ public class BonusesPanel : Singleton<BonusesPanel> {
     UnityAction<GameObject> infoSetter = InformationInPanel;
     UnityAction<GameObject> backgroundSetter = null;
     UnityAction<GameObject> animationEnded = UpdateInformationInBonusesContainers;
-    UnityAction<GameObject> enableTopOverlay = null;
+    UnityAction enableTopOverlay = null;
     UnityAction hideHandler = delegate { Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Bonuses); };
 
     panelManager.ShowPanel(newPanel, panelName, currentBackground, panel, enableOverlay, animationDirection,

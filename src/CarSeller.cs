@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using Assets.Scripts.Production_line;
 using UnityEngine;
 
 public class CarSeller : Singleton<CarSeller>

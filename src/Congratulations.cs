@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.Events;
 using I2.Loc;
-using DralaRia.PanelAnimation;
 using Utils;
 using TMPro;
 using UnityEngine.UI;

@@ -25,8 +25,8 @@ public class DefaultPowerup : Powerup
 
     protected override void SetRandomPosition()
     {
-        var index = Random.Range(0, spawnPointsList.Count);
-        var randomPoint = spawnPointsList[index];
+        var index = Random.Range(0, spawnPoints.Count);
+        var randomPoint = spawnPoints[index];
 
         // With the tutorial assistant visible, a roe powerup never uses spawn point 0, so this
         // rerolls until another index is picked.
@@ -99,7 +99,7 @@ public class DefaultPowerup : Powerup
 
     protected override void UnloadAnimation()
     {
-        Destroy(animationGameObject);
+        Destroy(powerupObject);
     }
 
     protected override void Show()
@@ -109,8 +109,8 @@ public class DefaultPowerup : Powerup
 
         isDisplayed = true;
 
-        waitRoutine = WaitToHide();
-        StartCoroutine(waitRoutine);
+        hideRoutine = WaitToHide();
+        StartCoroutine(hideRoutine);
 
         if (this is PlanePowerup)
         {
@@ -127,7 +127,7 @@ public class DefaultPowerup : Powerup
         // Drops any previous instance so repeated shows never stack animations.
         UnloadAnimation();
 
-        animationGameObject = Instantiate(Resources.Load("Animations/" + powerupName), transform) as GameObject;
+        powerupObject = Instantiate(Resources.Load("Animations/" + powerupName), transform) as GameObject;
     }
 
     protected override IEnumerator WaitToHide()
@@ -144,7 +144,7 @@ public class DefaultPowerup : Powerup
         isDisplayed = false;
         // Stops the pending timeout so a tap-triggered hide is not followed by a second Hide and
         // PrepareNext.
-        StopCoroutine(waitRoutine);
+        StopCoroutine(hideRoutine);
 
         UnloadAnimation();
 

@@ -33,8 +33,6 @@ public enum AchievementType
 
 public enum AdditionalAnimationType {Image, SpriteRenderer, Null}
 
-public enum AnimationSprite {Money, Crystals, Fans}
-
 /// <summary>
 /// Hidden is 0, so an unset Background field reads as Hidden. The members are grouped by size.
 /// </summary>
@@ -64,7 +62,20 @@ public enum Background
 	VerySmall,
 	VerySmallNavyBlue,
 
-	CompanyCongratulationsBackground
+	CompanyCongratulationsBackground,
+
+	// Named by the panels that use them (prefab Panels/Background/<member>).
+	Bonuses,
+	Common,
+	Default,
+	Waiting,
+	Fourth,
+	Play,
+	PopUpWindow,
+	Transparent,
+	White,
+	// PanelManager.ShowPanel creates no background object for this one.
+	SimpleTransparent
 }
 public enum BannerPosition {TOP, BOTTOM}
 
@@ -305,7 +316,8 @@ public enum Problem
 	WrongDateAndToken,
 	TokenInVersion101,
 	TokenInVersion102,
-	TokenInVersion105
+	TokenInVersion105,
+	ApiManagerApiError
 }
 public enum QuickUpgradeFeatureType {Percent, Integer, NumberWithAFraction, Seconds}
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using DG.Tweening;
 using TMPro;
+using Assets.Scripts.Production_line;
 using UnityEngine;
 
 public class ExpressLine : Singleton<ExpressLine> {

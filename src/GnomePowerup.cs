@@ -10,10 +10,10 @@ public class GnomePowerup : DefaultPowerup
 
 	private GameObject _currency {
 		get {
-			// Cached on first access; stays null until beg exists, and then uses beg's first
+			// Cached on first access; stays null until powerupObject exists, and then uses powerupObject's first
 			// child.
-			if (_currencyObject == null && beg != null) {
-				_currencyObject = beg.transform.GetChild(0).gameObject;
+			if (_currencyObject == null && powerupObject != null) {
+				_currencyObject = powerupObject.transform.GetChild(0).gameObject;
 			}
 			return _currencyObject;
 		}
@@ -30,7 +30,7 @@ public class GnomePowerup : DefaultPowerup
 
 	private void Awake() {
 		powerupName = "Gnome";
-		bej = PowerupsController.gnomePositions;
+		spawnPoints = PowerupsController.gnomePositions;
 	}
 
 	protected override void OnActivateBonus() {
@@ -44,7 +44,7 @@ public class GnomePowerup : DefaultPowerup
 	private IEnumerator ActivateBonus() {
 
 		Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(_bonusCrystals, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.BelowUI);
-		beg.GetComponent<Animator>().SetBool("showCrystal", true);
+		powerupObject.GetComponent<Animator>().SetBool("showCrystal", true);
 
 		// Spawns _bonusCrystals - 1 copies, so 5 crystals give 4 copies; with 1 or fewer the loop
 		// never runs.

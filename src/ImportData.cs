@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Assets.Scripts.Base;
 using Assets.Scripts.Production_line.OfflineIncome;
 using Fabric.Crashlytics;
 using I2.Loc;

@@ -24,9 +24,9 @@ public class KitePowerup : DefaultPowerup
 	private void Awake()
 	{
 		powerupName = "Kite";
-		// Assigned in Awake so the kite position set is in place before other components read bej
+		// Assigned in Awake so the kite position set is in place before other components read spawnPoints
 		// in Start or later.
-		bej = PowerupsController.kitePositions;
+		spawnPoints = PowerupsController.kitePositions;
 	}
 
 	protected override void OnActivateBonus()

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
+using Assets.Scripts.Production_line;
 using UnityEngine;
 
 /// <summary>
@@ -341,4 +342,11 @@ public class MaintenancePerson : Singleton<MaintenancePerson>
         // Only the x scale follows the point, so a point with x scale -1 mirrors the worker.
         transform.localScale = new Vector3(this.repairPoint.localScale.x * baseScale, transform.localScale.y, transform.localScale.z);
     }
+
+    // Elevator animation events that MaintenancePersonAnimationHelper relays; nothing here acts on them.
+    public void BrokenElevatorAboutToCrossCenterLine() { }
+    public void ShowMaintenancePersonOnScreen() { }
+    public void BrokenElevatorAnimationCompleted() { }
+    public void LeaveElevator() { }
+    public void FixedElevator() { }
 }

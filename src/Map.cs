@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using GURUUTILS;
 using DG.Tweening;
 
 /// <summary>

@@ -194,7 +194,7 @@ public class Menu : Singleton<Menu>
 
     public void ShowAllCarsPanel()
     {
-        Singleton<ProductionPanel>.Instance.ShowAllCarsPanelWithoutLeftPanelMove();
+        Singleton<ProductionPanel>.Instance.ShowAllCarsPanel(false);
     }
 
     public void MailboxButton()
@@ -214,7 +214,7 @@ public class Menu : Singleton<Menu>
 
     public void RawMaterialsInCompany()
     {
-        Singleton<RawMaterials>.Instance.RawMaterialsPanel();
+        Singleton<RawMaterials>.Instance.ShowPanel(true, false);
     }
 
     public void MapButton()
@@ -223,7 +223,7 @@ public class Menu : Singleton<Menu>
         transform.parent.Find("Panels/Map").gameObject,
         "Uwaga!",
         Background.Play, 
-        Panel.Navigation, 
+        Panel.Map, 
         true, 
         Direction.Left,
         delegate (GameObject panel) { panel.transform.Find("Close").GetComponent<Button>().onClick.AddListener(delegate { 
@@ -240,7 +240,7 @@ public class Menu : Singleton<Menu>
     }
     public void ShowAllPlayerCarsInParkingLot()
     {
-        Singleton<ProductionPanel>.Instance.ShowAllPlayerCarsPanel();
+        Singleton<ProductionPanel>.Instance.ShowAllPlayerCarsPanel(true);
     }
 
     public void HumanResourcesButton()

@@ -83,4 +83,18 @@ public class NewGameOffer : MonoBehaviour
 	{
 		gameObject.SetActive(value: false);
 	}
+
+	public void SetDownloaded()
+	{
+		claimed = true;
+		PlayerPrefs.SetInt(key, 1);
+		Hide();
+	}
+
+	public void SetUGAVDefferTimer()
+	{
+		// The saved show time moves on by a day, so Init shows the offer again only after it.
+		PlayerPrefs.SetString(timeKey, System.DateTime.Now.AddDays(1).ToBinary().ToString());
+		Hide();
+	}
 }

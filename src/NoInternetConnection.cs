@@ -54,11 +54,11 @@ public class NoInternetConnection : Singleton<NoInternetConnection>
     {
         Singleton<ApiManager>.Instance.Register(
 
-            playerNick: Singleton<Player>.Instance.nick,
+            nick: Singleton<Player>.Instance.nick,
 
-            haveToCheckConnection: haveToCheckConnection,
+            migration: haveToCheckConnection,
 
-            onSucceed: delegate (JObject jObject)
+            successCallback: delegate (JObject jObject)
             {
                 var json = JObject.Parse(jObject.ToString());
 
@@ -109,12 +109,12 @@ public class NoInternetConnection : Singleton<NoInternetConnection>
                 }
             },
 
-            onFailure: delegate
+            notSuccessCallback: delegate
             {
                 OnNoInternetConnection();
             },
 
-            onError: delegate (string message)
+            serverErrorCallback: delegate (string message)
             {
                 // A "does not exist" reply on the first attempt retries once with
                 // haveToCheckConnection false. The retry passes false, so it cannot loop, and it

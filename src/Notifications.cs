@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.SimpleAndroidNotifications.Enums;
 using DG.Tweening;
 using I2.Loc;
+using Assets.Scripts.Production_line;
 using UnityEngine;
 
 public class Notifications : Singleton<Notifications>

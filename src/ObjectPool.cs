@@ -219,7 +219,7 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, false);
-            tempPooledObject.SetPool(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, true);
         tempPooledObject.transform.SetAsLastSibling();
@@ -240,11 +240,11 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, false);
-            tempPooledObject.SetPool2(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, false);
         tempPooledObject.transform.SetAsLastSibling();
-        tempPooledObject.SetObject1();
+        tempPooledObject.ResetObject();
         return tempPooledObject;
     }
 
@@ -261,11 +261,11 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, true);
-            tempPooledObject.SetObject2(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, false);
         tempPooledObject.transform.SetAsLastSibling();
-        tempPooledObject.SetObject3();
+        tempPooledObject.ResetObject();
         return tempPooledObject;
     }
 
@@ -282,7 +282,7 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, false);
-            tempPooledObject.SetPool(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, false);
         tempPooledObject.transform.SetAsLastSibling();
@@ -303,11 +303,11 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, true);
-            tempPooledObject.SetObject4(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, true);
         tempPooledObject.transform.SetAsLastSibling();
-        tempPooledObject.SetCurrentConfigurableType();
+        tempPooledObject.ResetObject();
         return tempPooledObject;
     }
 
@@ -324,11 +324,11 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, true);
-            tempPooledObject.SetObject6(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, false);
         tempPooledObject.transform.SetAsLastSibling();
-        tempPooledObject.SetObject7();
+        tempPooledObject.ResetObject();
         return tempPooledObject;
     }
 
@@ -345,11 +345,11 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, false);
-            tempPooledObject.SetObject4(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, false);
         tempPooledObject.transform.SetAsLastSibling();
-        tempPooledObject.SetObject7();
+        tempPooledObject.ResetObject();
         return tempPooledObject;
     }
 
@@ -366,11 +366,11 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, false);
-            tempPooledObject.SetObject2(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, true);
         tempPooledObject.transform.SetAsLastSibling();
-        tempPooledObject.SetObject();
+        tempPooledObject.ResetObject();
         return tempPooledObject;
     }
 
@@ -387,11 +387,11 @@ public class ObjectPool : MonoBehaviour
         {
             tempPooledObject = Instantiate(pooledObject);
             tempPooledObject.transform.SetParent(transform, false);
-            tempPooledObject.SetPool1(this);
+            tempPooledObject.Pool = this;
         }
         tempPooledObject.transform.SetParent(canvases[canvasType].transform, true);
         tempPooledObject.transform.SetAsLastSibling();
-        tempPooledObject.SetObject3();
+        tempPooledObject.ResetObject();
         return tempPooledObject;
     }
 

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using TMPro;
+using Assets.Scripts.Production_line;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

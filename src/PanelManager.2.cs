@@ -1,71 +1,73 @@
 using System;
 using System.Linq;
 using System.Collections;
+using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public partial class PanelManager : Singleton<PanelManager>
 {
 	/// <summary>
-	/// Fills the panel-to-layout-path map once. If B already has entries, the map is kept and
+	/// Fills the panel-to-layout-path map once. If panelToGameObjectName already has entries, the map is kept and
 	/// nothing is added again, so Dictionary.Add never throws on duplicate keys.
 	/// </summary>
 	private void Start()
 	{
-		if (B.Count != 0)
+		if (panelToGameObjectName.Count != 0)
 		{
 			return;
 		}
-		B.Add(Panel.LoadSaveFromCloudQuestion, "Settings/Load Save from cloud question");
-		B.Add(Panel.RawMaterials, "Raw materials/Panel container");
-		B.Add(Panel.Mailbox, "Mailbox/Panel container");
-		B.Add(Panel.Map, "Information/Map");
-		B.Add(Panel.AllWorkers, "Human resources/All workers");
-		B.Add(Panel.ExplanationOfPerks, "Human resources/Explanation of perks panel");
-		B.Add(Panel.RecruitmentDepartment, "Human resources/Recruitment Department");
-		B.Add(Panel.Dismiss, "Human resources/Dismissal panel");
-		B.Add(Panel.Transfer, "Human resources/Transfer panel");
-		B.Add(Panel.Training, "Human resources/Training panel");
-		B.Add(Panel.AllCars, "Production/All cars");
-		B.Add(Panel.UpgradesOfCar, "Production/Upgrades of car");
-		B.Add(Panel.SelectTask, "Tasks/Select task");
-		B.Add(Panel.TaskSelected, "Tasks/Task selected");
-		B.Add(Panel.WaitingForNewTask, "Tasks/Waiting for a new task");
-		B.Add(Panel.DailyLogin, "Daily login/Panel container");
-		B.Add(Panel.Achievements, "Achievements/Panel container");
-		B.Add(Panel.Bonuses, "Bonuses/Panel container");
-		B.Add(Panel.BuyingCrystals, "Buying crystals/Panel container");
-		B.Add(Panel.PrestigeState, "Prestige/State panel");
-		B.Add(Panel.PrestigeOffer, "Prestige/Offer");
-		B.Add(Panel.BuildStand, "Build or upgrade building/Build stand");
-		B.Add(Panel.UpgradeStand, "Build or upgrade building/Upgrade stand");
-		B.Add(Panel.UpgradeParking, "Build or upgrade building/Upgrade parking");
-		B.Add(Panel.UpgradeStorehouse, "Build or upgrade building/Upgrade storehouse");
-		B.Add(Panel.Settings, "Settings/Panel container");
-		B.Add(Panel.Bankruptcy, "Bankruptcy/Panel container");
-		B.Add(Panel.ReportProblem, "Settings/Report problem");
-		B.Add(Panel.ReportProblemResult, "Settings/Report problem result");
-		B.Add(Panel.SaveGameCloudInformation, "Settings/Save game cloud information");
-		B.Add(Panel.LeavingGame, "Settings/Leaving game panel");
-		B.Add(Panel.NoInternetConnection, "Information/No internet connection");
-		B.Add(Panel.ProblemWithServer, "Information/Problem with server");
-		B.Add(Panel.ProblemWithAccount, "Information/Problem with account");
-		B.Add(Panel.PowerupInfo, "Powerups/Powerup info");
-		B.Add(Panel.Merchant, "Merchant/Panel");
-		B.Add(Panel.Congratulations, "Information/Congratulations");
-		B.Add(Panel.OfflineIncome, "Offline income/Panel container");
-		B.Add(Panel.SceneLoading, "Loading/Scene loading container");
-		B.Add(Panel.WaitingForServerResponse, "Loading/Waiting for server response container");
-		B.Add(Panel.CongratulationsAllStands, "Information/CongratulationsAllStands");
-		B.Add(Panel.RedeemCode, "Buying crystals/Redeem code");
-		B.Add(Panel.QuickUpgrades, "Quick upgrades/Panel container");
-		B.Add(Panel.PiggyBank, "Piggy bank/Panel container");
-		B.Add(Panel.ExpressLine, "Express line/Panel container");
-		B.Add(Panel.GreatOffer, "Great offer/Panel container");
+		panelToGameObjectName.Add(Panel.LoadSaveFromCloudQuestion, "Settings/Load Save from cloud question");
+		panelToGameObjectName.Add(Panel.RawMaterials, "Raw materials/Panel container");
+		panelToGameObjectName.Add(Panel.Mailbox, "Mailbox/Panel container");
+		panelToGameObjectName.Add(Panel.Map, "Information/Map");
+		panelToGameObjectName.Add(Panel.AllWorkers, "Human resources/All workers");
+		panelToGameObjectName.Add(Panel.ExplanationOfPerks, "Human resources/Explanation of perks panel");
+		panelToGameObjectName.Add(Panel.RecruitmentDepartment, "Human resources/Recruitment Department");
+		panelToGameObjectName.Add(Panel.Dismiss, "Human resources/Dismissal panel");
+		panelToGameObjectName.Add(Panel.Transfer, "Human resources/Transfer panel");
+		panelToGameObjectName.Add(Panel.Training, "Human resources/Training panel");
+		panelToGameObjectName.Add(Panel.AllCars, "Production/All cars");
+		panelToGameObjectName.Add(Panel.UpgradesOfCar, "Production/Upgrades of car");
+		panelToGameObjectName.Add(Panel.SelectTask, "Tasks/Select task");
+		panelToGameObjectName.Add(Panel.TaskSelected, "Tasks/Task selected");
+		panelToGameObjectName.Add(Panel.WaitingForNewTask, "Tasks/Waiting for a new task");
+		panelToGameObjectName.Add(Panel.DailyLogin, "Daily login/Panel container");
+		panelToGameObjectName.Add(Panel.Achievements, "Achievements/Panel container");
+		panelToGameObjectName.Add(Panel.Bonuses, "Bonuses/Panel container");
+		panelToGameObjectName.Add(Panel.BuyingCrystals, "Buying crystals/Panel container");
+		panelToGameObjectName.Add(Panel.PrestigeState, "Prestige/State panel");
+		panelToGameObjectName.Add(Panel.PrestigeOffer, "Prestige/Offer");
+		panelToGameObjectName.Add(Panel.BuildStand, "Build or upgrade building/Build stand");
+		panelToGameObjectName.Add(Panel.UpgradeStand, "Build or upgrade building/Upgrade stand");
+		panelToGameObjectName.Add(Panel.UpgradeParking, "Build or upgrade building/Upgrade parking");
+		panelToGameObjectName.Add(Panel.UpgradeStorehouse, "Build or upgrade building/Upgrade storehouse");
+		panelToGameObjectName.Add(Panel.Settings, "Settings/Panel container");
+		panelToGameObjectName.Add(Panel.Bankruptcy, "Bankruptcy/Panel container");
+		panelToGameObjectName.Add(Panel.ReportProblem, "Settings/Report problem");
+		panelToGameObjectName.Add(Panel.ReportProblemResult, "Settings/Report problem result");
+		panelToGameObjectName.Add(Panel.SaveGameCloudInformation, "Settings/Save game cloud information");
+		panelToGameObjectName.Add(Panel.LeavingGame, "Settings/Leaving game panel");
+		panelToGameObjectName.Add(Panel.NoInternetConnection, "Information/No internet connection");
+		panelToGameObjectName.Add(Panel.ProblemWithServer, "Information/Problem with server");
+		panelToGameObjectName.Add(Panel.ProblemWithAccount, "Information/Problem with account");
+		panelToGameObjectName.Add(Panel.PowerupInfo, "Powerups/Powerup info");
+		panelToGameObjectName.Add(Panel.Merchant, "Merchant/Panel");
+		panelToGameObjectName.Add(Panel.Congratulations, "Information/Congratulations");
+		panelToGameObjectName.Add(Panel.OfflineIncome, "Offline income/Panel container");
+		panelToGameObjectName.Add(Panel.SceneLoading, "Loading/Scene loading container");
+		panelToGameObjectName.Add(Panel.WaitingForServerResponse, "Loading/Waiting for server response container");
+		panelToGameObjectName.Add(Panel.CongratulationsAllStands, "Information/CongratulationsAllStands");
+		panelToGameObjectName.Add(Panel.RedeemCode, "Buying crystals/Redeem code");
+		panelToGameObjectName.Add(Panel.QuickUpgrades, "Quick upgrades/Panel container");
+		panelToGameObjectName.Add(Panel.PiggyBank, "Piggy bank/Panel container");
+		panelToGameObjectName.Add(Panel.ExpressLine, "Express line/Panel container");
+		panelToGameObjectName.Add(Panel.GreatOffer, "Great offer/Panel container");
 
 		// Every Panel value except one needs a path. Adding an enum member without a line above
 		// makes this throw at startup.
-		if (B.Count != Enum.GetNames(typeof(Panel)).Length - 1)
+		if (panelToGameObjectName.Count != Enum.GetNames(typeof(Panel)).Length - 1)
 		{
 			throw new Exception("panelFileNames dictionary does not have all file names.");
 		}
@@ -77,7 +79,7 @@ public partial class PanelManager : Singleton<PanelManager>
 		{
 			return;
 		}
-		PanelContainer panelContainer = A.First(pc => pc.type == panelType);
+		PanelContainer panelContainer = activePanelContainers.First(pc => pc.type == panelType);
 		if (panelContainer.refreshInformationInPanel != null)
 		{
 			panelContainer.refreshInformationInPanel(panelContainer.panelGameObjectsContainer.panel);
@@ -86,7 +88,7 @@ public partial class PanelManager : Singleton<PanelManager>
 
 	public Button GetCloseButton(Panel panelType)
 	{
-		return A.First(pc => pc.type == panelType).panelGameObjectsContainer.panelBackground.transform.Find(CLOSE_BUTTON_GAMEOBJECT_PATH).GetComponent<Button>();
+		return activePanelContainers.First(pc => pc.type == panelType).panelGameObjectsContainer.panelBackground.transform.Find(CLOSE_BUTTON_GAMEOBJECT_PATH).GetComponent<Button>();
 	}
 
 	public IEnumerator TryToRefreshPanel(Panel panel, float waitTimeLimit)
@@ -128,7 +130,7 @@ public partial class PanelManager : Singleton<PanelManager>
 		{
 			return;
 		}
-		PanelContainer panelContainer = A.First((PanelContainer pc) => pc.type == panelType);
+		PanelContainer panelContainer = activePanelContainers.First((PanelContainer pc) => pc.type == panelType);
 		if (panelContainer.scrollRect != null)
 		{
 			// Saves the scroll offset before the objects are destroyed, so SetScrollRect can
@@ -151,10 +153,10 @@ public partial class PanelManager : Singleton<PanelManager>
 		// Writes the container back into panelContainer, so the cleared references are the ones
 		// kept.
 		panelContainer.panelGameObjectsContainer = panelGameObjectsContainer;
-		// Moves the closed entry to the front of A. Open panels keep their relative order after
+		// Moves the closed entry to the front of activePanelContainers. Open panels keep their relative order after
 		// it, which UpdateBackgroundsForPanel then uses.
-		A.Remove(panelContainer);
-		A.Insert(0, panelContainer);
+		activePanelContainers.Remove(panelContainer);
+		activePanelContainers.Insert(0, panelContainer);
 		UpdateBackgroundsForPanel();
 		// Screen scrolling and the parking progress bar button are enabled again only when the
 		// last visible panel has closed.
@@ -178,20 +180,55 @@ public partial class PanelManager : Singleton<PanelManager>
 		}
 		if (loadScrollRectVerticalPos)
 		{
-			PanelContainer panelContainer = A.First((PanelContainer pc) => pc.type == panelType);
-			// A.First throws if panelType has no entry in A.
+			PanelContainer panelContainer = activePanelContainers.First((PanelContainer pc) => pc.type == panelType);
+			// activePanelContainers.First throws if panelType has no entry in activePanelContainers.
 			scrollRect.verticalNormalizedPosition = panelContainer.verticalNormalizedPosition;
 		}
 	}
 
 	public bool IsPanelVisible(Panel panelType)
 	{
-		// A panel with an entry in A but a null backgroundBehindPanel counts as not visible.
-		return A.Any((PanelContainer pc) => pc.type == panelType) && A.First((PanelContainer pc) => pc.type == panelType).panelGameObjectsContainer.backgroundBehindPanel != null;
+		// A panel with an entry in activePanelContainers but a null backgroundBehindPanel counts as not visible.
+		return activePanelContainers.Any((PanelContainer pc) => pc.type == panelType) && activePanelContainers.First((PanelContainer pc) => pc.type == panelType).panelGameObjectsContainer.backgroundBehindPanel != null;
 	}
 
 	public void ShowOnlyBackgroundForPanel(GameObject gameObject)
 	{
 		ShowPanel(gameObject, string.Empty, Background.Hidden, Panel.Hidden, false, null, null, null, null, null, null, false, false, false, true);
+	}
+
+	/// <summary> Gives the objects of the panel while it is open; false once it is closed. </summary>
+	private bool GetPanelGameObjects(Panel panel, out PanelGameObjectsContainer panelGameObjects)
+	{
+		bool isVisible = IsPanelVisible(panel);
+		panelGameObjects = isVisible ? activePanelContainers.First((PanelContainer pc) => pc.type == panel).panelGameObjectsContainer : default(PanelGameObjectsContainer);
+		return isVisible;
+	}
+
+	/// <summary> Reports true while it waits for the time limit and false when the time is up. </summary>
+	private IEnumerator WaitRoutine(UnityAction<bool> onWaiting, float waitTimeLimit)
+	{
+		onWaiting(true);
+		yield return new WaitForSeconds(waitTimeLimit);
+		onWaiting(false);
+	}
+
+	/// <summary> The text of the title that ShowPanel wrote into the panel's background, or empty. </summary>
+	private string GetCurrentTextInTitle(GameObject panelBackground)
+	{
+		Transform title = panelBackground != null ? panelBackground.transform.Find(TITLE_GAMEOBJECT_PATH) : null;
+		return title != null ? title.GetComponent<TextMeshProUGUI>().text : string.Empty;
+	}
+
+	/// <summary> A full-screen loading panel (scene loading, waiting for the server) is on screen. </summary>
+	private bool IsAnyColossalPanelInLoading()
+	{
+		return IsPanelVisible(Panel.SceneLoading) || IsPanelVisible(Panel.WaitingForServerResponse);
+	}
+
+	/// <summary> The panel was asked for but is not on screen yet, e.g. while it waits for others to close. </summary>
+	private bool IsPanelInLoading(Panel panelType)
+	{
+		return !IsPanelVisible(panelType);
 	}
 }

@@ -18,13 +18,16 @@ public partial class PanelManager : Singleton<PanelManager> {
     /// topmost panel is dimmed and lower backdrops do not stack their darkness.
     /// </summary>
     void UpdateBackgroundsForPanel() {
-        foreach (PanelContainer panelContainer in A) {
+        foreach (PanelContainer panelContainer in activePanelContainers) {
             if (panelContainer.panelGameObjectsContainer.backgroundBehindPanel != null) {
                 panelContainer.panelGameObjectsContainer.backgroundBehindPanel
-                    .SetActive(panelContainer.type == A.Last().type);
+                    .SetActive(panelContainer.type == activePanelContainers.Last().type);
             }
         }
     }
+
+    /// <summary> Closes the panel with its backgrounds, as the close button of its background asks. </summary>
+    void RemovePanelAndItsBackground(Panel panelToRemove) => TryToClosePanel(panelToRemove);
     #endregion Close panels and background
 
     #region Panels setup
@@ -67,9 +70,9 @@ public partial class PanelManager : Singleton<PanelManager> {
     /// <param name="hasPlaceBehindTitleBarForPulseNotLoopObject"> If background is special, then it has possibility to choose, which has space for special objects behind title section. </param>
     public void ShowPanel(GameObject parent, string titleTranslatedJson, Background backgroundPanel, Panel panelToShow, bool hasSlideAnimation, Direction? animationDirection, UnityAction<GameObject> beforeShowingPanelAction = null, UnityAction<GameObject> refreshPanelAction = null, UnityAction<GameObject> refreshInformationInPanelAction = null, UnityAction showingPanelAnimationEndedAction = null, UnityAction onClosePanelAction = null, bool alphaCanvasGroupIsLow = false, bool hasPlaceBehindTitleBarForPulseNotLoopObject = false, bool showsWhenNoOtherPanelIsVisible = false, bool trackingPanelWasShown = true) {
         #region Setup
-        // An empty lookup means the manager has not set up yet, so Start runs here before B is
+        // An empty lookup means the manager has not set up yet, so Start runs here before panelToGameObjectName is
         // read for the resource name.
-        if (B.Count == 0)
+        if (panelToGameObjectName.Count == 0)
             Start();
 
         // The call is deferred to a coroutine with the same arguments, and nothing is created now
@@ -84,7 +87,7 @@ public partial class PanelManager : Singleton<PanelManager> {
 
             GameObject panelBackground = backgroundPanel != Background.SimpleTransparent ? (GameObject)Instantiate(Resources.Load($"Panels/Background/{backgroundPanel}"), parent.transform) : null;
             Transform title = null;
-            if (panelBackground != null) title = panelBackground.transform.Find(AB);
+            if (panelBackground != null) title = panelBackground.transform.Find(TITLE_BACKGROUND_GAMEOBJECT_PATH);
 
             bool isTitleGiven = !string.IsNullOrEmpty(titleTranslatedJson);
             if (isTitleGiven) {
@@ -112,12 +115,12 @@ public partial class PanelManager : Singleton<PanelManager> {
             // Panel.Hidden creates no panel object, so panel stays null; beforeShowingPanelAction
             // receives null and alphaCanvasGroupIsLow must not be set for it, since AddComponent
             // is then called on null.
-            GameObject panel = panelToShow != Panel.Hidden ? (GameObject)Instantiate(Resources.Load($"Panels/{B[panelToShow]}"), parent.transform) : null;
+            GameObject panel = panelToShow != Panel.Hidden ? (GameObject)Instantiate(Resources.Load($"Panels/{panelToGameObjectName[panelToShow]}"), parent.transform) : null;
 
             // An existing container of the same type is reused, so its type, objects and actions
             // are overwritten below rather than duplicated.
-            PanelContainer panelContainerOpenedPanel = A.Any(panelContainer => panelContainer.type == panelToShow) ? 
-                A.First(panelContainer => panelContainer.type == panelToShow) : new PanelContainer();
+            PanelContainer panelContainerOpenedPanel = activePanelContainers.Any(panelContainer => panelContainer.type == panelToShow) ? 
+                activePanelContainers.First(panelContainer => panelContainer.type == panelToShow) : new PanelContainer();
             panelContainerOpenedPanel.type = panelToShow;
             panelContainerOpenedPanel.panelGameObjectsContainer.backgroundBehindPanel = backgroundBehindPanel;
             panelContainerOpenedPanel.panelGameObjectsContainer.panelBackground = panelBackground;
@@ -129,8 +132,8 @@ public partial class PanelManager : Singleton<PanelManager> {
             // Removes the earlier entry of the same type (or nothing, when FirstOrDefault returns
             // null) and re-adds it at the end, so the list keeps one entry per type and the newest
             // panel is always last.
-            A.Remove(A.FirstOrDefault(panelContainer => panelContainer.type == panelContainerOpenedPanel.type));
-            A.Add(panelContainerOpenedPanel);
+            activePanelContainers.Remove(activePanelContainers.FirstOrDefault(panelContainer => panelContainer.type == panelContainerOpenedPanel.type));
+            activePanelContainers.Add(panelContainerOpenedPanel);
 
             UpdateBackgroundsForPanel();
             #endregion

@@ -20,7 +20,7 @@ public partial class PanelManager : Singleton<PanelManager>
         yield return null;
         if(!fade) {
             // Rescaling happens only when not fading, and is followed by one more frame wait.
-            if (animator != null) animator.transform.localScale = new Vector3(1192, 1345, 95);
+            if (animator != null) animator.transform.localScale = Vector3.one;
             yield return null;
         }
         if (animator != null) animator.SetBool(Constants.ANIM_FADE, false);

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using AnalyticsEvents;
-using DanielLochner.Assets.SimpleScrollSnap;
 using DG.Tweening;
 using I2.Loc;
 using JetBrains.Annotations;

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.Production_line.OfflineIncome;
 using TMPro;
+using Assets.Scripts.Production_line.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
@@ -453,7 +454,7 @@ public class Parking : Singleton<Parking>
                 i--;
             }
             else
-                ParkingDriver.Instance.MoveParkingCar(parkingCar, isMovingAway: true);
+                ParkingDriver.Instance.MoveParkingCar(parkingCar, bTry: true);
         }
 
         appearance.UpdateParkingIsFullLabel();

@@ -1,5 +1,3 @@
-using BrineVo.Packages.StimaEventBus;
-using HCore.Signals.GameSignals.LevelSignals;
 using UnityEngine;
 
 public class ParkingCarData {

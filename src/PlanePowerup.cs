@@ -1,6 +1,5 @@
 using System.Collections;
 using DG.Tweening;
-using Player_Data;
 using UnityEngine;
 
 public class PlanePowerup : DefaultPowerup
@@ -148,14 +147,14 @@ public class PlanePowerup : DefaultPowerup
     
     private void ResetFlip()
     {
-        var renderer = planePart.GetComponent<SpriteRenderer>();
+        var renderer = powerupObject.GetComponent<SpriteRenderer>();
         renderer.flipX = false;
         renderer.flipY = false;
     }
 
     private void FlipHorizontally()
     {
-        var renderer = planePart.GetComponent<SpriteRenderer>();
+        var renderer = powerupObject.GetComponent<SpriteRenderer>();
         renderer.flipX = true;
         renderer.flipY = false;
     }

@@ -426,7 +426,7 @@ public class Player : Singleton <Player>
     public static void AddCrystals(long crystals, AnalyticsEvents.SourceOfCrystalEarnings source)
     {
         SetCrystals(Instance._crystals + crystals);
-        PaymentAnimation.Instance.Show(crystals, Sprites.crystalsSprite);
+        PaymentAnimation.Instance.Show(crystals, Sprites.crystalsSprite, false);
         Achievements.Instance.AddAmountToAchievement(crystals, AchievementType.Crystals);
     }
 

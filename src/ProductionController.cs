@@ -139,7 +139,7 @@ public class ProductionController : Singleton<ProductionController>
         if (data.allStandsWereBuilt)
         {
             ShowQualityControlStand();
-            Congratulations.Instance.ShowPanel(CongratulationsType.ProductionLine,
+            Congratulations.Instance.ShowPanel(CongratulationsType.WholeProductionLine,
             delegate
             {
                 Singleton<Tutorial>.Instance.TryToShow(TutorialStep.WholeProductionLineWasBuilt);

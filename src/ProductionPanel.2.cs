@@ -8,27 +8,27 @@ using UnityEngine.UI;
 
 public partial class ProductionPanel : Singleton<ProductionPanel>
 {
-    public void ShowProductionPanel(bool open)
+    public void ShowProductionPanelTwin(bool open)
     {
         // Arrow marks are refreshed for every car before the panel is shown, so the rows built in
         // the callback see current marks.
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            Singleton<Production>.Instance.SetArrowMark(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
         // The back listener is created only on the first call. Later calls pass the same delegate
         // instance, even if ShowSummaryPanel created it.
         if (BBB == null)
         {
-            BBB = new UnityAction(OnProductionPanelBack);
+            BBB = new UnityAction(HideProductionTutorial);
         }
         // The last argument repeats the open flag. ListProductionCar fills the panel once it is
         // created.
-        Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Authorization", Background.Hidden, Panel.Production, open, Direction.Left,
-            ListProductionCar, CarDetails, null, null, BBB, false, true, true, open);
+        Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Authorization", Background.Hidden, Panel.AllCars, open, Direction.Left,
+            ListProductionCar, bgo, null, null, BBB, false, true, true, open);
         // The tutorial step is started as a coroutine on this panel, so it stops if this object is
         // disabled or destroyed.
-        base.StartCoroutine(Singleton<Tutorial>.Instance.ShowWithDelay(TutorialStep.Production));
+        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     private void DisableAnimatorFlag(Animator _animator)
@@ -38,24 +38,24 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private void ShowFreeBonusWindow()
     {
-        Singleton<BonusesPanel>.Instance.ShowWindowAboutFreeBonus("VMPC Init parameters must include an IV");
+        Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("VMPC Init parameters must include an IV");
     }
 
     public void ShowSummaryPanel(bool open)
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            Singleton<Production>.Instance.SetArrowMark(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
         // This shares the same back-listener field as ShowProductionPanel. Whichever method runs
         // first decides which back handler both panels use.
         if (BBB == null)
         {
-            BBB = new UnityAction(OnSummaryPanelBack);
+            BBB = new UnityAction(HideSummaryTutorial);
         }
-        Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Griffin", Background.Hidden, Panel.Summary, open, Direction.Right,
-            SummaryContainer, SummaryScrollRect, null, null, BBB, true, true, true, open);
-        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Summary));
+        Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Griffin", Background.Hidden, Panel.AllCars, open, Direction.Right,
+            SummaryContainer, SummaryContainer, null, null, BBB, true, true, true, open);
+        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     private static void HideProductionTutorial()
@@ -69,11 +69,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "E87579C11079F43DD824993C2CEE5ED3", Background.Large, Panel.UpgradesOfCar, true, null,
             delegate (GameObject UpgradePanel)
             {
-                base.StartCoroutine(StartPanelLoading(UpgradePanel, Panel.UpgradesOfCar));
+                base.StartCoroutine(Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.UpgradesOfCar, 0f));
                 Transform transform = UpgradePanel.transform.Find("EA82E24EA8FDFFD4F29E68124DCE965DA7557904B535AF6AB350404C3567EBF34B86325B9AFDB15DBF89DF7949C8147E0177CB38DBD227AA95236BC16406F5300D37B74484A87DE0984C979E0622E80D2F252F9E99606DC2E014BEC9914225CF925B37E91D24E11BF45F4C4C64FC87A2FC9C5B20C1CDFFB63F672");
                 transform.GetComponent<Button>().onClick.AddListener(delegate
                 {
-                    this.ShowUpgradesOfCarPanel(_car);
+                    this.ShowCarDetailsPanel(_car);
                 });
                 GameObject gameObject = transform.Find("806E550AD68DA6EFE3D54B668910AF1ADC40B53296DBFEB09F8CE5E6294752D62591EC1F20D8355CB0E82378B0E918915586B7AE07FBB66DD5449F3DD2B85E4D").gameObject;
                 foreach (CarInformation car in Singleton<Production>.Instance.cars)
@@ -91,9 +91,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private void ListProductionCar(GameObject productionPanel)
     {
-        productionPanel.transform.Find("legacy PRF not a valid algorithm").GetComponent<Button>().onClick.AddListener(OnUpgradesButtonClick);
+        productionPanel.transform.Find("legacy PRF not a valid algorithm").GetComponent<Button>().onClick.AddListener(OpenBonusesPanel);
         GameObject carsContainer = productionPanel.transform.Find(", ").gameObject;
-        base.StartCoroutine(Singleton<PanelManager>.Instance.SetScrollRect(Panel.Achievements, productionPanel.transform.Find("RC5-32").GetComponent<ScrollRect>(), true, true));
+        base.StartCoroutine(Singleton<PanelManager>.Instance.SetScrollRect(Panel.AllCars, productionPanel.transform.Find("RC5-32").GetComponent<ScrollRect>(), true, true));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
             // This uses the same index-equals-id rule as the upgrades panel.
@@ -103,14 +103,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private static void HideSummaryTutorial()
     {
-        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Summary);
+        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production);
     }
 
     private void SummaryContainer(GameObject summaryPanel)
     {
-        summaryPanel.transform.Find("SHA3-512").GetComponent<Button>().onClick.AddListener(OnSummaryUpgradesButtonClick);
+        summaryPanel.transform.Find("SHA3-512").GetComponent<Button>().onClick.AddListener(OpenTechnologiesPanel);
         GameObject carsContainer = summaryPanel.transform.Find("bad_record_mac").gameObject;
-        base.StartCoroutine(Singleton<PanelManager>.Instance.SetScrollRect(Panel.Summary, summaryPanel.transform.Find("7CBBBCF9441CFAB76E1890E46884EAE321F70C0BCB4981527897504BEC3E36A62BCDFA2304976540F6450085F2DAE145C22553B465763689180EA2571867423E").GetComponent<ScrollRect>(), true, true));
+        base.StartCoroutine(Singleton<PanelManager>.Instance.SetScrollRect(Panel.AllCars, summaryPanel.transform.Find("7CBBBCF9441CFAB76E1890E46884EAE321F70C0BCB4981527897504BEC3E36A62BCDFA2304976540F6450085F2DAE145C22553B465763689180EA2571867423E").GetComponent<ScrollRect>(), true, true));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
             // Summary rows also rely on the child index matching car.id.
@@ -150,7 +150,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         float num2 = 1529f;
         // Development time is the car's base time times 1355 times the lab-time upgrade factor.
         // For example, a base time of 2 with a factor of 1 gives 2710.
-        float num3 = Singleton<Production>.Instance.timeOfDevelopment[_car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.LabTime, false, false);
+        float num3 = Singleton<Production>.Instance.timeOfDevelopment[_car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
         // When the testing singleton exists and asks for shorter times, this fixed value replaces
         // the computed time. It is used both for the label and for the progress coroutine.
         if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
@@ -161,7 +161,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         // 10 with a factor of 1 gives 15290. Convert.ToInt64 rounds a fractional product to the
         // nearest whole number, with ties going to even. It throws OverflowException when the
         // product is beyond the range of long.
-        long val = Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[_car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.LabCost, false, false));
+        long val = Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[_car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, false, false));
         GameObject gameObject = _row.transform.Find("\\n").gameObject;
         GameObject gameObject2 = _row.transform.Find("Perk").gameObject;
         GameObject obj = _row.transform.Find(" for invitation ").gameObject;
@@ -169,7 +169,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         // Each row holds four prefab sections, one per state. Every branch destroys the three
         // sections that don't match the car's status, so only one stays visible. The branches must
         // keep referring to the same four Find results.
-        if (_car.carStatus == CarStatus.Locked)
+        if (_car.carStatus == CarStatus.TooLowPrestige)
         {
             UnityEngine.Object.Destroy(gameObject2);
             UnityEngine.Object.Destroy(obj);
@@ -200,14 +200,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Button component2 = gameObject2.transform.Find("Clifford").GetComponent<Button>();
             component2.onClick.AddListener(delegate
             {
-                Singleton<Production>.Instance.DevelopTheCar(_car);
+                Singleton<Production>.Instance.StartDevelopment(_car.id, num3, val);
             });
             // The pay button is added at runtime to the button that starts development. Its price
             // is the same value shown in the label above.
             PayButton payButton = component2.gameObject.AddComponent<PayButton>();
             payButton.SetTypeAndPrice(PayButtonType.Crystals, val);
         }
-        else if (_car.carStatus == CarStatus.InDevelopment)
+        else if (_car.carStatus == CarStatus.DevelopmentInProgress)
         {
             UnityEngine.Object.Destroy(gameObject);
             UnityEngine.Object.Destroy(gameObject2);
@@ -217,13 +217,13 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Button button = obj.transform.Find(BB).GetComponent<Button>();
             button.onClick.AddListener(delegate
             {
-                Singleton<Production>.Instance.SpeedUpCarDevelopment(_car);
+                Singleton<Production>.Instance.EndDevelopment(_car.id);
             });
             button.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Retry") + "identifier" + Sprites.advertisementSprite;
             // The coroutine is started on this panel, not on the row. It receives the computed
             // time and the stored end of development to drive the slider and the remaining-time
             // text.
-            StartCoroutine(UpdateDevelopment(num3, Singleton<Production>.Instance.endOfDevelopment[_car.id], component3, component4));
+            StartCoroutine(UpdateImprovement(num3, Singleton<Production>.Instance.endOfDevelopment[_car.id], component3, component4));
         }
         else
         {
@@ -232,7 +232,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             UnityEngine.Object.Destroy(obj);
             // The last branch covers every status not tested above. This means built cars, as well
             // as any status added later.
-            obj2.transform.Find("()I").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarRank(_car.id);
+            obj2.transform.Find("()I").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(_car.id);
             GameObject gameObject3 = obj2.transform.Find("Speed").gameObject;
             gameObject3.transform.Find("brainpoolP").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("HTTPConnection") + "KeepAliveTimeout" + Singleton<Production>.Instance.GetHumanizedCarType(_car);
             TextMeshProUGUI priceText = obj2.transform.Find("zh-SG").GetComponent<TextMeshProUGUI>();
@@ -242,16 +242,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             priceParts[1] = LocalizationManager.GetTextTranslation("Failed to send Abort request!");
             priceParts[0] = "yyyyMMddHHmmss.";
             // The build amount replaces the text set on the line above.
-            priceParts[0] = DisplayedAmount.GetDisplayedAmount(_car.Build());
+            priceParts[0] = DisplayedAmount.GetDisplayedAmount(_car.GetPriceOfMaterials());
             priceParts[4] = "Retry";
             priceParts[7] = DisplayedAmount.GetDisplayedAmount(_car.MinPrice());
             priceParts[2] = Sprites.moneySprite;
             priceText.text = string.Concat(priceParts);
             obj2.transform.Find("Lojalność").GetComponent<Button>().onClick.AddListener(delegate
             {
-                Singleton<Production>.Instance.BuildCarProduction(_car);
+                Singleton<Production>.Instance.SetCurrentlyManufacturedCar(_car);
                 // The notification always reports one produced car per click.
-                Singleton<PanelManager>.Instance.ShowNotificationAboutAmountOfProducedCars(1);
+                Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.AllCars);
             });
             Button component5 = obj2.transform.Find("Samuel").GetComponent<Button>();
             // Only the car that is currently being manufactured keeps one of the two alternative
@@ -270,12 +270,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 component5.transform.Find("Sullivan").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("InputField");
                 component5.onClick.AddListener(delegate
                 {
-                    Singleton<PanelManager>.Instance.ShowFitCarPanel(_car);
+                    ShowCarDetailsPanel(_car);
                 });
             }
             // This runs after the per-row buttons are set up, and it is passed the same section
             // that stays in the row.
-            InformationAboutCarBought(_car.id, obj2);
+            StartBuiltCarAnimation(_car.id, obj2);
         }
     }
 
@@ -285,19 +285,19 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         float num2 = 181f;
         // This mirrors the production row, but with 18 as the multiplier and both upgrade flags
         // set to true. For example, a base time of 2 with a factor of 1 gives 36.
-        float num3 = Singleton<Production>.Instance.timeOfDevelopment[_car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.LabTime, true, true);
+        float num3 = Singleton<Production>.Instance.timeOfDevelopment[_car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, true, true);
         if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
         {
             num3 = 443f;
         }
         // The cost multiplier here is 181. For example, a price of 10 with a factor of 1 gives
         // 1810. The same rounding and overflow rules apply as in the production row.
-        long val = Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[_car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.LabCost, true, true));
+        long val = Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[_car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, true, true));
         GameObject gameObject = _row.transform.Find("Burns").gameObject;
         GameObject gameObject2 = _row.transform.Find("Can't have a negative input length!").gameObject;
         GameObject obj = _row.transform.Find("Connecting state ShowWaitingRoomUI: room pcount:").gameObject;
         GameObject obj2 = _row.transform.Find("Exactly one of the field elements is null").gameObject;
-        if (_car.carStatus == CarStatus.Locked)
+        if (_car.carStatus == CarStatus.TooLowPrestige)
         {
             UnityEngine.Object.Destroy(gameObject2);
             UnityEngine.Object.Destroy(obj);
@@ -324,14 +324,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Button component2 = gameObject2.transform.Find("Accept").GetComponent<Button>();
             component2.onClick.AddListener(delegate
             {
-                Singleton<Production>.Instance.DevelopTheCar(_car);
+                Singleton<Production>.Instance.StartDevelopment(_car.id, num3, val);
             });
             PayButton payButton = component2.gameObject.AddComponent<PayButton>();
             // On the summary row the price is charged as money, while the production row charges
             // crystals.
             payButton.SetTypeAndPrice(PayButtonType.Money, val);
         }
-        else if (_car.carStatus == CarStatus.InDevelopment)
+        else if (_car.carStatus == CarStatus.DevelopmentInProgress)
         {
             UnityEngine.Object.Destroy(gameObject);
             UnityEngine.Object.Destroy(gameObject2);
@@ -341,17 +341,17 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Button button = obj.transform.Find(BB).GetComponent<Button>();
             button.onClick.AddListener(delegate
             {
-                Singleton<Production>.Instance.SpeedUpCarDevelopment(_car);
+                Singleton<Production>.Instance.EndDevelopment(_car.id);
             });
             button.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("2.5.29.18") + ", " + Sprites.advertisementSprite;
-            StartCoroutine(UpdateDevelopment(num3, Singleton<Production>.Instance.endOfDevelopment[_car.id], component3, component4));
+            StartCoroutine(UpdateImprovement(num3, Singleton<Production>.Instance.endOfDevelopment[_car.id], component3, component4));
         }
         else
         {
             UnityEngine.Object.Destroy(gameObject);
             UnityEngine.Object.Destroy(gameObject2);
             UnityEngine.Object.Destroy(obj);
-            obj2.transform.Find("4").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarRank(_car.id);
+            obj2.transform.Find("4").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(_car.id);
             GameObject gameObject3 = obj2.transform.Find("Division by zero error").gameObject;
             gameObject3.transform.Find("Cookie saving and loading disabled!").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("VideoManager#CaptureStateCallback") + "underground" + Singleton<Production>.Instance.GetHumanizedCarType(_car);
             TextMeshProUGUI priceText = obj2.transform.Find("Miguel").GetComponent<TextMeshProUGUI>();
@@ -371,13 +371,13 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             priceParts[0] = "/companies/";
             priceParts[7] = DisplayedAmount.GetDisplayedAmount(_car.MinPrice());
             priceParts[7] = "04015D4860D088DDB3496B0C6064756260441CDE4AF1771D4DB01FFE5B34E59703DC255A868A1180515603AEAB60794E54BB7996A70061B1CFAB6BE5F32BBFA78324ED106A7636B9C5A7BD198D0158AA4F5488D08F38514F1FDF4B4F40D2181B3681C364BA0273C706";
-            priceParts[0] = DisplayedAmount.GetDisplayedAmount(_car.Build());
+            priceParts[0] = DisplayedAmount.GetDisplayedAmount(_car.GetPriceOfMaterials());
             priceParts[1] = Sprites.moneySprite;
             priceText.text = string.Concat(priceParts);
             obj2.transform.Find("error decoding signature bytes.").GetComponent<Button>().onClick.AddListener(delegate
             {
-                Singleton<Production>.Instance.BuildCarProduction(_car);
-                Singleton<PanelManager>.Instance.ShowNotificationAboutAmountOfProducedCars(1);
+                Singleton<Production>.Instance.SetCurrentlyManufacturedCar(_car);
+                Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.AllCars);
             });
             Button component5 = obj2.transform.Find("unsupported coordinate system").GetComponent<Button>();
             if (Singleton<Production>.Instance.currentlyManufacturedCar == _car)
@@ -395,21 +395,21 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 component5.transform.Find("Keep-Alive").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("logSignUp");
                 component5.onClick.AddListener(delegate
                 {
-                    Singleton<PanelManager>.Instance.ShowFitCarPanel(_car);
+                    ShowCarDetailsPanel(_car);
                 });
             }
-            InformationAboutCarBought(_car.id, obj2);
+            StartBuiltCarAnimation(_car.id, obj2);
         }
     }
 
     private static void HideBuiltLabTutorial()
     {
-        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.BuiltLab);
+        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production);
     }
 
     private void ShowFreeBonusReceivedWindow()
     {
-        Singleton<BonusesPanel>.Instance.ShowWindowAboutFreeBonus("Receive. forceReadRawContentLength: '{0:N0}', readPayloadData: '{1:N0}'");
+        Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("Receive. forceReadRawContentLength: '{0:N0}', readPayloadData: '{1:N0}'");
     }
 
     private void StartBuiltCarAnimation(int _id, GameObject _builtCar)

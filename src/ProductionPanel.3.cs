@@ -31,7 +31,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         if (B.Contains(tempKey))
         {
             B.Remove(tempKey);
-            PulseDescription(desc.GetComponent<Animator>());
+            StartPulseAnimation(desc.GetComponent<Animator>());
         }
 
         Button myButton = carList.transform.Find("\\n").GetComponent<Button>();
@@ -54,11 +54,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 // The key is recorded before the purchase callback, which may rebuild this row and
                 // needs the key already in B.
                 B.Add(tempKey);
-                ButtonFunction(title, price, withCrystals);
+                ButtonFunction();
             });
 
             PayButton myPayButton = myButton.gameObject.AddComponent<PayButton>();
-            myPayButton.SetPrice(withCrystals ? PayButtonType.Money : PayButtonType.Crystals, price);
+            myPayButton.SetTypeAndPrice(withCrystals ? PayButtonType.Money : PayButtonType.Crystals, price);
         }
     }
 
@@ -75,18 +75,18 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         // later openings too.
         if (BBB == null)
         {
-            BBB = OnProductionPanelShown;
+            BBB = HideDiscussionTutorial;
         }
-        PanelManager.Instance.ShowPanel(gameObject, "SHA-384withRSA", Background.Hidden, Panel.Production, simpleBackground, Direction.Left, PopulateProductionPanel, HideProductionPanel, null, null, BBB, true, true, true, simpleBackground);
-        StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.LinijkaWyjasnijka1));
+        PanelManager.Instance.ShowPanel(gameObject, "SHA-384withRSA", Background.Hidden, Panel.AllCars, simpleBackground, Direction.Left, PopulateIncomePanel, HideProductionPanel, null, null, BBB, true, true, true, simpleBackground);
+        StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     private static void HideCarsTutorial()
     {
-        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.LinijkaWyjasnijka2);
+        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production);
     }
 
-    private void StopPulseAnimation(Animator animator)
+    private void StopPulseAnimationTwin(Animator animator)
     {
         animator.SetBool(AB, false);
     }
@@ -126,12 +126,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             myButton.onClick.AddListener(() =>
             {
                 B.Add(tempKey);
-                ButtonFunction(title, price, withCrystals);
+                ButtonFunction();
             });
 
             PayButton myPayButton = myButton.gameObject.AddComponent<PayButton>();
             // The PayButton is always priced in money, even when the row is paid in crystals.
-            myPayButton.SetPrice(PayButtonType.Money, price);
+            myPayButton.SetTypeAndPrice(PayButtonType.Money, price);
         }
     }
 
@@ -140,12 +140,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         panel.transform.Find("poziom").GetComponent<Button>().onClick.AddListener(() => OpenSpeedBonus());
 
         GameObject productionList = panel.transform.Find(": ").gameObject;
-        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.ProductionSpeedLevel, panel.transform.Find("Panels/Testing buttons/").GetComponent<ScrollRect>(), true, false));
+        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.AllCars, panel.transform.Find("Panels/Testing buttons/").GetComponent<ScrollRect>(), true, false));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
             // Rows are matched to cars by child index, so the list's children must be ordered by
             // car id and be at least as many as the cars.
-            SetUpSpeedField(car, productionList.transform.GetChild(car.id).gameObject);
+            SetUpCarField(car, productionList.transform.GetChild(car.id).gameObject);
         }
     }
 
@@ -167,10 +167,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         panel.transform.Find("API").GetComponent<Button>().onClick.AddListener(() => OpenPriceBonus());
 
         GameObject multiplierList = panel.transform.Find("version=").gameObject;
-        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.ProfitMultiplier, panel.transform.Find("modulus").GetComponent<ScrollRect>(), true, true));
+        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.AllCars, panel.transform.Find("modulus").GetComponent<ScrollRect>(), true, true));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            SetUpPriceField(car, multiplierList.transform.GetChild(car.id).gameObject);
+            SetUpCarField(car, multiplierList.transform.GetChild(car.id).gameObject);
         }
     }
 
@@ -179,33 +179,33 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         panel.transform.Find("60dcd2104c4cbc0be6eeefc2bdd610739ec34e317f9b33046c9e4788").GetComponent<Button>().onClick.AddListener(() => OpenTechnologiesPanel());
 
         GameObject priceList = panel.transform.Find("OnReconnecting").gameObject;
-        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.ProductionPriceLevel, panel.transform.Find("\\f").GetComponent<ScrollRect>(), true, true));
+        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.AllCars, panel.transform.Find("\\f").GetComponent<ScrollRect>(), true, true));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            SetUpIncomeField(car, priceList.transform.GetChild(car.id).gameObject);
+            SetUpCarField(car, priceList.transform.GetChild(car.id).gameObject);
         }
     }
 
     private void PopulateOfflineIncomePanel(GameObject panel)
     {
-        panel.transform.Find("Got ").GetComponent<Button>().onClick.AddListener(() => OpenIncomeBonus());
+        panel.transform.Find("Got ").GetComponent<Button>().onClick.AddListener(() => OpenPriceBonus());
 
         GameObject incomeList = panel.transform.Find(" ").gameObject;
         StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.OfflineIncome, panel.transform.Find("HTTPResponse").GetComponent<ScrollRect>(), false, true));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            SetUpSpeedField(car, incomeList.transform.GetChild(car.id).gameObject);
+            SetUpCarField(car, incomeList.transform.GetChild(car.id).gameObject);
         }
     }
 
     private void ShowCarPanel(CarInformation car, bool simpleBackground = true)
     {
-        PanelManager.Instance.ShowPanel(gameObject, "D35E472036BC4FB7E13C785ED201E065F98FCFA6F6F40DEF4F92B9EC7893EC28FCD412B1F1B32E27", Background.Hidden, Panel.CarDetails, false, null, panel => SetUpCarField(car, panel), panel => PlayDiscoveryAnimation(car.id, panel), null, null, null, false, false, false, simpleBackground);
+        PanelManager.Instance.ShowPanel(gameObject, "D35E472036BC4FB7E13C785ED201E065F98FCFA6F6F40DEF4F92B9EC7893EC28FCD412B1F1B32E27", Background.Hidden, Panel.UpgradesOfCar, false, null, panel => SetUpCarField(car, panel), panel => PlayDiscoveryAnimation(car.id, panel), null, null, null, false, false, false, simpleBackground);
     }
 
     private void OpenSpeedBonus()
     {
-        Singleton<BonusesPanel>.Instance.ShowBonus("exponent");
+        Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("exponent");
     }
 
     private void HideCarsPanel(GameObject panel)
@@ -213,8 +213,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         // Stops the timer coroutines started for this panel's rows before it is hidden, so none
         // keep writing to destroyed UI.
         StopAllCoroutines();
-        PanelManager.Instance.HidePanel(Panel.ProductionLines);
-        ShowSpeedPanel(false);
+        PanelManager.Instance.HidePanel(Panel.AllCars);
+        ShowCarsPanel(false);
     }
 
     private IEnumerator FastForwardDevelopment(float priceOfCar, System.DateTime endTime, Slider timeLeftSlider, TextMeshProUGUI timeText)
@@ -231,7 +231,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
         // Remaining seconds come from Timebank's clock, so the countdown follows the game's own
         // notion of now rather than the device clock.
-        timeLeft = (float)endTime.Subtract(Singleton<Timebank>.Instance.NowTime()).TotalSeconds;
+        timeLeft = (float)endTime.Subtract(Player.DateTimeUtcNow()).TotalSeconds;
 
         float timeScale = 1;
         // The fast phase keeps running while the scaled position stays at or above 0.8; once it
@@ -247,7 +247,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 // Blends the real-time wait between 0.1 (speed 1/10) and 1. Example: scale 0.9
                 // gives 0.1 * 0.1 + 0.9 = 0.91 seconds of waiting.
                 timeScale = ((normalSpeed / tenTimesSpeed) * (1f - timeScale) + timeScale);
-                ShowTimeLeft(timeLeft, endTime, timeLeftSlider, timeText);
+                UpdateImprovement(timeLeft, endTime, timeLeftSlider, timeText);
                 yield return new WaitForSecondsRealtime(timeScale);
 
                 // Each fast step removes ten seconds from the shown time, whatever the wait was,
@@ -261,7 +261,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 // loop ends through the break.
                 while (timeLeft > 0)
                 {
-                    ShowTimeLeft(timeLeft, endTime, timeLeftSlider, timeText);
+                    UpdateImprovement(timeLeft, endTime, timeLeftSlider, timeText);
                     yield return new WaitForSecondsRealtime(normalSpeed);
 
                     timeLeft = timeLeft - timeScale;
@@ -275,18 +275,18 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     {
         // Same as for the cars panel: running countdowns are stopped before the panel goes away.
         StopAllCoroutines();
-        PanelManager.Instance.HidePanel(Panel.ProductionCar);
-        ShowIncomePanel(false);
+        PanelManager.Instance.HidePanel(Panel.AllCars);
+        ShowProductionPanel(false);
     }
 
     private static void HideDiscussionTutorial()
     {
-        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.StronaDyskusji3);
+        Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production);
     }
 
     private void OpenPriceBonus()
     {
-        Singleton<BonusesPanel>.Instance.ShowBonus("ServerSentEventsTransport");
+        Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("ServerSentEventsTransport");
     }
 
     private void SetUpCarField(CarInformation car, GameObject field)
@@ -296,7 +296,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
         // Development time is scaled by 564 and by the FreeCarsTime upgrade; the testing switch
         // below replaces it with a fixed 174 seconds.
-        float timeForQuest = Singleton<Production>.Instance.timeOfDevelopment[car.id] * questInitGapMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.FreeCarsTime, false, false);
+        float timeForQuest = Singleton<Production>.Instance.timeOfDevelopment[car.id] * questInitGapMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
         if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
         {
             timeForQuest = 174f;
@@ -304,7 +304,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
         // Price is rounded by Convert.ToInt64 (to nearest, ties to even) after the 884 multiplier
         // and the upgrade value.
-        long priceOfQuest = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[car.id] * questGapMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgradeValue(QuickUpgradeType.WyborWystawyRequirement, true, true));
+        long priceOfQuest = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[car.id] * questGapMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, true, true));
 
         GameObject releasePool = field.transform.Find("Release pool").gameObject;
         GameObject buyField = field.transform.Find("secp256r1").gameObject;
@@ -313,7 +313,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
         // One prefab holds all four status views; every branch destroys the three that do not
         // apply, so the field shows exactly one.
-        if (car.carStatus == CarStatus.Locked)
+        if (car.carStatus == CarStatus.TooLowPrestige)
         {
             Destroy(buyField);
             Destroy(secTimeRequired);
@@ -328,16 +328,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Destroy(secTimeRequired);
             Destroy(qcAnim);
 
-            buyField.transform.Find("kick").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("2866537B676752636A68F56554E12640276B649EF7526267") + " init - " + DisplayedLeftTime.GetDisplayedLeftTime(timeForQuest);
+            buyField.transform.Find("kick").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("2866537B676752636A68F56554E12640276B649EF7526267") + " init - " + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(timeForQuest);
             buyField.transform.Find("French").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(priceOfQuest) + Sprites.moneySprite;
 
             Button submitNow = buyField.transform.Find("Zarobek za 6h").GetComponent<Button>();
-            submitNow.onClick.AddListener(() => PayForQuest(car, priceOfQuest));
+            submitNow.onClick.AddListener(() => Singleton<Production>.Instance.StartDevelopment(car.id, timeForQuest, priceOfQuest));
 
             PayButton myPayButton = submitNow.gameObject.AddComponent<PayButton>();
-            myPayButton.SetPrice(PayButtonType.Money, priceOfQuest);
+            myPayButton.SetTypeAndPrice(PayButtonType.Money, priceOfQuest);
         }
-        else if (car.carStatus == CarStatus.Developing)
+        else if (car.carStatus == CarStatus.DevelopmentInProgress)
         {
             Destroy(releasePool);
             Destroy(buyField);
@@ -347,12 +347,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             TextMeshProUGUI timeText = secTimeRequired.transform.Find("2.1").GetComponent<TextMeshProUGUI>();
 
             Button seeAd = secTimeRequired.transform.Find(BB).GetComponent<Button>();
-            seeAd.onClick.AddListener(() => ShowAdToMakeCarQuestProgress(car));
+            seeAd.onClick.AddListener(() => ShowCarPanel(car));
             seeAd.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("0713612DCDDCB40AAB946BDA29CA91F73AF958AFD9") + "Frame/In progress" + Sprites.advertisementSprite;
 
             // The slider is driven from endOfDevelopment for this car, with timeForQuest as the
             // full span.
-            StartCoroutine(ShowAdTimer(timeForQuest, Singleton<Production>.Instance.endOfDevelopment[car.id], timeLeftSlider, timeText));
+            StartCoroutine(UpdateImprovement(timeForQuest, Singleton<Production>.Instance.endOfDevelopment[car.id], timeLeftSlider, timeText));
         }
         else
         {
@@ -360,24 +360,24 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Destroy(buyField);
             Destroy(secTimeRequired);
 
-            qcAnim.transform.Find(")").GetComponent<Image>().sprite = Singleton<Production>.Instance.CarSprite(car.id);
+            qcAnim.transform.Find(")").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(car.id);
             GameObject qcBubble = qcAnim.transform.Find("NotificationHelper.Scheduled").gameObject;
-            qcBubble.transform.Find("\\n").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Sprites/Flags ") + " " + Singleton<Production>.Instance.GetCarName(car);
+            qcBubble.transform.Find("\\n").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Sprites/Flags ") + " " + Singleton<Production>.Instance.GetHumanizedCarType(car);
 
-            // Collects feature values except IncreasedPower; the list is filled but not read
+            // Collects feature values except Taps; the list is filled but not read
             // further in this method.
             List<int> carMultiList = new List<int>();
             foreach (KeyValuePair<CarParams, int> pair in car.features)
             {
-                if (pair.Key != CarParams.IncreasedPower)
+                if (pair.Key != CarParams.Taps)
                 {
                     carMultiList.Add(pair.Value);
                 }
             }
 
             TextMeshProUGUI profitPerSecText = qcAnim.transform.Find("DESEDEMAC").GetComponent<TextMeshProUGUI>();
-            profitPerSecText.text = LocalizationManager.GetTextTranslation("()V") + "3DF91610A83441CAEA9863BC2DED5D5AA8253AA10A2EF1C98B9AC8B57F1117A72BF2C7B9E7C1AC4D77FC94CADC083E67984050B75EBAE5DD2809BD638016F723" + DisplayedAmount.GetDisplayedAmount(car.GetBaseIncomePerSec()) + "rm" + DisplayedAmount.GetDisplayedAmount(car.GetIncomePerSec()) + Sprites.moneySprite;
-            qcAnim.transform.Find("y").GetComponent<Button>().onClick.AddListener(() => PayAndResetPrestige(car));
+            profitPerSecText.text = LocalizationManager.GetTextTranslation("()V") + "3DF91610A83441CAEA9863BC2DED5D5AA8253AA10A2EF1C98B9AC8B57F1117A72BF2C7B9E7C1AC4D77FC94CADC083E67984050B75EBAE5DD2809BD638016F723" + DisplayedAmount.GetDisplayedAmount(car.MinPrice()) + "rm" + DisplayedAmount.GetDisplayedAmount(car.MaxPrice()) + Sprites.moneySprite;
+            qcAnim.transform.Find("y").GetComponent<Button>().onClick.AddListener(() => ShowCarPanel(car));
 
             Button sendButton = qcAnim.transform.Find("UserConsent").GetComponent<Button>();
             // The car being manufactured cannot be sent again, so its send button is disabled and
@@ -393,10 +393,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 Destroy(qcAnim.transform.Find("2.5.29.9").gameObject);
                 sendButton.interactable = true;
                 sendButton.transform.Find("Something is fishy. [{0}]").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("PrestigeLevel");
-                sendButton.onClick.AddListener(() => OpenShippingPanel(car));
+                sendButton.onClick.AddListener(() => ShowCarDetailsPanel(car));
             }
 
-            ShowCarFarGame(car.id, qcAnim);
+            PlayDiscoveryAnimation(car.id, qcAnim);
         }
     }
 
@@ -406,26 +406,26 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         // are reflected in the cars list.
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            Singleton<Production>.Instance.CheckFeatureUnlockCondition(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
 
         if (BBB == null)
         {
-            BBB = OnCarsPanelShown;
+            BBB = HideCarsTutorial;
         }
-        PanelManager.Instance.ShowPanel(gameObject, "Poczta ", Background.Large, Panel.ProductionCars, simpleBackground, Direction.Right, PopulateCarsPanel, HideCarsPanel, null, null, BBB, false, false, true, simpleBackground);
-        StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.LinijkaWyjasnijka3));
+        PanelManager.Instance.ShowPanel(gameObject, "Poczta ", Background.Large, Panel.AllCars, simpleBackground, Direction.Right, PopulateCarsPanel, HideCarsPanel, null, null, BBB, false, false, true, simpleBackground);
+        StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     private void PopulateTimePanel(GameObject panel)
     {
-        panel.transform.Find("0289FDFBE4ABE193DF9559ECF07AC0CE78554E2784EB8C1ED1A57A").GetComponent<Button>().onClick.AddListener(() => OpenIncomeBonus());
+        panel.transform.Find("0289FDFBE4ABE193DF9559ECF07AC0CE78554E2784EB8C1ED1A57A").GetComponent<Button>().onClick.AddListener(() => OpenPriceBonus());
 
         GameObject timeList = panel.transform.Find("Czas modernizacji").gameObject;
-        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.ProductionTimeLevel, panel.transform.Find("Only bases 2, 8, 10, or 16 allowed").GetComponent<ScrollRect>(), false, true));
+        StartCoroutine(PanelManager.Instance.SetScrollRect(Panel.AllCars, panel.transform.Find("Only bases 2, 8, 10, or 16 allowed").GetComponent<ScrollRect>(), false, true));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            SetUpPriceField(car, timeList.transform.GetChild(car.id).gameObject);
+            SetUpCarField(car, timeList.transform.GetChild(car.id).gameObject);
         }
     }
 
@@ -463,11 +463,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             myButton.onClick.AddListener(() =>
             {
                 B.Add(tempKey);
-                ButtonFunction(title, price, withCrystals);
+                ButtonFunction();
             });
 
             PayButton myPayButton = myButton.gameObject.AddComponent<PayButton>();
-            myPayButton.SetPrice(withCrystals ? PayButtonType.Crystals : PayButtonType.Money, price);
+            myPayButton.SetTypeAndPrice(withCrystals ? PayButtonType.Crystals : PayButtonType.Money, price);
         }
     }
 

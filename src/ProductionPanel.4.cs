@@ -58,9 +58,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             button.interactable = true;
             return;
         }
-        component2.text = DisplayedAmount.__BB_OBFUSCATOR_ABAAAB(upgradeData.BB) + (upgradeData.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
-        button.onClick.AddListener(new UnityAction(upgradeData.__BB_OBFUSCATOR_ABBAB));
-        button.gameObject.AddComponent<PayButton>().__BB_OBFUSCATOR_BBAB(upgradeData.AB ? PayButtonType.Crystals : PayButtonType.Crystals, upgradeData.BB);
+        component2.text = DisplayedAmount.GetDisplayedAmount(upgradeData.BB) + (upgradeData.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
+        button.onClick.AddListener(new UnityAction(upgradeData.bgx));
+        button.gameObject.AddComponent<PayButton>().SetTypeAndPrice(upgradeData.AB ? PayButtonType.Crystals : PayButtonType.Money, upgradeData.BB);
     }
 
     private void bgo(GameObject panelObject)
@@ -79,17 +79,17 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            Singleton<Production>.Instance.__BB_OBFUSCATOR_ABAABAB(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
         PanelManager instance = Singleton<PanelManager>.Instance;
         GameObject gameObject = base.gameObject;
         string text = "Could not increment, achievement with ID ";
         Background background = Background.Large;
-        Panel panel = Panel.CarUpgrades;
+        Panel panel = Panel.UpgradesOfCar;
         bool flag = animate;
         Direction? direction = Direction.Right;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABABB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BBBBB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -103,27 +103,27 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         // class reuses that same delegate, whichever method set it first.
         if (BBB == null)
         {
-            BBB = new UnityAction(__BB_OBFUSCATOR_AAAAAB);
+            BBB = new UnityAction(HideNewCarHint);
         }
         // The final argument passes animate through a second time, alongside the earlier copy.
         // Both values come from the same parameter.
         instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
         // The tutorial coroutine runs on this panel, so StopAllCoroutines in the close handlers
         // also stops it.
-        base.StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BBBAAB(TutorialStep.UpgradesInCarInfo));
+        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     private void __BB_OBFUSCATOR_AAAAAAB()
     {
-        Singleton<BonusesPanel>.Instance.__BB_OBFUSCATOR_BABBAB("Canvas/Text");
+        Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("Canvas/Text");
     }
 
     private void __BB_OBFUSCATOR_AABAAAB(GameObject panelObject)
     {
         // Stops coroutines first, for the same reason as when closing the car list.
         StopAllCoroutines();
-        Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB(Panel.Hidden);
-        __BB_OBFUSCATOR_ABABBB(true);
+        Singleton<PanelManager>.Instance.TryToClosePanel(Panel.Hidden);
+        ShowAllPlayerCarsPanel(true);
     }
 
     /// <summary>
@@ -139,11 +139,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         GameObject gameObject = base.gameObject;
         string text = "{0}";
         Background background = Background.Hidden;
-        Panel panel = Panel.EngineInformation;
+        Panel panel = Panel.UpgradesOfCar;
         bool flag = animate;
         Direction? direction = Direction.Left;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_BABABB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BBBBB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -155,27 +155,27 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         UnityAction<GameObject> unityAction4 = unityAction2;
         if (BBB == null)
         {
-            BBB = new UnityAction(__BB_OBFUSCATOR_BABBB);
+            BBB = new UnityAction(HideCarsTutorial);
         }
-        instance.__BB_OBFUSCATOR_BBBAB(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
-        base.StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BBBAAB(TutorialStep.EngineInformationPanel));
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     public void __BB_OBFUSCATOR_BBBAB(bool animate)
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBAABB(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
         PanelManager instance = Singleton<PanelManager>.Instance;
         GameObject gameObject = base.gameObject;
         string text = "action";
         Background background = Background.Hidden;
-        Panel panel = Panel.WorkerInformation;
+        Panel panel = Panel.AllWorkers;
         bool flag = animate;
         Direction? direction = Direction.Left;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_BABABB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BAAAAAB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -187,10 +187,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         UnityAction<GameObject> unityAction4 = unityAction2;
         if (BBB == null)
         {
-            BBB = new UnityAction(__BB_OBFUSCATOR_AAABB);
+            BBB = new UnityAction(HideBuiltLabTutorial);
         }
-        instance.__BB_OBFUSCATOR_BBBAB(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
-        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.WorkerInformationPanel));
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     /// <summary>
@@ -206,7 +206,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         GameObject panelObject = gameObject;
         string title = "parameters";
         Background background = Background.Hidden;
-        Panel panel = Panel.CarParameters;
+        Panel panel = Panel.UpgradesOfCar;
         // Unlike the list panels, this one always passes true here, whatever animate says. Animate
         // reaches only the last argument.
         bool flag = true;
@@ -214,9 +214,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         direction = default(Direction?);
         direction = direction;
         UnityAction<GameObject> onShow = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_AAAABB);
-        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_BAAAAB);
+        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.OnReopenUpgradesOfCar);
         bool animateLast = animate;
-        panelManager.__BB_OBFUSCATOR_BBBAB(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, true, true, true, animateLast);
+        panelManager.ShowPanel(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, true, true, true, animateLast);
     }
 
     /// <summary>
@@ -239,17 +239,17 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
-            Singleton<Production>.Instance.__BB_OBFUSCATOR_ABAABAB(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
         PanelManager instance = Singleton<PanelManager>.Instance;
         GameObject gameObject = base.gameObject;
         string text = "x";
         Background background = Background.Hidden;
-        Panel panel = Panel.SelectingWorker;
+        Panel panel = Panel.RecruitmentDepartment;
         bool flag = animate;
         Direction? direction = Direction.Right;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_ABAABB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_BBAAB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -261,10 +261,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         UnityAction<GameObject> unityAction4 = unityAction2;
         if (BBB == null)
         {
-            BBB = new UnityAction(__BB_OBFUSCATOR_BABBB);
+            BBB = new UnityAction(HideCarsTutorial);
         }
-        instance.__BB_OBFUSCATOR_ABBBABB(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
-        base.StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BAAAAB(TutorialStep.SelectingWorker));
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.SelectingWorker));
     }
 
     /// <summary>
@@ -342,10 +342,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Direction? direction;
         direction = default(Direction?);
         direction = direction;
-        UnityAction<GameObject> onShow = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_ABBAB);
-        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_ABBBAB);
+        UnityAction<GameObject> onShow = new UnityAction<GameObject>(carData.SetupPremiumUpgrades);
+        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.OpenCarDetailsPanel);
         bool animateLast = animate;
-        panelManager.__BB_OBFUSCATOR_ABAAAB(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, false, true, false, animateLast);
+        panelManager.ShowPanel(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, false, true, false, animateLast);
     }
 
     /// <summary>
@@ -366,6 +366,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private int ABB = 20;
 
+    // The close action handed to the panels opened from here (set by the first one).
+    private UnityAction BBB;
+
     /// <summary>
     /// Builds the same timer state as the other timer method and must also be started with
     /// StartCoroutine.
@@ -383,16 +386,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private void __BB_OBFUSCATOR_AABBB(GameObject panelObject)
     {
-        panelObject.transform.Find("Aaron").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_BBAABB));
+        panelObject.transform.Find("Aaron").GetComponent<Button>().onClick.AddListener(new UnityAction(OpenTechnologiesPanel));
         GameObject gameObject = panelObject.transform.Find("auth-int").gameObject;
         // The scroll position is handled by PanelManager for the car list as a coroutine, which
         // StopAllCoroutines can cut short.
-        StartCoroutine(Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_AAAABBB(Panel.CarsList, panelObject.transform.Find("max").GetComponent<ScrollRect>(), false, false));
+        StartCoroutine(Singleton<PanelManager>.Instance.SetScrollRect(Panel.AllCars, panelObject.transform.Find("max").GetComponent<ScrollRect>(), false, false));
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
             // The child index equals car.id, so the list's children must be ordered by id with one
             // per car. An id past the last child throws.
-            __BB_OBFUSCATOR_BBABAAB(car, gameObject.transform.GetChild(car.id).gameObject);
+            InformationInCarContainer(car, gameObject.transform.GetChild(car.id).gameObject);
         }
     }
 
@@ -410,38 +413,38 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         {
             Singleton<Production>.Instance.selectedCar = this.A;
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
-            panelObject.transform.Find("1053CDE42C14D696E67687561517533BF3F83345").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("getAppOptions") + "Can't get {0} from Handshake data!" + Singleton<Production>.Instance.__BB_OBFUSCATOR_BBABBAB(this.A);
+            panelObject.transform.Find("1053CDE42C14D696E67687561517533BF3F83345").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("getAppOptions") + "Can't get {0} from Handshake data!" + Singleton<Production>.Instance.GetHumanizedCarType(this.A);
             // Each price is computed from the car's current level of that upgrade, so after a
             // purchase the panel must be redrawn to show the next price.
-            long priceAfterValueUpgrade = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAAABAB(selectedCar, selectedCar.carValueLevel);
+            long priceAfterValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject gameObject = panelObject.transform.Find("/X9.31").gameObject;
             AddLevelDelegate addLevel = new AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
-            B.__BB_OBFUSCATOR_BBABAB(gameObject, this.A.carValueLevel, "it-CH", "1", priceAfterValueUpgrade, addLevel, true, 7);
-            long priceAfterValueUpgrade2 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBBB(selectedCar, selectedCar.projectDevelopmentLevel);
+            B.UpgradeOfCarValue(gameObject, this.A.carValueLevel, "it-CH", "1", priceAfterValueUpgrade, addLevel, true, 7);
+            long priceAfterValueUpgrade2 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject gameObject2 = panelObject.transform.Find(".5").gameObject;
-            AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBB);
+            AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
             B.__BB_OBFUSCATOR_ABBB(gameObject2, this.A.projectDevelopmentLevel, "ar-JO", "Morris", priceAfterValueUpgrade2, addLevel2, true, 5);
-            long priceAfterValueUpgrade3 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AABAABB(selectedCar, selectedCar.carConstructionTimeLevel);
+            long priceAfterValueUpgrade3 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject gameObject3 = panelObject.transform.Find("currentActivity").gameObject;
-            AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AABABBB);
+            AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
             B.UpgradeOfCarValue(gameObject3, this.A.carConstructionTimeLevel, "PlayerManager#InternalFetchConnectedCallback", "InternalOnParticipantStatusChangedCallback", priceAfterValueUpgrade3, addLevel3, true, 0);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject gameObject4 = panelObject.transform.Find("algorithm").gameObject;
             AddLevelDelegate addLevel4 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
             // This bonus step is read from Production and converted to int, so any fraction is
             // rounded.
-            B.__BB_OBFUSCATOR_BBABAB(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "0429A0B6A887A983E9730988A68727A8B2D126C44CC2CC7B2A6555193035DC76310804F12E549BDB011C103089E73510ACB275FC312A5DC6B76553F0CA", "Modulus must be positive", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBABBB(false)));
-            long priceAfterValueUpgrade4 = Singleton<Production>.Instance.__BB_OBFUSCATOR_BBAAAB(selectedCar.sellPriceLevel);
+            B.UpgradeOfCarValue(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "0429A0B6A887A983E9730988A68727A8B2D126C44CC2CC7B2A6555193035DC76310804F12E549BDB011C103089E73510ACB275FC312A5DC6B76553F0CA", "Modulus must be positive", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
+            long priceAfterValueUpgrade4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject gameObject5 = panelObject.transform.Find("Maksymalny czas zarobku offline:").gameObject;
             AddLevelDelegate addLevel5 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
             // Sell price and sell time pass false for paidWithMoney, so these rows are priced in
             // crystals and never hit the money cap.
-            B.__BB_OBFUSCATOR_BBABAB(gameObject5, this.A.sellPriceLevel, "crystals", "subassembliesEarnings", priceAfterValueUpgrade4, addLevel5, false, 6);
-            long priceAfterValueUpgrade5 = Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBAAAB(selectedCar.sellTimeLevel);
+            B.UpgradeOfCarValue(gameObject5, this.A.sellPriceLevel, "crystals", "subassembliesEarnings", priceAfterValueUpgrade4, addLevel5, false, 6);
+            long priceAfterValueUpgrade5 = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject gameObject6 = panelObject.transform.Find("/OCB").gameObject;
-            AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBBABB);
-            B.__BB_OBFUSCATOR_AABAB(gameObject6, this.A.sellTimeLevel, "Err [{0}]: {1}", "1.2.840.113549.1.1.5", priceAfterValueUpgrade5, addLevel6, false, 6);
-            panelObject.transform.Find("screenshot.png").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_BBABAB));
+            AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
+            B.UpgradeOfCarValue(gameObject6, this.A.sellTimeLevel, "Err [{0}]: {1}", "1.2.840.113549.1.1.5", priceAfterValueUpgrade5, addLevel6, false, 6);
+            panelObject.transform.Find("screenshot.png").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_BBABB));
         }
 
         /// <summary>
@@ -450,13 +453,13 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void __BB_OBFUSCATOR_AAABAB(GameObject panelObject)
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB(Panel.CarInformation);
-            B.ShowUpgradesOfCarPanel(Singleton<Production>.Instance.selectedCar, false);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
+            B.ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, false);
         }
 
         internal void __BB_OBFUSCATOR_ABAAB()
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB(Panel.CarDetails);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             B.__BB_OBFUSCATOR_AABBAB(false);
         }
 
@@ -466,33 +469,33 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Singleton<Production>.Instance.selectedCar = this.A;
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
             panelObject.transform.Find("dateTime").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Error message") + "; client_no_context_takeover" + Singleton<Production>.Instance.GetHumanizedCarType(this.A);
-            long priceAfterValueUpgrade = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAAABAB(selectedCar, selectedCar.carValueLevel);
+            long priceAfterValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject gameObject = panelObject.transform.Find("64210519E59C80E70FA7E9AB72243049FEB8DEECC146B9B1").gameObject;
-            AddLevelDelegate addLevel = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBBBAB);
-            B.__BB_OBFUSCATOR_BBBBAB(gameObject, this.A.carValueLevel, "0", "android.media.MediaPlayer$OnCompletionListener", priceAfterValueUpgrade, addLevel, true, 3);
-            long priceAfterValueUpgrade2 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AABBABB(selectedCar, selectedCar.projectDevelopmentLevel);
+            AddLevelDelegate addLevel = new AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
+            B.UpgradeOfCarValue(gameObject, this.A.carValueLevel, "0", "android.media.MediaPlayer$OnCompletionListener", priceAfterValueUpgrade, addLevel, true, 3);
+            long priceAfterValueUpgrade2 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject gameObject2 = panelObject.transform.Find("2.5.4.41").gameObject;
-            AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBB);
-            B.__BB_OBFUSCATOR_AABAB(gameObject2, this.A.projectDevelopmentLevel, "Stanowisko - silnik", "string contains illegal characters", priceAfterValueUpgrade2, addLevel2, false, 3);
-            long priceAfterValueUpgrade3 = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAABBBB(selectedCar, selectedCar.carConstructionTimeLevel);
+            AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
+            B.UpgradeOfCarValue(gameObject2, this.A.projectDevelopmentLevel, "Stanowisko - silnik", "string contains illegal characters", priceAfterValueUpgrade2, addLevel2, false, 3);
+            long priceAfterValueUpgrade3 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject gameObject3 = panelObject.transform.Find("Negotiation data arrived: ").gameObject;
-            AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AABABBB);
-            B.__BB_OBFUSCATOR_BABAAB(gameObject3, this.A.carConstructionTimeLevel, "CustomEvent", "Transport - ", priceAfterValueUpgrade3, addLevel3, false, 2);
+            AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
+            B.UpgradeOfCarValue(gameObject3, this.A.carConstructionTimeLevel, "CustomEvent", "Transport - ", priceAfterValueUpgrade3, addLevel3, false, 2);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject gameObject4 = panelObject.transform.Find("NONEwithDSA").gameObject;
             AddLevelDelegate addLevel4 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
-            B.__BB_OBFUSCATOR_AABAB(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "Sounds/", "mk", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBABBB(true)));
+            B.UpgradeOfCarValue(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "Sounds/", "mk", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
             long priceOfSellPriceUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject gameObject5 = panelObject.transform.Find("remoteEndpointId").gameObject;
-            AddLevelDelegate addLevel5 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBABBBB);
+            AddLevelDelegate addLevel5 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
             B.UpgradeOfCarValue(gameObject5, this.A.sellPriceLevel, "output buffer too short", "Send - Request Finished Successfully, but the server sent an error. Status Code: {0}-{1} Message: {2}", priceOfSellPriceUpgrade, addLevel5, true, 0);
-            long priceAfterValueUpgrade4 = Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBAAAB(selectedCar.sellTimeLevel);
+            long priceAfterValueUpgrade4 = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject gameObject6 = panelObject.transform.Find("Image/Flash").gameObject;
-            AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.__BB_OBFUSCATOR_AAAAABB);
-            B.__BB_OBFUSCATOR_BABAAB(gameObject6, this.A.sellTimeLevel, "B-571", "RejectConnectionRequest in dummy implementation called", priceAfterValueUpgrade4, addLevel6, true, 5);
+            AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
+            B.UpgradeOfCarValue(gameObject6, this.A.sellTimeLevel, "B-571", "RejectConnectionRequest in dummy implementation called", priceAfterValueUpgrade4, addLevel6, true, 5);
             // The back button is wired every time the panel is shown, together with the buy
             // buttons.
-            panelObject.transform.Find("already exists").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_AAAAAB));
+            panelObject.transform.Find("already exists").GetComponent<Button>().onClick.AddListener(new UnityAction(HideNewCarHint));
         }
 
         /// <summary>
@@ -500,7 +503,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void __BB_OBFUSCATOR_BBABB()
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_ABBBB(Panel.CarParameters);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             B.__BB_OBFUSCATOR_BBBB(true);
         }
     }

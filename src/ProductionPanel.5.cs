@@ -26,8 +26,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             upgradesPanel.transform.Find("Connection").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("sessionID") +
                 "getInt" +
-                Singleton<Production>.Instance.__BB_OBFUSCATOR_AABABAB(this.A);
-            long num = Singleton<Production>.Instance.__BB_OBFUSCATOR_AAAABAB(
+                Singleton<Production>.Instance.GetHumanizedCarType(this.A);
+            long num = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
                 car,
                 car.carValueLevel
                 );
@@ -42,7 +42,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.AddCarValueLevel
                     );
-            B.__BB_OBFUSCATOR_AABAB(row, this.A.carValueLevel, "Produkowany", "SHA-256withRSAandMGF1", num, value, false, 2);
+            B.UpgradeOfCarValue(row, this.A.carValueLevel, "Produkowany", "SHA-256withRSAandMGF1", num, value, false, 2);
             long priceOfMoneyUpgrade =
                 Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
                     car,
@@ -54,11 +54,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value2 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AAABBB
+                    AddProjectDevelopmentLevel
                     );
-            B.__BB_OBFUSCATOR_BBABAB(row2, this.A.projectDevelopmentLevel, "sect163k1", "OpenResponse had a conflict", priceOfMoneyUpgrade, value2, true, 5);
+            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "sect163k1", "OpenResponse had a conflict", priceOfMoneyUpgrade, value2, true, 5);
             long num2 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAAABAB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.carConstructionTimeLevel
                 );
@@ -71,7 +71,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimeLevel
                     );
-            B.__BB_OBFUSCATOR_BBABAB(row3, this.A.carConstructionTimeLevel, "bad_certificate_status_response", "WSocket_OnClosed ", num2, value3, true, 6);
+            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "bad_certificate_status_response", "WSocket_OnClosed ", num2, value3, true, 6);
             long priceOfCarConstructionTimeCrystalsUpgrade =
                 Singleton<Production>.Instance.
                 GetPriceOfCarConstructionTimeCrystalsUpgrade(
@@ -88,18 +88,18 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             // The last argument is an int made from the returned value with Convert.ToInt32. A
             // non-integral number is rounded to the nearest integer, with halves going to the even
             // neighbour, and a value outside the int range throws OverflowException.
-            B.__BB_OBFUSCATOR_BBBBAB(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "HTTPConnection", "Languages container", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBABBB(true)));
+            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "HTTPConnection", "Languages container", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
             long num3 =
-                Singleton<Production>.Instance.__BB_OBFUSCATOR_BBAAAB(car.sellPriceLevel);
+                Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
             GameObject row5 = upgradesPanel.transform.
                 Find("Prestiż").
                 gameObject;
             ProductionPanel.AddLevelDelegate value5 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_BAABBAB
+                    AddSellPriceLevel
                     );
-            B.__BB_OBFUSCATOR_BBBBAB(row5, this.A.sellPriceLevel, "DESede", "Destiny", num3, value5, false, 0);
+            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "DESede", "Destiny", num3, value5, false, 0);
             long priceOfSellTimeUpgrade =
                 Singleton<Production>.Instance.
                 GetPriceOfSellTimeUpgrade(car.sellTimeLevel);
@@ -109,7 +109,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value6 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AABBAAB
+                    AddSellTimeLevel
                     );
             B.__BB_OBFUSCATOR_ABBB(row6, this.A.sellTimeLevel, "Opcje", "need at least one block of input for CTS", priceOfSellTimeUpgrade, value6, true, 0);
             // AddListener appends without removing earlier listeners. Filling the same panel again
@@ -125,13 +125,13 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
 
         /// <summary>
-        /// Switches panels through PanelManager using an enum value built by a cast, then calls B
+        /// Switches panels through PanelManager (the car upgrades panel), then calls B
         /// with true.
         /// </summary>
         internal void OnVariantFiveButtonClicked()
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_BABAB((Panel)101);
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_BBBAB(true);
         }
@@ -143,18 +143,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void OnSelectedCarCallbackB(
             GameObject upgradesPanel)
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BABAB((Panel)114);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_BBAAAB(Singleton<Production>.Instance.selectedCar, true);
         }
 
         internal void OnSelectedCarCallbackA(GameObject upgradesPanel)
         {
-            // A negative int cast to Panel compiles even when no named member has that value,
-            // because C# enums accept any value of their underlying type.
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_AAAAABB((Panel)(-39));
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             B.
-                __BB_OBFUSCATOR_BABBBB(Singleton<Production>.Instance.selectedCar, true);
+                ShowCarPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
         /// <summary>
@@ -169,9 +167,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             upgradesPanel.transform.Find("No 'Response' key found in response: ").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("71169be7330b3038edb025f1") +
                 "GOST-3410-94" +
-                Singleton<Production>.Instance.__BB_OBFUSCATOR_BAAAAAB(this.A);
+                Singleton<Production>.Instance.GetHumanizedCarType(this.A);
             long num = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAABBBB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.carValueLevel
                 );
@@ -182,9 +180,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.AddCarValueLevel
                     );
-            B.__BB_OBFUSCATOR_BBBBAB(row, this.A.carValueLevel, "{0} {1} HTTP/1.1", "]", num, value, true, 8);
+            B.UpgradeOfCarValue(row, this.A.carValueLevel, "{0} {1} HTTP/1.1", "]", num, value, true, 8);
             long num2 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAABBBB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.projectDevelopmentLevel
                 );
@@ -194,11 +192,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value2 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AAABBB
+                    AddProjectDevelopmentLevel
                     );
-            B.__BB_OBFUSCATOR_BBABAB(row2, this.A.projectDevelopmentLevel, "Caller attempted to choose a version of the metadata that was not part of the conflict", ".26", num2, value2, false, 5);
+            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "Caller attempted to choose a version of the metadata that was not part of the conflict", ".26", num2, value2, false, 5);
             long num3 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAAABAB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.carConstructionTimeLevel
                 );
@@ -210,7 +208,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimeLevel
                     );
-            B.__BB_OBFUSCATOR_BABAAB(row3, this.A.carConstructionTimeLevel, "value", "Polling - Processing the request({0}) Timed Out!", num3, value3, false, 8);
+            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "value", "Polling - Processing the request({0}) Timed Out!", num3, value3, false, 8);
             long priceOfCarConstructionTimeCrystalsUpgrade =
                 Singleton<Production>.Instance.
                 GetPriceOfCarConstructionTimeCrystalsUpgrade(
@@ -223,7 +221,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value4 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_ABBBBAB
+                    AddCarConstructionTimePaidWithCrystalsLevel
                     );
             // The percentage is truncated to an int only through Convert.ToInt32, which rounds
             // instead of cutting off the fraction.
@@ -238,12 +236,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value5 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_BBABAB
+                    AddSellPriceLevel
                     );
             B.__BB_OBFUSCATOR_ABBB(row5, this.A.sellPriceLevel, "RC5MAC/CFB8", "<align=\"left\">", num4, value5, true, 8);
             long num5 =
                 Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAABABB(
+                GetPriceOfSellTimeUpgrade(
                 car.sellTimeLevel
                 );
             GameObject row6 =
@@ -252,9 +250,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value6 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AABBAAB
+                    AddSellTimeLevel
                     );
-            B.__BB_OBFUSCATOR_BBBBAB(row6, this.A.sellTimeLevel, "Lista pracowników zostanie odświeżona za:", "e8e77781f36a7b3188d711c2190b560f205a52391b3479cdb99fa010745cbeba5f2adc08e1de6bf38398a0487c4a73610d94ec36f17f3f46ad75e17bc1adfec99839589f45f95ccc94cb2a5c500b477eb3323d8cfab0c8458c96f0147a45d27e45a4d11d54d77684f65d48f15fafcc1ba208e71e921b9bd9017c16a5231af7f", num5, value6, true, 4);
+            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, "Lista pracowników zostanie odświeżona za:", "e8e77781f36a7b3188d711c2190b560f205a52391b3479cdb99fa010745cbeba5f2adc08e1de6bf38398a0487c4a73610d94ec36f17f3f46ad75e17bc1adfec99839589f45f95ccc94cb2a5c500b477eb3323d8cfab0c8458c96f0147a45d27e45a4d11d54d77684f65d48f15fafcc1ba208e71e921b9bd9017c16a5231af7f", num5, value6, true, 4);
             // This is another listener appended to the button's onClick. Earlier listeners stay
             // attached.
             upgradesPanel.transform.
@@ -263,25 +261,25 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 onClick.
                 AddListener(
                 new UnityEngine.Events.UnityAction(
-                this.__BB_OBFUSCATOR_BAAABB
+                this.OnPanelCallbackB
                 ));
         }
 
         /// <summary>
-        /// Sends a cast Panel value to PanelManager, then calls B with true. OnPanelCallbackB does
+        /// Sends the car upgrades panel to PanelManager, then calls B with true. OnPanelCallbackB does
         /// the same with false.
         /// </summary>
         internal void OnPanelCallbackA()
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_AABABB((Panel)(-58));
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_BBBB(true);
         }
 
         internal void OnPanelCallbackB()
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_AABABB((Panel)73);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             B.__BB_OBFUSCATOR_BBBB(false);
         }
 
@@ -289,7 +287,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             GameObject upgradesPanel)
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_ABBBB((Panel)121);
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_ABBAAB(Singleton<Production>.Instance.selectedCar, true);
         }
@@ -301,15 +299,15 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void OnReopenUpgradesOfCar(GameObject upgradesPanel)
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_AABABB((Panel)(-121));
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
-                ShowUpgradesOfCarPanel(Singleton<Production>.Instance.selectedCar, true);
+                ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
         internal void OnPanelCallbackC()
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_AAAAABB((Panel)64);
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_BBBAB(false);
         }
@@ -317,7 +315,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void OnPanelCallbackD()
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_BAAAAB((Panel)(-17));
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_BBBAB(false);
         }
@@ -333,7 +331,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             upgradesPanel.transform.Find("SHA-384").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("MD2") +
                 "Type" +
-                Singleton<Production>.Instance.__BB_OBFUSCATOR_ABAABBB(
+                Singleton<Production>.Instance.GetHumanizedCarType(
                 this.A
                 );
             long num = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
@@ -346,11 +344,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_BAAABBB
+                    AddCarValueLevel
                     );
-            B.__BB_OBFUSCATOR_BABAAB(row, this.A.carValueLevel, "5AC635D8AA3A93E7B3EBBD55769886BC651D06B0CC53B0F63BCE3C3E27D2604B", "Rhaeto-Romanic", num, value, true, 8);
+            B.UpgradeOfCarValue(row, this.A.carValueLevel, "5AC635D8AA3A93E7B3EBBD55769886BC651D06B0CC53B0F63BCE3C3E27D2604B", "Rhaeto-Romanic", num, value, true, 8);
             long num2 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAAABAB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.projectDevelopmentLevel
                 );
@@ -360,11 +358,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value2 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AAABBB
+                    AddProjectDevelopmentLevel
                     );
-            B.__BB_OBFUSCATOR_AABAB(row2, this.A.projectDevelopmentLevel, "%", "sect163k1", num2, value2, false, 3);
+            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "%", "sect163k1", num2, value2, false, 3);
             long num3 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AABAABB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.carConstructionTimeLevel
                 );
@@ -374,9 +372,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value3 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_BABAAB
+                    AddCarConstructionTimeLevel
                     );
-            B.__BB_OBFUSCATOR_BBABAB(row3, this.A.carConstructionTimeLevel, "German", "Carter", num3, value3, true, 5);
+            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "German", "Carter", num3, value3, true, 5);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(
                 car.carConstructionTimePaidWithCrystalsLevel
                 );
@@ -386,10 +384,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value4 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_ABBBBAB
+                    AddCarConstructionTimePaidWithCrystalsLevel
                     );
-            B.__BB_OBFUSCATOR_BABAAB(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "server_no_context_takeover", "1.2.840.113549.1.12.1.3", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBAAAB(false)));
-            long num4 = Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBBAAB(car.sellPriceLevel);
+            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "server_no_context_takeover", "1.2.840.113549.1.12.1.3", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
+            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
             GameObject row5 =
                 upgradesPanel.transform.
                 Find("SHA-224withRSAandMGF1").gameObject;
@@ -398,9 +396,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.__BB_OBFUSCATOR_AABAB(row5, this.A.sellPriceLevel, "RSA", "com/google/android/gms/games/Games", num4, value5, true, 8);
+            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "RSA", "com/google/android/gms/games/Games", num4, value5, true, 8);
             long priceOfSellTimeUpgrade = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_ABBAAAB(
+                GetPriceOfSellTimeUpgrade(
                 car.sellTimeLevel
                 );
             GameObject row6 =
@@ -409,9 +407,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value6 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AABBAAB
+                    AddSellTimeLevel
                     );
-            B.__BB_OBFUSCATOR_BABAAB(row6, this.A.sellTimeLevel, "ECGOST3410", ":", priceOfSellTimeUpgrade, value6, false, 1);
+            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, "ECGOST3410", ":", priceOfSellTimeUpgrade, value6, false, 1);
             // Wires OnVariantThreeButtonClicked. Each call to this method adds one more copy of
             // the listener.
             upgradesPanel.transform.
@@ -426,16 +424,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
         internal void OnSelectedCarCallbackD(GameObject upgradesPanel)
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB((Panel)(-16));
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_ABBAAB(Singleton<Production>.Instance.selectedCar, false);
         }
 
         internal void OnRecruitmentDepartmentCallback(GameObject upgradesPanel)
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_AAAAABB(Panel.RecruitmentDepartment);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.RecruitmentDepartment);
             B.
-                __BB_OBFUSCATOR_AABB(Singleton<Production>.Instance.selectedCar, true);
+                OpenUpgradesOfCar(Singleton<Production>.Instance.selectedCar, true);
         }
 
         /// <summary>
@@ -548,25 +546,25 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 GetComponent<Button>().
                 onClick.AddListener(
                 new UnityEngine.Events.UnityAction(
-                this.bgr
+                this.ReopenAllCarsPanel
                 ));
         }
 
         /// <summary>
-        /// Tries to close the panel given as a cast Panel value, then calls B with false.
+        /// Tries to close the car upgrades panel, then calls B with false.
         /// </summary>
         internal void OnClosePanelCallback()
         {
             Singleton<PanelManager>.Instance.
-                TryToClosePanel((Panel)96);
-            B.__BB_OBFUSCATOR_ABABBB(false);
+                TryToClosePanel(Panel.UpgradesOfCar);
+            B.ShowAllPlayerCarsPanel(false);
         }
 
         internal void OnSelectedCarCallbackE(GameObject upgradesPanel)
         {
-            Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BAAAAB((Panel)125);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             B.
-                __BB_OBFUSCATOR_BABBBB(Singleton<Production>.Instance.selectedCar, true);
+                ShowCarPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
         /// <summary>
@@ -581,11 +579,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             upgradesPanel.transform.Find("SHA-384").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("AndroidNativeAudio: setLoop(") +
                 "SHA-224withRSAandMGF1" +
-                Singleton<Production>.Instance.__BB_OBFUSCATOR_ABAABBB(
+                Singleton<Production>.Instance.GetHumanizedCarType(
                 this.A
                 );
             long num = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AABBABB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.carValueLevel
                 );
@@ -595,11 +593,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_BBBBBAB
+                    AddCarValueLevel
                     );
-            B.__BB_OBFUSCATOR_BBABAB(row, this.A.carValueLevel, "illegal object in GetInstance: ", "buffer error", num, value, true, 1);
+            B.UpgradeOfCarValue(row, this.A.carValueLevel, "illegal object in GetInstance: ", "buffer error", num, value, true, 1);
             long num2 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAAABAB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.projectDevelopmentLevel
                 );
@@ -609,7 +607,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value2 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AAAAAAB
+                    AddProjectDevelopmentLevel
                     );
             B.__BB_OBFUSCATOR_ABBB(row2, this.A.projectDevelopmentLevel, "WSocket_OnOpen", "[Answers] Expected custom attribute value to be a string or numeric. Received: {0}", num2, value2, false, 1);
             long num3 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
@@ -632,38 +630,38 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value4 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_ABBBBAB
+                    AddCarConstructionTimePaidWithCrystalsLevel
                     );
             // The crystals row passes true here, and its int comes from Convert.ToInt32 of the
             // returned value.
-            B.__BB_OBFUSCATOR_AABAB(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "java.lang.Double", "nso", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBAAAB(true)));
-            long num4 = Singleton<Production>.Instance.__BB_OBFUSCATOR_BBAAAB(car.sellPriceLevel);
+            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "java.lang.Double", "nso", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
+            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
             GameObject row5 =
                 upgradesPanel.transform.
                 Find("Wrong number of elements in sequence").gameObject;
             ProductionPanel.AddLevelDelegate value5 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_BAABBAB
+                    AddSellPriceLevel
                     );
             B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "HTTPUpdateDelegator", "Przyspiesz czas oceny auta o: /1/", num4, value5, false, 7);
-            long priceOfSellTimeUpgrade = Singleton<Production>.Instance.__BB_OBFUSCATOR_BABBBAB(car.sellTimeLevel);
+            long priceOfSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(car.sellTimeLevel);
             GameObject row6 =
                 upgradesPanel.transform.
                 Find("Transport - ").gameObject;
             ProductionPanel.AddLevelDelegate value6 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AABBAAB
+                    AddSellTimeLevel
                     );
-            B.__BB_OBFUSCATOR_BABAAB(row6, this.A.sellTimeLevel, "lt", "getSpendProbability", priceOfSellTimeUpgrade, value6, false, 7);
+            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, "lt", "getSpendProbability", priceOfSellTimeUpgrade, value6, false, 7);
             upgradesPanel.transform.
                 Find("038D16C2866798B600F9F08BB4A8E860F3298CE04A5798").
                 GetComponent<Button>().
                 onClick.
                 AddListener(
                 new UnityEngine.Events.UnityAction(
-                this.__BB_OBFUSCATOR_AAAAAB
+                this.OnPanelCallbackC
                 ));
         }
 
@@ -678,11 +676,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             upgradesPanel.transform.Find("Content-Type").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("com/google/android/gms/common/ConnectionResult") +
                 "obj" +
-                Singleton<Production>.Instance.__BB_OBFUSCATOR_AABABAB(
+                Singleton<Production>.Instance.GetHumanizedCarType(
                 this.A
                 );
             long num = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAABBBB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.carValueLevel
                 );
@@ -693,9 +691,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.AddCarValueLevel
                     );
-            B.__BB_OBFUSCATOR_BBBBAB(row, this.A.carValueLevel, ".mp3", "3", num, value, false, 1);
+            B.UpgradeOfCarValue(row, this.A.carValueLevel, ".mp3", "3", num, value, false, 1);
             long num2 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AABAABB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.projectDevelopmentLevel
                 );
@@ -705,11 +703,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value2 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_AAAAAAB
+                    AddProjectDevelopmentLevel
                     );
-            B.__BB_OBFUSCATOR_BABAAB(row2, this.A.projectDevelopmentLevel, "O", "SecP160R2Field", num2, value2, false, 5);
+            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "O", "SecP160R2Field", num2, value2, false, 5);
             long num3 = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_AAAABAB(
+                GetPriceOfMoneyUpgrade(
                 car,
                 car.carConstructionTimeLevel
                 );
@@ -718,9 +716,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value3 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_BAAAAB
+                    AddCarConstructionTimeLevel
                     );
-            B.__BB_OBFUSCATOR_AABAB(row3, this.A.carConstructionTimeLevel, "010000000000000000000000015AAB561B005413CCD4EE99D5", "1.2.643.2.2.36.0", num3, value3, false, 5);
+            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "010000000000000000000000015AAB561B005413CCD4EE99D5", "1.2.643.2.2.36.0", num3, value3, false, 5);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(
                 car.carConstructionTimePaidWithCrystalsLevel
                 );
@@ -731,8 +729,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimePaidWithCrystalsLevel
                     );
-            B.__BB_OBFUSCATOR_BABAAB(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "unable to parse encoded data: ", "SHA-224", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.__BB_OBFUSCATOR_BBBABBB(true)));
-            long num4 = Singleton<Production>.Instance.__BB_OBFUSCATOR_BBAAAB(car.sellPriceLevel);
+            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "unable to parse encoded data: ", "SHA-224", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
+            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
             GameObject row5 = upgradesPanel.transform.
                 Find("Building manager Now").gameObject;
             ProductionPanel.AddLevelDelegate value5 =
@@ -740,9 +738,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.__BB_OBFUSCATOR_BBABAB(row5, this.A.sellPriceLevel, "DSA", "SignatureAlgorithm.anonymous MUST NOT appear in the signature_algorithms extension", num4, value5, true, 3);
+            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "DSA", "SignatureAlgorithm.anonymous MUST NOT appear in the signature_algorithms extension", num4, value5, true, 3);
             long priceOfSellTimeUpgrade = Singleton<Production>.Instance.
-                __BB_OBFUSCATOR_ABBAAAB(
+                GetPriceOfSellTimeUpgrade(
                 car.sellTimeLevel
                 );
             GameObject row6 =
@@ -751,9 +749,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             ProductionPanel.AddLevelDelegate value6 =
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.
-                    __BB_OBFUSCATOR_ABABBBB
+                    AddSellTimeLevel
                     );
-            B.__BB_OBFUSCATOR_BBBBAB(row6, this.A.sellTimeLevel, ")", "(Lcom/google/android/gms/common/api/GoogleApiClient;Landroid/view/View;)V", priceOfSellTimeUpgrade, value6, true, 6);
+            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, ")", "(Lcom/google/android/gms/common/api/GoogleApiClient;Landroid/view/View;)V", priceOfSellTimeUpgrade, value6, true, 6);
             // Appends OnVariantFiveButtonClicked to the button, so repeated fills add repeated
             // calls.
             upgradesPanel.transform.
@@ -769,18 +767,18 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void OnPanelCallbackE()
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_AAAAABB((Panel)(-61));
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_BBBB(true);
         }
 
         /// <summary>
-        /// Sends a cast negative Panel value to PanelManager, then calls B with false.
+        /// Sends the car upgrades panel to PanelManager, then calls B with false.
         /// </summary>
         internal void OnVariantThreeButtonClicked()
         {
             Singleton<PanelManager>.Instance.
-                __BB_OBFUSCATOR_AABABB((Panel)(-102));
+                TryToClosePanel(Panel.UpgradesOfCar);
             B.
                 __BB_OBFUSCATOR_ABBBB(false);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using TelsaVex;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -8,7 +7,6 @@ using TMPro;
 using DG.Tweening;
 using I2.Loc;
 using AnalyticsEvents;
-using Gley.MobileAds;
 
 public partial class ProductionPanel : Singleton<ProductionPanel>
 {
@@ -21,7 +19,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void OpenProductionPoolFromLoading()
         {
             Singleton<PanelManager>.Instance.ClosePanel(Panel.SceneLoading);
-            B.ShowProductionPoolPanel(false);
+            B.ShowProductionPanel(false);
         }
 
         /// <summary>
@@ -35,13 +33,13 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             // The final false and true arguments to the Show* calls differ between these helpers.
             // Keep each value as it is when moving a call from one helper to another.
-            B.ShowUpgradesOfCarPanel(Singleton<Production>.Instance.selectedCar, false);
+            B.ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, false);
         }
 
         internal void ReopenProductionPoolPanel()
         {
-            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.RewardsForAdInProduction);
-            B.ShowProductionPoolPanel(true);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.AllCars);
+            B.ShowProductionPanel(true);
         }
 
         internal void ReopenAllCarsPanel()
@@ -55,14 +53,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void OpenSellCarPanel(GameObject panelObject)
         {
-            Singleton<PanelManager>.Instance.HidePanel(Panel.SellCar);
-            B.ShowSellCarPanel(Singleton<Production>.Instance.selectedCar, false);
+            Singleton<PanelManager>.Instance.HidePanel(Panel.UpgradesOfCar);
+            B.ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, false);
         }
 
         internal void OpenWarehousePanel()
         {
-            Singleton<PanelManager>.Instance.ClosePanelImmediately(Panel.Warehouse);
-            B.ShowWarehousePanel(false);
+            Singleton<PanelManager>.Instance.ClosePanel(Panel.RawMaterials);
+            B.ShowCarsPanel(false);
         }
 
         /// <summary>
@@ -79,27 +77,27 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
             // Transform.Find returns null when no child has that exact name, and the following
             // member access then throws. Renaming a child in the prefab breaks the setup here.
-            panelObject.transform.Find(" was not incremental").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("RC5/CFB8"), "Populating User", Singleton<Production>.Instance.GetCarName(A));
+            panelObject.transform.Find(" was not incremental").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("RC5/CFB8"), "Populating User", Singleton<Production>.Instance.GetHumanizedCarType(A));
 
             //Value upgrade
-            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfUpgrade(selectedCar, selectedCar.carValueLevel);
+            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject valueGo = panelObject.transform.Find("Ulepszenie stanowisk permanentne").gameObject;
             // The delegate is bound to the Production instance that exists now. Clicking later
             // calls that instance, not a fresh Singleton lookup.
-            ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValueVideoLevel);
-            B.UpgradeOfCarCrystals(valueGo, A.carValueLevel, "is_cheater", "Gonzalez", priceValueUpgrade, valueDelegate, true, 7);
+            ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
+            B.UpgradeOfCarValue(valueGo, A.carValueLevel, "is_cheater", "Gonzalez", priceValueUpgrade, valueDelegate, true, 7);
 
             //Season upgrade
             long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject seasonGo = panelObject.transform.Find("x").gameObject;
             ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
-            B.UpgradeOfCarTime(seasonGo, A.projectDevelopmentLevel, "SHA-224WITHRSA", "id", priceSeasonUpgrade, seasonDelegate, false, 7);
+            B.UpgradeOfCarValue(seasonGo, A.projectDevelopmentLevel, "SHA-224WITHRSA", "id", priceSeasonUpgrade, seasonDelegate, false, 7);
 
             //Time upgrade
-            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
+            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject timeGo = panelObject.transform.Find("-1%").gameObject;
-            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeVideoLevel);
-            B.UpgradeOfCarCrystals(timeGo, A.carConstructionTimeLevel, "You have to use STREAMING to download files bigger than 2GB!", "HTTPConnection", priceTimeUpgrade, timeDelegate, true, 8);
+            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
+            B.UpgradeOfCarValue(timeGo, A.carConstructionTimeLevel, "You have to use STREAMING to download files bigger than 2GB!", "HTTPConnection", priceTimeUpgrade, timeDelegate, true, 8);
 
             //Permanent time upgrade
             long priceTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
@@ -108,24 +106,24 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             // Convert.ToInt32 on a floating value rounds to the nearest integer, with halves going
             // to the even neighbour. For example, 12.5 gives 12 and 13.5 gives 14. Values outside
             // the int range throw OverflowException.
-            B.UpgradeOfCarCrystals(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "signOut", "Nick was saved", priceTimeCrystalsUpgrade, timeCrystalsDelegate, false,
-                System.Convert.ToInt32(Singleton<Production>.Instance.GetCrystalsTimeReduction(true)));
+            B.UpgradeOfCarValue(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "signOut", "Nick was saved", priceTimeCrystalsUpgrade, timeCrystalsDelegate, false,
+                System.Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
 
             //Sell percent
-            long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceVideoUpgrade(selectedCar.sellPriceLevel);
+            long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject sellPercentGo = panelObject.transform.Find("SignalR Connection").gameObject;
             ProductionPanel.AddLevelDelegate sellPercentDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
-            B.UpgradeOfCarVideo(sellPercentGo, A.sellPriceLevel, "Not initialized for wrapping", "/", priceSellPercentUpgrade, sellPercentDelegate, true, 0);
+            B.UpgradeOfCarValue(sellPercentGo, A.sellPriceLevel, "Not initialized for wrapping", "/", priceSellPercentUpgrade, sellPercentDelegate, true, 0);
 
             //Sell time
-            long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeVideoUpgrade(selectedCar.sellTimeLevel);
+            long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject sellTimeGo = panelObject.transform.Find("RAWRSASSA-PSS").gameObject;
-            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeVideoLevel);
-            B.UpgradeOfCarVideo(sellTimeGo, A.sellTimeLevel, "SHA-384withDSA", "5363ad4cc05c30e0a5261c028812645a122e22ea20816678df02967c1b23bd72", priceSellTimeUpgrade, sellTimeDelegate, true, 7);
+            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
+            B.UpgradeOfCarValue(sellTimeGo, A.sellTimeLevel, "SHA-384withDSA", "5363ad4cc05c30e0a5261c028812645a122e22ea20816678df02967c1b23bd72", priceSellTimeUpgrade, sellTimeDelegate, true, 7);
 
             // AddListener appends. Any listener already on this button stays, and every setup call
             // adds one more.
-            panelObject.transform.Find("?").GetComponent<Button>().onClick.AddListener(new UnityAction(OnVideoUpgradesClosed));
+            panelObject.transform.Find("?").GetComponent<Button>().onClick.AddListener(new UnityAction(ReopenAllCarsPanel));
         }
 
         /// <summary>
@@ -134,7 +132,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void OpenCarDetailsPanel(GameObject panelObject)
         {
-            Singleton<PanelManager>.Instance.ClosePanelWithoutAnimation(Panel.UpgradesOfCarVideo);
+            Singleton<PanelManager>.Instance.ClosePanel(Panel.UpgradesOfCar);
             B.ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, false);
         }
 
@@ -144,8 +142,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void OpenProposedCarsPanel()
         {
-            Singleton<PanelManager>.Instance.HidePanelInstantly(Panel.AllCars);
-            B.ShowProposedCarsPanel(true);
+            Singleton<PanelManager>.Instance.HidePanel(Panel.AllCars);
+            B.ShowSummaryPanel(true);
         }
 
         /// <summary>
@@ -159,44 +157,44 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
 
             // The header text is the translated term followed by the display name of car A.
-            panelObject.transform.Find("k&3").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("Gley Ads Plugin is not properly configured. Go to Window->Gley->Ads to set up the plugin. See the documentation"), "DQ value", Singleton<Production>.Instance.GetCarDisplayName(A));
+            panelObject.transform.Find("k&3").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("Gley Ads Plugin is not properly configured. Go to Window->Gley->Ads to set up the plugin. See the documentation"), "DQ value", Singleton<Production>.Instance.GetHumanizedCarType(A));
 
             //Value upgrade
-            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfUpgrade(selectedCar, selectedCar.carValueLevel);
+            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject valueGo = panelObject.transform.Find("Bit position must not be negative").gameObject;
             ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
-            B.UpgradeOfCarVideo(valueGo, A.carValueLevel, "DB7C2ABF62E35E668076BEAD208B", "przeczytana", priceValueUpgrade, valueDelegate, true, 1);
+            B.UpgradeOfCarValue(valueGo, A.carValueLevel, "DB7C2ABF62E35E668076BEAD208B", "przeczytana", priceValueUpgrade, valueDelegate, true, 1);
 
             //Season upgrade
-            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfVideoUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
+            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject seasonGo = panelObject.transform.Find("\\\\").gameObject;
-            ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentVideoLevel);
-            B.UpgradeOfCarCrystals(seasonGo, A.projectDevelopmentLevel, "Signing Requires Private Key.", "obj", priceSeasonUpgrade, seasonDelegate, false, 8);
+            ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
+            B.UpgradeOfCarValue(seasonGo, A.projectDevelopmentLevel, "Signing Requires Private Key.", "obj", priceSeasonUpgrade, seasonDelegate, false, 8);
 
             //Time upgrade
-            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
+            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject timeGo = panelObject.transform.Find("he").gameObject;
-            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeMoneyLevel);
-            B.UpgradeOfCarTime(timeGo, A.carConstructionTimeLevel, "Spanish/Venezuela", "RC5/CFB8", priceTimeUpgrade, timeDelegate, true, 2);
+            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
+            B.UpgradeOfCarValue(timeGo, A.carConstructionTimeLevel, "Spanish/Venezuela", "RC5/CFB8", priceTimeUpgrade, timeDelegate, true, 2);
 
             //Permanent time upgrade
             long priceTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject timeCrystalsGo = panelObject.transform.Find(" ").gameObject;
-            ProductionPanel.AddLevelDelegate timeCrystalsDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeCrystalsVideoLevel);
-            B.UpgradeOfCarCrystals(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "com/google/android/gms/common/ConnectionResult", "Start - EventSource already created!", priceTimeCrystalsUpgrade, timeCrystalsDelegate, true,
-                System.Convert.ToInt32(Singleton<Production>.Instance.GetCrystalsTimeReductionPercent(false)));
+            ProductionPanel.AddLevelDelegate timeCrystalsDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
+            B.UpgradeOfCarValue(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "com/google/android/gms/common/ConnectionResult", "Start - EventSource already created!", priceTimeCrystalsUpgrade, timeCrystalsDelegate, true,
+                System.Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
 
             //Sell percent
-            long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceLevelUpgrade(selectedCar.sellPriceLevel);
+            long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject sellPercentGo = panelObject.transform.Find("Rewarded mediation type: ").gameObject;
             ProductionPanel.AddLevelDelegate sellPercentDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
             B.UpgradeOfCarValue(sellPercentGo, A.sellPriceLevel, ".25", "[LeaderboardScoreData: mId={0},  mStatus={1}, mApproxCount={2}, mTitle={3}]", priceSellPercentUpgrade, sellPercentDelegate, true, 7);
 
             //Sell time
-            long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeLevelUpgrade(selectedCar.sellTimeLevel);
+            long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject sellTimeGo = panelObject.transform.Find("RIPEMD128WITHRSA").gameObject;
-            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeMoneyLevel);
-            B.UpgradeOfCarVideo(sellTimeGo, A.sellTimeLevel, "away", "mac check in OCB failed", priceSellTimeUpgrade, sellTimeDelegate, true, 8);
+            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
+            B.UpgradeOfCarValue(sellTimeGo, A.sellTimeLevel, "away", "mac check in OCB failed", priceSellTimeUpgrade, sellTimeDelegate, true, 8);
 
             // Appends an OpenAgreementPanel listener. Earlier listeners on this button are kept.
             panelObject.transform.Find("d").GetComponent<Button>().onClick.AddListener(new UnityAction(OpenAgreementPanel));
@@ -207,8 +205,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void OpenRepairPanel(GameObject panelObject)
         {
-            Singleton<PanelManager>.Instance.ClosePanel(Panel.CarRepair);
-            B.ShowRepairPanel(Singleton<Production>.Instance.selectedCar, true);
+            Singleton<PanelManager>.Instance.ClosePanel(Panel.UpgradesOfCar);
+            B.ShowCarPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
         /// <summary>
@@ -217,20 +215,20 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void OpenSellAllCarsPanel(GameObject panelObject)
         {
-            Singleton<PanelManager>.Instance.ClosePanelImmediately(Panel.SellAllCars);
-            B.ShowSellAllCarsPanel(Singleton<Production>.Instance.selectedCar, false);
+            Singleton<PanelManager>.Instance.ClosePanel(Panel.UpgradesOfCar);
+            B.ShowCarPanel(Singleton<Production>.Instance.selectedCar, false);
         }
 
         internal void OpenAgreementPanel()
         {
-            Singleton<PanelManager>.Instance.ClosePanelImmediately(Panel.Agreement);
-            B.ShowAgreementPanel(true);
+            Singleton<PanelManager>.Instance.ClosePanel(Panel.UpgradesOfCar);
+            B.ShowSummaryPanel(true);
         }
 
         internal void OpenSellProposedCarPanel(GameObject panelObject)
         {
-            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.SellProposedCarsByTime);
-            B.ShowSellProposedCarPanel(Singleton<Production>.Instance.selectedCar, true);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
+            B.ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
         /// <summary>
@@ -243,47 +241,47 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Singleton<Production>.Instance.selectedCar = A;
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
 
-            panelObject.transform.Find("SHA-224withECDSA").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation(" requires 128 bit or 256 bit key"), "1.2.643.2.2.36.0", Singleton<Production>.Instance.GetCarDisplayName(A));
+            panelObject.transform.Find("SHA-224withECDSA").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation(" requires 128 bit or 256 bit key"), "1.2.643.2.2.36.0", Singleton<Production>.Instance.GetHumanizedCarType(A));
 
             //Value upgrade
-            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfVideoUpgrade(selectedCar, selectedCar.carValueLevel);
+            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject valueGo = panelObject.transform.Find("invite").gameObject;
-            ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValueVideoLevel);
+            ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
             B.UpgradeOfCarValue(valueGo, A.carValueLevel, "crystalsAmountChanged", "com.unity3d.player.UnityPlayerActivity", priceValueUpgrade, valueDelegate, false, 4);
 
             //Season upgrade
-            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfLevelUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
+            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject seasonGo = panelObject.transform.Find("must be a 128-bit key").gameObject;
-            ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentVideoLevel);
+            ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
             B.UpgradeOfCarValue(seasonGo, A.projectDevelopmentLevel, "D35E472036BC4FB7E13C785ED201E065F98FCFA6F6F40DEF4F92B9EC7893EC28FCD412B1F1B32E27", "GZipStream", priceSeasonUpgrade, seasonDelegate, false, 6);
 
             //Time upgrade
-            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfLevelUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
+            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject timeGo = panelObject.transform.Find("Lcom/google/android/gms/games/snapshot/Snapshots;").gameObject;
             ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
-            B.UpgradeOfCarVideo(timeGo, A.carConstructionTimeLevel, "\n", "TLS 1.0", priceTimeUpgrade, timeDelegate, false, 1);
+            B.UpgradeOfCarValue(timeGo, A.carConstructionTimeLevel, "\n", "TLS 1.0", priceTimeUpgrade, timeDelegate, false, 1);
 
             //Permanent time upgrade
             long priceTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject timeCrystalsGo = panelObject.transform.Find("Update Thread Ended").gameObject;
-            ProductionPanel.AddLevelDelegate timeCrystalsDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeCrystalsBonusLevel);
-            B.UpgradeOfCarCrystals(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "(Lcom/google/android/gms/common/api/GoogleApiClient;)I", "Basque/Spain", priceTimeCrystalsUpgrade, timeCrystalsDelegate, true,
-                System.Convert.ToInt32(Singleton<Production>.Instance.GetCrystalsTimeReductionPercent(false)));
+            ProductionPanel.AddLevelDelegate timeCrystalsDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
+            B.UpgradeOfCarValue(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "(Lcom/google/android/gms/common/api/GoogleApiClient;)I", "Basque/Spain", priceTimeCrystalsUpgrade, timeCrystalsDelegate, true,
+                System.Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
 
             //Sell percent
-            long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceLevelUpgrade(selectedCar.sellPriceLevel);
+            long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject sellPercentGo = panelObject.transform.Find("code").gameObject;
             ProductionPanel.AddLevelDelegate sellPercentDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
-            B.UpgradeOfCarSellPrice(sellPercentGo, A.sellPriceLevel, "Exception in OnApplicationPause:", "es", priceSellPercentUpgrade, sellPercentDelegate, false, 8);
+            B.UpgradeOfCarValue(sellPercentGo, A.sellPriceLevel, "Exception in OnApplicationPause:", "es", priceSellPercentUpgrade, sellPercentDelegate, false, 8);
 
             //Sell time
             long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject sellTimeGo = panelObject.transform.Find("RIPEMD-128").gameObject;
-            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeVideoLevel);
-            B.UpgradeOfCarVideo(sellTimeGo, A.sellTimeLevel, "Konserwator", "zone_id", priceSellTimeUpgrade, sellTimeDelegate, false, 5);
+            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
+            B.UpgradeOfCarValue(sellTimeGo, A.sellTimeLevel, "Konserwator", "zone_id", priceSellTimeUpgrade, sellTimeDelegate, false, 5);
 
             // Appends the close handler. Repeated setups on the same panel object stack handlers.
-            panelObject.transform.Find("Sec-WebSocket-Version").GetComponent<Button>().onClick.AddListener(new UnityAction(OnUpgradesClosed));
+            panelObject.transform.Find("Sec-WebSocket-Version").GetComponent<Button>().onClick.AddListener(new UnityAction(ReopenAllCarsPanel));
         }
 
         /// <summary>
@@ -291,8 +289,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void CloseProductionPoolAndReopen()
         {
-            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.ProductionPool);
-            B.ShowProductionPoolPanel(false);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.AllCars);
+            B.ShowProductionPanel(false);
         }
 
         /// <summary>
@@ -305,44 +303,44 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Singleton<Production>.Instance.selectedCar = A;
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
 
-            panelObject.transform.Find("GraphicString(").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("RSA parameters should be for a public key"), "/2/", Singleton<Production>.Instance.GetCarFullName(A));
+            panelObject.transform.Find("GraphicString(").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("RSA parameters should be for a public key"), "/2/", Singleton<Production>.Instance.GetHumanizedCarType(A));
 
             //Value upgrade
-            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfVideoUpgrade(selectedCar, selectedCar.carValueLevel);
+            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject valueGo = panelObject.transform.Find("Odbierz swoją codzienną nagrodę!").gameObject;
             ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
-            B.UpgradeOfCarSellTime(valueGo, A.carValueLevel, "tasks", "{0}: {1}", priceValueUpgrade, valueDelegate, false, 0);
+            B.UpgradeOfCarValue(valueGo, A.carValueLevel, "tasks", "{0}: {1}", priceValueUpgrade, valueDelegate, false, 0);
 
             //Season upgrade
-            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfLevelUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
+            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject seasonGo = panelObject.transform.Find("Twofish not initialised").gameObject;
             ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
-            B.UpgradeOfCarTime(seasonGo, A.projectDevelopmentLevel, "-b8adf1378a6eb73409fa6c9c637d", "de", priceSeasonUpgrade, seasonDelegate, false, 8);
+            B.UpgradeOfCarValue(seasonGo, A.projectDevelopmentLevel, "-b8adf1378a6eb73409fa6c9c637d", "de", priceSeasonUpgrade, seasonDelegate, false, 8);
 
             //Time upgrade
             long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject timeGo = panelObject.transform.Find("2.5.4.15").gameObject;
-            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePremiumLevel);
-            B.UpgradeOfCarVideo(timeGo, A.carConstructionTimeLevel, "DESMAC/CFB8", "VMPC-MAC Init parameters must include an IV", priceTimeUpgrade, timeDelegate, true, 2);
+            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
+            B.UpgradeOfCarValue(timeGo, A.carConstructionTimeLevel, "DESMAC/CFB8", "VMPC-MAC Init parameters must include an IV", priceTimeUpgrade, timeDelegate, true, 2);
 
             //Permanent time upgrade
             long priceTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject timeCrystalsGo = panelObject.transform.Find("E87579C11079F43DD824993C2CEE5ED3").gameObject;
             ProductionPanel.AddLevelDelegate timeCrystalsDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
-            B.UpgradeOfCarSellPrice(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "getResolution", "KeepAliveTimeout", priceTimeCrystalsUpgrade, timeCrystalsDelegate, true,
-                System.Convert.ToInt32(Singleton<Production>.Instance.GetCrystalsTimeReductionPercent(true)));
+            B.UpgradeOfCarValue(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "getResolution", "KeepAliveTimeout", priceTimeCrystalsUpgrade, timeCrystalsDelegate, true,
+                System.Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
 
             //Sell percent
             long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject sellPercentGo = panelObject.transform.Find(", defaulting to Types.VideoCaptureMode.UNKNOWN.").gameObject;
-            ProductionPanel.AddLevelDelegate sellPercentDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceVideoLevel);
-            B.UpgradeOfCarVideo(sellPercentGo, A.sellPriceLevel, "Dziękujemy, że jesteś z nami: /1/ kryształów!", "1.2.840.113549.1.9.16.1.9", priceSellPercentUpgrade, sellPercentDelegate, true, 0);
+            ProductionPanel.AddLevelDelegate sellPercentDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
+            B.UpgradeOfCarValue(sellPercentGo, A.sellPriceLevel, "Dziękujemy, że jesteś z nami: /1/ kryształów!", "1.2.840.113549.1.9.16.1.9", priceSellPercentUpgrade, sellPercentDelegate, true, 0);
 
             //Sell time
-            long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimePremiumUpgrade(selectedCar.sellTimeLevel);
+            long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject sellTimeGo = panelObject.transform.Find("Szybsza sprzedaż samochodów - permanentnie").gameObject;
-            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimePremiumLevel);
-            B.UpgradeOfCarSellTime(sellTimeGo, A.sellTimeLevel, "isConnectionFailedListenerRegistered", "Roy", priceSellTimeUpgrade, sellTimeDelegate, false, 2);
+            ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
+            B.UpgradeOfCarValue(sellTimeGo, A.sellTimeLevel, "isConnectionFailedListenerRegistered", "Roy", priceSellTimeUpgrade, sellTimeDelegate, false, 2);
 
             // Appends a listener that closes the loading panel and opens the production pool.
             panelObject.transform.Find("Latin").GetComponent<Button>().onClick.AddListener(new UnityAction(OpenProductionPoolFromLoading));
@@ -358,47 +356,47 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Singleton<Production>.Instance.selectedCar = A;
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
 
-            panelObject.transform.Find("PollingTransport").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("AES"), "error processing extended key usage extension", Singleton<Production>.Instance.GetCarName(A));
+            panelObject.transform.Find("PollingTransport").GetComponent<TextMeshProUGUI>().text = string.Concat(LocalizationManager.GetTextTranslation("AES"), "error processing extended key usage extension", Singleton<Production>.Instance.GetHumanizedCarType(A));
 
             //Value upgrade
-            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfPremiumUpgrade(selectedCar, selectedCar.carValueLevel);
+            long priceValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject valueGo = panelObject.transform.Find("[").gameObject;
-            ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValuePremiumLevel);
-            B.UpgradeOfCarTime(valueGo, A.carValueLevel, "EXTRA_PLAYER_IDS", "\", ", priceValueUpgrade, valueDelegate, false, 0);
+            ProductionPanel.AddLevelDelegate valueDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
+            B.UpgradeOfCarValue(valueGo, A.carValueLevel, "EXTRA_PLAYER_IDS", "\", ", priceValueUpgrade, valueDelegate, false, 0);
 
             //Season upgrade
-            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
+            long priceSeasonUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject seasonGo = panelObject.transform.Find("\n").gameObject;
-            ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentVideoLevel);
-            B.UpgradeOfCarTime(seasonGo, A.projectDevelopmentLevel, "127021248288932417465907042777176443525787653508916535812817507265705031260985098497423188333483401180925999995120988934130659205614996724254121049274349357074920312769561451689224110579311248812610229678534638401693520013288995000362260684222750813532307004517341633685004541062586971416883686778842537820383", "(/\\[,{", priceSeasonUpgrade, seasonDelegate, true, 4);
+            ProductionPanel.AddLevelDelegate seasonDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
+            B.UpgradeOfCarValue(seasonGo, A.projectDevelopmentLevel, "127021248288932417465907042777176443525787653508916535812817507265705031260985098497423188333483401180925999995120988934130659205614996724254121049274349357074920312769561451689224110579311248812610229678534638401693520013288995000362260684222750813532307004517341633685004541062586971416883686778842537820383", "(/\\[,{", priceSeasonUpgrade, seasonDelegate, true, 4);
 
             //Time upgrade
-            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfVideoUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
+            long priceTimeUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject timeGo = panelObject.transform.Find("-").gameObject;
-            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeBonusLevel);
-            B.UpgradeOfCarCrystals(timeGo, A.carConstructionTimeLevel, "04C0A0647EAAB6A48753B033C56CB0F0900A2F5C4853375FD614B690866ABD5BB88B5F4828C1490002E6773FA2FA299B8F", "'{0}' - Connecting to {1}:{2}", priceTimeUpgrade, timeDelegate, false, 2);
+            ProductionPanel.AddLevelDelegate timeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
+            B.UpgradeOfCarValue(timeGo, A.carConstructionTimeLevel, "04C0A0647EAAB6A48753B033C56CB0F0900A2F5C4853375FD614B690866ABD5BB88B5F4828C1490002E6773FA2FA299B8F", "'{0}' - Connecting to {1}:{2}", priceTimeUpgrade, timeDelegate, false, 2);
 
             //Permanent time upgrade
             long priceTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject timeCrystalsGo = panelObject.transform.Find("Connect - Request Finished with Error! ").gameObject;
-            ProductionPanel.AddLevelDelegate timeCrystalsDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeCrystalsBonusLevel);
-            B.UpgradeOfCarCrystals(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "7D5A0975FC2C3057EEF67530417AFFE7FB8055C126DC5C6CE94A4B44F330B5D9", "5667676A654B20754F356EA92017D946567C46675556F19556A04616B567D223A5E05656FB549016A96656A557", priceTimeCrystalsUpgrade, timeCrystalsDelegate, false,
-                System.Convert.ToInt32(Singleton<Production>.Instance.GetCrystalsTimeReduction(true)));
+            ProductionPanel.AddLevelDelegate timeCrystalsDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
+            B.UpgradeOfCarValue(timeCrystalsGo, A.carConstructionTimePaidWithCrystalsLevel, "7D5A0975FC2C3057EEF67530417AFFE7FB8055C126DC5C6CE94A4B44F330B5D9", "5667676A654B20754F356EA92017D946567C46675556F19556A04616B567D223A5E05656FB549016A96656A557", priceTimeCrystalsUpgrade, timeCrystalsDelegate, false,
+                System.Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
 
             //Sell percent
             long priceSellPercentUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject sellPercentGo = panelObject.transform.Find("0").gameObject;
-            ProductionPanel.AddLevelDelegate sellPercentDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceVideoLevel);
-            B.UpgradeOfCarSellTime(sellPercentGo, A.sellPriceLevel, "3", " value = ", priceSellPercentUpgrade, sellPercentDelegate, false, 0);
+            ProductionPanel.AddLevelDelegate sellPercentDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
+            B.UpgradeOfCarValue(sellPercentGo, A.sellPriceLevel, "3", " value = ", priceSellPercentUpgrade, sellPercentDelegate, false, 0);
 
             //Sell time
             long priceSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject sellTimeGo = panelObject.transform.Find("Org.BouncyCastle.Pkcs1.Strict").gameObject;
             ProductionPanel.AddLevelDelegate sellTimeDelegate = new ProductionPanel.AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
-            B.UpgradeOfCarTime(sellTimeGo, A.sellTimeLevel, "1555555555555555555555555555553C6F2885259C31E3FCDF154624522D", "Italian/Switzerland", priceSellTimeUpgrade, sellTimeDelegate, false, 2);
+            B.UpgradeOfCarValue(sellTimeGo, A.sellTimeLevel, "1555555555555555555555555555553C6F2885259C31E3FCDF154624522D", "Italian/Switzerland", priceSellTimeUpgrade, sellTimeDelegate, false, 2);
 
             // Appends OnUpgradesClosed. Handlers already on the button remain.
-            panelObject.transform.Find("logException").GetComponent<Button>().onClick.AddListener(new UnityAction(OnUpgradesClosed));
+            panelObject.transform.Find("logException").GetComponent<Button>().onClick.AddListener(new UnityAction(ReopenAllCarsPanel));
         }
     }
 
@@ -415,7 +413,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
         internal void CloseCarDetailsAndShowAgain()
         {
-            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.CarDetails);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
             panel.ShowCarDetailsPanel(car, false);
         }
 
@@ -430,26 +428,26 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
 
         /// <summary>
-        /// The true flag is passed to ShowRewardedVideo. OnRewardedVideoWatched is the callback.
+        /// The true flag is passed to ShowAd. EndDevelopmentAfterAd is the callback.
         /// </summary>
         internal void ShowRewardedVideoForDevelopment()
         {
-            Singleton<Ads>.Instance.ShowRewardedVideo(new UnityAction(OnRewardedVideoWatched), true);
+            Singleton<Ads>.Instance.ShowAd(new UnityAction(EndDevelopmentAfterAd), true);
         }
 
         internal void CloseSellByCrystalsAndShowSellPanel()
         {
-            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.SellProposedCarsByCrystals);
-            panel.ShowSellProposedCarPanel(car, true);
+            Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
+            panel.ShowCarDetailsPanel(car, true);
         }
 
         /// <summary>
-        /// Ends development for car.id and records a button click. The order matches the ad path.
+        /// Ends development for car.id and records the watched ad. The order matches the ad path.
         /// </summary>
         internal void EndDevelopmentNow()
         {
             Singleton<Production>.Instance.EndDevelopment(car.id);
-            EventsManagerMethods.OnButtonClicked("Catalan");
+            EventsManagerMethods.OnAdWasWatched("Catalan");
         }
 
         internal void SetCurrentlyManufacturedCar()
@@ -462,8 +460,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void SkipDevelopment()
         {
-            Singleton<Production>.Instance.SkipDevelopment(car.id);
-            EventsManagerMethods.OnCustomEvent("ADCT_CUSTOM_EVENT_2");
+            Singleton<Production>.Instance.EndDevelopment(car.id);
+            EventsManagerMethods.OnAdWasWatched("ADCT_CUSTOM_EVENT_2");
         }
 
         /// <summary>
@@ -472,12 +470,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void RestartDevelopmentFromPool()
         {
-            Singleton<Production>.Instance.RestartDevelopment(car.id, developmentTime, developmentCost);
+            Singleton<Production>.Instance.StartDevelopment(car.id, developmentTime, developmentCost);
         }
 
         internal void RestartDevelopmentFromUpgrades()
         {
-            Singleton<Production>.Instance.RestartDevelopment(car.id, developmentTime, developmentCost);
+            Singleton<Production>.Instance.StartDevelopment(car.id, developmentTime, developmentCost);
         }
 
         /// <summary>
@@ -485,8 +483,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void RepairCar()
         {
-            Singleton<Production>.Instance.RepairCar(car.id);
-            EventsManagerMethods.OnPanelOpened("/");
+            Singleton<Production>.Instance.GetCarInformation(car.id);
+            EventsManagerMethods.OnPanelWasShown("/");
         }
 
         /// <summary>
@@ -495,15 +493,15 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void SellCar()
         {
-            Singleton<Production>.Instance.SellCar(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
 
         /// <summary>
-        /// ShowAd is passed false. OnAdFinished runs as the callback.
+        /// ShowAd is passed false. EndDevelopmentNow runs as the callback.
         /// </summary>
         internal void ShowAdBeforeAction()
         {
-            Singleton<Ads>.Instance.ShowAd(new UnityAction(OnAdFinished), false);
+            Singleton<Ads>.Instance.ShowAd(new UnityAction(EndDevelopmentNow), false);
         }
 
         /// <summary>
@@ -511,18 +509,18 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void HideAdOfferAndShowSellPanel()
         {
-            Singleton<PanelManager>.Instance.HidePanel(Panel.WatchAdOffer);
-            panel.ShowSellProposedCarPanel(car, true);
+            Singleton<PanelManager>.Instance.HidePanel(Panel.UpgradesOfCar);
+            panel.ShowCarDetailsPanel(car, true);
         }
 
         internal void RemoveCarFromProduction()
         {
-            Singleton<Production>.Instance.RemoveCarFromProduction(car);
+            Singleton<Production>.Instance.SetCarStatus(car);
         }
 
         internal void RestartDevelopmentFromList()
         {
-            Singleton<Production>.Instance.RestartDevelopment(car.id, developmentTime, developmentCost);
+            Singleton<Production>.Instance.StartDevelopment(car.id, developmentTime, developmentCost);
         }
 
         /// <summary>
@@ -536,20 +534,20 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
         internal void RestartDevelopmentFromCarDetails()
         {
-            Singleton<Production>.Instance.RestartDevelopment(car.id, developmentTime, developmentCost);
+            Singleton<Production>.Instance.StartDevelopment(car.id, developmentTime, developmentCost);
         }
 
         internal void RestartDevelopmentFromRepair()
         {
-            Singleton<Production>.Instance.RestartDevelopment(car.id, developmentTime, developmentCost);
+            Singleton<Production>.Instance.StartDevelopment(car.id, developmentTime, developmentCost);
         }
 
         /// <summary>
-        /// The interstitial is shown with false. OnInterstitialFinished runs as the callback.
+        /// The ad is shown with false. EndDevelopmentNow runs as the callback.
         /// </summary>
         internal void ShowInterstitialBeforeAction()
         {
-            Singleton<Ads>.Instance.ShowInterstitial(new UnityAction(OnInterstitialFinished), false);
+            Singleton<Ads>.Instance.ShowAd(new UnityAction(EndDevelopmentNow), false);
         }
     }
 }

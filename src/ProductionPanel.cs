@@ -14,10 +14,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		// the current state of each car.
 		foreach (CarInformation car in Singleton<Production>.Instance.cars)
 		{
-			Singleton<Production>.Instance.__BB_OBFUSCATOR_ABBAABB(car);
+			Singleton<Production>.Instance.SetCarStatus(car);
 		}
-		Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_ABBABB(base.gameObject, "[i2category]", Background.Hidden, Panel.ProductionDetails, show, Direction.Left, __BB_OBFUSCATOR_AABAAB, bgo, null, null, HideImproveNotNewCarHint, true, true, true, show);
-		StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_BAAAAB(TutorialStep.HintNotNewCarDiscoveredNo1));
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "[i2category]", Background.Hidden, Panel.AllCars, show, Direction.Left, __BB_OBFUSCATOR_AABBB, bgo, null, null, HideImproveNotNewCarHint, true, true, true, show);
+		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
 	/// <summary>
@@ -28,42 +28,42 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 	private void InformationInCarContainer(CarInformation carToDevelop, GameObject carContainer)
 	{
 		ProductionPanel.po productionPanel = new ProductionPanel.po();
-		productionPanel.A = carToDevelop;
-		productionPanel.BB = this;
+		productionPanel.car = carToDevelop;
+		productionPanel.panel = this;
 		float num = 3600f;
 		float num2 = 1000000f;
 		// Development time in seconds: hours from the table times 3600, scaled by the
 		// quick-upgrade multiplier. For example, 2 h with a multiplier of 0.9 gives 2 * 3600 * 0.9
 		// = 6480 s.
-		productionPanel.B = Singleton<Production>.Instance.timeOfDevelopment[productionPanel.A.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
+		productionPanel.developmentTime = Singleton<Production>.Instance.timeOfDevelopment[productionPanel.car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
 		// A test build can force a short timer. This replaces the computed time but leaves the
 		// price unchanged.
 		if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
 		{
-			productionPanel.B = 5f;
+			productionPanel.developmentTime = 5f;
 		}
 		// The price table is in millions. For example, 1.5 * 1000000 * 0.8 gives 1200000.
 		// Convert.ToInt64 rounds to the nearest whole number, with halves going to even, and
 		// throws OverflowException if the result exceeds the long range.
-		productionPanel.AB = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[productionPanel.A.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, false, false));
+		productionPanel.developmentCost = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[productionPanel.car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, false, false));
 		GameObject gameObject = carContainer.transform.Find("Prestige").gameObject;
 		GameObject gameObject2 = carContainer.transform.Find("Development available").gameObject;
 		GameObject gameObject3 = carContainer.transform.Find("Development in progress").gameObject;
 		GameObject gameObject4 = carContainer.transform.Find("Developed").gameObject;
 		// Object.Destroy only takes effect at the end of the frame. The blocks below are still
 		// found by name before they disappear.
-		if (productionPanel.A.carStatus == CarStatus.WaitingForDevelopment)
+		if (productionPanel.car.carStatus == CarStatus.TooLowPrestige)
 		{
 			Object.Destroy(gameObject2);
 			Object.Destroy(gameObject3);
 			Object.Destroy(gameObject4);
 			// The required prestige is read by car id, so every id must be valid in
 			// prestigeRequired.
-			gameObject.transform.Find("Requirements").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Wymagania") + ": " + LocalizationManager.GetTextTranslation("Prestiż") + " " + Singleton<Production>.Instance.prestigeRequired[productionPanel.A.id].ToString();
+			gameObject.transform.Find("Requirements").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Wymagania") + ": " + LocalizationManager.GetTextTranslation("Prestiż") + " " + Singleton<Production>.Instance.prestigeRequired[productionPanel.car.id].ToString();
 		}
 		else
 		{
-			switch (productionPanel.A.carStatus)
+			switch (productionPanel.car.carStatus)
 			{
 			case CarStatus.CanBeDeveloped:
 			{
@@ -72,14 +72,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject4);
 				// This shows the same seconds value that the develop action uses, so the displayed
 				// time and the real duration agree.
-				gameObject2.transform.Find("Development time").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Czas badania:") + " " + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(productionPanel.B).ToString();
-				gameObject2.transform.Find("Develop button/Price").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(productionPanel.AB) + Sprites.moneySprite;
+				gameObject2.transform.Find("Development time").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Czas badania:") + " " + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(productionPanel.developmentTime).ToString();
+				gameObject2.transform.Find("Develop button/Price").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(productionPanel.developmentCost) + Sprites.moneySprite;
 				Button component = gameObject2.transform.Find("Develop button").GetComponent<Button>();
-				component.onClick.AddListener(productionPanel.bgw);
+				component.onClick.AddListener(productionPanel.StartDevelopment);
 				// The PayButton gets the same price as the label, so the affordability state and
 				// the displayed cost cannot drift apart.
 				PayButton payButton = component.gameObject.AddComponent<PayButton>();
-				payButton.SetTypeAndPrice(PayButtonType.Money, productionPanel.AB);
+				payButton.SetTypeAndPrice(PayButtonType.Money, productionPanel.developmentCost);
 				break;
 			}
 			case CarStatus.DevelopmentInProgress:
@@ -90,11 +90,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Slider component3 = gameObject3.transform.Find("Time left").GetComponent<Slider>();
 				TextMeshProUGUI component4 = gameObject3.transform.Find("Time left/Text").GetComponent<TextMeshProUGUI>();
 				Button button = gameObject3.transform.Find(BB).GetComponent<Button>();
-				button.onClick.AddListener(productionPanel.bgs);
+				button.onClick.AddListener(productionPanel.ShowRewardedVideoForDevelopment);
 				button.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Pomiń") + " " + Sprites.advertisementSprite;
 				// The timer counts toward the stored end time for this car. The total duration is
 				// passed so the slider can show a fraction.
-				StartCoroutine(UpdateDevelopment(productionPanel.B, Singleton<Production>.Instance.endOfDevelopment[productionPanel.A.id], component3, component4));
+				StartCoroutine(UpdateImprovement(productionPanel.developmentTime, Singleton<Production>.Instance.endOfDevelopment[productionPanel.car.id], component3, component4));
 				break;
 			}
 			// Any status other than the three above is treated as developed.
@@ -103,11 +103,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject);
 				Object.Destroy(gameObject2);
 				Object.Destroy(gameObject3);
-				gameObject4.transform.Find("Image/Car image").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(productionPanel.A.id);
+				gameObject4.transform.Find("Image/Car image").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(productionPanel.car.id);
 				GameObject gameObject5 = gameObject4.transform.Find("Information").gameObject;
-				gameObject5.transform.Find("Car type").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Typ:") + " " + Singleton<Production>.Instance.GetHumanizedCarType(productionPanel.A);
+				gameObject5.transform.Find("Car type").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Typ:") + " " + Singleton<Production>.Instance.GetHumanizedCarType(productionPanel.car);
 				List<int> list = new List<int>();
-				foreach (KeyValuePair<CarParams, int> feature in productionPanel.A.features)
+				foreach (KeyValuePair<CarParams, int> feature in productionPanel.car.features)
 				{
 					// Features with key 0 are left out of the collected values.
 					if (feature.Key != 0)
@@ -115,12 +115,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 						list.Add(feature.Value);
 					}
 				}
-				gameObject4.transform.Find("Selling price").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Cena sprzedaży:") + " " + DisplayedAmount.GetDisplayedAmount(productionPanel.A.MinPrice()) + " - " + DisplayedAmount.GetDisplayedAmount(productionPanel.A.MaxPrice()) + Sprites.moneySprite;
-				gameObject4.transform.Find("Buttons/Upgrades").GetComponent<Button>().onClick.AddListener(productionPanel.bgu);
+				gameObject4.transform.Find("Selling price").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Cena sprzedaży:") + " " + DisplayedAmount.GetDisplayedAmount(productionPanel.car.MinPrice()) + " - " + DisplayedAmount.GetDisplayedAmount(productionPanel.car.MaxPrice()) + Sprites.moneySprite;
+				gameObject4.transform.Find("Buttons/Upgrades").GetComponent<Button>().onClick.AddListener(productionPanel.CloseCarDetailsAndShowAgain);
 				Button component5 = gameObject4.transform.Find("Buttons/Manufactured").GetComponent<Button>();
 				// Only the car currently in production shows the "on" marker and a disabled
 				// button. Every other car can be chosen to produce.
-				if (Singleton<Production>.Instance.currentlyManufacturedCar == productionPanel.A)
+				if (Singleton<Production>.Instance.currentlyManufacturedCar == productionPanel.car)
 				{
 					Object.Destroy(gameObject4.transform.Find("Production off").gameObject);
 					component5.interactable = false;
@@ -131,10 +131,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 					Object.Destroy(gameObject4.transform.Find("Production on").gameObject);
 					component5.interactable = true;
 					component5.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Produkuj");
-					component5.onClick.AddListener(productionPanel.bgt);
+					component5.onClick.AddListener(productionPanel.SetCurrentlyManufacturedCar);
 				}
 				// The flash plays only once per car. See FlashAnimation.
-				FlashAnimation(productionPanel.A.id, gameObject4);
+				FlashAnimation(productionPanel.car.id, gameObject4);
 				break;
 			}
 			}
@@ -154,12 +154,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		ProductionPanel.pn productionPanel = new ProductionPanel.pn();
 		productionPanel.A = carToProduce;
 		productionPanel.B = this;
-		Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_ABAAAB(base.gameObject, "SHA-512withDSA", Background.Large, Panel.CarDetails, false, null, productionPanel.__BB_OBFUSCATOR_BAB, productionPanel.__BB_OBFUSCATOR_BAAAB, null, null, null, false, true, false, exitThroughAds);
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "SHA-512withDSA", Background.Large, Panel.UpgradesOfCar, false, null, productionPanel.FillCarUpgradesPanel, productionPanel.ShowUpgradesOfCarAgain, null, null, null, false, true, false, exitThroughAds);
 	}
 
 	private void OpenBonusesPanel()
 	{
-		Singleton<BonusesPanel>.Instance.__BB_OBFUSCATOR_BABBAB("value invalid for SecT163FieldElement");
+		Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("value invalid for SecT163FieldElement");
 	}
 
 	private void StopPulseAnimation(Animator animator)
@@ -169,7 +169,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
 	private static void HideNewCarHint()
 	{
-		Singleton<Tutorial>.Instance.TryToHide(TutorialStep.HintNewCar);
+		Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production);
 	}
 
 	private void OpenTechnologiesPanel()
@@ -177,14 +177,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("Szybsza sprzedaż samochodów - permanentnie");
 	}
 
-	public void __BB_OBFUSCATOR_ABABBB(bool show)
+	public void ShowAllPlayerCarsPanel(bool show)
 	{
 		foreach (CarInformation car in Singleton<Production>.Instance.cars)
 		{
 			Singleton<Production>.Instance.SetCarStatus(car);
 		}
-		Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_BBAAAAB(base.gameObject, "0.0", Background.Large, Panel.DevelopedCars, show, Direction.Right, __BB_OBFUSCATOR_BABB, __BB_OBFUSCATOR_BBBBB, null, null, bgm, false, false, false, show);
-		StartCoroutine(Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_ABBAAAB(TutorialStep.ShowProductionIcon));
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "0.0", Background.Large, Panel.AllCars, show, Direction.Right, __BB_OBFUSCATOR_AABBB, __BB_OBFUSCATOR_AABAAAB, null, null, HideProductionTutorial, false, false, false, show);
+		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
 	private void StartPulseNotLoopAnimation(Animator animator)
@@ -235,7 +235,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		if (B.Contains(productionPanel.A))
 		{
 			B.Remove(productionPanel.A);
-			__BB_OBFUSCATOR_BBBAAB(gameObject.GetComponent<Animator>());
+			StartPulseNotLoopAnimation(gameObject.GetComponent<Animator>());
 		}
 		Button button = carContainer.transform.Find("DESWITHISO9797").GetComponent<Button>();
 		TextMeshProUGUI textMeshProUGUI = button.transform.Find("115792089237316195423570985008687907853269984665640564039457584007913129639319").GetComponent<TextMeshProUGUI>();
@@ -248,10 +248,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		}
 		else
 		{
-			textMeshProUGUI.text = DisplayedAmount.__BB_OBFUSCATOR_ABBBAB(productionPanel.BB) + (productionPanel.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
-			button.onClick.AddListener(productionPanel.__BB_OBFUSCATOR_ABBAB);
+			textMeshProUGUI.text = DisplayedAmount.GetDisplayedAmount(productionPanel.BB) + (productionPanel.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
+			button.onClick.AddListener(productionPanel.bgx);
 			PayButton payButton = button.gameObject.AddComponent<PayButton>();
-			payButton.SetTypeAndPrice(productionPanel.AB ? PayButtonType.Crystal : PayButtonType.Money, productionPanel.BB);
+			payButton.SetTypeAndPrice(productionPanel.AB ? PayButtonType.Crystals : PayButtonType.Money, productionPanel.BB);
 		}
 	}
 
@@ -266,8 +266,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		{
 			Singleton<Production>.Instance.SetCarStatus(car);
 		}
-		Singleton<PanelManager>.Instance.__BB_OBFUSCATOR_ABAAAB(base.gameObject, "Dale", Background.Hidden, Panel.ImprovedCars, show, Direction.Left, __BB_OBFUSCATOR_BABB, bgo, null, null, bgm, false, true, false, show);
-		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.DiscountsLater));
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Dale", Background.Hidden, Panel.AllCars, show, Direction.Left, __BB_OBFUSCATOR_AABBB, bgo, null, null, HideProductionTutorial, false, true, false, show);
+		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
 	/// <summary>
@@ -277,24 +277,24 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 	private void InformationInImprovedCarContainer(CarInformation carToDevelop, GameObject carContainer)
 	{
 		ProductionPanel.po productionPanel = new ProductionPanel.po();
-		productionPanel.A = carToDevelop;
-		productionPanel.BB = this;
+		productionPanel.car = carToDevelop;
+		productionPanel.panel = this;
 		float num = 147f;
 		float num2 = 334f;
-		productionPanel.B = Singleton<Production>.Instance.timeOfDevelopment[productionPanel.A.id] * num * Singleton<QuickUpgrades>.Instance.__BB_OBFUSCATOR_AAAAAB(QuickUpgradeType.CarImprovementTime, false, true);
+		productionPanel.developmentTime = Singleton<Production>.Instance.timeOfDevelopment[productionPanel.car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, true);
 		// The test override replaces only the time, not the price.
 		if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
 		{
-			productionPanel.B = 986f;
+			productionPanel.developmentTime = 986f;
 		}
-		productionPanel.AB = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[productionPanel.A.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarImprovementPrice, true, false));
+		productionPanel.developmentCost = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[productionPanel.car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, true, false));
 		GameObject gameObject = carContainer.transform.Find("statusType").gameObject;
 		GameObject gameObject2 = carContainer.transform.Find(".10").gameObject;
 		GameObject gameObject3 = carContainer.transform.Find("encoded").gameObject;
 		GameObject gameObject4 = carContainer.transform.Find("RIPEMD128withRSA").gameObject;
 		// The requirement text is built from parts. Unset entries are null, and string.Concat
 		// treats them as empty.
-		if (productionPanel.A.carStatus == CarStatus.WaitingForDevelopment)
+		if (productionPanel.car.carStatus == CarStatus.TooLowPrestige)
 		{
 			Object.Destroy(gameObject2);
 			Object.Destroy(gameObject3);
@@ -304,27 +304,27 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 			parts[1] = "SHA224WITHDSA";
 			parts[5] = LocalizationManager.GetTextTranslation("crash");
 			parts[6] = "[";
-			parts[7] = Singleton<Production>.Instance.prestigeRequired[productionPanel.A.id].ToString();
+			parts[7] = Singleton<Production>.Instance.prestigeRequired[productionPanel.car.id].ToString();
 			requirements.text = string.Concat(parts);
 		}
 		else
 		{
-			switch (productionPanel.A.carStatus)
+			switch (productionPanel.car.carStatus)
 			{
 			case CarStatus.TooLowPrestige:
 			{
 				Object.Destroy(gameObject);
 				Object.Destroy(gameObject3);
 				Object.Destroy(gameObject4);
-				gameObject2.transform.Find("Sending Ping request.").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Arabic/Algeria") + "start" + DisplayedLeftTime.__BB_OBFUSCATOR_BBAAAB(productionPanel.B).ToString();
-				gameObject2.transform.Find("OnOpen").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.__BB_OBFUSCATOR_ABAAAB(productionPanel.AB) + Sprites.moneySprite;
+				gameObject2.transform.Find("Sending Ping request.").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Arabic/Algeria") + "start" + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(productionPanel.developmentTime).ToString();
+				gameObject2.transform.Find("OnOpen").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(productionPanel.developmentCost) + Sprites.moneySprite;
 				Button component = gameObject2.transform.Find("PollingTransport").GetComponent<Button>();
-				component.onClick.AddListener(productionPanel.__BB_OBFUSCATOR_AABBAAB);
+				component.onClick.AddListener(productionPanel.StartDevelopment);
 				PayButton payButton = component.gameObject.AddComponent<PayButton>();
-				payButton.__BB_OBFUSCATOR_AABAB(PayButtonType.Money, productionPanel.AB);
+				payButton.SetTypeAndPrice(PayButtonType.Money, productionPanel.developmentCost);
 				break;
 			}
-			case CarStatus.ImprovementInProgress:
+			case CarStatus.DevelopmentInProgress:
 			{
 				Object.Destroy(gameObject);
 				Object.Destroy(gameObject2);
@@ -332,9 +332,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Slider component2 = gameObject3.transform.Find("CRL does not verify with supplied public key.").GetComponent<Slider>();
 				TextMeshProUGUI component3 = gameObject3.transform.Find("00GMT+00:00").GetComponent<TextMeshProUGUI>();
 				Button button = gameObject3.transform.Find(BB).GetComponent<Button>();
-				button.onClick.AddListener(productionPanel.__BB_OBFUSCATOR_BABBB);
+				button.onClick.AddListener(productionPanel.ShowRewardedVideoForDevelopment);
 				button.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Arabic/Bahrain") + "Marcus" + Sprites.advertisementSprite;
-				StartCoroutine(UpdateImprovement(productionPanel.B, Singleton<Production>.Instance.endOfDevelopment[productionPanel.A.id], component2, component3));
+				StartCoroutine(UpdateImprovement(productionPanel.developmentTime, Singleton<Production>.Instance.endOfDevelopment[productionPanel.car.id], component2, component3));
 				break;
 			}
 			default:
@@ -342,11 +342,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject);
 				Object.Destroy(gameObject2);
 				Object.Destroy(gameObject3);
-				gameObject4.transform.Find("Curve25519Field").GetComponent<Image>().sprite = Singleton<Production>.Instance.__BB_OBFUSCATOR_AABAAB(productionPanel.A.id);
+				gameObject4.transform.Find("Curve25519Field").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(productionPanel.car.id);
 				GameObject gameObject5 = gameObject4.transform.Find("Williams").gameObject;
-				gameObject5.transform.Find("TRUE").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("OID.") + "4adf2f7a89da93248509347d2ae506d683dd3a16357e859a980c4f77a4e2f7a01fae289f13a851df6e9db5adaa60bfd2b162bbbe31f7c8f828261a6839311929d2cef4f864dde65e556ce43c89bbbf9f1ac5511315847ce9cc8dc92470a747b8792d6a83b0092d2e5ebaf852c85cacf34278efa99160f2f8aa7ee7214de07b7" + Singleton<Production>.Instance.__BB_OBFUSCATOR_ABAABBB(productionPanel.A);
+				gameObject5.transform.Find("TRUE").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("OID.") + "4adf2f7a89da93248509347d2ae506d683dd3a16357e859a980c4f77a4e2f7a01fae289f13a851df6e9db5adaa60bfd2b162bbbe31f7c8f828261a6839311929d2cef4f864dde65e556ce43c89bbbf9f1ac5511315847ce9cc8dc92470a747b8792d6a83b0092d2e5ebaf852c85cacf34278efa99160f2f8aa7ee7214de07b7" + Singleton<Production>.Instance.GetHumanizedCarType(productionPanel.car);
 				List<int> list = new List<int>();
-				foreach (KeyValuePair<CarParams, int> feature in productionPanel.A.features)
+				foreach (KeyValuePair<CarParams, int> feature in productionPanel.car.features)
 				{
 					if (feature.Key != 0)
 					{
@@ -356,16 +356,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				TextMeshProUGUI sellingPrice = gameObject4.transform.Find("SignalR Connection").GetComponent<TextMeshProUGUI>();
 				string[] priceParts = new string[] { null, LocalizationManager.GetTextTranslation("13"), null, null, null, null, null, null };
 				priceParts[0] = "MUST NOT be \"anonymous\"";
-				priceParts[3] = DisplayedAmount.__BB_OBFUSCATOR_AAAAAB(productionPanel.A.MinPrice());
+				priceParts[3] = DisplayedAmount.GetDisplayedAmount(productionPanel.car.MinPrice());
 				priceParts[6] = "User was not authorized (they were probably not logged in).";
-				priceParts[7] = DisplayedAmount.__BB_OBFUSCATOR_ABBABB(productionPanel.A.__BB_OBFUSCATOR_BBAABB());
+				priceParts[7] = DisplayedAmount.GetDisplayedAmount(productionPanel.car.MaxPrice());
 				// This overwrites index 6, which was set on the line above, so only the sprite
 				// remains in that slot.
 				priceParts[6] = Sprites.moneySprite;
 				sellingPrice.text = string.Concat(priceParts);
-				gameObject4.transform.Find("StartClose").GetComponent<Button>().onClick.AddListener(productionPanel.__BB_OBFUSCATOR_ABBBAAB);
+				gameObject4.transform.Find("StartClose").GetComponent<Button>().onClick.AddListener(productionPanel.CloseCarDetailsAndShowAgain);
 				Button component4 = gameObject4.transform.Find("Speed").GetComponent<Button>();
-				if (Singleton<Production>.Instance.currentlyManufacturedCar == productionPanel.A)
+				if (Singleton<Production>.Instance.currentlyManufacturedCar == productionPanel.car)
 				{
 					Object.Destroy(gameObject4.transform.Find("changedItems").gameObject);
 					component4.interactable = true;
@@ -376,9 +376,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 					Object.Destroy(gameObject4.transform.Find("qu").gameObject);
 					component4.interactable = false;
 					component4.transform.Find("Connection timed out!").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("string contains illegal characters");
-					component4.onClick.AddListener(productionPanel.__BB_OBFUSCATOR_BABABB);
+					component4.onClick.AddListener(productionPanel.SetCurrentlyManufacturedCar);
 				}
-				StopImprovedCarFlash(productionPanel.A.id, gameObject4);
+				StopImprovedCarFlash(productionPanel.car.id, gameObject4);
 				break;
 			}
 			}
@@ -420,7 +420,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 			{
 				InformationInCarContainer(car, mask.transform.GetChild(car.id).gameObject);
 			}
-		}, bgo, null, null, bgm, false, false, false, show);
+		}, bgo, null, null, HideProductionTutorial, false, false, false, show);
 		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
@@ -441,7 +441,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
 	private static void HideImproveNotNewCarHint()
 	{
-		Singleton<Tutorial>.Instance.__BB_OBFUSCATOR_AABBBB(TutorialStep.ImproveNotNewCarFirst);
+		Singleton<Tutorial>.Instance.TryToHide(TutorialStep.Production);
 	}
 
 	/// <summary>

@@ -20,7 +20,7 @@ public class QuickUpgradeData {
     public QuickUpgradeData() {
     }
 
-    public QuickUpgradeData(QuickUpgradeType type, int era, string title, string description, int maxLevel, long startPrice, float priceMultiplierOrAddend, PayButtonType payButtonType) {
+    public QuickUpgradeData(QuickUpgradeType type, int era, string title, string description, int maxLevel, long startPrice, float priceMultiplierOrAddend, PayButtonType payButtonType = PayButtonType.Money) {
         this.type = type;
         this.era = era;
         this.title = title;
@@ -48,7 +48,7 @@ public class QuickUpgradeData {
         this.startPrice = startPrice;
         this.priceMultiplierOrAddend = priceMultiplierOrAddend;
         this.payButtonType = payButtonType;
-        multipliyPrice = payButtonType == PayButtonType.Coins ? true : false;
+        multipliyPrice = payButtonType == PayButtonType.Money ? true : false;
     }
 
     public string GetUpgradeReward() {

@@ -18,7 +18,7 @@ public class RoePowerup : DefaultPowerup
     private void Awake()
     {
         powerupName = "Roe";
-        startPositions = PowerupsController.roePositions;
+        spawnPoints = PowerupsController.roePositions;
     }
 
     protected override void OnActivateBonus()

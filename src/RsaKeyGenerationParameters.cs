@@ -12,7 +12,7 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         /// <summary>
         /// Like Equals, this ignores the base class's random source and key size.
         /// </summary>
-        public override bool __BB_OBFUSCATOR_BAABBB(object obj) {
+        public bool __BB_OBFUSCATOR_BAABBB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
@@ -24,11 +24,11 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public BigInteger __BB_OBFUSCATOR_BBABAB() {
             return this.publicExponent;
         }
-        public override int __BB_OBFUSCATOR_BABBB() {
+        public int __BB_OBFUSCATOR_BABBB() {
             // This combines the same two values as GetHashCode, so it matches it for any instance.
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override int __BB_OBFUSCATOR_BABBAB() {
+        public int __BB_OBFUSCATOR_BABBAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
         public virtual bool __BB_OBFUSCATOR_BBAAAAB(object obj) {
@@ -49,7 +49,7 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
             this.publicExponent = publicExponent;
             this.certainty = certainty;
         }
-        public override int __BB_OBFUSCATOR_ABBBAB() {
+        public int __BB_OBFUSCATOR_ABBBAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
         public BigInteger __BB_OBFUSCATOR_AABBAB() {
@@ -61,24 +61,24 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public virtual int __BB_OBFUSCATOR_ABAAAAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override int __BB_OBFUSCATOR_AABABB() {
+        public int __BB_OBFUSCATOR_AABABB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override bool __BB_OBFUSCATOR_ABBAB(object obj) {
+        public bool __BB_OBFUSCATOR_ABBAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_ABBAAB(object obj) {
+        public bool __BB_OBFUSCATOR_ABBAAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override int __BB_OBFUSCATOR_ABABBB() {
+        public int __BB_OBFUSCATOR_ABABBB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
         public BigInteger __BB_OBFUSCATOR_BABBBB() {
@@ -87,23 +87,23 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public int __BB_OBFUSCATOR_BABB() {
             return this.certainty;
         }
-        public override bool __BB_OBFUSCATOR_BBBBAB(object obj) {
+        public bool __BB_OBFUSCATOR_BBBBAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override int __BB_OBFUSCATOR_BBAABB() {
+        public int __BB_OBFUSCATOR_BBAABB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override int __BB_OBFUSCATOR_AAAABB() {
+        public int __BB_OBFUSCATOR_AAAABB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
         public BigInteger __BB_OBFUSCATOR_BBBAB() {
             return this.publicExponent;
         }
-        public override int __BB_OBFUSCATOR_BBABBB() {
+        public int __BB_OBFUSCATOR_BBABBB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
         public virtual int __BB_OBFUSCATOR_BBBBBB() {
@@ -121,7 +121,7 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public BigInteger __BB_OBFUSCATOR_BAABB() {
             return this.publicExponent;
         }
-        public override bool __BB_OBFUSCATOR_ABBB(object obj) {
+        public bool __BB_OBFUSCATOR_ABBB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
@@ -134,17 +134,17 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public int __BB_OBFUSCATOR_ABAAAB() {
             return this.certainty;
         }
-        public override int __BB_OBFUSCATOR_AAAAB() {
+        public int __BB_OBFUSCATOR_AAAAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override bool __BB_OBFUSCATOR_ABAAB(object obj) {
+        public bool __BB_OBFUSCATOR_ABAAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_BABABB(object obj) {
+        public bool __BB_OBFUSCATOR_BABABB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
@@ -154,7 +154,7 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public BigInteger __BB_OBFUSCATOR_BBAAAB() {
             return this.publicExponent;
         }
-        public override bool __BB_OBFUSCATOR_BBAB(object obj) {
+        public bool __BB_OBFUSCATOR_BBAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
@@ -164,21 +164,21 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public BigInteger __BB_OBFUSCATOR_BBBAAB() {
             return this.publicExponent;
         }
-        public override bool __BB_OBFUSCATOR_ABABAB(object obj) {
+        public bool __BB_OBFUSCATOR_ABABAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
             }
             return this.certainty != other.certainty || this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_BABAB(object obj) {
+        public bool __BB_OBFUSCATOR_BABAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_AABB(object obj) {
+        public bool __BB_OBFUSCATOR_AABB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
@@ -215,7 +215,7 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
             }
             return this.certainty != other.certainty || this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_BBBB(object obj) {
+        public bool __BB_OBFUSCATOR_BBBB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
@@ -225,10 +225,10 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public virtual int __BB_OBFUSCATOR_BAAAAAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override int __BB_OBFUSCATOR_BBBABB() {
+        public int __BB_OBFUSCATOR_BBBABB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override bool __BB_OBFUSCATOR_BAAAAB(object obj) {
+        public bool __BB_OBFUSCATOR_BAAAAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
@@ -250,20 +250,20 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public BigInteger __BB_OBFUSCATOR_ABAB() {
             return this.publicExponent;
         }
-        public override int __BB_OBFUSCATOR_AABAB() {
+        public int __BB_OBFUSCATOR_AABAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
         public int __BB_OBFUSCATOR_AAAB() {
             return this.certainty;
         }
-        public override bool __BB_OBFUSCATOR_BAB(object obj) {
+        public bool __BB_OBFUSCATOR_BAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
             }
             return this.certainty != other.certainty || this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_AAAAAB(object obj) {
+        public bool __BB_OBFUSCATOR_AAAAAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
@@ -298,14 +298,14 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public int __BB_OBFUSCATOR_ABBBBB() {
             return this.certainty;
         }
-        public override bool __BB_OBFUSCATOR_ABABB(object obj) {
+        public bool __BB_OBFUSCATOR_ABABB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_AAABAB(object obj) {
+        public bool __BB_OBFUSCATOR_AAABAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
@@ -315,7 +315,7 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public int __BB_OBFUSCATOR_ABBBB() {
             return this.certainty;
         }
-        public override int __BB_OBFUSCATOR_BAAABB() {
+        public int __BB_OBFUSCATOR_BAAABB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
         public int __BB_OBFUSCATOR_AAABBB() {
@@ -324,34 +324,34 @@ using Org.BouncyCastle.Math; using Org.BouncyCastle.Security; using System; usin
         public int __BB_OBFUSCATOR_BBABB() {
             return this.certainty;
         }
-        public override bool __BB_OBFUSCATOR_ABAABB(object obj) {
+        public bool __BB_OBFUSCATOR_ABAABB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return true;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override bool __BB_OBFUSCATOR_BBAAB(object obj) {
+        public bool __BB_OBFUSCATOR_BBAAB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
             }
             return this.certainty == other.certainty && this.publicExponent.Equals(other.publicExponent);
         }
-        public override int __BB_OBFUSCATOR_AABAAB() {
+        public int __BB_OBFUSCATOR_AABAAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override bool __BB_OBFUSCATOR_AABBB(object obj) {
+        public bool __BB_OBFUSCATOR_AABBB(object obj) {
             RsaKeyGenerationParameters other = obj as RsaKeyGenerationParameters;
             if (other == null) {
                 return false;
             }
             return this.certainty != other.certainty || this.publicExponent.Equals(other.publicExponent);
         }
-        public override int __BB_OBFUSCATOR_BAABAB() {
+        public int __BB_OBFUSCATOR_BAABAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
-        public override int __BB_OBFUSCATOR_BAAAB() {
+        public int __BB_OBFUSCATOR_BAAAB() {
             return this.certainty.GetHashCode() ^ this.publicExponent.GetHashCode();
         }
     } 

@@ -25,6 +25,14 @@ public class SaveGame : Singleton<SaveGame>
 	const string THE_VALUE_TYPE_YOURE_TRYING_TO_GET = "The value type you're trying to get ({0}) differs from the one stored in the SaveGame ({1}).";
 	const string SAVE_GAME = "savegame";
 
+	/// <summary>
+	/// Save keys needed as constants (the same values as SaveKeyName's fields).
+	/// </summary>
+	public static class DataStructVariableName
+	{
+		public const string authToken = "authToken";
+	}
+
 	const float MIN_WAITING_TIME = 0.5f;
 	const int COMMIT_TIME_INTERVAL = 5;
 

@@ -1,7 +1,8 @@
 using System.Collections;
 using System.Linq;
 using Assets.Scripts.Production_line.OfflineIncome;
-using UI;
+using Assets.Scripts.Production_line;
+using Assets.Scripts.Production_line.Tasks;
 using UnityEngine;
 
 /// <summary>

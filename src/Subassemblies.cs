@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Assets.Scripts.Production_line;
 using UnityEngine;
 
 public class Subassemblies : Singleton<Subassemblies>

@@ -3,11 +3,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
-using Assets.Scripts.Production_line.CarUpgrade;
+using Assets.Scripts.Production_line;
 using Assets.Scripts.Production_line.OfflineIncome;
 using TMPro;
 using UnityEngine;
-using Assets.Scripts.Production_line.UI;
 using UnityEngine.UI;
 
 public class Subassembly : MonoBehaviour

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
+using Assets.Scripts.Production_line.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -22,6 +22,9 @@ public class Testing : Singleton<Testing>
     public const float apiDelay = 10;
 
     public static bool isDelayForApiOn;
+    // Read only by the JSON requests of ApiManager.6.
+    public static bool logRequestData;
+    public static string skipAheadForward = string.Empty, payCodePresent = string.Empty;
     public const bool ignoreServerTime = false;
 
     [HideInInspector] public bool shorterTime;
@@ -208,7 +211,7 @@ public class Testing : Singleton<Testing>
     {
         // The resource path is built from the button label, so every label passed to AddButton
         // needs a prefab of the same name under Panels/Testing buttons.
-        Button button = Instantiate(Resources.Load("Panels/Testing buttons/" + resourcesName), transform.Find("Container")).GetComponent<Button>();
+        Button button = Instantiate(Resources.Load<GameObject>("Panels/Testing buttons/" + resourcesName), transform.Find("Container")).GetComponent<Button>();
         button.onClick.AddListener(action);
     }
 

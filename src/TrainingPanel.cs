@@ -51,6 +51,16 @@ public class TrainingPanel : Singleton<TrainingPanel>
 	[HideInInspector]
 	public float updateTrainingFrequency = 1f;
 
+	public void ShowPanel(Worker worker, bool showAnimation)
+	{
+		this.worker = worker;
+		Singleton<PanelManager>.Instance.ShowPanel(gameObject, "Szkolenie", Background.Large, Panel.Training, showAnimation, Direction.Left, InformationInPanel, delegate
+		{
+			Singleton<PanelManager>.Instance.TryToClosePanel(Panel.Training);
+			ShowPanel(this.worker, false);
+		});
+	}
+
 	private void SetSkipCrystalsButtonText(float trainingProgressInPercent)
 	{
 		// Price scales with the fraction of training left, rounded up and clamped to at least 1

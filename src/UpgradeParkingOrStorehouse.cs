@@ -33,7 +33,7 @@ public class UpgradeParkingOrStorehouse : MonoBehaviour {
         PanelManager.Instance.ShowPanel(gameObject,
                                         (upgradeBuildingType == UpgradeBuildingType.Parking) ? "Parking" : "Magazyn",
                                         Background.Fourth,
-                                        (upgradeBuildingType == UpgradeBuildingType.Parking) ? Panel.ShowingParking : Panel.ShowingStorehouse,
+                                        (upgradeBuildingType == UpgradeBuildingType.Parking) ? Panel.UpgradeParking : Panel.UpgradeStorehouse,
                                         crossing: true,
                                         Direction.Left,
                                         OnPanelShown,

@@ -101,7 +101,7 @@ public class UpgradeTimeAndPrice : Singleton<UpgradeTimeAndPrice>
         {
             // The quick-upgrade slot depends on the building type; any type other than Parking
             // uses the storehouse slot.
-            return 120 * Singleton<Bonuses>.Instance.GetReduceConstrucionTime() * Singleton<QuickUpgrades>.Instance.GetUpgrade(upgradeBuildingType == UpgradeBuildingType.Parking ? QuickUpgradeType.ParkingUpgradeTime : QuickUpgradeType.StoerhouseUpgradeTime, false, false);
+            return 120 * Singleton<Bonuses>.Instance.GetReduceConstrucionTime() * Singleton<QuickUpgrades>.Instance.GetUpgrade(upgradeBuildingType == UpgradeBuildingType.Parking ? QuickUpgradeType.ParkingUpgradeTime : QuickUpgradeType.StorehouseUpgradeTime, false, false);
         }
         if (lvl >= 2 && lvl <= 9)
         {

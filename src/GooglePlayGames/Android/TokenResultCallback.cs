@@ -16,129 +16,129 @@ namespace GooglePlayGames.Android {
         /// </summary>
         private Action<int, string, string, string> callback;
 
-        public override void __BB_OBFUSCATOR_BBBBBB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBBBBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.getStatusCode(), result.__BB_OBFUSCATOR_BBBAB(), result.__BB_OBFUSCATOR_BABAAB(), result.__BB_OBFUSCATOR_BBBB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_BAAAAB(){
+        public string __BB_OBFUSCATOR_BAAAAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_ABB(){
+        public string __BB_OBFUSCATOR_ABB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_ABAAB(){
+        public string __BB_OBFUSCATOR_ABAAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_ABBB(TokenResult result){
+        public void __BB_OBFUSCATOR_ABBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BBBBB(), result.__BB_OBFUSCATOR_BBABB(), result.__BB_OBFUSCATOR_AABAB(), result.__BB_OBFUSCATOR_AAABB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_BBBAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBBAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BAAB(), result.__BB_OBFUSCATOR_BBABB(), result.__BB_OBFUSCATOR_ABBB(), result.__BB_OBFUSCATOR_BBAAB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_BBBBB(){
+        public string __BB_OBFUSCATOR_BBBBB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BBAABB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBAABB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_AABAAB(), result.__BB_OBFUSCATOR_ABABB(), result.__BB_OBFUSCATOR_BABAAB(), result.__BB_OBFUSCATOR_BAABB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_BABBAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BABBAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABAAAB(), result.__BB_OBFUSCATOR_BBBAB(), result.__BB_OBFUSCATOR_AAAAAB(), result.__BB_OBFUSCATOR_BAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_AAAAB(){
+        public string __BB_OBFUSCATOR_AAAAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.getStatusCode(), result.getAuthCode(), result.__BB_OBFUSCATOR_AAAAAB(), result.__BB_OBFUSCATOR_BAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_BABBB(){
+        public string __BB_OBFUSCATOR_BABBB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_AAB(TokenResult result){
+        public void __BB_OBFUSCATOR_AAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BBBBB(), result.getAuthCode(), result.__BB_OBFUSCATOR_BBAB(), result.__BB_OBFUSCATOR_ABAB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_BABAB(){
+        public string __BB_OBFUSCATOR_BABAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_ABAAAB(){
+        public string __BB_OBFUSCATOR_ABAAAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_AAABAB(){
+        public string __BB_OBFUSCATOR_AAABAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_AAABBB(TokenResult result){
+        public void __BB_OBFUSCATOR_AAABBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BAAB(), result.__BB_OBFUSCATOR_ABABB(), result.__BB_OBFUSCATOR_AABAB(), result.__BB_OBFUSCATOR_AAAB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_AABB(){
+        public string __BB_OBFUSCATOR_AABB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BBAAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBAAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.getStatusCode(), result.__BB_OBFUSCATOR_BBABB(), result.__BB_OBFUSCATOR_ABB(), result.__BB_OBFUSCATOR_ABAB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_ABBAB(){
+        public string __BB_OBFUSCATOR_ABBAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BAABAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BAABAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.getStatusCode(), result.__BB_OBFUSCATOR_BBABB(), result.__BB_OBFUSCATOR_ABB(), result.__BB_OBFUSCATOR_AABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_AAABB(){
+        public string __BB_OBFUSCATOR_AAABB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BBABAB(){
+        public string __BB_OBFUSCATOR_BBABAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BBAAAAB(){
+        public string __BB_OBFUSCATOR_BBAAAAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BBB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABAAAB(), result.__BB_OBFUSCATOR_BBBAB(), result.__BB_OBFUSCATOR_ABBB(), result.__BB_OBFUSCATOR_BBAAB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_AAAAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_AAAAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BAAB(), result.__BB_OBFUSCATOR_ABABB(), result.__BB_OBFUSCATOR_AAAAAB(), result.__BB_OBFUSCATOR_BBAAB());
             }
@@ -151,23 +151,23 @@ namespace GooglePlayGames.Android {
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_ABBBB(){
+        public string __BB_OBFUSCATOR_ABBBB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BBBABB(){
+        public string __BB_OBFUSCATOR_BBBABB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BBAB(){
+        public string __BB_OBFUSCATOR_BBAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_AABAAB(){
+        public string __BB_OBFUSCATOR_AABAAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BABAAB(){
+        public string __BB_OBFUSCATOR_BABAAB(){
         	return this.ToString();
         }
 
@@ -183,147 +183,147 @@ namespace GooglePlayGames.Android {
             }
         }
 
-        public override string __BB_OBFUSCATOR_ABBAAB(){
+        public string __BB_OBFUSCATOR_ABBAAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_ABABBB(){
+        public string __BB_OBFUSCATOR_ABABBB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BAAAAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BAAAAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABBAAB(), result.__BB_OBFUSCATOR_BABB(), result.getEmail(), result.__BB_OBFUSCATOR_BAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_BBBAAB(){
+        public string __BB_OBFUSCATOR_BBBAAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BBABB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBABB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BBBBB(), result.__BB_OBFUSCATOR_BBABB(), result.getEmail(), result.__BB_OBFUSCATOR_AAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_AABABB(){
+        public string __BB_OBFUSCATOR_AABABB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BAABB(TokenResult result){
+        public void __BB_OBFUSCATOR_BAABB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.getStatusCode(), result.getAuthCode(), result.__BB_OBFUSCATOR_AAAAAB(), result.getIdToken());
             }
         }
 
-        public override void __BB_OBFUSCATOR_BBABBB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBABBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABAAB(), result.__BB_OBFUSCATOR_BABB(), result.__BB_OBFUSCATOR_AAAAAB(), result.__BB_OBFUSCATOR_BAABB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_BAAABB(TokenResult result){
+        public void __BB_OBFUSCATOR_BAAABB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.getStatusCode(), result.__BB_OBFUSCATOR_ABABB(), result.getEmail(), result.__BB_OBFUSCATOR_BBAAB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_ABAAAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_ABAAAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABAAB(), result.__BB_OBFUSCATOR_BBABB(), result.__BB_OBFUSCATOR_AAAAAB(), result.__BB_OBFUSCATOR_AAAB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_AABAB(TokenResult result){
+        public void __BB_OBFUSCATOR_AABAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BBBBB(), result.__BB_OBFUSCATOR_BBBAB(), result.__BB_OBFUSCATOR_BABAAB(), result.getIdToken());
             }
         }
 
-        public override void __BB_OBFUSCATOR_AAAAAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_AAAAAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABAAB(), result.__BB_OBFUSCATOR_BABB(), result.getEmail(), result.__BB_OBFUSCATOR_ABAB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_ABBABB(TokenResult result){
+        public void __BB_OBFUSCATOR_ABBABB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BBBBB(), result.__BB_OBFUSCATOR_BBABB(), result.__BB_OBFUSCATOR_AAAAAB(), result.__BB_OBFUSCATOR_BBBB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_BABBBB(TokenResult result){
+        public void __BB_OBFUSCATOR_BABBBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.getStatusCode(), result.getAuthCode(), result.__BB_OBFUSCATOR_AAAAAB(), result.__BB_OBFUSCATOR_AAAB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_AABBB(TokenResult result){
+        public void __BB_OBFUSCATOR_AABBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_AABAAB(), result.getAuthCode(), result.__BB_OBFUSCATOR_BABAAB(), result.__BB_OBFUSCATOR_BBAAB());
             }
         }
 
-        public override void __BB_OBFUSCATOR_ABBBBB(TokenResult result){
+        public void __BB_OBFUSCATOR_ABBBBB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABBAAB(), result.__BB_OBFUSCATOR_BABB(), result.__BB_OBFUSCATOR_BABAAB(), result.__BB_OBFUSCATOR_AAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_BABABB(){
+        public string __BB_OBFUSCATOR_BABABB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BBBB(){
+        public string __BB_OBFUSCATOR_BBBB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BAAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BAAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABAAAB(), result.__BB_OBFUSCATOR_BBABB(), result.__BB_OBFUSCATOR_BBAB(), result.__BB_OBFUSCATOR_BBAAB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_ABABAB(){
+        public string __BB_OBFUSCATOR_ABABAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BBBBB(), result.__BB_OBFUSCATOR_BBABB(), result.getEmail(), result.__BB_OBFUSCATOR_AAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_AABBAB(){
+        public string __BB_OBFUSCATOR_AABBAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_ABBBAB(){
+        public string __BB_OBFUSCATOR_ABBBAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BBAAB(TokenResult result){
+        public void __BB_OBFUSCATOR_BBAAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BAAB(), result.__BB_OBFUSCATOR_BABB(), result.__BB_OBFUSCATOR_BBB(), result.__BB_OBFUSCATOR_AAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_ABAABB(){
+        public string __BB_OBFUSCATOR_ABAABB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_ABABB(TokenResult result){
+        public void __BB_OBFUSCATOR_ABABB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_BBBBB(), result.__BB_OBFUSCATOR_AABBB(), result.__BB_OBFUSCATOR_BABAAB(), result.__BB_OBFUSCATOR_BAABB());
             }
         }
 
-        public override string __BB_OBFUSCATOR_AAAB(){
+        public string __BB_OBFUSCATOR_AAAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_AABBBB(){
+        public string __BB_OBFUSCATOR_AABBBB(){
         	return this.ToString();
         }
 
@@ -334,32 +334,32 @@ namespace GooglePlayGames.Android {
             this.callback = callback;
         }
 
-        public override string __BB_OBFUSCATOR_BB(){
+        public string __BB_OBFUSCATOR_BB(){
             return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_BABB(TokenResult result){
+        public void __BB_OBFUSCATOR_BABB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_AABAAB(), result.__BB_OBFUSCATOR_ABABB(), result.__BB_OBFUSCATOR_BBB(), result.__BB_OBFUSCATOR_AAAB());
             }
         }
-        public override string __BB_OBFUSCATOR_AAAABB(){
+        public string __BB_OBFUSCATOR_AAAABB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BAABBB(){
+        public string __BB_OBFUSCATOR_BAABBB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_BBBBAB(){
+        public string __BB_OBFUSCATOR_BBBBAB(){
         	return this.ToString();
         }
 
-        public override string __BB_OBFUSCATOR_AABAAAB(){
+        public string __BB_OBFUSCATOR_AABAAAB(){
         	return this.ToString();
         }
 
-        public override void __BB_OBFUSCATOR_ABAB(TokenResult result){
+        public void __BB_OBFUSCATOR_ABAB(TokenResult result){
             if(this.callback != null){
                 this.callback(result.__BB_OBFUSCATOR_ABAAB(), result.getAuthCode(), result.__BB_OBFUSCATOR_BBAB(), result.__BB_OBFUSCATOR_BBAAB());
             }

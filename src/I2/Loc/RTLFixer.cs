@@ -19,8 +19,8 @@ namespace I2.Loc
 		public static string Fix(string text, bool optionA, bool optionB)
 		{
 			// Options are static fields, so they apply to every later call until changed.
-			RTLFixerTool.A = optionA;
-			RTLFixerTool.B = optionB;
+			RTLFixerTool.ShowTashkeel = optionA;
+			RTLFixerTool.UseHinduNumbers = optionB;
 			if (text.Contains("\n"))
 			{
 				// Bare "\n" is normalised first so the split on Environment.NewLine catches every

@@ -10,7 +10,7 @@ namespace Org.BouncyCastle.Asn1
 		{
 			// Reads all remaining elements; the false flag means they are kept in read order, not
 			// sorted.
-			return new BerSet(_parser.ReadVector(), false);
+			return new BerSet(_parser.ReadVector());
 		}
 		public IAsn1Convertible ReadObject()
 		{

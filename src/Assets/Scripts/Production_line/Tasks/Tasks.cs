@@ -71,7 +71,7 @@ namespace Assets.Scripts.Production_line.Tasks
             }
 
             // Resuming an accepted task waits until the offline income panel is closed or skipped.
-            EventManager.AddListener(Events.offlineIncomePanelWasClosedOrNotShown, OnStart);
+            EventManager.AddListener(EventName.OFFLINE_INCOME_PANEL_WAS_CLOSED_OR_NOT_SHOWN, OnStart);
         }
 
         /// <summary>

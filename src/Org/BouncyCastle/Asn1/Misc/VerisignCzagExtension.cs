@@ -15,7 +15,7 @@ namespace Org.BouncyCastle.Asn1.Misc
         /// The prefix already ends in a space, so the value follows directly. A value of "2" gives
         /// "  [0]         Version: 2".
         /// </summary>
-        public override string __BB_OBFUSCATOR_BBBB() { return "  [0]         Version: " + GetString(); }
+        public string __BB_OBFUSCATOR_BBBB() { return "  [0]         Version: " + GetString(); }
 
         /// <summary>
         /// Only the text is copied out of str. A null str throws NullReferenceException while the
@@ -26,16 +26,16 @@ namespace Org.BouncyCastle.Asn1.Misc
             : base(str.GetString())
         {
         }
-        public override string __BB_OBFUSCATOR_AABAB() { return "action" + GetString(); }
-        public override string __BB_OBFUSCATOR_ABBB() { return "com.adcolony.unityplugin.UnityADCAds" + GetString(); }
-        public override string __BB_OBFUSCATOR_BBAB() { return "https://github.com/hippogamesunity/SimpleAndroidNotificationsPublic/wiki" + GetString(); }
-        public override string __BB_OBFUSCATOR_AAAAB() { return "IHub.OnMessage - ResultErrorCallback" + GetString(); }
-        public override string __BB_OBFUSCATOR_BABAB() { return "in" + GetString(); }
+        public string __BB_OBFUSCATOR_AABAB() { return "action" + GetString(); }
+        public string __BB_OBFUSCATOR_ABBB() { return "com.adcolony.unityplugin.UnityADCAds" + GetString(); }
+        public string __BB_OBFUSCATOR_BBAB() { return "https://github.com/hippogamesunity/SimpleAndroidNotificationsPublic/wiki" + GetString(); }
+        public string __BB_OBFUSCATOR_AAAAB() { return "IHub.OnMessage - ResultErrorCallback" + GetString(); }
+        public string __BB_OBFUSCATOR_BABAB() { return "in" + GetString(); }
         public virtual string __BB_OBFUSCATOR_AAAB() { return "es-ES" + GetString(); }
         public virtual string __BB_OBFUSCATOR_BAAB() { return "PrestigeLevel" + GetString(); }
         public virtual string __BB_OBFUSCATOR_BBB() { return "CREATOR" + GetString(); }
         public virtual string __BB_OBFUSCATOR_BB() { return "00689918DBEC7E5A0DD6DFC0AA55C7" + GetString(); }
-        public override string __BB_OBFUSCATOR_BABB() { return "1.3.6.1.5.5.7.9.4" + GetString(); }
+        public string __BB_OBFUSCATOR_BABB() { return "1.3.6.1.5.5.7.9.4" + GetString(); }
 
         //
         // ToString
@@ -46,12 +46,12 @@ namespace Org.BouncyCastle.Asn1.Misc
             // A value of "abc" gives "VerisignCzagExtension: abc".
             return "VerisignCzagExtension: " + GetString();
         }
-        public override string __BB_OBFUSCATOR_BBAAB() { return "bitLength" + GetString(); }
+        public string __BB_OBFUSCATOR_BBAAB() { return "bitLength" + GetString(); }
         public virtual string __BB_OBFUSCATOR_AB() { return "Player" + GetString(); }
-        public override string __BB_OBFUSCATOR_BAAAB() { return "ping" + GetString(); }
+        public string __BB_OBFUSCATOR_BAAAB() { return "ping" + GetString(); }
         public virtual string __BB_OBFUSCATOR_AAB() { return "Settings/Report problem result" + GetString(); }
-        public override string __BB_OBFUSCATOR_AABB() { return "Training in progress/Training progressbar" + GetString(); }
-        public override string __BB_OBFUSCATOR_ABAAB() { return "Sprzedaż auta + 1 slot" + GetString(); }
+        public string __BB_OBFUSCATOR_AABB() { return "Training in progress/Training progressbar" + GetString(); }
+        public string __BB_OBFUSCATOR_ABAAB() { return "Sprzedaż auta + 1 slot" + GetString(); }
         public virtual string __BB_OBFUSCATOR_ABAB() { return "brainpoolP512r1" + GetString(); }
         public virtual string __BB_OBFUSCATOR_ABB() { return "1.2.840.113549.1.9.9" + GetString(); }
     }

@@ -255,6 +255,8 @@ namespace Org.BouncyCastle.Crypto.Tls
             return null == credentialsProvider ? null : credentialsProvider.GetClientCredentials(context, certificateRequest);
         }
 
+        public virtual TlsCredentials GetClientCredentials(CertificateRequest certificateRequest) { return GetClientCredentials(null, certificateRequest); }
+
         public virtual void NotifyServerCertificateWithAlert221(Certificate serverCertificate)
         {
             if (!verifier.IsValid(targetUri, serverCertificate.__BB_OBFUSCATOR_AAABB()))

@@ -17,6 +17,7 @@ namespace Org.BouncyCastle.Crypto.Tls
         private readonly Uri targetUri;
         private readonly ICertificateVerifyer verifier;
         private readonly IClientCredentialsProvider credentialsProvider;
+        public List<string> HostNames { get; set; }
 
         /// <summary>
         /// Returns a new LegacyTlsAuthentication on each call; nothing is cached, so callers must

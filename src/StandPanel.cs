@@ -1,0 +1,1 @@
+public enum StandPanel {Build, Upgrade}
