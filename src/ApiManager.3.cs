@@ -168,11 +168,11 @@ public partial class ApiManager : Singleton<ApiManager>
 
     public void DeletePlayersMultiWindowState()
     {
-        // Skipped when offline. The current multi-window state is sent as a boolean flag.
+        // Skipped when offline. The multi-window state is sent as a boolean flag.
         if(!Singleton<NoInternetConnection>.Instance.isOnline) return;
 
         JObject playerMultiWindowStateJSON = new JObject();
-        var enabled = false; // no member of Player holds a multi-window state
+        var enabled = false; // no member of Player keeps a multi-window state: it is sent as cleared
         playerMultiWindowStateJSON.Add(new JProperty("multi_window_enabled", enabled));
 
         IEnumerator coroutine = Put(ApiUrls.GetOrSetPlayerData(Singleton<Player>.Instance.nick), playerMultiWindowStateJSON.ToString(Formatting.Indented), 

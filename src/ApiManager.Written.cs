@@ -150,8 +150,7 @@ public partial class ApiManager : Singleton<ApiManager>
 	/// </summary>
 	private void HideRefreshPanel()
 	{
-		if (Singleton<PanelManager>.Instance.IsPanelVisible(Panel.NoInternetConnection))
-			Singleton<PanelManager>.Instance.TryToClosePanel(Panel.NoInternetConnection);
+		Singleton<PanelManager>.Instance.TryToClosePanel(Panel.NoInternetConnection);
 	}
 
 	/// <summary>

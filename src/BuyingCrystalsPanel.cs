@@ -179,7 +179,7 @@ public partial class BuyingCrystalsPanel : Singleton<BuyingCrystalsPanel>
     {
         int amountOfCrystals = productsAndTheirIds.FirstOrDefault(x => x.Value == product.definition.id).Key;
         Player.AddCrystals(amountOfCrystals, AnalyticsEvents.SourceOfCrystalEarnings.Bought);
-        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(amountOfCrystals, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals);
+        Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(amountOfCrystals, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.AboveUI);
     }
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)

@@ -11,7 +11,7 @@ public partial class BuyingCrystalsPanel : Singleton<BuyingCrystalsPanel>
         Singleton<Ads>.Instance.ShowAd(() =>
         {
             Player.AddCrystals(freeCrystalsReward,  AnalyticsEvents.SourceOfCrystalEarnings.Ad);
-            Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(freeCrystalsReward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals);
+            Singleton<EarningsAnimatorManager>.Instance.PlayCurrencyEarnAnimation(freeCrystalsReward, PositionsConverter.GetMousePosition(), CurrencyAnimType.Crystals, CanvasType.AboveUI);
         
             data.adWasWatched += 1;
         

@@ -96,7 +96,7 @@ public class LoginManager : Singleton<LoginManager>
         ApiManager.Instance.Register(nick, false, delegate(JObject response)
         {
             JToken token = JObject.Parse(response.ToString());
-            string authToken = "exampleToken";
+            string authToken = (string) token.SelectToken("auth_token");
             if (!string.IsNullOrEmpty(authToken))
             {
                 if (allreadyCreatedSaveGame)

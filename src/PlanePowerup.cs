@@ -174,7 +174,7 @@ public class PlanePowerup : DefaultPowerup
         
         Player.AddMoney(addMoney);
         
-        EarningsAnimatorManager.Instance.PlayCurrencyEarnAnimation(addMoney, PositionsConverter.GetMousePosition());
+        EarningsAnimatorManager.Instance.PlayCurrencyEarnAnimation(addMoney, PositionsConverter.GetMousePosition(), CurrencyAnimType.Money, CanvasType.BelowUI);
 
         // Only a lone plane schedules the next one; a plane in a group just hides.
         if (!isOneOfManyPlanes)

@@ -37,7 +37,8 @@ public class Storehouse : Singleton<Storehouse>
     #region STOREHOUSE ATTRIBUTES
 
     public StorehouseAppearance appearance; // zmienna przechowujaca odniesienie do obiektu StorehouseAppearance
-    [HideInInspector] public StorehouseData data; // dane magazynu
+    // Read from the player's data, not copied in Start: the forklift asks for the level in its own Start.
+    public StorehouseData data => Player.Instance.storehouseData; // dane magazynu
     public int level => data.level; // poziom magazynu
     public int capacity => data.capacity; // pojemnosc magazynu
     public bool upgradingInProgress => data.upgradingInProgress; // czy magazyn jest w trakcie rozbudowy
@@ -54,8 +55,6 @@ public class Storehouse : Singleton<Storehouse>
 
     private void Start()
     {
-        data = Player.Instance.storehouseData; // pobiera dane magazynu
-
         rawMaterials = new Dictionary<int, RawMaterial>();
         for (var i = 0; i < pricesOfRawMaterials.Count; i++)
         {
@@ -172,13 +171,16 @@ public class Storehouse : Singleton<Storehouse>
         // payment animation beforehand.
         Player.SubtractMoney(price);
 
-        // A stand waiting for materials starts again once it has enough; otherwise its quick
-        // buttons show the new missing amount.
+        // A stand waiting for materials starts again once it has enough. A first stand that is
+        // ready but idle (just built) gets its first subassembly from the storehouse. Otherwise
+        // the quick buttons show the new missing amount.
         var stand = ProductionController.Instance.GetStand(standNo);
         if (stand != null)
         {
             if (stand.state == StandState.NoMaterials && IsThereEnoughMaterials(standNo))
                 stand.StartCoroutine(stand.UpdateState(0));
+            else if (stand.IsFirstStand() && stand.state == StandState.Ready && stand.subassembly == null && FirstMaterialsAreAvailable())
+                StartCoroutine(Singleton<Subassemblies>.Instance.CreateNewSubassembly());
             else
                 stand.appearance.UpdateQuickButtons();
         }

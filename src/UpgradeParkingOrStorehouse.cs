@@ -29,15 +29,15 @@ public class UpgradeParkingOrStorehouse : MonoBehaviour {
 
     public void ShowPanel()
     {
-        // The forward button hides the upgrade-button tutorial step when the player moves on.
+        // Closing the panel hides the upgrade-button tutorial step when the player moves on.
         PanelManager.Instance.ShowPanel(gameObject,
                                         (upgradeBuildingType == UpgradeBuildingType.Parking) ? "Parking" : "Magazyn",
                                         Background.Fourth,
                                         (upgradeBuildingType == UpgradeBuildingType.Parking) ? Panel.UpgradeParking : Panel.UpgradeStorehouse,
-                                        crossing: true,
+                                        hasSlideAnimation: true,
                                         Direction.Left,
                                         OnPanelShown,
-                                        forwardButtonOnClickCallback: () => Tutorial.Instance.TryToHide(TutorialStep.UpgradeButton));
+                                        onClosePanelAction: () => Tutorial.Instance.TryToHide(TutorialStep.UpgradeButton));
     }
 
     private void OnPanelShown(GameObject panel)

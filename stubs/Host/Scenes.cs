@@ -4,6 +4,8 @@
 // no line here.
 using System;
 using UnityEngine;
+using Assets.Scripts.Production_line;
+using Assets.Scripts.Production_line.Tasks;
 
 namespace Host
 {
@@ -30,17 +32,67 @@ namespace Host
             new GameObject("Splash").AddComponent<global::Splash>();
         }
 
-        // Build index 1: the loader. Its classes join as the game joins the build.
+        // Build index 1: the loader. SaveGame loads the save in its Start and raises
+        // "saveGameLoadingCompleted", on which GameLoadingController picks the next scene.
         private static void BuildLoader()
         {
+            new GameObject("GameLoadingController").AddComponent<GameLoadingController>();
+            new GameObject("SaveGame").AddComponent<SaveGame>();
         }
 
+        // isb_Register: the nick form. LoginManager's inspector fields are its screen's objects;
+        // Player and SaveGame are here because registering saves the nick and the start money
+        // through them (Player listens for "registered").
         private static void BuildRegister()
         {
+            new GameObject("SaveGame").AddComponent<SaveGame>();
+            new GameObject("Player").AddComponent<global::Player>();
+            GameObject canvas = new GameObject("Canvas");
+            GameObject form = new GameObject("Login");
+            form.SetActive(false); // the inspector references are set before Awake runs
+            form.transform.SetParent(canvas.transform);
+            var login = form.AddComponent<LoginManager>();
+            login.nickInputField = Child(canvas, "Nick").AddComponent<TMPro.TMP_InputField>();
+            login.congratulations = Child(canvas, "Congratulations");
+            login.description = Child(canvas, "Description");
+            login.errorText = Child(canvas, "Error").AddComponent<TMPro.TextMeshProUGUI>();
+            login.waitingForServerResponse = Child(canvas, "Waiting for server response");
+            login.waitingForServerResponse.AddComponent<Animator>();
+            login.waitingForServerResponse.SetActive(false);
+            login.submitButton = Child(canvas, "Confirm").AddComponent<UnityEngine.UI.Button>();
+            login.loadingText = Child(canvas, "Loading");
+            login.loadingText.SetActive(false);
+            login.backgroundColor = Child(canvas, "Background");
+            login.loadingFromCloud = Child(canvas, "Loading from cloud");
+            login.loadingFromCloud.SetActive(false);
+            form.SetActive(true);
         }
 
+        private static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform);
+            return child;
+        }
+
+        // isb_Game: the factory. SaveGame comes first: its Start loads the save and raises
+        // "saveGameLoadingCompleted", on which Player loads its data before the others start.
         private static void BuildGame()
         {
+            new GameObject("SaveGame").AddComponent<SaveGame>();
+            new GameObject("Player").AddComponent<global::Player>();
+            foreach (Type type in GameManagers)
+                new GameObject(type.Name).AddComponent(type);
         }
+
+        // The managers the game scene holds, whose Start sets the factory going.
+        private static readonly Type[] GameManagers =
+        {
+            typeof(ProductionController), typeof(Production), typeof(Storehouse), typeof(Parking), typeof(Subassemblies),
+            typeof(HumanResources), typeof(Era), typeof(Menu), typeof(TopBar), typeof(PanelManager), typeof(Tutorial),
+            typeof(Achievements), typeof(Tasks), typeof(DailyLogin), typeof(Bonuses), typeof(QuickUpgrades),
+            typeof(OfflineIncomeManager), typeof(Merchant), typeof(GreatOffer), typeof(CarSeller), typeof(ExpressLine),
+            typeof(Bankruptcy), typeof(Notifications), typeof(Settings), typeof(Sounds), typeof(Ads), typeof(RedeemCode),
+        };
     }
 }

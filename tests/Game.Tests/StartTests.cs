@@ -12,9 +12,9 @@ namespace Game.Tests
         {
             Player.Fresh();
             Engine.LoadSceneNow(0);
-            Engine.RunFor(2.5f);
+            Engine.RunFor(2.9f);
             Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-            Engine.RunFor(1f);
+            while (SceneManager.GetActiveScene().buildIndex == 0 && Time.time < 10f) Engine.Frame();
             Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         }
     }

@@ -388,7 +388,13 @@ namespace UnityEngine
             if (wasActive != isActive) Engine.ActivationChanged(gameObject, isActive);
         }
 
-        public Transform GetChild(int index) => children[index];
+        /// <summary>Inside a placeholder prefab a missing child is made, as Find does.</summary>
+        public Transform GetChild(int index)
+        {
+            while (gameObject.isPlaceholder && index >= children.Count)
+                new GameObject(name + " child " + children.Count, asset: gameObject.isAsset) { isPlaceholder = true }.transform.SetParent(this, false);
+            return children[index];
+        }
 
         public Transform Find(string n) => FindInternal(n, gameObject.isPlaceholder);
 

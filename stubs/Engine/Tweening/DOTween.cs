@@ -87,6 +87,7 @@ namespace DG.Tweening
 
         public static bool IsTweening(object targetOrId, bool alsoCheckIfIsPlaying = false)
         {
+            if (targetOrId == null) return false;
             foreach (Tween t in tweens)
                 if (t.active && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)) && (!alsoCheckIfIsPlaying || t.IsPlaying()))
                     return true;
@@ -96,6 +97,7 @@ namespace DG.Tweening
         public static int Kill(object targetOrId, bool complete = false)
         {
             int killed = 0;
+            if (targetOrId == null) return 0;
             foreach (Tween t in tweens.ToArray())
                 if (t.active && (Equals(t.target, targetOrId) || Equals(t.id, targetOrId)))
                 {

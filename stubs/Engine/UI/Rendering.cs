@@ -390,12 +390,22 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        private readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
-        private readonly HashSet<int> triggers = new HashSet<int>();
+        // Parameters belong to this animator: a copy made by Instantiate starts with none.
+        private Dictionary<int, bool> bools;
+        private HashSet<int> triggers;
+        private int stateOwner;
+
+        private void OwnState()
+        {
+            if (stateOwner == GetInstanceID() && bools != null) return;
+            stateOwner = GetInstanceID();
+            bools = new Dictionary<int, bool>();
+            triggers = new HashSet<int>();
+        }
 
         public string playingState { get; private set; }
 
-        /// <summary>A fixed 32-bit hash of the name (CRC-32, as Unity's).</summary>
+        /// <summary>A fixed 32-bit hash of the name (CRC-32).</summary>
         public static int StringToHash(string name)
         {
             uint crc = 0xFFFFFFFFu;
@@ -409,17 +419,17 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
 
-        public void SetBool(int id, bool value) => bools[id] = value;
+        public void SetBool(int id, bool value) { OwnState(); bools[id] = value; }
 
         public bool GetBool(string name) => GetBool(StringToHash(name));
 
-        public bool GetBool(int id) => bools.TryGetValue(id, out bool v) && v;
+        public bool GetBool(int id) { OwnState(); return bools.TryGetValue(id, out bool v) && v; }
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
 
-        public void SetTrigger(int id) => triggers.Add(id);
+        public void SetTrigger(int id) { OwnState(); triggers.Add(id); }
 
-        public void ResetTrigger(string name) => triggers.Remove(StringToHash(name));
+        public void ResetTrigger(string name) { OwnState(); triggers.Remove(StringToHash(name)); }
 
         public void Play(string stateName) => playingState = stateName;
     }

@@ -21,11 +21,6 @@ namespace BestHTTP.Extensions
         {
             this.Key = key;
         }
-
-        public override string ToString()
-        {
-            return string.IsNullOrEmpty(Value) ? Key : Key + '=' + Value;
-        }
     }
 
     public static class Extensions

@@ -1,6 +1,6 @@
 // Stands in for the parts of BestHTTP's SignalR and SignalR Core clients (the paid Asset Store
 // plug-in; not in the tree) that the in-tree message classes implement or name: the message
-// interfaces, the message type enums and the JSON encoder namespace.
+// interfaces and the message type enums.
 using System;
 
 namespace BestHTTP.SignalR
@@ -31,14 +31,6 @@ namespace BestHTTP.SignalR.Messages
     public interface IHubMessage
     {
         UInt64 InvocationId { get; }
-    }
-}
-
-namespace BestHTTP.SignalR.JsonEncoders
-{
-    /// <summary>The encoder of SignalR messages. The in-tree messages import this namespace and call nothing of it.</summary>
-    public interface IJsonEncoder
-    {
     }
 }
 

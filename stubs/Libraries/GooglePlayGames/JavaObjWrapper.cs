@@ -11,18 +11,9 @@ namespace Google.Developers
     {
         private readonly IntPtr raw;
 
-        protected JavaObjWrapper()
-        {
-        }
-
         public JavaObjWrapper(IntPtr rawObject)
         {
             this.raw = rawObject;
-        }
-
-        public IntPtr RawObject
-        {
-            get { return raw; }
         }
 
         public T InvokeCall<T>(string name, string sig, params object[] theArgs)

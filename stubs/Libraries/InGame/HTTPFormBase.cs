@@ -28,18 +28,6 @@ namespace BestHTTP.Forms
             IsChanged = true;
         }
 
-        public void AddBinaryData(string fieldName, byte[] content, string fileName, string mimeType)
-        {
-            if (Fields == null)
-                Fields = new List<HTTPFieldData>();
-            if (string.IsNullOrEmpty(fileName))
-                fileName = fieldName + ".dat";
-            if (string.IsNullOrEmpty(mimeType))
-                mimeType = "application/octet-stream";
-            Fields.Add(new HTTPFieldData { Name = fieldName, FileName = fileName, MimeType = mimeType, Binary = content });
-            IsChanged = true;
-        }
-
         /// <summary>Takes the fields of another form.</summary>
         public virtual void CopyFrom(HTTPFormBase fields)
         {

@@ -117,12 +117,20 @@ namespace I2.Loc
             if (string.IsNullOrEmpty(mTerm))
                 return;
             string translation = LocalizationManager.GetTranslation(mTerm);
-            UnityEngine.UI.Text text = GetComponent<UnityEngine.UI.Text>();
-            if (text != null)
+            UnityEngine.UI.Text[] texts = GetComponents<UnityEngine.UI.Text>();
+            TMPro.TMP_Text[] tmpTexts = GetComponents<TMPro.TMP_Text>();
+            foreach (UnityEngine.UI.Text text in texts)
                 text.text = translation;
-            TMPro.TMP_Text tmpText = GetComponent<TMPro.TMP_Text>();
-            if (tmpText != null)
+            foreach (TMPro.TMP_Text tmpText in tmpTexts)
                 tmpText.text = translation;
+            if (texts.Length == 0 && tmpTexts.Length == 0)
+            {
+                // The object has no label yet: in a stand-in prefab this gives it the TextMesh Pro
+                // label a localized text has; elsewhere there is none and nothing is written.
+                TMPro.TextMeshProUGUI label = GetComponent<TMPro.TextMeshProUGUI>();
+                if (label != null)
+                    label.text = translation;
+            }
         }
     }
 

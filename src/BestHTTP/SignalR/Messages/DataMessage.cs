@@ -1,6 +1,5 @@
 using System;
 
-using BestHTTP.SignalR.JsonEncoders;
 
 namespace BestHTTP.SignalR.Messages
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 
-using BestHTTP.SignalR.JsonEncoders;
 
 namespace BestHTTP.SignalR.Messages
 {

@@ -10,7 +10,7 @@ namespace Fabric.Runtime.Internal
     /// Fallback when not overridden: logs and returns an empty string.
     /// </summary>
     public virtual string Initialize() {
-      Utils.Log(Name, "Method Initialize () is unimplemented on this platform");
+      Fabric.Internal.Runtime.Utils.Log(Name, "Method Initialize () is unimplemented on this platform");
       return string.Empty;
     }
 

@@ -1,0 +1,5 @@
+public class SettingsData
+{
+	public bool isSoundOn = true;
+	public bool isMusicOn = true;
+}
