@@ -9,7 +9,7 @@ using Assets.Scripts.Production_line.Tasks;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string Splash = "Splash";
         public const string Loader = "Loading";
@@ -68,31 +68,24 @@ namespace Host
             form.SetActive(true);
         }
 
-        private static GameObject Child(GameObject parent, string name)
+        // isb_Game: the factory. SaveGame comes first: its Start loads the save and raises
+        // "saveGameLoadingCompleted", on which Player loads its data before the others start.
+        // Each part of the scene is built in its own file (Scenes.Game.*.cs).
+        private static void BuildGame()
+        {
+            new GameObject("SaveGame").AddComponent<SaveGame>();
+            new GameObject("Player").AddComponent<global::Player>();
+            GameObject canvas = new GameObject("Canvas");
+            BuildProductionLine(canvas);
+            BuildMenuAndPanels(canvas);
+            BuildRewards(canvas);
+        }
+
+        internal static GameObject Child(GameObject parent, string name)
         {
             var child = new GameObject(name);
             child.transform.SetParent(parent.transform);
             return child;
         }
-
-        // isb_Game: the factory. SaveGame comes first: its Start loads the save and raises
-        // "saveGameLoadingCompleted", on which Player loads its data before the others start.
-        private static void BuildGame()
-        {
-            new GameObject("SaveGame").AddComponent<SaveGame>();
-            new GameObject("Player").AddComponent<global::Player>();
-            foreach (Type type in GameManagers)
-                new GameObject(type.Name).AddComponent(type);
-        }
-
-        // The managers the game scene holds, whose Start sets the factory going.
-        private static readonly Type[] GameManagers =
-        {
-            typeof(ProductionController), typeof(Production), typeof(Storehouse), typeof(Parking), typeof(Subassemblies),
-            typeof(HumanResources), typeof(Era), typeof(Menu), typeof(TopBar), typeof(PanelManager), typeof(Tutorial),
-            typeof(Achievements), typeof(Tasks), typeof(DailyLogin), typeof(Bonuses), typeof(QuickUpgrades),
-            typeof(OfflineIncomeManager), typeof(Merchant), typeof(GreatOffer), typeof(CarSeller), typeof(ExpressLine),
-            typeof(Bankruptcy), typeof(Notifications), typeof(Settings), typeof(Sounds), typeof(Ads), typeof(RedeemCode),
-        };
     }
 }

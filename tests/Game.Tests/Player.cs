@@ -16,6 +16,32 @@ namespace Game.Tests
             Host.Scenes.RegisterAll();
             return dir;
         }
+
+        /// <summary>A first start, as the player makes it: splash, loader, the nick typed on the
+        /// register screen against the server stand-in, then the game scene, run for a second.</summary>
+        public static void NewGame(string nick = "Tester")
+        {
+            Fresh();
+            if (GameServer.BaseUrl == null) GameServer.StartAndPointGameAtIt();
+            GameServer.Clear();
+            Engine.LoadSceneNow(0);
+            RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == Host.Scenes.Register);
+            LoginManager.Instance.nickInputField.text = nick;
+            LoginManager.Instance.ProcessRegistrationClick();
+            RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == Host.Scenes.Game);
+            Engine.RunFor(1f);
+        }
+
+        /// <summary>Runs frames until the condition holds (at most a minute of game time).</summary>
+        public static void RunUntil(Func<bool> condition, float maxSeconds = 60f)
+        {
+            float end = Time.time + maxSeconds;
+            while (!condition())
+            {
+                Assert.True(Time.time < end, "timed out waiting");
+                Engine.Frame();
+            }
+        }
     }
 
     [CollectionDefinition("engine", DisableParallelization = true)]

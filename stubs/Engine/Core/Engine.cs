@@ -82,6 +82,11 @@ namespace UnityEngine
             Time.ResetClock();
             Resources.ClearCache();
             PlayerPrefs.Reload();
+            DG.Tweening.DOTween.KillAll();
+            Input.ResetInputAxes();
+            UnityEngine.Purchasing.CodelessIAPStoreListener.approvePurchase = null;
+            UnityEngine.Advertisements.Advertisement.ready = false;
+            UnityEngine.Advertisements.Advertisement.result = UnityEngine.Advertisements.ShowResult.Skipped;
         }
 
         internal static IEnumerable<Behaviour> LiveBehaviours()

@@ -1,6 +1,7 @@
 // Stand-in for Unity's device services: Input (keys, touches and mouse: nothing is pressed
-// unless the host sets it), Ping (always to this machine: the address comes from the setting
-// UNITY_PING_HOST, default 127.0.0.1), SystemInfo (this machine), JsonUtility (through
+// unless the host sets it), Ping (the game's online check: it answers only when a TCP connection
+// to the game server's address, GAME_SERVER_URL on this machine, succeeds; the address the code
+// names is never contacted), SystemInfo (this machine), JsonUtility (through
 // Newtonsoft.Json), WWW (file:// URLs read from disk; no other address is reached) and the
 // namespaces UnityEngine.SocialPlatforms (a local user who signs in), UnityEngine.Serialization
 // and UnityEngine.Networking.
@@ -122,24 +123,37 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A ping that goes to this machine only: whatever address the code names, the ping is sent to
-    /// the setting UNITY_PING_HOST (default 127.0.0.1). The loopback answers within a frame.
+    /// The game pings to learn whether it is online; here the ping stands for that check against
+    /// the game server. Whatever address the code names (it is never contacted), the ping answers
+    /// only if a TCP connection to the host and port of the game server's address succeeds
+    /// (GAME_SERVER_URL, as BestHTTP.HTTPRequest.ServerUrl: this machine). An answer is seen from
+    /// the next frame; without one isDone stays false, as for a ping that gets no reply.
     /// </summary>
     public sealed class Ping
     {
         private readonly int startFrame;
+        private readonly bool answered;
 
         public Ping(string address)
         {
-            string host = Environment.GetEnvironmentVariable("UNITY_PING_HOST");
-            ip = string.IsNullOrEmpty(host) ? "127.0.0.1" : host;
+            var server = new Uri(BestHTTP.HTTPRequest.ServerUrl);
+            ip = server.Host;
             startFrame = Time.frameCount;
+            try
+            {
+                using (var client = new System.Net.Sockets.TcpClient())
+                    answered = client.ConnectAsync(server.Host, server.Port).Wait(1000) && client.Connected;
+            }
+            catch (Exception)
+            {
+                answered = false; // refused or unreachable: no reply
+            }
         }
 
-        /// <summary>The address pinged (the setting, not the one the code named).</summary>
+        /// <summary>The address checked (the game server's host, not the one the code named).</summary>
         public string ip { get; }
 
-        public bool isDone => Time.frameCount > startFrame;
+        public bool isDone => answered && Time.frameCount > startFrame;
 
         public int time => isDone ? 0 : -1;
 
