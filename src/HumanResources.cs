@@ -96,6 +96,8 @@ public class HumanResources : Singleton<HumanResources>
     public void RecruitmentDepartment(string standName)
     {
         selectedStandName = standName;
+        // The list of all workers gives way to the offers; closing the offers shows it again.
+        PanelManager.Instance.TryToClosePanel(Panel.AllWorkers);
         // The panel has a slot for each offer, so missing offers of this stand are made first.
         CreateWorkersForStand(standName);
         RecruitmentDepartmentPanel.Instance.ShowPanel(GetWorkersForStand());

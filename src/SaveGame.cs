@@ -433,7 +433,7 @@ public class SaveGame : Singleton<SaveGame>
 		SaveKeyName keyName = new SaveKeyName ();
 
 		foreach (FieldInfo fieldInfo in SaveKeyName.GetAllFields()) {
-			PlayerPrefs.DeleteKey (Convert.ToString (fieldInfo.GetValue (keyName)));
+			PlayerPrefs.DeleteKey (SAVE_GAME + " " + Convert.ToString (fieldInfo.GetValue (keyName)));
 		}
 
 		gameData.dictionary.Clear ();

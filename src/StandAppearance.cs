@@ -267,7 +267,7 @@ public class StandAppearance : MonoBehaviour
         InstantiateTimer();
         UpdateUpgradingTimeLeft();
         HideProgressbar();
-        workerAnimation.StopWorkingAnimation();
+        if (stand.worker != null) workerAnimation.StopWorkingAnimation();
 
 
         // The first tick comes after half an interval, and after that the loop refreshes once per

@@ -37,12 +37,6 @@ public class TasksPanel : Singleton<TasksPanel>
 
         PanelManager.Instance.ShowPanel(gameObject, "Zadania", state == TasksState.WaitingForNewTask ? Background.Waiting : Background.Default, panel, menager, Direction.Right,
             delegate (GameObject instance) {
-                // The reload callback closes the current panel and shows the screen again with
-                // menager false. This lets the panel type follow the current state.
-                Singleton<PanelManager>.Instance.TryToClosePanel(panel);
-                Show(false);
-            },
-            delegate (GameObject instance) {
                 // The state is read when the panel is built, not when Show was called. So it can
                 // differ from the panel chosen above.
                 if (state == TasksState.NotSelected)
@@ -57,6 +51,12 @@ public class TasksPanel : Singleton<TasksPanel>
                 {
                     InstantiateWaitingForNewTaskPanel(instance);
                 }
+            },
+            delegate (GameObject instance) {
+                // The reload callback closes the current panel and shows the screen again with
+                // menager false. This lets the panel type follow the current state.
+                Singleton<PanelManager>.Instance.TryToClosePanel(panel);
+                Show(false);
             },
             null, null, null, false, false, false, menager);
     }

@@ -306,9 +306,14 @@ namespace BestHTTP
             Response = outcome.Response;
             if (Response != null && OnStreamingData != null && Response.Data.Length > 0)
                 OnStreamingData(this, Response.Data, Response.Data.Length);
-            if (State == HTTPRequestStates.Error && OnError != null)
-                OnError(this, Exception);
-            Callback?.Invoke(this, Response);
+            // As in the plug-in, an exception in the game's callback is logged, not thrown into the player loop.
+            try
+            {
+                if (State == HTTPRequestStates.Error && OnError != null)
+                    OnError(this, Exception);
+                Callback?.Invoke(this, Response);
+            }
+            catch (Exception e) { UnityEngine.Debug.LogException(e); }
         }
     }
 }

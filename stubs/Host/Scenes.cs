@@ -42,10 +42,12 @@ namespace Host
 
         // isb_Register: the nick form. LoginManager's inspector fields are its screen's objects;
         // Player and SaveGame are here because registering saves the nick and the start money
-        // through them (Player listens for "registered").
+        // through them (Player listens for "registered"). ApiManager comes before Player: it keeps
+        // the token on "registered" before Player sends the start money with it.
         private static void BuildRegister()
         {
             new GameObject("SaveGame").AddComponent<SaveGame>();
+            new GameObject("ApiManager").AddComponent<ApiManager>();
             new GameObject("Player").AddComponent<global::Player>();
             GameObject canvas = new GameObject("Canvas");
             GameObject form = new GameObject("Login");
@@ -75,10 +77,15 @@ namespace Host
         {
             new GameObject("SaveGame").AddComponent<SaveGame>();
             new GameObject("Player").AddComponent<global::Player>();
+            // Their Start loads data that the line, the rewards and the panels read in theirs.
+            new GameObject("QuickUpgrades").AddComponent<QuickUpgrades>();
+            new GameObject("RawMaterials").AddComponent<RawMaterials>();
             GameObject canvas = new GameObject("Canvas");
             BuildProductionLine(canvas);
             BuildMenuAndPanels(canvas);
             BuildRewards(canvas);
+            BuildWorkers(canvas);
+            BuildCombo(canvas); // last: Combo's Start reads the quick upgrades that QuickUpgrades.Start loads
         }
 
         internal static GameObject Child(GameObject parent, string name)
@@ -86,6 +93,25 @@ namespace Host
             var child = new GameObject(name);
             child.transform.SetParent(parent.transform);
             return child;
+        }
+
+        /// <summary>A prefab the inspector references: the Resources placeholder at path, carrying
+        /// the game's component T (placeholders only make engine and UI components by themselves).</summary>
+        internal static T Prefab<T>(string path) where T : Component
+        {
+            GameObject prefab = Resources.Load<GameObject>(path);
+            return prefab.GetComponent<T>() ?? prefab.AddComponent<T>();
+        }
+
+        /// <summary>The game's component T on a part of a placeholder prefab (placeholders only make
+        /// engine and UI components by themselves).</summary>
+        internal static T Part<T>(Transform part) where T : Component => part.GetComponent<T>() ?? part.gameObject.AddComponent<T>();
+
+        /// <summary>Sets a private [SerializeField] inspector field.</summary>
+        internal static void SetField(object component, string field, object value)
+        {
+            component.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance)
+                .SetValue(component, value);
         }
     }
 }

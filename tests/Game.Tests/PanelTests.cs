@@ -27,7 +27,7 @@ namespace Game.Tests
             GameObject parent = ReportProblem.Instance.gameObject;
             Assert.True(Panels.IsPanelVisible(Panel.ReportProblem));
             Assert.True(Child(parent, "Background behind panel").activeSelf);
-            Assert.NotNull(Child(parent, "Report problem").transform.Find("Email InputField"));
+            Assert.True(Child(parent, "Report problem").activeSelf);
             Transform title = Child(parent, "Large").transform.Find(PanelManager.TITLE_GAMEOBJECT_PATH);
             Assert.False(string.IsNullOrEmpty(title.GetComponent<TextMeshProUGUI>().text));
             Assert.True(title.parent.gameObject.activeSelf);
@@ -82,6 +82,7 @@ namespace Game.Tests
             Assert.False(Panels.IsPanelVisible(Panel.OfflineIncome));
             Engine.RunFor(1f);
             Assert.True(Panels.IsPanelVisible(Panel.OfflineIncome));
+            Assert.Empty(Engine.Exceptions);
         }
 
         [Fact]

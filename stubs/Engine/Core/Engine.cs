@@ -52,7 +52,12 @@ namespace UnityEngine
             foreach (Behaviour b in LiveBehaviours()) if (started.Contains(b)) Send(b, "Update");
             foreach (Coroutine co in coroutines.ToArray()) StepCoroutine(co);
             coroutines.RemoveAll(c => c.done || c.stopped);
-            FrameHooks?.Invoke();
+            if (FrameHooks != null)
+                foreach (Action hook in FrameHooks.GetInvocationList())
+                {
+                    try { hook(); }
+                    catch (Exception e) { Debug.LogException(e); }
+                }
             foreach (Behaviour b in LiveBehaviours()) if (started.Contains(b)) Send(b, "LateUpdate");
             ProcessDestroyQueue();
             ProcessPendingScene();
@@ -75,7 +80,9 @@ namespace UnityEngine
         /// <summary>Forgets every object, scene, coroutine and the time: a fresh player (tests).</summary>
         public static void Reset()
         {
-            foreach (GameObject go in SceneObjects.ToArray()) if (go.transform.parentInternal == null) DestroyNow(go);
+            // Repeated: an OnDisable/OnDestroy that reaches a destroyed singleton makes a new object.
+            for (int pass = 0; pass < 10 && SceneObjects.Count > 0; pass++)
+                foreach (GameObject go in SceneObjects.ToArray()) if (go.transform.parentInternal == null) DestroyNow(go);
             SceneObjects.Clear(); pendingStart.Clear(); awoken.Clear(); started.Clear(); coroutines.Clear();
             destroyQueue.Clear(); Exceptions.Clear(); pendingScene = -1; pendingOperation = null;
             activeScene = new Scene("", -1); QuitRequested = false;
@@ -368,10 +375,22 @@ namespace UnityEngine
                 {
                     if (f.DeclaringType == typeof(MonoBehaviour) || f.DeclaringType == typeof(Transform)) continue;
                     object v = f.GetValue(from);
+                    // Unity does not serialize a dictionary or a plain class without [Serializable]:
+                    // the copy keeps its own initial value instead of sharing the original's object.
+                    if (IsPlainObject(v) && !IsSerializedClass(v.GetType())) continue;
                     f.SetValue(to, CopyValue(v, map));
                 }
             }
         }
+
+        private static bool IsPlainObject(object v) =>
+            v != null && !(v is Object) && !(v is string) && !(v is Array) && !(v is Events.UnityEventBase) && !v.GetType().IsValueType
+            && !(v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>));
+
+        private static bool IsSerializedClass(Type t) =>
+            t.IsClass && t.IsSerializable && t.Assembly != typeof(object).Assembly && !typeof(Delegate).IsAssignableFrom(t);
+
+        private static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         private static object CopyValue(object v, Dictionary<Object, Object> map)
         {
@@ -388,6 +407,18 @@ namespace UnityEngine
                     var newList = (IList)Activator.CreateInstance(v.GetType());
                     foreach (object item in list) newList.Add(CopyValue(item, map));
                     return newList;
+                case object plain when IsSerializedClass(plain.GetType()):
+                    // A [Serializable] class is copied by value, as Unity's serializer does.
+                    object clone = memberwiseClone.Invoke(plain, null);
+                    for (Type t = plain.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                        foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                            if (!f.FieldType.IsValueType) f.SetValue(clone, CopyValue(f.GetValue(plain), map));
+                    return clone;
+                case ValueType s when s.GetType().IsSerializable && !s.GetType().IsPrimitive && !s.GetType().IsEnum && s.GetType().Assembly != typeof(object).Assembly:
+                    // A [Serializable] struct's references point into the copy too, as Unity's serializer does.
+                    foreach (FieldInfo f in s.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (!f.FieldType.IsValueType) f.SetValue(s, CopyValue(f.GetValue(s), map));
+                    return s;
                 default: return v;
             }
         }

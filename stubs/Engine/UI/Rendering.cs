@@ -1,7 +1,7 @@
 // Stand-in for Unity's rendering, audio and layout members that the game only sets and reads
 // back: RectTransform's layout values, Canvas, CanvasGroup, Camera (an orthographic projection
 // onto the Screen), Renderer/SpriteRenderer, Sprite, Texture2D (with PNG encode/decode in
-// ImageConversion), Animator (parameters), AudioSource/AudioClip, Font, TextAsset, Screen (size
+// ImageConversion), Animator (parameters, and the animation events the host names per trigger), AudioSource/AudioClip, Font, TextAsset, Screen (size
 // settable by the host), Gizmos, QualitySettings and ScreenCapture. Nothing is drawn or heard.
 using System;
 using System.Collections.Generic;
@@ -427,7 +427,42 @@ namespace UnityEngine
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
 
-        public void SetTrigger(int id) { OwnState(); triggers.Add(id); }
+        public void SetTrigger(int id)
+        {
+            OwnState();
+            triggers.Add(id);
+            foreach (ClipEvent e in clipEvents)
+                if (e.trigger == id) pendingEvents.Add(new KeyValuePair<float, KeyValuePair<Animator, ClipEvent>>(Time.time + e.time, new KeyValuePair<Animator, ClipEvent>(this, e)));
+            if (!eventsHooked) { eventsHooked = true; Engine.FrameHooks += SendDueEvents; }
+        }
+
+        /// <summary>The animation events of the clip a trigger starts (the controller is not shipped:
+        /// the host names them): after `time` seconds the function is called on every script of this
+        /// object, unless the bool `unless` is set by then.</summary>
+        public void AddClipEvent(string trigger, float time, string function, string unless = null)
+        {
+            clipEvents.RemoveAll(e => e.trigger == StringToHash(trigger) && e.function == function);
+            clipEvents.Add(new ClipEvent { trigger = StringToHash(trigger), time = time, function = function, unless = unless == null ? 0 : StringToHash(unless) });
+        }
+
+        private List<ClipEvent> clipEvents = new List<ClipEvent>();
+        private static readonly List<KeyValuePair<float, KeyValuePair<Animator, ClipEvent>>> pendingEvents = new List<KeyValuePair<float, KeyValuePair<Animator, ClipEvent>>>();
+        private static bool eventsHooked;
+
+        private struct ClipEvent { public int trigger; public float time; public string function; public int unless; }
+
+        private static void SendDueEvents()
+        {
+            foreach (var due in pendingEvents.ToArray())
+            {
+                if (due.Key > Time.time + 1e-4f) continue;
+                pendingEvents.Remove(due);
+                Animator animator = due.Value.Key;
+                ClipEvent e = due.Value.Value;
+                if (animator == null || !animator.gameObject.activeInHierarchy || (e.unless != 0 && animator.GetBool(e.unless))) continue;
+                foreach (Component c in animator.gameObject.GetComponents<MonoBehaviour>()) Engine.Send(c, e.function);
+            }
+        }
 
         public void ResetTrigger(string name) { OwnState(); triggers.Remove(StringToHash(name)); }
 
