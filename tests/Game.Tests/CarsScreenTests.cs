@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -10,14 +11,6 @@ namespace Game.Tests
     [Collection("engine")]
     public class CarsScreenTests
     {
-        /// <summary>A full tap, as the host's click makes it: pointer down, then click.</summary>
-        static void Tap(Transform t)
-        {
-            var tap = new PointerEventData(null);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerClickHandler);
-        }
-
         /// <summary>A car's container on the open cars screen: the car id's child of its content.</summary>
         static Transform CarContainer(int car) =>
             Enumerable.Range(0, ProductionPanel.Instance.transform.childCount).Select(i => ProductionPanel.Instance.transform.GetChild(i))
@@ -26,15 +19,6 @@ namespace Game.Tests
         static Transform DevelopButton(int car) => CarContainer(car).Find("Development available/Develop button");
 
         static CarInformation Car(int id) => Production.Instance.cars[id];
-
-        /// <summary>Runs a long wait in one-second frames (the development waits game time).</summary>
-        internal static void RunLong(float seconds)
-        {
-            float step = Engine.FrameStep;
-            Engine.FrameStep = 1f;
-            try { Engine.RunFor(seconds); }
-            finally { Engine.FrameStep = step; }
-        }
 
         [Fact]
         public void DevelopingACarTakesItsPriceAndEndsWhenItsTimeIsOver()

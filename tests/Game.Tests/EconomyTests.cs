@@ -7,6 +7,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.RewardsTests;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {

@@ -6,6 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -13,19 +14,7 @@ namespace Game.Tests
     [Collection("engine")]
     public class MenuTests
     {
-        /// <summary>The newest copy of a panel prefab shown under its owner.</summary>
-        static Transform PanelOf(Component owner, string prefab) =>
-            Enumerable.Range(0, owner.transform.childCount).Select(i => owner.transform.GetChild(i))
-                .Last(t => t.name == prefab + "(Clone)");
-
-        static void Tap(Transform t)
-        {
-            var tap = new PointerEventData(null);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerClickHandler);
-        }
-
-        static Transform Options => PanelOf(SettingsPanel.Instance, "Panel container");
+        static Transform Options => Shown(SettingsPanel.Instance, "Panel container");
 
         [Fact]
         public void SettingsTurnSoundAndMusicOffAndSwitchTheLanguage()
@@ -52,7 +41,7 @@ namespace Game.Tests
         {
             Player.NewGame();
             ReportProblem.Instance.ShowPanel();
-            Transform form = PanelOf(ReportProblem.Instance, "Report problem");
+            Transform form = Shown(ReportProblem.Instance, "Report problem");
             InputField description = form.Find("Description InputField").GetComponent<InputField>();
             description.text = "The forklift is stuck";
             description.onEndEdit.Invoke(description.text);
@@ -61,7 +50,7 @@ namespace Game.Tests
             Player.RunUntil(() => PanelManager.Instance.IsPanelVisible(Panel.ReportProblemResult));
 
             Assert.Contains(GameServer.GetErrorReports(), r => r.ToString().Contains("The forklift is stuck"));
-            Assert.True(PanelOf(ReportProblemResultPanel.Instance, "Report problem result").Find("Thank you information").gameObject.activeSelf);
+            Assert.True(Shown(ReportProblemResultPanel.Instance, "Report problem result").Find("Thank you information").gameObject.activeSelf);
         }
 
         [Fact]
@@ -69,7 +58,7 @@ namespace Game.Tests
         {
             Player.NewGame();
             ReportProblem.Instance.ShowPanel();
-            Transform form = PanelOf(ReportProblem.Instance, "Report problem");
+            Transform form = Shown(ReportProblem.Instance, "Report problem");
 
             form.Find("Description InputField").GetComponent<InputField>().onEndEdit.Invoke("");
 
@@ -95,7 +84,7 @@ namespace Game.Tests
             ulong savedMoney = global::Player.Instance.money;
             SettingsPanel.Instance.ShowPanel();
             Tap(Options.Find("Save"));
-            Tap(PanelOf(SettingsPanel.Instance, "Load Save from cloud question").Find("Yes"));
+            Tap(Shown(SettingsPanel.Instance, "Load Save from cloud question").Find("Yes"));
             Player.RunUntil(() => SaveGameCloud.Instance.saveGameIsAvailable);
 
             global::Player.AddMoney(5000);
@@ -104,7 +93,7 @@ namespace Game.Tests
             SettingsPanel.Instance.ShowPanel();
             Tap(Options.Find("Sound"));
             Tap(Options.Find("Load"));
-            Tap(PanelOf(SettingsPanel.Instance, "Load Save from cloud question").Find("Yes"));
+            Tap(Shown(SettingsPanel.Instance, "Load Save from cloud question").Find("Yes"));
             Player.RunUntil(() => global::Player.Instance.money == savedMoney);
             Engine.Frame();
 
@@ -172,12 +161,12 @@ namespace Game.Tests
         {
             Player.NewGame();
             Menu.Instance.MailboxButton();
-            Assert.Equal("Brak wiadomości", PanelOf(MailboxPanel.Instance, "Panel container").Find("No messages").GetComponent<TMPro.TextMeshProUGUI>().text);
+            Assert.Equal("Brak wiadomości", Shown(MailboxPanel.Instance, "Panel container").Find("No messages").GetComponent<TMPro.TextMeshProUGUI>().text);
 
             Mailbox.Instance.AddMessage("Task completed");
             Engine.Frame();
 
-            Transform panel = PanelOf(MailboxPanel.Instance, "Panel container");
+            Transform panel = Shown(MailboxPanel.Instance, "Panel container");
             Assert.Equal("", panel.Find("No messages").GetComponent<TMPro.TextMeshProUGUI>().text);
             Assert.Equal("Task completed", panel.Find("Scroll rect/Mask/Content/Message container(Clone)/Message").GetComponent<TMPro.TextMeshProUGUI>().text);
         }

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -15,8 +16,6 @@ namespace Game.Tests
         static GameObject Child(GameObject parent, string name) =>
             Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).gameObject)
                 .Last(go => go.name == name + "(Clone)");
-
-        static void Tap(Transform t) => t.GetComponent<Button>().OnPointerClick(new PointerEventData(null));
 
         [Fact]
         public void ReportProblemOpensFromItsPrefabWithTitledBackground()

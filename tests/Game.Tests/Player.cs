@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using UnityEngine.EventSystems;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +33,28 @@ namespace Game.Tests
             LoginManager.Instance.ProcessRegistrationClick();
             RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == Host.Scenes.Game);
             Engine.RunFor(1f);
+        }
+
+        /// <summary>A full tap, as the host's click makes it: pointer down, then click.</summary>
+        public static void Tap(Transform t)
+        {
+            var tap = new PointerEventData(null);
+            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerClickHandler);
+        }
+
+        /// <summary>The panel a manager opened under its own object (the newest copy of the prefab).</summary>
+        public static Transform Shown(Component owner, string prefab = "Panel container") =>
+            Enumerable.Range(0, owner.transform.childCount).Select(i => owner.transform.GetChild(i))
+                .Last(t => t.name == prefab + "(Clone)");
+
+        /// <summary>Runs a long wait in one-second frames (waits of game time in minutes or hours).</summary>
+        public static void RunLong(float seconds)
+        {
+            float step = Engine.FrameStep;
+            Engine.FrameStep = 1f;
+            try { Engine.RunFor(seconds); }
+            finally { Engine.FrameStep = step; }
         }
 
         /// <summary>Runs frames until the condition holds (at most a minute of game time).</summary>

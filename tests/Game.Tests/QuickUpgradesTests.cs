@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -11,14 +12,6 @@ namespace Game.Tests
     [Collection("engine")]
     public class QuickUpgradesTests
     {
-        /// <summary>A full tap, as the host's click makes it: pointer down, then click.</summary>
-        static void Tap(Transform t)
-        {
-            var tap = new PointerEventData(null);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerClickHandler);
-        }
-
         static Transform Screen => Enumerable.Range(0, QuickUpgradesPanel.Instance.transform.childCount)
             .Select(i => QuickUpgradesPanel.Instance.transform.GetChild(i)).Last(t => t.name == "Panel container(Clone)");
 

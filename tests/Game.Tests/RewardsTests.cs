@@ -6,6 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 using Assets.Scripts.Production_line;
 using Assets.Scripts.Production_line.Tasks;
 
@@ -16,25 +17,12 @@ namespace Game.Tests
     [Collection("engine")]
     public class RewardsTests
     {
-        /// <summary>A full tap, as the host's click makes it: pointer down, then click.</summary>
-        internal static void Tap(Transform t)
-        {
-            var tap = new PointerEventData(null);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerClickHandler);
-        }
-
         /// <summary>The object at a path of the active scene, as the host's commands name it.</summary>
         internal static Transform At(string path)
         {
             string[] parts = path.Split(new[] { '/' }, 2);
             return SceneManager.GetActiveScene().GetRootGameObjects().Last(g => g.name == parts[0]).transform.Find(parts[1]);
         }
-
-        /// <summary>The panel a manager opened under its own object (the newest copy of the prefab).</summary>
-        internal static Transform Shown(Component owner, string prefab = "Panel container") =>
-            Enumerable.Range(0, owner.transform.childCount).Select(i => owner.transform.GetChild(i))
-                .Last(t => t.name == prefab + "(Clone)");
 
         /// <summary>Quits with the game's clock set back by the time away (the save keeps that
         /// moment), then starts again at the right time.</summary>

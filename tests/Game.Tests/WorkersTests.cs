@@ -5,6 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Player;
 
 namespace Game.Tests
 {
@@ -13,19 +14,6 @@ namespace Game.Tests
     [Collection("engine")]
     public class WorkersTests
     {
-        /// <summary>A full tap, as the host's click makes it: pointer down, then click.</summary>
-        static void Tap(Transform t)
-        {
-            var tap = new PointerEventData(null);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(t.gameObject, tap, ExecuteEvents.pointerClickHandler);
-        }
-
-        /// <summary>The newest copy of a panel prefab shown under its owner.</summary>
-        static Transform Shown(Component owner, string prefab) =>
-            Enumerable.Range(0, owner.transform.childCount).Select(i => owner.transform.GetChild(i))
-                .Last(t => t.name == prefab + "(Clone)");
-
         static Stand FirstStand => ProductionController.Instance.stands[0];
         static Transform FirstStandRow => Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Stand 1");
         static global::Player Game => global::Player.Instance;
@@ -200,10 +188,10 @@ namespace Game.Tests
             NewGameWithTheFirstStandBuilt();
             Worker worker = Hire(0);
 
-            CarsScreenTests.RunLong(880f); // the game clock runs 4 times faster: an hour is 900 s
+            RunLong(880f); // the game clock runs 4 times faster: an hour is 900 s
             Assert.Equal(0UL, HumanResources.data.alreadyPaidWages);
             ulong money = Game.money;
-            CarsScreenTests.RunLong(30f);
+            RunLong(30f);
 
             Assert.Equal(money - (ulong)worker.Wages(), Game.money);
             Assert.Equal((ulong)worker.Wages(), HumanResources.data.alreadyPaidWages);
