@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds (scaled
-// game time), WaitForSecondsRealtime (unscaled), WaitWhile/WaitUntil, WaitForEndOfFrame and
+// game time), WaitForSecondsRealtime (unscaled), WaitWhile and
 // AsyncOperation. Engine.StepCoroutine resumes them once a frame.
 using System;
 using System.Collections;
@@ -61,10 +61,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -92,15 +88,6 @@ namespace UnityEngine
         public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
 
         public override bool keepWaiting => predicate();
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-
-        public override bool keepWaiting => !predicate();
     }
 
     public class AsyncOperation : YieldInstruction

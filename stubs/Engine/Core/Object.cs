@@ -164,12 +164,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null && !(component is Object o && IsNull(o));
-        }
-
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -218,9 +212,6 @@ namespace UnityEngine
             }
             return Engine.SceneObjects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
         }
-
-        public static GameObject FindWithTag(string tag) =>
-            Engine.SceneObjects.FirstOrDefault(g => !g.destroyed && g.tag == tag && g.activeInHierarchy);
     }
 
     public class Component : Object
@@ -245,8 +236,6 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-
-        public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
 
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 
@@ -317,8 +306,6 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.ToArray()) co.stopped = true;
             coroutines.Clear();
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class ScriptableObject : Object
@@ -347,17 +334,6 @@ namespace UnityEngine
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-
-        public Vector3 lossyScale
-        {
-            get
-            {
-                Vector3 s = localScale;
-                for (Transform p = parentInternal; p != null; p = p.parentInternal)
-                    s = new Vector3(s.x * p.localScale.x, s.y * p.localScale.y, s.z * p.localScale.z);
-                return s;
-            }
-        }
 
         public Transform parent { get => parentInternal; set => SetParent(value, true); }
 
@@ -417,13 +393,6 @@ namespace UnityEngine
             return t;
         }
 
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentInternal)
-                if (t == p) return true;
-            return false;
-        }
-
         public int GetSiblingIndex() => parentInternal == null ? 0 : parentInternal.children.IndexOf(this);
 
         public void SetSiblingIndex(int index)
@@ -437,11 +406,6 @@ namespace UnityEngine
         public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray()) c.SetParent(null);
-        }
 
         public void Translate(Vector3 translation) => localPosition += translation;
 

@@ -20,7 +20,6 @@ namespace UnityEngine
         public static float smoothDeltaTime => deltaTime;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
 
         internal static void Advance(float step)
         {
@@ -45,8 +44,6 @@ namespace UnityEngine
         public static void Log(object message) => Write(LogType.Log, message?.ToString(), "");
 
         public static void Log(object message, Object context) => Log(message);
-
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 
         public static void LogWarning(object message) => Write(LogType.Warning, message?.ToString(), "");
 
@@ -89,7 +86,6 @@ namespace UnityEngine
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => true;
         public static string version => "1.0";
         public static string identifier => "com.example.carfactory";
         public static int targetFrameRate { get; set; } = -1;
@@ -171,8 +167,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Values[key] = value ?? "";
 
         public static void SetInt(string key, int value) => Values[key] = value;
-
-        public static void SetFloat(string key, float value) => Values[key] = value;
 
         public static string GetString(string key) => GetString(key, "");
 
@@ -276,8 +270,6 @@ namespace UnityEngine.SceneManagement
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCountInBuildSettings => Engine.Scenes.Count;
-
         public static Scene GetActiveScene() => Engine.activeScene;
 
         /// <summary>As in Unity, the load happens at the end of the frame.</summary>
@@ -290,8 +282,6 @@ namespace UnityEngine.SceneManagement
             LoadScene(sceneBuildIndex);
             return Engine.pendingOperation = new AsyncOperation();
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Engine.SceneIndex(sceneName));
 
         internal static void RaiseSceneLoaded(Scene scene) => sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
     }
