@@ -76,8 +76,6 @@ namespace BestHTTP
 
         public List<string> GetHeaderValues(string name) => headers.TryGetValue(name, out var values) ? values : null;
 
-        public bool HasHeader(string name) => headers.ContainsKey(name);
-
         public string DumpHeaders()
         {
             var sb = new StringBuilder();

@@ -12,8 +12,6 @@ namespace BestHTTP
         public byte[] Data { get; }
         public Dictionary<string, List<string>> Headers { get; } = new Dictionary<string, List<string>>(System.StringComparer.OrdinalIgnoreCase);
 
-        public bool IsSuccess => (StatusCode >= 200 && StatusCode < 300) || StatusCode == 304;
-
         private string dataAsText;
         public string DataAsText => Data == null ? null : dataAsText ??= Encoding.UTF8.GetString(Data);
 
@@ -26,6 +24,5 @@ namespace BestHTTP
 
         public List<string> GetHeaderValues(string name) => Headers.TryGetValue(name, out var values) ? values : null;
 
-        public string GetFirstHeaderValue(string name) => Headers.TryGetValue(name, out var values) && values.Count > 0 ? values[0] : null;
     }
 }

@@ -49,15 +49,11 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
 
         public Vector2 position { get; set; }
 
-        public Vector2 deltaPosition { get; set; }
-
         public TouchPhase phase { get; set; }
 
-        public int tapCount { get; set; }
     }
 
     /// <summary>
@@ -92,12 +88,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out int f) && f == Time.frameCount;
 
         public static bool GetKeyUp(KeyCode key) => upFrame.TryGetValue(key, out int f) && f == Time.frameCount;
-
-        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
-
-        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 
         public static Vector3 mousePosition { get; set; }
 
@@ -157,7 +147,6 @@ namespace UnityEngine
 
         public int time => isDone ? 0 : -1;
 
-        public void DestroyPing() { }
     }
 
     /// <summary>This machine, described as Unity describes a device.</summary>
@@ -169,7 +158,6 @@ namespace UnityEngine
 
         public static string operatingSystem { get; set; } = RuntimeInformation.OSDescription;
 
-        public static string deviceUniqueIdentifier { get; set; } = Environment.MachineName;
     }
 
     /// <summary>JSON to an object's public fields, through Newtonsoft.Json.</summary>
@@ -177,7 +165,6 @@ namespace UnityEngine
     {
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json);
 
-        public static string ToJson(object obj) => JsonConvert.SerializeObject(obj);
     }
 
     /// <summary>
@@ -305,6 +292,5 @@ namespace UnityEngine.Networking
     {
         public static string EscapeURL(string s) => WWW.EscapeURL(s, Encoding.UTF8);
 
-        public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s.Replace('+', ' '));
     }
 }

@@ -57,8 +57,6 @@ namespace UnityEngine.Purchasing
 
         public ProductDefinition definition { get; }
 
-        public bool hasReceipt => !string.IsNullOrEmpty(receipt);
-
         public string receipt { get; }
 
         public string transactionID { get; }

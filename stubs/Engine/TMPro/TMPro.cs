@@ -52,7 +52,6 @@ namespace TMPro
 
         public string GetLinkID() => linkId ?? "";
 
-        public string GetLinkText() => linkText ?? "";
     }
 
     public class TMP_TextInfo

@@ -116,8 +116,6 @@ namespace DG.Tweening
             return killed;
         }
 
-        public static int TotalPlayingTweens() => tweens.FindAll(t => t.active).Count;
-
         internal static float Evaluate(Ease ease, float t)
         {
             switch (ease)
@@ -164,8 +162,6 @@ namespace DG.Tweening
         public bool IsActive() => active;
 
         public bool IsPlaying() => active && isPlaying;
-
-        public bool IsComplete() => !active && completed;
 
         internal bool completed;
 
@@ -351,14 +347,6 @@ namespace DG.Tweening
             return new Tweener(target, duration, () => start = target.position,
                 p => target.position = Snap(Vector3.Lerp(start, endValue, p), snapping),
                 () => Vector3.Distance(target.position, endValue));
-        }
-
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            Vector3 start = default;
-            return new Tweener(target, duration, () => start = target.localPosition,
-                p => target.localPosition = Snap(Vector3.Lerp(start, endValue, p), snapping),
-                () => Vector3.Distance(target.localPosition, endValue));
         }
 
         /// <summary>Moves by the amount, adding to whatever else moves the object at the same time.</summary>

@@ -32,7 +32,6 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem) { }
 
-        public GameObject selectedObject { get; set; }
     }
 
     public class PointerEventData : BaseEventData
@@ -41,9 +40,6 @@ namespace UnityEngine.EventSystems
 
         public Vector2 position { get; set; }
 
-        public GameObject pointerPress { get; set; }
-
-        public int clickCount { get; set; }
     }
 
     public interface IEventSystemHandler { }

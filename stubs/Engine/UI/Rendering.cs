@@ -99,13 +99,6 @@ namespace UnityEngine
             return new Vector3((d.x / halfWidth + 1f) * 0.5f * Screen.width, (d.y / halfHeight + 1f) * 0.5f * Screen.height, d.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            float halfHeight = orthographicSize, halfWidth = orthographicSize * aspect;
-            Vector3 c = transform.position;
-            return new Vector3(c.x + (position.x / Screen.width * 2f - 1f) * halfWidth,
-                c.y + (position.y / Screen.height * 2f - 1f) * halfHeight, c.z + position.z);
-        }
     }
 
     public class Renderer : Component
@@ -171,17 +164,6 @@ namespace UnityEngine
             this.height = height;
             pixels = new Color32[Math.Max(0, width * height)];
             return true;
-        }
-
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
-
-        public void SetPixels32(Color32[] colors) => pixels = (Color32[])colors.Clone();
-
-        public Color[] GetPixels()
-        {
-            var result = new Color[pixels.Length];
-            for (int i = 0; i < pixels.Length; i++) result[i] = pixels[i];
-            return result;
         }
 
         public void SetPixels(Color[] colors)
@@ -464,8 +446,6 @@ namespace UnityEngine
             }
         }
 
-        public void ResetTrigger(string name) { OwnState(); triggers.Remove(StringToHash(name)); }
-
         public void Play(string stateName) => playingState = stateName;
     }
 
@@ -501,8 +481,6 @@ namespace UnityEngine
         public bool loop { get; set; }
 
         public float volume { get; set; } = 1f;
-
-        public bool mute { get; set; }
 
         public bool isPlaying { get; private set; }
 
@@ -547,8 +525,6 @@ namespace UnityEngine
         public static int width { get; set; } = 1080;
 
         public static int height { get; set; } = 1920;
-
-        public static float dpi { get; set; } = 420f;
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
     }

@@ -203,8 +203,6 @@ namespace UnityEngine.UI
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
 
-        public bool raycastTarget { get; set; } = true;
-
         public RectTransform rectTransform => (RectTransform)transform;
     }
 
