@@ -132,14 +132,6 @@ public static class GameServer
             return Reports.Select(r => (JObject)r.DeepClone()).ToList();
     }
 
-    /// <summary>What an administrator does: sets a refund for the player.</summary>
-    public static void SetRefund(string nick, JObject refund)
-    {
-        lock (Gate)
-            if (Players.TryGetValue(nick, out var p))
-                p.Refund = (JObject)refund.DeepClone();
-    }
-
     public static int Main(string[] args)
     {
         int port = DefaultPort;
