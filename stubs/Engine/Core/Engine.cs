@@ -409,18 +409,21 @@ namespace UnityEngine
                     return newList;
                 case object plain when IsSerializedClass(plain.GetType()):
                     // A [Serializable] class is copied by value, as Unity's serializer does.
-                    object clone = memberwiseClone.Invoke(plain, null);
-                    for (Type t = plain.GetType(); t != null && t != typeof(object); t = t.BaseType)
-                        foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                            if (!f.FieldType.IsValueType) f.SetValue(clone, CopyValue(f.GetValue(plain), map));
-                    return clone;
+                    return CopyReferenceFields(plain, memberwiseClone.Invoke(plain, null), map);
                 case ValueType s when s.GetType().IsSerializable && !s.GetType().IsPrimitive && !s.GetType().IsEnum && s.GetType().Assembly != typeof(object).Assembly:
-                    // A [Serializable] struct's references point into the copy too, as Unity's serializer does.
-                    foreach (FieldInfo f in s.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                        if (!f.FieldType.IsValueType) f.SetValue(s, CopyValue(f.GetValue(s), map));
-                    return s;
+                    // A [Serializable] struct's references point into the copy too.
+                    return CopyReferenceFields(s, s, map);
                 default: return v;
             }
+        }
+
+        /// <summary>Sets each reference field of the copy to the copy of the original's value.</summary>
+        private static object CopyReferenceFields(object from, object to, Dictionary<Object, Object> map)
+        {
+            for (Type t = from.GetType(); t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.FieldType.IsValueType) f.SetValue(to, CopyValue(f.GetValue(from), map));
+            return to;
         }
 
         // ---------- scenes ----------

@@ -368,8 +368,16 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             while (gameObject.isPlaceholder && index >= children.Count)
-                new GameObject(name + " child " + children.Count, asset: gameObject.isAsset) { isPlaceholder = true }.transform.SetParent(this, false);
+                AddPlaceholderChild(name + " child " + children.Count);
             return children[index];
+        }
+
+        /// <summary>A blank child standing in for the prefab's missing content.</summary>
+        private Transform AddPlaceholderChild(string childName)
+        {
+            var child = new GameObject(childName, asset: gameObject.isAsset) { isPlaceholder = true };
+            child.transform.SetParent(this, false);
+            return child.transform;
         }
 
         public Transform Find(string n) => FindInternal(n, gameObject.isPlaceholder);
@@ -384,9 +392,7 @@ namespace UnityEngine
                 if (next == null)
                 {
                     if (!create) return null;
-                    var child = new GameObject(part, asset: t.gameObject.isAsset) { isPlaceholder = true };
-                    child.transform.SetParent(t, false);
-                    next = child.transform;
+                    next = t.AddPlaceholderChild(part);
                 }
                 t = next;
             }
