@@ -244,7 +244,7 @@ public partial class ApiManager : Singleton<ApiManager>
 		// Stage mode swaps only the production host; URLs on any other host pass through
 		// unchanged.
 		if (stage)
-			url = url.Replace("https://api-prod.isb.example", "https://api-stage.isb.example");
+			url = url.Replace(ApiUrls._BASE_API_URL, ApiUrls._STAGE_API_URL);
 
 		return url;
 	}

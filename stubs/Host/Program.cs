@@ -1,6 +1,7 @@
-// The start: does the Unity player's part for the game's code. It starts the server stand-in
-// on a free loopback port, points the HTTP stand-in at it, loads build index 0 and then reads
-// commands on standard input (Commands.cs) until `quit` or the end of the input.
+// The start: does the Unity player's part for the game's code. Unless GAME_SERVER_URL names a
+// running server, it starts the server stand-in on a free loopback port and points the HTTP
+// stand-in at it; it loads build index 0 and then reads commands on standard input (Commands.cs)
+// until `quit` or the end of the input.
 using System;
 using UnityEngine;
 
@@ -10,7 +11,10 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            GameServer.StartAndPointGameAtIt();
+            // A server started on its own (stubs/Server) and named by GAME_SERVER_URL serves this
+            // start; else the host starts one.
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(GameServer.UrlVariable)))
+                GameServer.StartAndPointGameAtIt();
             Scenes.RegisterAll();
             Engine.LoadSceneNow(0);
             string line;

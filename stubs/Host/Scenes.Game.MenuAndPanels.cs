@@ -99,6 +99,7 @@ namespace Host
             testing.singleTapToggle = Child(container, "Single tap").AddComponent<Toggle>();
             testing.dailyLoginShorterTimeToggle = Child(container, "Daily login shorter time").AddComponent<Toggle>();
             testing.serverErrorToggle = Child(container, "Server error").AddComponent<Toggle>();
+            testing.serverErrorToggle.onValueChanged.AddListener(on => testing.SetServerError()); // its On Value Changed
             testing.overUIToggle = Child(container, "Over UI").AddComponent<Toggle>();
 
             // Managers with no inspector values that the game finds in the scene (Google Play Games

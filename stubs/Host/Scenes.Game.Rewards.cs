@@ -16,8 +16,8 @@ namespace Host
         private static void BuildRewards(GameObject canvas)
         {
             // The managers first: their Start loads the data that the panels and power-ups below
-            // read in theirs (RawMaterials and QuickUpgrades come earlier still, in BuildGame).
-            foreach (Type type in new[] { typeof(Achievements), typeof(Tasks), typeof(TasksPanel), typeof(DailyLogin), typeof(Bonuses), typeof(Merchant), typeof(MerchantPanel), typeof(Bankruptcy), typeof(BankruptcyPanel), typeof(Ads), typeof(RedeemCode) })
+            // read in theirs (RawMaterials, QuickUpgrades and Bonuses come earlier still, in BuildGame).
+            foreach (Type type in new[] { typeof(Achievements), typeof(Tasks), typeof(TasksPanel), typeof(DailyLogin), typeof(Merchant), typeof(MerchantPanel), typeof(Bankruptcy), typeof(BankruptcyPanel), typeof(Ads), typeof(RedeemCode) })
                 Child(canvas, type.Name).AddComponent(type);
 
             BuildPowerups(canvas);

@@ -81,11 +81,16 @@ namespace Host
             new GameObject("QuickUpgrades").AddComponent<QuickUpgrades>();
             new GameObject("RawMaterials").AddComponent<RawMaterials>();
             GameObject canvas = new GameObject("Canvas");
+            // Bonuses makes its list in Start; the line's parts read it in theirs (a part left on
+            // the line by the last start moves at the line's bonus speed).
+            Child(canvas, "Bonuses").AddComponent<Bonuses>();
             BuildProductionLine(canvas);
             BuildMenuAndPanels(canvas);
             BuildRewards(canvas);
             BuildWorkers(canvas);
             BuildCombo(canvas); // last: Combo's Start reads the quick upgrades that QuickUpgrades.Start loads
+            // Asks the server, a second after the start, for a refund an administrator set.
+            new GameObject("RefundFromApi").AddComponent<RefundFromApi>();
         }
 
         internal static GameObject Child(GameObject parent, string name)

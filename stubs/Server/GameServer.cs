@@ -1,5 +1,8 @@
 // Stands in for the game's HTTP API server (the one src/ApiUrls.cs names), on 127.0.0.1 only.
-// It answers the routes the game's jobs call from what it was sent and keeps everything in memory:
+// It answers the routes the game's jobs call from what it was sent. What it holds (players with
+// their tokens and data, refunds, documents, reports) is kept in GameServer.json under the
+// persistent data path (the setting UNITY_PERSISTENT_DATA_PATH, beside the saves), read at its
+// start and written after each change, so that it knows its players on the next start:
 //   POST /v1/register {nick, migration}      a token per nick; a taken nick (migration 0) is refused
 //                                            with 409 "already exists"; migration 1 of an unknown
 //                                            nick with 404 "does not exist"
@@ -11,9 +14,10 @@
 //   GET  /v1/countries                       the countries of the registered players
 //   POST /v1/companies {company_name}        registers a company (409 when the name is taken)
 //   GET  /v1/companies                       the registered companies ("search" filters by name)
-//   anything else under /v1                  a document store: PUT/POST merge the JSON sent into the
+//   the other route shapes of ApiUrls        a document store: PUT/POST merge the JSON sent into the
 //                                            document at that path, GET gives it back (404 when
 //                                            none), DELETE removes it
+//   any other path                           404
 // Every route but register, time, countries and error reports needs "Authorization: Bearer <token>"
 // of a registered player (401 when it is missing or wrong); PUT on a player needs that player's own
 // token (401 otherwise). Replies are JSON; errors are {"errors": "..."}.
@@ -50,6 +54,26 @@ public static class GameServer
     private static readonly Dictionary<string, JToken> Documents = new Dictionary<string, JToken>(StringComparer.Ordinal);
     private static readonly List<JObject> Reports = new List<JObject>();
 
+    // The route shapes under /v1 that src/ApiUrls.cs names ("*" one segment).
+    private static readonly string[] Routes =
+    {
+        "register", "time", "countries", "countries/war_of_fans", "debug/error_reports",
+        "players/*", "players/*/admin_overrides", "players/bankrupts/*", "player_ranking/*/*",
+        "companies", "companies/*", "companies/ranking/*", "companies/*/members", "companies/*/upgrades",
+        "companies/*/upgrades/*", "companies/*/messages", "companies/*/messages/count",
+        "companies/*/password", "companies/*/mini_game", "companies/*/join", "companies/*/leave",
+        "companies/*/kick", "voting/*/votes", "voting/*/results",
+    };
+
+    private class State
+    {
+        public Dictionary<string, PlayerRecord> Players;
+        public Dictionary<string, JToken> Documents;
+        public List<JObject> Reports;
+    }
+
+    private static string StateFile => Path.Combine(UnityEngine.Application.persistentDataPath, "GameServer.json");
+
     public static string BaseUrl { get; private set; }
 
     /// <summary>Starts the server on 127.0.0.1:port (0: a free port) and returns its base URL.</summary>
@@ -67,6 +91,7 @@ public static class GameServer
                 probe.Stop();
             }
             BaseUrl = "http://127.0.0.1:" + port;
+            Load();
             listener = new HttpListener();
             listener.Prefixes.Add(BaseUrl + "/");
             listener.Start();
@@ -108,7 +133,27 @@ public static class GameServer
             Players.Clear();
             Documents.Clear();
             Reports.Clear();
+            Save();
         }
+    }
+
+    private static void Load()
+    {
+        string file = StateFile;
+        Players.Clear();
+        Documents.Clear();
+        Reports.Clear();
+        if (!File.Exists(file))
+            return;
+        var state = JsonConvert.DeserializeObject<State>(File.ReadAllText(file));
+        foreach (var player in state.Players) Players[player.Key] = player.Value;
+        foreach (var document in state.Documents) Documents[document.Key] = document.Value;
+        Reports.AddRange(state.Reports);
+    }
+
+    private static void Save()
+    {
+        File.WriteAllText(StateFile, JsonConvert.SerializeObject(new State { Players = Players, Documents = Documents, Reports = Reports }));
     }
 
     // ----- views for the host and the tests -----
@@ -186,7 +231,11 @@ public static class GameServer
             using (var reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
                 body = reader.ReadToEnd();
             lock (Gate)
+            {
                 reply = Route(context.Request, body);
+                if (context.Request.HttpMethod != "GET")
+                    Save();
+            }
         }
         catch (JsonException e)
         {
@@ -234,6 +283,8 @@ public static class GameServer
         if (parts.Length == 0 || parts[0] != "v1")
             return Error(404, "No route " + path);
         parts = parts.Skip(1).ToArray();
+        if (!Routes.Any(route => IsShape(route.Split('/'), parts)))
+            return Error(404, "No route " + path);
         string first = parts.Length > 0 ? parts[0] : "";
 
         // Open routes.
@@ -275,6 +326,9 @@ public static class GameServer
 
         return Document(method, "/" + string.Join("/", parts), body);
     }
+
+    private static bool IsShape(string[] route, string[] parts) =>
+        route.Length == parts.Length && route.Zip(parts, (r, p) => r == "*" || r == p).All(same => same);
 
     private static Reply Register(JObject json)
     {

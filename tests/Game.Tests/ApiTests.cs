@@ -47,6 +47,33 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARestartedServerStillKnowsThePlayerOnTheNextStart()
+        {
+            Player.NewGame("Ann");
+            GameServer.Stop();
+            GameServer.StartAndPointGameAtIt(); // a new server: what it knows comes from its file
+            RewardsTests.StartAgainAfter(TimeSpan.Zero);
+            global::Player.SetMoney(4321UL, false);
+            Player.RunUntil(() => (ulong?)GameServer.GetPlayer("Ann")["money"] == 4321UL);
+        }
+
+        [Fact]
+        public void ARefundAnAdministratorSetReachesThePlayerOnTheNextStart()
+        {
+            Player.NewGame("Ann");
+            ulong money = global::Player.Instance.money;
+            var crystals = global::Player.Instance.crystals;
+            using (var admin = new System.Net.Http.HttpClient())
+                Assert.True(admin.PostAsync(GameServer.BaseUrl + "/v1/players/Ann/admin_overrides",
+                    new System.Net.Http.StringContent("{\"money\":5000,\"crystals\":20,\"prestige_level\":1}")).Result.IsSuccessStatusCode);
+
+            RewardsTests.StartAgainAfter(TimeSpan.Zero);
+            Player.RunUntil(() => global::Player.Instance.prestige == 1, 5f);
+            Assert.Equal(money + 5000UL, global::Player.Instance.money);
+            Assert.Equal(crystals + 20, global::Player.Instance.crystals);
+        }
+
+        [Fact]
         public void TakenNickIsRefusedThroughTheServerErrorPath()
         {
             int registered = 0;

@@ -235,6 +235,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void APartLeftOnTheLineMovesOnAfterASecondStart()
+        {
+            Player.NewGame();
+            Host("call Testing.BuildAllStands", "wait 8");
+            Assert.NotEmpty(global::Player.Instance.subassembliesData.subassemblies);
+
+            RewardsTests.StartAgainAfter(System.TimeSpan.Zero);
+            Engine.RunFor(2f);
+            Assert.NotEmpty(Subassemblies.Instance.subassembliesGameObjects);
+            AssertNoLineException();
+        }
+
+        [Fact]
         public void TheWholeLineBuiltAddsAnEraWhoseRoadsShowOnTheNextStart()
         {
             Player.NewGame();

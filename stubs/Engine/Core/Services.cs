@@ -13,9 +13,12 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time { get; private set; }
+        // The clocks are summed in double and handed out as float, as Unity does: a float sum of
+        // small steps falls seconds behind over hours.
+        private static double clock, unscaledClock;
+        public static float time => (float)clock;
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
+        public static float unscaledTime => (float)unscaledClock;
         public static float unscaledDeltaTime { get; private set; }
         public static float smoothDeltaTime => deltaTime;
         public static float timeScale { get; set; } = 1f;
@@ -24,14 +27,15 @@ namespace UnityEngine
         internal static void Advance(float step)
         {
             unscaledDeltaTime = step;
-            unscaledTime += step;
+            unscaledClock += step;
             deltaTime = step * timeScale;
-            time += deltaTime;
+            clock += deltaTime;
         }
 
         internal static void ResetClock()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
+            clock = unscaledClock = 0;
+            deltaTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
             frameCount = 0;
         }
