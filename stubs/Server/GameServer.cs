@@ -55,7 +55,7 @@ public static class GameServer
     private static readonly List<JObject> Reports = new List<JObject>();
 
     // The route shapes under /v1 that src/ApiUrls.cs names ("*" one segment).
-    private static readonly string[] Routes =
+    private static readonly string[][] Routes = new[]
     {
         "register", "time", "countries", "countries/war_of_fans", "debug/error_reports",
         "players/*", "players/*/admin_overrides", "players/bankrupts/*", "player_ranking/*/*",
@@ -63,7 +63,7 @@ public static class GameServer
         "companies/*/upgrades/*", "companies/*/messages", "companies/*/messages/count",
         "companies/*/password", "companies/*/mini_game", "companies/*/join", "companies/*/leave",
         "companies/*/kick", "voting/*/votes", "voting/*/results",
-    };
+    }.Select(route => route.Split('/')).ToArray();
 
     private class State
     {
@@ -130,19 +130,22 @@ public static class GameServer
     {
         lock (Gate)
         {
-            Players.Clear();
-            Documents.Clear();
-            Reports.Clear();
+            Forget();
             Save();
         }
+    }
+
+    private static void Forget()
+    {
+        Players.Clear();
+        Documents.Clear();
+        Reports.Clear();
     }
 
     private static void Load()
     {
         string file = StateFile;
-        Players.Clear();
-        Documents.Clear();
-        Reports.Clear();
+        Forget();
         if (!File.Exists(file))
             return;
         var state = JsonConvert.DeserializeObject<State>(File.ReadAllText(file));
@@ -283,7 +286,7 @@ public static class GameServer
         if (parts.Length == 0 || parts[0] != "v1")
             return Error(404, "No route " + path);
         parts = parts.Skip(1).ToArray();
-        if (!Routes.Any(route => IsShape(route.Split('/'), parts)))
+        if (!Routes.Any(route => IsShape(route, parts)))
             return Error(404, "No route " + path);
         string first = parts.Length > 0 ? parts[0] : "";
 

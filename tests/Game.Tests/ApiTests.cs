@@ -52,7 +52,7 @@ namespace Game.Tests
             Player.NewGame("Ann");
             GameServer.Stop();
             GameServer.StartAndPointGameAtIt(); // a new server: what it knows comes from its file
-            RewardsTests.StartAgainAfter(TimeSpan.Zero);
+            Player.StartAgainAfter(TimeSpan.Zero);
             global::Player.SetMoney(4321UL, false);
             Player.RunUntil(() => (ulong?)GameServer.GetPlayer("Ann")["money"] == 4321UL);
         }
@@ -67,7 +67,7 @@ namespace Game.Tests
                 Assert.True(admin.PostAsync(GameServer.BaseUrl + "/v1/players/Ann/admin_overrides",
                     new System.Net.Http.StringContent("{\"money\":5000,\"crystals\":20,\"prestige_level\":1}")).Result.IsSuccessStatusCode);
 
-            RewardsTests.StartAgainAfter(TimeSpan.Zero);
+            Player.StartAgainAfter(TimeSpan.Zero);
             Player.RunUntil(() => global::Player.Instance.prestige == 1, 5f);
             Assert.Equal(money + 5000UL, global::Player.Instance.money);
             Assert.Equal(crystals + 20, global::Player.Instance.crystals);

@@ -35,6 +35,20 @@ namespace Game.Tests
             Engine.RunFor(1f);
         }
 
+        /// <summary>Quits with the game's clock set back by the time away (the save keeps that
+        /// moment), then starts again at the right time.</summary>
+        internal static void StartAgainAfter(TimeSpan away)
+        {
+            global::Player.serverTimeOffsetInSeconds = -away.TotalSeconds;
+            try { Host.Commands.Quit(); }
+            finally { global::Player.serverTimeOffsetInSeconds = 0; }
+            Engine.Reset();
+            Host.Scenes.RegisterAll();
+            Engine.LoadSceneNow(0);
+            RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == Host.Scenes.Game);
+            Engine.RunFor(1f);
+        }
+
         /// <summary>A full tap, as the host's click makes it: pointer down, then click.</summary>
         public static void Tap(Transform t)
         {

@@ -241,7 +241,7 @@ namespace Game.Tests
             Host("call Testing.BuildAllStands", "wait 8");
             Assert.NotEmpty(global::Player.Instance.subassembliesData.subassemblies);
 
-            RewardsTests.StartAgainAfter(System.TimeSpan.Zero);
+            Player.StartAgainAfter(System.TimeSpan.Zero);
             Engine.RunFor(2f);
             Assert.NotEmpty(Subassemblies.Instance.subassembliesGameObjects);
             AssertNoLineException();
@@ -256,12 +256,7 @@ namespace Game.Tests
 
             Host("call Testing.BuildAllStands");
             Assert.Equal(1, Era.Instance.GetEra());
-            Host("quit");
-            Engine.Reset();
-            global::Host.Scenes.RegisterAll();
-            Engine.LoadSceneNow(0);
-            Player.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == global::Host.Scenes.Game);
-            Engine.RunFor(1f);
+            Player.StartAgainAfter(System.TimeSpan.Zero);
 
             Assert.Equal(1, Era.Instance.GetEra());
             Assert.Same(Resources.LoadAll<Sprite>("Sprites/Roads/road storehouse-0")[1], Era.Instance.storehouseRoad.sprite);

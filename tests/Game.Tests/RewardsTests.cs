@@ -24,20 +24,6 @@ namespace Game.Tests
             return SceneManager.GetActiveScene().GetRootGameObjects().Last(g => g.name == parts[0]).transform.Find(parts[1]);
         }
 
-        /// <summary>Quits with the game's clock set back by the time away (the save keeps that
-        /// moment), then starts again at the right time.</summary>
-        internal static void StartAgainAfter(TimeSpan away)
-        {
-            global::Player.serverTimeOffsetInSeconds = -away.TotalSeconds;
-            try { Host.Commands.Quit(); }
-            finally { global::Player.serverTimeOffsetInSeconds = 0; }
-            Engine.Reset();
-            Host.Scenes.RegisterAll();
-            Engine.LoadSceneNow(0);
-            Player.RunUntil(() => SceneManager.GetActiveScene().name == Host.Scenes.Game);
-            Engine.RunFor(1f);
-        }
-
         /// <summary>Waits until a pick-up of kind T shows and gives its tap area (its animation).</summary>
         static PowerupClickable WaitFor<T>() where T : DefaultPowerup
         {

@@ -203,12 +203,7 @@ namespace Game.Tests
             Player.NewGame();
 
             Mailbox.Instance.AddMessage("Hello");
-            Host.Commands.Quit();
-            Engine.Reset();
-            Host.Scenes.RegisterAll();
-            Engine.LoadSceneNow(0);
-            Player.RunUntil(() => SceneManager.GetActiveScene().name == Host.Scenes.Game);
-            Engine.RunFor(1f);
+            StartAgainAfter(TimeSpan.Zero);
 
             Assert.Equal("Hello", Game.mailboxData.messages[0].message);
         }
