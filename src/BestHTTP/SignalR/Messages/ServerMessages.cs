@@ -98,7 +98,7 @@ namespace BestHTTP.SignalR.Messages
                 this.ErrorMessage = temp.ToString();
 
             if (dic.TryGetValue("H", out temp))
-                this.IsHubError = ((int.Parse(temp.ToString()) == 1) ? true : false);
+                this.IsHubError = temp is bool ? (bool)temp : ((int.Parse(temp.ToString()) == 1) ? true : false);
 
             if (dic.TryGetValue("D", out temp))
                 this.AdditionalData = temp as IDictionary<string, object>;
