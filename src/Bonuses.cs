@@ -301,7 +301,7 @@ public class Bonuses : Singleton<Bonuses>
 
     public float GetReduceTimeOfProductPreparationInStorehouse()
     {
-        return GetImprovement(GetBonusesImprovement(GetBonusIndices("Czas przygotowania magazynu")));
+        return GetImprovement(-GetBonusesImprovement(GetBonusIndices("Czas przygotowania magazynu")));
     }
 
     public float GetReduceConstrucionTime()

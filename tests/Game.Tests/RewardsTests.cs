@@ -154,6 +154,9 @@ namespace Game.Tests
             Assert.Equal(crystals - price, global::Player.Instance.crystals);
             Assert.Equal(1.05f, Bonuses.Instance.GetBonusToEarnings(), 3);
             Assert.True(bonus.GetPrice() > price);
+
+            Tap(BonusBuyButton("Czas przygotowania magazynu - permanentnie")); // its step is -5: it takes time off
+            Assert.Equal(0.975f, Bonuses.Instance.GetReduceTimeOfProductPreparationInStorehouse(), 3);
         }
 
         [Fact]
