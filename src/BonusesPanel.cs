@@ -142,7 +142,9 @@ public class BonusesPanel : Singleton<BonusesPanel> {
       TextMeshProUGUI description = bonusContainer.transform.Find("Description").GetComponent<TextMeshProUGUI>();
       // The first "/1/" is filled with the improvement description; for money bonuses a later
       // Replace fills any remaining "/1/" with the income amount.
-      description.text = LocalizationManager.GetTextTranslation(bonuses[x].description).Replace("/1/", bonuses[x].GetDescriptionOfAddedImprovement(false));
+      description.text = bonuses[x].type == BonusType.Money
+        ? ReplaceFirst(LocalizationManager.GetTextTranslation(bonuses[x].description), "/1/", bonuses[x].GetDescriptionOfAddedImprovement(false))
+        : LocalizationManager.GetTextTranslation(bonuses[x].description).Replace("/1/", bonuses[x].GetDescriptionOfAddedImprovement(false));
 
       if (bonuses[x].type == BonusType.Money) {
         // The money price is recomputed from current income on every refresh, so it tracks
@@ -188,6 +190,7 @@ public class BonusesPanel : Singleton<BonusesPanel> {
       string bonusTitle = bonuses[x].title;
 
       if (Singleton<Bonuses>.Instance.CanBuy(bonuses[x])) {
+        button.interactable = true;
         if (isPriceCrystal) {
           PayButton payButton = buyButton.GetComponent<PayButton>();
 
@@ -255,5 +258,10 @@ public class BonusesPanel : Singleton<BonusesPanel> {
 
   private void SendBuyBonusEvent(string name) {
     AnalyticsEvents.EventsManagerMethods.OnBonusWasBought(name);
+  }
+
+  private static string ReplaceFirst(string text, string oldValue, string newValue) {
+    int index = text.IndexOf(oldValue, StringComparison.Ordinal);
+    return index < 0 ? text : text.Substring(0, index) + newValue + text.Substring(index + oldValue.Length);
   }
 }
