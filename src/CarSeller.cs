@@ -18,6 +18,8 @@ public class CarSeller : Singleton<CarSeller>
 
     private int counter;
 
+    private Coroutine sellingRoutine;
+
 	private CarSellerData data = new CarSellerData();
 
     private ParkingAppearance appearance;
@@ -43,7 +45,11 @@ public class CarSeller : Singleton<CarSeller>
 
         if (data.isCurrentlySellingCar && carToSell != null)
         {
-            StartCoroutine(StartOrContinueSelling(carToSell, false));
+            if (sellingRoutine != null)
+            {
+                StopCoroutine(sellingRoutine);
+            }
+            sellingRoutine = StartCoroutine(StartOrContinueSelling(carToSell, false));
         }
         else if (Parking.Instance.parkingCars.Count > 0)
         {
@@ -73,7 +79,7 @@ public class CarSeller : Singleton<CarSeller>
         if (carToSell != null)
         {
             data.nextCarId = carToSell.id;
-            StartCoroutine(StartOrContinueSelling(carToSell, true));
+            sellingRoutine = StartCoroutine(StartOrContinueSelling(carToSell, true));
         }
     }
 
