@@ -64,16 +64,10 @@ public class DailyLoginPanel : Singleton<DailyLoginPanel>
 		infoText = panel.transform.Find("Time to collection").GetComponent<TextMeshProUGUI>();
 		Button component = panel.transform.Find("Collect").GetComponent<Button>();
 		bool flag = Singleton<DailyLogin>.Instance.CanRewardBeCollected();
-		// When no reward is ready the panel closes itself right after being filled, so it only
-		// stays open while the collect button can be used.
-		if (!flag)
-		{
-			Singleton<PanelManager>.Instance.TryToClosePanel(Panel.DailyLogin);
-			return;
-		}
 		component.interactable = flag;
-		// A listener is added on every fill; Refresh and ReopenPanel both lead back here, so the
-		// button setup depends on the panel being rebuilt each time.
+		// The listener is taken off before it is added, since Refresh and ReopenPanel both lead
+		// back here.
+		component.onClick.RemoveListener(Singleton<DailyLogin>.Instance.CollectReward);
 		component.onClick.AddListener(Singleton<DailyLogin>.Instance.CollectReward);
 		collectAnimator = component.GetComponent<Animator>();
 		StartOrStopCollectButtonPulseAnimation(flag);

@@ -207,7 +207,9 @@ namespace Game.Tests
             try
             {
                 Menu.Instance.DailyLoginButton();
-                Assert.False(PanelManager.Instance.IsPanelVisible(global::Panel.DailyLogin));
+                Transform panel = Shown(DailyLoginPanel.Instance);
+                Assert.False(panel.Find("Collect").GetComponent<Button>().interactable);
+                Assert.Matches(@"\d+s$", panel.Find("Time to collection").GetComponent<TextMeshProUGUI>().text); // the countdown
                 Assert.False(DailyLogin.Instance.CanRewardBeCollected());
 
                 DaysLater(2);
