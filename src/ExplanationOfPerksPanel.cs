@@ -41,7 +41,7 @@ public class ExplanationOfPerksPanel : Singleton<ExplanationOfPerksPanel>
                         }
 
                         // Get the translation and replace number with /1/
-                        var translation = key.Replace(number.ToString(), "/1/");
+                        var translation = success ? key.Replace(number.ToString(), "/1/") : key;
 
                         // Replace /1/ with the number
                         sumTranslation += "- " + LocalizationManager.GetTextTranslation(translation).Replace("/1/", number.ToString()) + "\n";
