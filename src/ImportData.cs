@@ -203,7 +203,7 @@ public class ImportData
             },
             {
                 "Zmniejsz czas budowy - permanentnie",
-                "Więcej fanów z zadań permanentnie"
+                "Zmniejsz czas budowy permanentnie"
             }
         })
         {
