@@ -245,6 +245,7 @@ public class MaintenancePerson : Singleton<MaintenancePerson>
     {
         this.destination = destination;
         isMoving = true;
+        shouldInformAboutMoveCompletionAndStartRepairIfReached = false;
         animator.SetBool(repairKey, false);
 
         SelectPath();

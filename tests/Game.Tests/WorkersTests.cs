@@ -121,6 +121,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMaintenancePersonHiredAgainGoesToRepairTheStandThatNeedsIt()
+        {
+            Player.NewGame();
+            global::Player.AddMoney(300000);
+            foreach (Stand stand in ProductionController.Instance.stands) Build(stand);
+            Menu.Instance.HumanResourcesButton();
+            Transform row = Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Maintenance person");
+            Tap(row.Find("No worker/Employ"));
+            Tap(Shown(RecruitmentDepartmentPanel.Instance, "Recruitment Department").Find("Workers/Worker 1/Employ"));
+            Engine.Frame(); // nothing to repair: he waits in the office
+            row = Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Maintenance person");
+            Tap(row.Find("Worker employed/Buttons/Dismiss"));
+            Tap(Shown(DismissPanel.Instance, "Dismissal panel").Find("Pay/Button"));
+            FirstStand.data.unitsProduced = FirstStand.durablityMin;
+
+            row = Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Maintenance person");
+            Tap(row.Find("No worker/Employ"));
+            Tap(Shown(RecruitmentDepartmentPanel.Instance, "Recruitment Department").Find("Workers/Worker 1/Employ"));
+
+            Player.RunUntil(() => FirstStand.unitsProduced == 0, 60f);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void DismissingAWorkerForThreeWagesFreesTheStand()
         {
             NewGameWithTheFirstStandBuilt();
