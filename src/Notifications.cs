@@ -50,8 +50,8 @@ public class Notifications : Singleton<Notifications>
         if(Singleton<OfflineIncomeManager>.Instance.lastSecondsOffline > dataFromPlayer.timeLeftToShowNotifications[NotificationType.PlayerHasNotLoggedForDays])
             Singleton<Congratulations>.Instance.ShowPanel(CongratulationsType.ReceivedMoneyAndCrystals, null, AddMoneyAndCrystals, true);
         
-        if(dataFromPlayer.timeLeftToShowNotifications.ContainsKey(NotificationType.LackOfRawMaterials)
-           && Singleton<OfflineIncomeManager>.Instance.lastSecondsOffline > dataFromPlayer.timeLeftToShowNotifications[NotificationType.LackOfRawMaterials])
+        if(dataFromPlayer.timeLeftToShowNotifications.ContainsKey(NotificationType.LackOfBoxes)
+           && Singleton<OfflineIncomeManager>.Instance.lastSecondsOffline > dataFromPlayer.timeLeftToShowNotifications[NotificationType.LackOfBoxes])
             Singleton<RawMaterials>.Instance.ShowPanel(true, true);
         
         if(dataFromPlayer.timeLeftToShowNotifications.ContainsKey(NotificationType.FreeCrystals)
@@ -120,7 +120,7 @@ public class Notifications : Singleton<Notifications>
         switch (notificationType)
         {
             case NotificationType.DailyLogin: return LocalizationManager.GetTextTranslation("Odbierz swoją codzienną nagrodę!");
-            case NotificationType.PlayerHasNotLoggedForDays: return LocalizationManager.GetTextTranslation("Chłopacy, mamy wolne, nie widziałem szefa przez /1/ dni!").Replace("/1/", DisplayedAmount.GetDisplayedAmount(moneyReward)).Replace("/2/", DisplayedAmount.GetDisplayedAmount(crystalsReward));
+            case NotificationType.PlayerHasNotLoggedForDays: return LocalizationManager.GetTextTranslation("Chłopacy, mamy wolne, nie widziałem szefa przez /1/ dni!").Replace("/2/", DisplayedAmount.GetDisplayedAmount(crystalsReward));
             case NotificationType.LackOfRawMaterials: return LocalizationManager.GetTextTranslation("Szefie, nudzimy się. Dokup nam trochę surowców.");
             case NotificationType.FreeCrystals: return LocalizationManager.GetTextTranslation(GetFreeCrystalsMessage());
             case NotificationType.LackOfBoxes: return LocalizationManager.GetTextTranslation("Uwaga, skrzynki są pełne. Wejdź i odbierz swój zarobek.");

@@ -119,6 +119,7 @@ namespace Game.Tests
             Engine.Broadcast("OnApplicationPause", true);
 
             Assert.Equal(4, Assets.SimpleAndroidNotifications.NotificationManager.Scheduled.Count);
+            Assert.Contains(Assets.SimpleAndroidNotifications.NotificationManager.Scheduled, n => n.Message.EndsWith("przez 3 dni!"));
             Assert.Equal(4, JsonConvert.DeserializeObject<NotificationsData>(SaveGame.GetString("NOTIFICATIONS")).timeLeftToShowNotifications.Count);
 
             Engine.Broadcast("OnApplicationPause", false);
