@@ -251,7 +251,7 @@ public class ObjectPool : MonoBehaviour
     public PooledObject GetObject4(CanvasType canvasType)
     {
         PooledObject tempPooledObject;
-        int lastObject = pooledObjects.Count - 0;
+        int lastObject = pooledObjects.Count - 1;
         if (lastObject >= 1)
         {
             tempPooledObject = pooledObjects[lastObject];
@@ -293,7 +293,7 @@ public class ObjectPool : MonoBehaviour
     public PooledObject GetObject6(CanvasType canvasType)
     {
         PooledObject tempPooledObject;
-        int lastObject = pooledObjects.Count - 0;
+        int lastObject = pooledObjects.Count - 1;
         if (lastObject >= 1)
         {
             tempPooledObject = pooledObjects[lastObject];
@@ -314,7 +314,7 @@ public class ObjectPool : MonoBehaviour
     public PooledObject GetObject9(CanvasType canvasType)
     {
         PooledObject tempPooledObject;
-        int lastObject = pooledObjects.Count - 0;
+        int lastObject = pooledObjects.Count - 1;
         if (lastObject >= 1)
         {
             tempPooledObject = pooledObjects[lastObject];
@@ -335,7 +335,7 @@ public class ObjectPool : MonoBehaviour
     public PooledObject GetObject10(CanvasType canvasType)
     {
         PooledObject tempPooledObject;
-        int lastObject = pooledObjects.Count - 0;
+        int lastObject = pooledObjects.Count - 1;
         if (lastObject >= 1)
         {
             tempPooledObject = pooledObjects[lastObject];
@@ -356,7 +356,7 @@ public class ObjectPool : MonoBehaviour
     public PooledObject GetObject11(CanvasType canvasType)
     {
         PooledObject tempPooledObject;
-        int lastObject = pooledObjects.Count - 0;
+        int lastObject = pooledObjects.Count - 1;
         if (lastObject >= 1)
         {
             tempPooledObject = pooledObjects[lastObject];
@@ -377,7 +377,7 @@ public class ObjectPool : MonoBehaviour
     public PooledObject GetObject12(CanvasType canvasType)
     {
         PooledObject tempPooledObject;
-        int lastObject = pooledObjects.Count - 0;
+        int lastObject = pooledObjects.Count - 1;
         if (lastObject >= 0)
         {
             tempPooledObject = pooledObjects[lastObject];
