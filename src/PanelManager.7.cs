@@ -23,6 +23,6 @@ public partial class PanelManager : Singleton<PanelManager>
             if (animator != null) animator.transform.localScale = Vector3.one;
             yield return null;
         }
-        if (animator != null) animator.SetBool(Constants.ANIM_FADE, false);
+        if (animator != null) animator.SetBool(Constants.ANIM_FADE, fade);
     }
 }
