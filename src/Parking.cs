@@ -469,6 +469,8 @@ public class Parking : Singleton<Parking>
 
         if (amountOfReturnedCars == 0)
             amountOfReturnedCars++;
+        amountOfReturnedCars = Math.Min(amountOfReturnedCars,
+            parkingCars.FindAll(car => !CarSeller.Instance.IsCurrentlySellingCar(car)).Count);
         while (returnCarList.Count < amountOfReturnedCars)
         {
             int randCar = Random.Range(0, parkingCars.Count);
