@@ -32,9 +32,17 @@ public class PayButton : MonoBehaviour, IPointerDownHandler
         // or more.
         this.price = Convert.ToUInt64(price);
 		this.SetInteractable();
-        // Each call adds another listener and none is removed here, so the button then follows
-        // only the currency it was last set to.
-        EventManager.AddListener((this.type == PayButtonType.Money) ? "moneyAmountChanged" : "crystalsAmountChanged", new UnityEngine.Events.UnityAction(this.SetInteractable));
+        // The listener is taken off before it is added, so repeated calls keep one per currency;
+        // SetInteractable checks the currency the button was last set to.
+        string eventName = (this.type == PayButtonType.Money) ? "moneyAmountChanged" : "crystalsAmountChanged";
+        EventManager.RemoveListener(eventName, this.SetInteractable);
+        EventManager.AddListener(eventName, this.SetInteractable);
+	}
+
+	private void OnDestroy()
+	{
+		EventManager.RemoveListener("moneyAmountChanged", this.SetInteractable);
+		EventManager.RemoveListener("crystalsAmountChanged", this.SetInteractable);
 	}
 
 	public void SetInteractable()
