@@ -22,7 +22,7 @@ public class PeriodOfTime {
 	private static DateTime GetNextDateTime(DateTime dateTimeUtc) {
 		DateTime nextDateTime = new DateTime(dateTimeUtc.Year, dateTimeUtc.Month, dateTimeUtc.Day, 23, 0, 0);
 		// At 23:30 UTC today's 23:00 has passed, so the result moves to 23:00 tomorrow.
-		if (DateTime.UtcNow > nextDateTime) {
+		if (dateTimeUtc > nextDateTime) {
 			nextDateTime = nextDateTime.AddDays(1.0);
 		}
 
