@@ -16,9 +16,19 @@ public class PooledObject : MonoBehaviour
     private void Awake()
     {
         // Every scene load sends this object back to its pool, or destroys it when no pool is set.
-        SceneManager.sceneLoaded += (A, B) => ReturnToPool();
+        SceneManager.sceneLoaded += OnSceneLoaded;
         // The scale from first creation is kept so each reuse restores it.
         AB = transform.localScale;
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene A, LoadSceneMode C)
+    {
+        ReturnToPool();
     }
 
     public T GetPooledInstance<T>(CanvasType A) where T : PooledObject
