@@ -39,11 +39,11 @@ public class PowerupBonuses : Singleton<PowerupBonuses> {
     #region Public methods
 
     /// <summary>
-    /// Replaces rather than adds to the stored value, so the latest call wins. It only affects
+    /// Adds to the stored value, so offline periods accumulate. It only affects
     /// countdowns through the difference from the value captured when each coroutine started.
     /// </summary>
     public void AddOfflineTime(int seconds) {
-        offlineTime = seconds;
+        offlineTime += seconds;
     }
 
     /// <summary>
