@@ -24,7 +24,7 @@ public class QuickUpgradeData {
         this.type = type;
         this.era = era;
         this.title = title;
-        this.description = title;
+        this.description = description;
         // The "%" check runs before the "s" check, so a value containing both is treated as a
         // percent. float.Parse uses the current culture and throws on text it cannot parse.
         if (description.Contains("%")) {
