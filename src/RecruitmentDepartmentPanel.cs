@@ -81,10 +81,18 @@ public class RecruitmentDepartmentPanel : Singleton<RecruitmentDepartmentPanel> 
             if (workers[listNumber].hiredByPayingCrystals) {
                 employButton.transform.Find("Text").GetComponent<TextMeshProUGUI>().text =
                     LocalizationManager.GetTextTranslation("Zatrudnij") + " " + HumanResources.Instance.hiringWorkerPriceInCrystals + " " + Sprites.crystalsSprite;
-                // Adds another PayButton each time the panel is refreshed with a crystal-paid
-                // worker in that slot; the button label is also only set on this branch.
-                PayButton payForReplacingWorker = employButton.gameObject.AddComponent<PayButton>();
+                // Reuses the PayButton already on the button, since this runs again on every refresh.
+                PayButton payForReplacingWorker = employButton.GetComponent<PayButton>();
+                if (payForReplacingWorker == null) {
+                    payForReplacingWorker = employButton.gameObject.AddComponent<PayButton>();
+                }
                 payForReplacingWorker.SetTypeAndPrice(PayButtonType.Crystals, HumanResources.Instance.hiringWorkerPriceInCrystals);
+            } else {
+                employButton.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Zatrudnij");
+                PayButton existingPayButton = employButton.GetComponent<PayButton>();
+                if (existingPayButton != null) {
+                    Destroy(existingPayButton);
+                }
             }
         }
     }
