@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -188,6 +189,7 @@ public class SaveGame : Singleton<SaveGame>
 		SaveEncryptedDataToPlayerPrefs(cloudData);
 		DeleteAllKeys ();
 		ImportDataFromSinglePlayerPrefs();
+		gameData = GetSaveGameDataFromPlayerPrefs ();
 	}
 
 	public static string GetSaveGameData()
@@ -218,7 +220,7 @@ public class SaveGame : Singleton<SaveGame>
 	static void UpdateKey<T>(string key, T value)
 	{
 		Instance.gameData.dictionary[key] = value;
-		PlayerPrefs.SetString (SAVE_GAME + " " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(value.ToString())));
+		PlayerPrefs.SetString (SAVE_GAME + " " + key, XORCipher.Encrypt(JsonConvert.SerializeObject(Convert.ToString(value, CultureInfo.InvariantCulture))));
 	}
 
 	public static void SaveTimeSpan(string name, TimeSpan value, bool forceImmediateCommit = false)
@@ -452,7 +454,7 @@ public class SaveGame : Singleton<SaveGame>
 		SaveGameData unencryptedSaveGameData = GetSaveGameData (encryptedData);
 
 		foreach (KeyValuePair<string, object> keyValuePair in unencryptedSaveGameData.dictionary) {
-			PlayerPrefs.SetString (SAVE_GAME + " " + keyValuePair.Key, XORCipher.Encrypt(JsonConvert.SerializeObject(keyValuePair.Value.ToString())));
+			PlayerPrefs.SetString (SAVE_GAME + " " + keyValuePair.Key, XORCipher.Encrypt(JsonConvert.SerializeObject(Convert.ToString(keyValuePair.Value, CultureInfo.InvariantCulture))));
 		}
 
 		PlayerPrefs.Save ();

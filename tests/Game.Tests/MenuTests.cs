@@ -95,7 +95,7 @@ namespace Game.Tests
             Tap(Options.Find("Load"));
             Tap(Shown(SettingsPanel.Instance, "Load Save from cloud question").Find("Yes"));
             Player.RunUntil(() => global::Player.Instance.money == savedMoney);
-            Engine.Frame();
+            Engine.RunFor(1f);
 
             Assert.Equal(Host.Scenes.Game, SceneManager.GetActiveScene().name);
             Assert.False(global::Settings.Instance.data.isSoundOn); // the settings stay the device's

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,28 @@ namespace Game.Tests
             Assert.Equal(SavedAt, SaveGame.Get("savedAt", DateTime.MinValue));
             Assert.Equal(played, SaveGame.GetTimeSpan("timePlayed"));
             Assert.Equal("{\"isSoundOn\":false}", SaveGame.GetString("settings"));
+        }
+
+        [Fact]
+        public void AFloatAndADateSavedOnADeviceWithADecimalCommaReadBackTheSame()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
+            try
+            {
+                Player.Fresh();
+                Restart();
+                SaveGame.SaveString("nick", "Tester");
+                SaveGame.SaveFloat("kiteBonusTimeLeft", 2.5f);
+                SaveGame.Save("savedAt", SavedAt);
+                Engine.RunFor(1f);
+
+                Restart();
+
+                Assert.Equal(2.5f, SaveGame.GetFloat("kiteBonusTimeLeft"));
+                Assert.Equal(SavedAt, SaveGame.Get("savedAt", DateTime.MinValue));
+            }
+            finally { CultureInfo.CurrentCulture = culture; }
         }
 
         [Fact]
