@@ -158,6 +158,11 @@ public class SaveGameCloud : Singleton<SaveGameCloud>
     /// <param name="game"></param>
     static void OnSavedGameWritten(SavedGameRequestStatus status, ISavedGameMetadata game)
     {
+        if (status != SavedGameRequestStatus.Success)
+        {
+            ErrorSavingGameToCloud(status);
+            return;
+        }
         // The success handler is guarded so that a missing settings panel is reported to
         // Crashlytics rather than crashing the save callback.
         try
