@@ -285,7 +285,7 @@ public class Stand : MonoBehaviour
 
     public float BuildingTimeLeft()
     {
-        return buildingTimeInSeconds - buildingTimePassed;
+        return finalBuildingTimeInSeconds - buildingTimePassed;
     }
 
     public float UpgradingTimeLeft()
@@ -561,7 +561,6 @@ public class Stand : MonoBehaviour
     {
         NoWorker();
         TryToAssignWorker();
-        TryToStartWorkOfWorker();
 
         if (worker != null && worker.trains)
         {

@@ -68,6 +68,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWorkerHiredWhileAPartIsOnTheStandTapsOnceAWorkCycle()
+        {
+            NewGameWithTheFirstStandBuilt();
+            Player.RunUntil(() => FirstStand.subassembly != null);
+
+            Worker worker = Hire(0);
+            float taps = FirstStand.data.productionTaps;
+            Engine.RunFor(HumanResources.Instance.GetTimeOfFinishingSingleWork(worker) * 1.5f);
+
+            Assert.Equal(taps + Bonuses.Instance.GetStrongerWorkersMultiplier(), FirstStand.data.productionTaps, 3);
+        }
+
+        [Fact]
         public void ReplacingTheOffersForCrystalsShowsNewOnes()
         {
             NewGameWithTheFirstStandBuilt();
