@@ -19,6 +19,8 @@ public class AdButton : MonoBehaviour
         EventManager.AddListener("adAvailabilityChanged", UpdateButton);
     }
 
+    private void OnDestroy() => EventManager.RemoveListener("adAvailabilityChanged", UpdateButton);
+
     private void UpdateButton() => adButton.interactable = Singleton<Ads>.Instance.IsAdAvailable();
 
     /// <summary>
