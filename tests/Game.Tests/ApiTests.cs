@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 7: ApiManager against the server stand-in, which each test starts and stops.</summary>
+    /// <summary>ApiManager against the server stand-in, which each test starts and stops.</summary>
     [Collection("engine")]
     public class ApiTests : IDisposable
     {
