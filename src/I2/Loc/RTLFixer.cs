@@ -16,11 +16,11 @@ namespace I2.Loc
 	}
 	public class RTLFixer
 	{
-		public static string Fix(string text, bool optionA, bool optionB)
+		public static string Fix(string text, bool showTashkeel, bool useHinduNumbers)
 		{
 			// Options are static fields, so they apply to every later call until changed.
-			RTLFixerTool.ShowTashkeel = optionA;
-			RTLFixerTool.UseHinduNumbers = optionB;
+			RTLFixerTool.ShowTashkeel = showTashkeel;
+			RTLFixerTool.UseHinduNumbers = useHinduNumbers;
 			if (text.Contains("\n"))
 			{
 				// Bare "\n" is normalised first so the split on Environment.NewLine catches every
@@ -33,25 +33,25 @@ namespace I2.Loc
 				{
 					Environment.NewLine
 				};
-				string[] array = text.Split(strs, StringSplitOptions.None);
-				if (array.Length == 0)
+				string[] lines = text.Split(strs, StringSplitOptions.None);
+				if (lines.Length == 0)
 				{
 					return RTLFixerTool.FixLine(text);
 				}
-				if (array.Length == 1)
+				if (lines.Length == 1)
 				{
 					return RTLFixerTool.FixLine(text);
 				}
-				string result = RTLFixerTool.FixLine(array[0]);
-				int num = 1;
-				if (array.Length > 1)
+				string result = RTLFixerTool.FixLine(lines[0]);
+				int lineIndex = 1;
+				if (lines.Length > 1)
 				{
 					do
 					{
-						result = result + Environment.NewLine + RTLFixerTool.FixLine(array[num]);
-						num++;
+						result = result + Environment.NewLine + RTLFixerTool.FixLine(lines[lineIndex]);
+						lineIndex++;
 					}
-					while (num < array.Length);
+					while (lineIndex < lines.Length);
 				}
 				return result;
 			}
@@ -65,13 +65,13 @@ namespace I2.Loc
 		{
 			if (!isRightToLeft)
 			{
-				string[] array = text.Split(new char[]
+				string[] words = text.Split(new char[]
 				{
 					' '
 				});
 				string result = string.Empty;
 				string pending = string.Empty;
-				foreach (string word in array)
+				foreach (string word in words)
 				{
 					// A word counts as Latin when its middle character is a letter that has a
 					// lowercase form; Arabic letters have none, so they fail this test and are
