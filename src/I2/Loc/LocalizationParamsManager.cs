@@ -12,7 +12,7 @@ namespace I2.Loc
 		/// </summary>
 		public void SetParameterValue(string parameterName, string parameterValue, bool localize = true)
 	{
-		bool flag = false;
+		bool found = false;
 		for (int i = 0; i < _Params.Count; i++)
 		{
 			if (_Params[i].Name == parameterName)
@@ -22,11 +22,11 @@ namespace I2.Loc
 				ParamValue paramValue = _Params[i];
 				paramValue.Value = parameterValue;
 				_Params[i] = paramValue;
-				flag = true;
+				found = true;
 				break;
 			}
 		}
-		if (!flag)
+		if (!found)
 		{
 			_Params.Add(new ParamValue
 			{
@@ -45,10 +45,10 @@ namespace I2.Loc
 	{
 		// Only a Localize on this same GameObject is refreshed; without one, values are stored but
 		// the text stays unchanged.
-		Localize componentInParent = GetComponent<Localize>();
-		if (componentInParent != null)
+		Localize localizeComponent = GetComponent<Localize>();
+		if (localizeComponent != null)
 		{
-			componentInParent.OnLocalize(true);
+			localizeComponent.OnLocalize(true);
 		}
 	}
 		public string GetParameterValue(string parameterName)
