@@ -32,16 +32,16 @@ namespace I2.Loc
 			UIDropdonw.onValueChanged.AddListener( OnValueChanged );
 		}
 
-		void OnValueChanged( int val )
+		void OnValueChanged( int index )
 		{
 			var UIDropdonw = GetComponent<Dropdown> ();
 
-			if (val < 0) {
-				val = 0;
-				UIDropdonw.value = val;
+			if (index < 0) {
+				index = 0;
+				UIDropdonw.value = index;
 			}
 
-			LocalizationManager.CurrentLanguage = UIDropdonw.options [val].text;					
+			LocalizationManager.CurrentLanguage = UIDropdonw.options [index].text;					
 		}
 	}
 }
