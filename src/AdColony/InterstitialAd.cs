@@ -24,32 +24,32 @@ namespace AdColony
 		/// <summary>
 		/// Only keys present in the table are overwritten; a null table changes nothing.
 		/// </summary>
-		public void UpdateValues(System.Collections.Hashtable A)
+		public void UpdateValues(System.Collections.Hashtable values)
 		{
-			if (((object)A) != null)
+			if (values != null)
 			{
-				if (A.ContainsKey("zone_id"))
+				if (values.ContainsKey("zone_id"))
 				{
-					ZoneId = A["zone_id"] as string;
+					ZoneId = values["zone_id"] as string;
 				}
 
-				if (A.ContainsKey("expired"))
+				if (values.ContainsKey("expired"))
 				{
 					// Convert.ToBoolean throws if the value is a string other than "true" or
 					// "false".
-					Expired = System.Convert.ToBoolean(A["expired"]);
+					Expired = System.Convert.ToBoolean(values["expired"]);
 				}
 
-				if (A.ContainsKey("id"))
+				if (values.ContainsKey("id"))
 				{
-					Id = A["id"] as string;
+					Id = values["id"] as string;
 				}
 			}
 		}
 
-        public InterstitialAd(System.Collections.Hashtable A)
+        public InterstitialAd(System.Collections.Hashtable values)
 		{
-			UpdateValues(A);
+			UpdateValues(values);
 		}
 
         private bool IsValid() {
