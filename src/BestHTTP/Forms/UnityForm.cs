@@ -9,8 +9,8 @@ namespace BestHTTP.Forms
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         private UnityEngine.WWWForm form;
 
-        public override void CopyFrom(HTTPFormBase A) {
-            this.Fields = A.Fields;
+        public override void CopyFrom(HTTPFormBase fields) {
+            this.Fields = fields.Fields;
             this.IsChanged = true;
             // Fields are copied into a WWWForm only when none exists yet; an existing form is kept
             // unchanged.
@@ -41,19 +41,19 @@ namespace BestHTTP.Forms
             return this.Form.data;
         }
 
-        public override void PrepareRequest(HTTPRequest A) {
+        public override void PrepareRequest(HTTPRequest request) {
             // WWWForm's own Content-Type carries the multipart boundary once binary data is added,
             // so it must be copied as is rather than rebuilt.
             if (this.Form.headers.ContainsKey("Content-Type")) {
-                A.SetHeader("Content-Type", this.Form.headers["Content-Type"]);
+                request.SetHeader("Content-Type", this.Form.headers["Content-Type"]);
             }
             else {
-                A.SetHeader("Content-Type", "application/x-www-form-urlencoded");
+                request.SetHeader("Content-Type", "application/x-www-form-urlencoded");
             }
         }
 
-        public UnityForm(UnityEngine.WWWForm A) {
-            this.Form = A;
+        public UnityForm(UnityEngine.WWWForm form) {
+            this.Form = form;
         }
 
         public UnityForm() {
