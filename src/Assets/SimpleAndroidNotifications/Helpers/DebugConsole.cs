@@ -16,7 +16,7 @@ namespace Assets.SimpleAndroidNotifications.Helpers
         private readonly StringBuilder _sb = new StringBuilder();
         private readonly StringBuilder _logs = new StringBuilder();
         private bool _toggleActive;
-        private Vector2 _vector2;
+        private Vector2 _scrollPosition;
 
         public string GetLogs()
         {
@@ -43,7 +43,7 @@ namespace Assets.SimpleAndroidNotifications.Helpers
             }
 
             if (!_toggleActive) return;
-            _vector2 = GUI.BeginScrollView(PosRect, _vector2, ViewRect);
+            _scrollPosition = GUI.BeginScrollView(PosRect, _scrollPosition, ViewRect);
             GUI.TextArea(new Rect(0, 0, ViewRect.width - 50, ViewRect.height), _sb.ToString());
             GUI.EndScrollView();
         }
