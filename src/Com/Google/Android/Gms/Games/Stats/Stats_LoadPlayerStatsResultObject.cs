@@ -16,15 +16,15 @@ namespace Com.Google.Android.Gms.Games.Stats
 		{
 			// The signature string must match the Java method exactly, or the call fails at
 			// runtime.
-			System.IntPtr call = this.InvokeCall<System.IntPtr>("getPlayerStats", "()Lcom/google/android/gms/games/stats/PlayerStats;", new object[0]);
+			System.IntPtr playerStatsPtr = this.InvokeCall<System.IntPtr>("getPlayerStats", "()Lcom/google/android/gms/games/stats/PlayerStats;", new object[0]);
 			// A new wrapper is created on every call, even for the same Java object.
-			return new Com.Google.Android.Gms.Games.Stats.PlayerStatsObject(call);
+			return new Com.Google.Android.Gms.Games.Stats.PlayerStatsObject(playerStatsPtr);
 		}
 
 		public Com.Google.Android.Gms.Common.Api.Status getStatus()
 		{
-			System.IntPtr call = this.InvokeCall<System.IntPtr>("getStatus", "()Lcom/google/android/gms/common/api/Status;", new object[0]);
-			return new Com.Google.Android.Gms.Common.Api.Status(call);
+			System.IntPtr statusPtr = this.InvokeCall<System.IntPtr>("getStatus", "()Lcom/google/android/gms/common/api/Status;", new object[0]);
+			return new Com.Google.Android.Gms.Common.Api.Status(statusPtr);
 		}
 	}
 }
