@@ -70,8 +70,8 @@ public partial class ApiManager : Singleton<ApiManager>
 	}
 
 	/// <summary>
-	/// The result handler of the JSON requests in ApiManager.6: the reply's text on success,
-	/// onFailure on a connection or server error.
+	/// The result handler of the JSON requests in ApiManager.JsonRequests: the reply's text on
+	/// success, onFailure on a connection or server error.
 	/// </summary>
 	private void HandleResult(HTTPRequest request, UnityAction onFailure, UnityAction<string> onSuccess, string resource)
 	{
@@ -92,7 +92,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 	/// <summary>
 	/// GET whose reply carries nothing the caller reads (AddErrorReport). Made like Get(string,
-	/// UA&lt;JArray&gt;, ...) in ApiManager.2, without the waiting panel.
+	/// UA&lt;JArray&gt;, ...) in ApiManager.PlayerRequests, without the waiting panel.
 	/// </summary>
 	IEnumerator Get(string url, UnityAction successCallback, UnityAction notSuccessCallback,
 	                UnityAction serverErrorCallback, bool repeatIfProblem = false)
@@ -114,7 +114,7 @@ public partial class ApiManager : Singleton<ApiManager>
 
 	/// <summary>
 	/// A request of the given type with a JSON body; onFinished gets the request once it has
-	/// ended (Post and Delete in ApiManager.3).
+	/// ended (Post and Delete in ApiManager.CompanyAndSaves).
 	/// </summary>
 	private IEnumerator Request(string url, string body, RequestType requestType, Action<HTTPRequest> onFinished)
 	{
@@ -163,7 +163,8 @@ public partial class ApiManager : Singleton<ApiManager>
 }
 
 /// <summary>
-/// Read by the JSON requests of ApiManager.6: whether they watch for a request that takes too long.
+/// Read by the JSON requests of ApiManager.JsonRequests: whether they watch for a request that
+/// takes too long.
 /// </summary>
 public static class Change
 {
@@ -171,8 +172,8 @@ public static class Change
 }
 
 /// <summary>
-/// Values the JSON requests of ApiManager.6 send: a header prefix and the body of the requests
-/// that take no JSON.
+/// Values the JSON requests of ApiManager.JsonRequests send: a header prefix and the body of the
+/// requests that take no JSON.
 /// </summary>
 public static class StatusCodes
 {

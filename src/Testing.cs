@@ -22,7 +22,7 @@ public class Testing : Singleton<Testing>
     public const float apiDelay = 10;
 
     public static bool isDelayForApiOn;
-    // Read only by the JSON requests of ApiManager.6.
+    // Read only by the JSON requests of ApiManager.JsonRequests.
     public static bool logRequestData;
     public static string skipAheadForward = string.Empty, payCodePresent = string.Empty;
     public const bool ignoreServerTime = false;
