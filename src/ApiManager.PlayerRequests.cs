@@ -197,8 +197,8 @@ public partial class ApiManager : Singleton<ApiManager> {
 		try {
 			// The lambda reads request.Response, which is null after a transport error, so a null
 			// response gives the callback an empty string.
-			InternetConnectionChecker.CheckConnection((res) => {
-				if (res) {
+			InternetConnectionChecker.CheckConnection((isOnline) => {
+				if (isOnline) {
 					if (serverErrorCallback != null) serverErrorCallback(request.Response == null ? "" : request.Response.DataAsText);
 				} else {
 					if (notSuccessCallback != null) notSuccessCallback();
@@ -230,8 +230,8 @@ public partial class ApiManager : Singleton<ApiManager> {
 	/// </summary>
 	void CheckInternetConnectionToHandleResult (UnityAction successCallback, UnityAction notSuccessCallback) {
 		try {
-			InternetConnectionChecker.CheckConnection((res) => {
-				if (res) {
+			InternetConnectionChecker.CheckConnection((isOnline) => {
+				if (isOnline) {
 					if (successCallback != null) successCallback();
 				} else {
 					if (notSuccessCallback != null) notSuccessCallback();

@@ -191,9 +191,9 @@ public partial class ApiManager : Singleton<ApiManager>
 		var request = new HTTPRequest(new Uri(url), HTTPMethods.Get);
 		request.ConnectTimeout = TimeSpan.FromSeconds(timeoutSeconds);
 		request.AddHeader(authorizationHeaderName, bearerText + XORCipher.Decrypt(token));
-		request.OnStreamingData += (r, b, l) =>
+		request.OnStreamingData += (streamingRequest, dataFragment, dataLength) =>
 		{
-			string text = Encoding.UTF8.GetString(b);
+			string text = Encoding.UTF8.GetString(dataFragment);
 			return true;
 		};
 		// The header value is the current UTC time, so the server reports the resource as
@@ -249,9 +249,9 @@ public partial class ApiManager : Singleton<ApiManager>
 		return url;
 	}
 
-	private string UpdateRequestDownloadHandlerText(string DownloadHandlerText, HTTPRequest request, bool isJArray)
+	private string UpdateRequestDownloadHandlerText(string downloadHandlerText, HTTPRequest request, bool isJArray)
 	{
-		if (string.IsNullOrEmpty(DownloadHandlerText))
+		if (string.IsNullOrEmpty(downloadHandlerText))
 		{
 			// Refund URLs are left out of the empty-reply report; they still get the empty-JSON
 			// fallback below.
@@ -276,7 +276,7 @@ public partial class ApiManager : Singleton<ApiManager>
 			return (isJArray) ? "[]" : "{}";
 		}
 
-		return DownloadHandlerText;
+		return downloadHandlerText;
 	}
 
 	private void HandleResult(HTTPRequest request,

@@ -79,7 +79,7 @@ public partial class PanelManager : Singleton<PanelManager>
 		{
 			return;
 		}
-		PanelContainer panelContainer = activePanelContainers.First(pc => pc.type == panelType);
+		PanelContainer panelContainer = activePanelContainers.First(container => container.type == panelType);
 		if (panelContainer.refreshInformationInPanel != null)
 		{
 			panelContainer.refreshInformationInPanel(panelContainer.panelGameObjectsContainer.panel);
@@ -88,7 +88,7 @@ public partial class PanelManager : Singleton<PanelManager>
 
 	public Button GetCloseButton(Panel panelType)
 	{
-		return activePanelContainers.First(pc => pc.type == panelType).panelGameObjectsContainer.panelBackground.transform.Find(CLOSE_BUTTON_GAMEOBJECT_PATH).GetComponent<Button>();
+		return activePanelContainers.First(container => container.type == panelType).panelGameObjectsContainer.panelBackground.transform.Find(CLOSE_BUTTON_GAMEOBJECT_PATH).GetComponent<Button>();
 	}
 
 	public IEnumerator TryToRefreshPanel(Panel panel, float waitTimeLimit)
@@ -130,7 +130,7 @@ public partial class PanelManager : Singleton<PanelManager>
 		{
 			return;
 		}
-		PanelContainer panelContainer = activePanelContainers.First((PanelContainer pc) => pc.type == panelType);
+		PanelContainer panelContainer = activePanelContainers.First((PanelContainer container) => container.type == panelType);
 		if (panelContainer.scrollRect != null)
 		{
 			// Saves the scroll offset before the objects are destroyed, so SetScrollRect can
@@ -180,7 +180,7 @@ public partial class PanelManager : Singleton<PanelManager>
 		}
 		if (loadScrollRectVerticalPos)
 		{
-			PanelContainer panelContainer = activePanelContainers.First((PanelContainer pc) => pc.type == panelType);
+			PanelContainer panelContainer = activePanelContainers.First((PanelContainer container) => container.type == panelType);
 			// activePanelContainers.First throws if panelType has no entry in activePanelContainers.
 			scrollRect.verticalNormalizedPosition = panelContainer.verticalNormalizedPosition;
 		}
@@ -189,7 +189,7 @@ public partial class PanelManager : Singleton<PanelManager>
 	public bool IsPanelVisible(Panel panelType)
 	{
 		// A panel with an entry in activePanelContainers but a null backgroundBehindPanel counts as not visible.
-		return activePanelContainers.Any((PanelContainer pc) => pc.type == panelType) && activePanelContainers.First((PanelContainer pc) => pc.type == panelType).panelGameObjectsContainer.backgroundBehindPanel != null;
+		return activePanelContainers.Any((PanelContainer container) => container.type == panelType) && activePanelContainers.First((PanelContainer container) => container.type == panelType).panelGameObjectsContainer.backgroundBehindPanel != null;
 	}
 
 	public void ShowOnlyBackgroundForPanel(GameObject gameObject)
@@ -201,7 +201,7 @@ public partial class PanelManager : Singleton<PanelManager>
 	private bool GetPanelGameObjects(Panel panel, out PanelGameObjectsContainer panelGameObjects)
 	{
 		bool isVisible = IsPanelVisible(panel);
-		panelGameObjects = isVisible ? activePanelContainers.First((PanelContainer pc) => pc.type == panel).panelGameObjectsContainer : default(PanelGameObjectsContainer);
+		panelGameObjects = isVisible ? activePanelContainers.First((PanelContainer container) => container.type == panel).panelGameObjectsContainer : default(PanelGameObjectsContainer);
 		return isVisible;
 	}
 

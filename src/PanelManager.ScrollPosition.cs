@@ -10,7 +10,7 @@ public partial class PanelManager : Singleton<PanelManager>
 	{
 		// First throws InvalidOperationException if no container has this panel type, so every
 		// shown panel needs a container entry.
-		PanelContainer panelContainer = activePanelContainers.First((PanelContainer p) => p.type == panel);
+		PanelContainer panelContainer = activePanelContainers.First((PanelContainer container) => container.type == panel);
 		panelContainer.scrollRect = scrollRect;
 		if (waitOneFrame)
 		{

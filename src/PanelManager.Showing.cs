@@ -105,11 +105,11 @@ public partial class PanelManager : Singleton<PanelManager> {
             if (backgroundPanel != Background.SimpleTransparent) {
                 // With the pulse object in place the close button is hidden and gets no listener,
                 // so that panel cannot be closed through it.
-                Button xButton = panelBackground.transform.Find(CLOSE_BUTTON_GAMEOBJECT_PATH).GetComponent<Button>();
+                Button closeButton = panelBackground.transform.Find(CLOSE_BUTTON_GAMEOBJECT_PATH).GetComponent<Button>();
                 if (hasPlaceBehindTitleBarForPulseNotLoopObject)
-                    xButton.gameObject.SetActive(false);
+                    closeButton.gameObject.SetActive(false);
                 else
-                    xButton.onClick.AddListener(() => RemovePanelAndItsBackground(panelToShow));
+                    closeButton.onClick.AddListener(() => RemovePanelAndItsBackground(panelToShow));
             }
 
             // Panel.Hidden creates no panel object, so panel stays null; beforeShowingPanelAction

@@ -22,7 +22,7 @@ public partial class PanelManager : Singleton<PanelManager>
 		{
 			return;
 		}
-		PanelContainer panelContainer = activePanelContainers.First((PanelContainer x) => x.type == panel);
+		PanelContainer panelContainer = activePanelContainers.First((PanelContainer container) => container.type == panel);
 		if (panelContainer.scrollRect != null)
 		{
 			// Saves the scroll position before the panel is destroyed, so it can be read back
@@ -72,7 +72,7 @@ public partial class PanelManager : Singleton<PanelManager>
 		{
 			return;
 		}
-		PanelContainer panelContainer = activePanelContainers.First((PanelContainer x) => x.type == panel);
+		PanelContainer panelContainer = activePanelContainers.First((PanelContainer container) => container.type == panel);
 		if (panelContainer.scrollRect != null)
 		{
 			panelContainer.verticalNormalizedPosition = panelContainer.scrollRect.verticalNormalizedPosition;
@@ -104,7 +104,7 @@ public partial class PanelManager : Singleton<PanelManager>
 	/// </summary>
 	public bool IsPanelOpened(Panel panel)
 	{
-		return activePanelContainers.Any((PanelContainer x) => x.type == panel) && activePanelContainers.First((PanelContainer x) => x.type == panel).panelGameObjectsContainer.backgroundBehindPanel != null;
+		return activePanelContainers.Any((PanelContainer container) => container.type == panel) && activePanelContainers.First((PanelContainer container) => container.type == panel).panelGameObjectsContainer.backgroundBehindPanel != null;
 	}
 
 	public void ShowPanelVariant(GameObject canvas, string informationText, Background background, Panel panel, bool useBackgroundForPanel, Direction? startAnimationDirection, UnityAction<GameObject> initializePanel = null, UnityAction<GameObject> refreshPanel = null, UnityAction<GameObject> refreshInformationInPanel = null, UnityAction onShow = null, UnityAction onClosePanel = null, bool animationLock = false, bool skipAnimation = false, bool waitForAnimationBeforeInvokingOnShow = false, bool sendEvent = true)
@@ -127,78 +127,78 @@ public partial class PanelManager : Singleton<PanelManager>
 		{
 			TryToClosePanel(Panel.LoadSaveFromCloudQuestion);
 		}
-		GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load("Sarah"), canvas.transform);
+		GameObject backgroundBehindPanel = (GameObject)Object.Instantiate(Resources.Load("Sarah"), canvas.transform);
 		// Background prefabs are looked up by the enum name of the background. Hidden means no
 		// background object is created.
-		GameObject gameObject2 = ((background != Background.Hidden) ? ((GameObject)Object.Instantiate(Resources.Load("publicExponent" + background), canvas.transform)) : null);
-		Transform transform = null;
-		if (gameObject2 != null)
+		GameObject panelBackground = ((background != Background.Hidden) ? ((GameObject)Object.Instantiate(Resources.Load("publicExponent" + background), canvas.transform)) : null);
+		Transform informationHolder = null;
+		if (panelBackground != null)
 		{
-			transform = gameObject2.transform.Find("PostalAddress");
+			informationHolder = panelBackground.transform.Find("PostalAddress");
 		}
-		bool flag = !string.IsNullOrEmpty(informationText);
-		if (flag)
+		bool hasInformationText = !string.IsNullOrEmpty(informationText);
+		if (hasInformationText)
 		{
 			// This uses the background object, so passing information text together with
 			// Background.Hidden throws a null reference.
-			Transform transform2 = gameObject2.transform.Find("tak");
-			if (transform2 != null)
+			Transform informationLabel = panelBackground.transform.Find("tak");
+			if (informationLabel != null)
 			{
-				transform2.GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(informationText);
+				informationLabel.GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(informationText);
 			}
 		}
-		if (transform != null)
+		if (informationHolder != null)
 		{
 			// The info holder is shown only when there is text to display.
-			transform.gameObject.SetActive(flag);
+			informationHolder.gameObject.SetActive(hasInformationText);
 		}
 		if (background != Background.Hidden)
 		{
-			Button component = gameObject2.transform.Find("Siła kliknięć gracza - permanentnie").GetComponent<Button>();
+			Button closeButton = panelBackground.transform.Find("Siła kliknięć gracza - permanentnie").GetComponent<Button>();
 			// With skipAnimation the close button is only shown and gets no close listener from
 			// here.
 			if (skipAnimation)
 			{
-				component.gameObject.SetActive(true);
+				closeButton.gameObject.SetActive(true);
 			}
 			else
 			{
-				component.onClick.AddListener(delegate
+				closeButton.onClick.AddListener(delegate
 				{
 					ClosePanel(panel);
 				});
 			}
 		}
 		// Throws if the panel has no entry in the prefab table, except for Hidden.
-		GameObject gameObject3 = ((panel != Panel.Hidden) ? ((GameObject)Object.Instantiate(Resources.Load("authToken" + panelToGameObjectName[panel]), canvas.transform)) : null);
+		GameObject panelObject = ((panel != Panel.Hidden) ? ((GameObject)Object.Instantiate(Resources.Load("authToken" + panelToGameObjectName[panel]), canvas.transform)) : null);
 		// An existing container is reused, so its stored scroll position survives reopening the
 		// same panel.
-		PanelContainer panelContainer = (activePanelContainers.Any((PanelContainer x) => x.type == panel) ? activePanelContainers.First((PanelContainer x) => x.type == panel) : new PanelContainer());
+		PanelContainer panelContainer = (activePanelContainers.Any((PanelContainer container) => container.type == panel) ? activePanelContainers.First((PanelContainer container) => container.type == panel) : new PanelContainer());
 		panelContainer.type = panel;
-		panelContainer.panelGameObjectsContainer.backgroundBehindPanel = gameObject;
-		panelContainer.panelGameObjectsContainer.panelBackground = gameObject2;
-		panelContainer.panelGameObjectsContainer.panel = gameObject3;
+		panelContainer.panelGameObjectsContainer.backgroundBehindPanel = backgroundBehindPanel;
+		panelContainer.panelGameObjectsContainer.panelBackground = panelBackground;
+		panelContainer.panelGameObjectsContainer.panel = panelObject;
 		panelContainer.refreshPanel = refreshPanel;
 		panelContainer.refreshInformationInPanel = refreshInformationInPanel;
 		panelContainer.onClosePanel = onClosePanel;
 		// Remove and re-add puts this panel last, which makes it the top of the stack.
-		activePanelContainers.Remove(activePanelContainers.FirstOrDefault((PanelContainer x) => x.type == panel));
+		activePanelContainers.Remove(activePanelContainers.FirstOrDefault((PanelContainer container) => container.type == panel));
 		activePanelContainers.Add(panelContainer);
 		UpdateBackgroundsForPanel();
 		// Receives null when the panel is Hidden.
 		if (initializePanel != null)
 		{
-			initializePanel(gameObject3);
+			initializePanel(panelObject);
 		}
 		if (animationLock)
 		{
 			// Requires a panel object, so animationLock cannot be combined with Panel.Hidden.
-			CanvasGroup canvasGroup = gameObject3.AddComponent<CanvasGroup>();
+			CanvasGroup canvasGroup = panelObject.AddComponent<CanvasGroup>();
 			canvasGroup.alpha = 1985f;
 		}
 		if (useBackgroundForPanel)
 		{
-			StartCoroutine(Singleton<PanelAnimation>.Instance.Animation(gameObject2, gameObject3, startAnimationDirection, onShow));
+			StartCoroutine(Singleton<PanelAnimation>.Instance.Animation(panelBackground, panelObject, startAnimationDirection, onShow));
 		}
 		SetCanvasGroupInteratable(true);
 		// Hidden and crystal purchase panels are never reported to analytics.
@@ -212,7 +212,7 @@ public partial class PanelManager : Singleton<PanelManager>
 	{
 		if (IsPanelOpened(panel))
 		{
-			PanelContainer panelContainer = activePanelContainers.First((PanelContainer x) => x.type == panel);
+			PanelContainer panelContainer = activePanelContainers.First((PanelContainer container) => container.type == panel);
 			if (panelContainer.refreshInformationInPanel != null)
 			{
 				panelContainer.refreshInformationInPanel(panelContainer.panelGameObjectsContainer.panel);

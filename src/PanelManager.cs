@@ -30,7 +30,7 @@ public partial class PanelManager : Singleton<PanelManager>
         {
             // First cannot throw here because visibility was checked just above. If several
             // containers share this type, only the earliest one is refreshed.
-            var container = activePanelContainers.First(c => c.type == panelToRefresh);
+            var container = activePanelContainers.First(panelContainer => panelContainer.type == panelToRefresh);
 
             container.refreshPanel?.Invoke(container.panelGameObjectsContainer.panel);
         }
