@@ -26,11 +26,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         // The key joins title and currency, so money and crystal rows for the same title pulse
         // independently.
         string tempKey = title + "{0} - Failed to read Status Line! Retry is disabled, re-throwing exception." + withCrystals;
-        // A key put into B by a click on the previous build makes the description pulse once after
-        // the rebuild, then it is removed so it fires only once.
-        if (B.Contains(tempKey))
+        // A key put into pendingPulseKeys by a click on the previous build makes the description
+        // pulse once after the rebuild, then it is removed so it fires only once.
+        if (pendingPulseKeys.Contains(tempKey))
         {
-            B.Remove(tempKey);
+            pendingPulseKeys.Remove(tempKey);
             StartPulseAnimation(desc.GetComponent<Animator>());
         }
 
@@ -52,8 +52,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             myButton.onClick.AddListener(() =>
             {
                 // The key is recorded before the purchase callback, which may rebuild this row and
-                // needs the key already in B.
-                B.Add(tempKey);
+                // needs the key already in pendingPulseKeys.
+                pendingPulseKeys.Add(tempKey);
                 ButtonFunction();
             });
 
@@ -71,13 +71,13 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Singleton<Production>.Instance.SetCarStatus(car);
         }
 
-        // BBB is set once, so whichever of the two panels opens first keeps its shown-callback for
-        // later openings too.
-        if (BBB == null)
+        // onClosePanelAction is set once, so whichever of the two panels opens first keeps its
+        // close callback for later openings too.
+        if (onClosePanelAction == null)
         {
-            BBB = HideDiscussionTutorial;
+            onClosePanelAction = HideDiscussionTutorial;
         }
-        PanelManager.Instance.ShowPanel(gameObject, "SHA-384withRSA", Background.Hidden, Panel.AllCars, simpleBackground, Direction.Left, PopulateIncomePanel, HideProductionPanel, null, null, BBB, true, true, true, simpleBackground);
+        PanelManager.Instance.ShowPanel(gameObject, "SHA-384withRSA", Background.Hidden, Panel.AllCars, simpleBackground, Direction.Left, PopulateIncomePanel, HideProductionPanel, null, null, onClosePanelAction, true, true, true, simpleBackground);
         StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
@@ -88,7 +88,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private void StopPulseAnimationTwin(Animator animator)
     {
-        animator.SetBool(AB, false);
+        animator.SetBool(pulseAnimatorParameter, false);
     }
 
     /// <summary>
@@ -105,9 +105,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         desc.GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("c2tnb191v1") + (level > 1 ? "SHA-224WITHRSAANDMGF1" + multiModifier + multiPriceAdd * level + "+3%" : string.Empty);
 
         string tempKey = title + "mu must be 1 or -1" + withCrystals;
-        if (B.Contains(tempKey))
+        if (pendingPulseKeys.Contains(tempKey))
         {
-            B.Remove(tempKey);
+            pendingPulseKeys.Remove(tempKey);
             PlayPulseAnimation(desc.GetComponent<Animator>());
         }
 
@@ -125,7 +125,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
             myButton.onClick.AddListener(() =>
             {
-                B.Add(tempKey);
+                pendingPulseKeys.Add(tempKey);
                 ButtonFunction();
             });
 
@@ -150,14 +150,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     }
 
     /// <summary>
-    /// Each car plays its discovery animation at most once per session, tracked in A, and never for
-    /// cars listed as not needing discovery.
+    /// Each car plays its discovery animation at most once per session, tracked in
+    /// discoveredCarIds, and never for cars listed as not needing discovery.
     /// </summary>
     private void PlayDiscoveryAnimation(int carId, GameObject field)
     {
-        if (!A.Contains(carId) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(carId))
+        if (!discoveredCarIds.Contains(carId) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(carId))
         {
-            A.Add(carId);
+            discoveredCarIds.Add(carId);
             field.transform.Find("Szybsza linia produkcyjna - permanentnie").GetComponent<Animator>().enabled = true;
         }
     }
@@ -291,112 +291,112 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private void SetUpCarField(CarInformation car, GameObject field)
     {
-        float questInitGapMultiplier = 564f;
-        float questGapMultiplier = 884f;
+        float timeMultiplier = 564f;
+        float priceMultiplier = 884f;
 
-        // Development time is scaled by 564 and by the FreeCarsTime upgrade; the testing switch
-        // below replaces it with a fixed 174 seconds.
-        float timeForQuest = Singleton<Production>.Instance.timeOfDevelopment[car.id] * questInitGapMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
+        // Development time is scaled by 564 and by the CarDevelopmentTime upgrade; the testing
+        // switch below replaces it with a fixed 174 seconds.
+        float developmentTime = Singleton<Production>.Instance.timeOfDevelopment[car.id] * timeMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
         if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
         {
-            timeForQuest = 174f;
+            developmentTime = 174f;
         }
 
         // Price is rounded by Convert.ToInt64 (to nearest, ties to even) after the 884 multiplier
         // and the upgrade value.
-        long priceOfQuest = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[car.id] * questGapMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, true, true));
+        long developmentCost = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[car.id] * priceMultiplier * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, true, true));
 
-        GameObject releasePool = field.transform.Find("Release pool").gameObject;
-        GameObject buyField = field.transform.Find("secp256r1").gameObject;
-        GameObject secTimeRequired = field.transform.Find("ephemeralPublicKey").gameObject;
-        GameObject qcAnim = field.transform.Find("Animations/Quality control worker animation").gameObject;
+        GameObject prestigeSection = field.transform.Find("Release pool").gameObject;
+        GameObject availableSection = field.transform.Find("secp256r1").gameObject;
+        GameObject inProgressSection = field.transform.Find("ephemeralPublicKey").gameObject;
+        GameObject developedSection = field.transform.Find("Animations/Quality control worker animation").gameObject;
 
         // One prefab holds all four status views; every branch destroys the three that do not
         // apply, so the field shows exactly one.
         if (car.carStatus == CarStatus.TooLowPrestige)
         {
-            Destroy(buyField);
-            Destroy(secTimeRequired);
-            Destroy(qcAnim);
+            Destroy(availableSection);
+            Destroy(inProgressSection);
+            Destroy(developedSection);
 
-            TextMeshProUGUI textMesh = releasePool.transform.Find("SHA-256").GetComponent<TextMeshProUGUI>();
-            textMesh.text = LocalizationManager.GetTextTranslation("zipcode") + "en" + LocalizationManager.GetTextTranslation("signatureAlgorithm") + "h" + Singleton<Production>.Instance.prestigeRequired[car.id];
+            TextMeshProUGUI requirementsText = prestigeSection.transform.Find("SHA-256").GetComponent<TextMeshProUGUI>();
+            requirementsText.text = LocalizationManager.GetTextTranslation("zipcode") + "en" + LocalizationManager.GetTextTranslation("signatureAlgorithm") + "h" + Singleton<Production>.Instance.prestigeRequired[car.id];
         }
         else if (car.carStatus == CarStatus.CanBeDeveloped)
         {
-            Destroy(releasePool);
-            Destroy(secTimeRequired);
-            Destroy(qcAnim);
+            Destroy(prestigeSection);
+            Destroy(inProgressSection);
+            Destroy(developedSection);
 
-            buyField.transform.Find("kick").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("2866537B676752636A68F56554E12640276B649EF7526267") + " init - " + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(timeForQuest);
-            buyField.transform.Find("French").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(priceOfQuest) + Sprites.moneySprite;
+            availableSection.transform.Find("kick").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("2866537B676752636A68F56554E12640276B649EF7526267") + " init - " + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(developmentTime);
+            availableSection.transform.Find("French").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(developmentCost) + Sprites.moneySprite;
 
-            Button submitNow = buyField.transform.Find("Zarobek za 6h").GetComponent<Button>();
-            submitNow.onClick.AddListener(() => Singleton<Production>.Instance.StartDevelopment(car.id, timeForQuest, priceOfQuest));
+            Button developButton = availableSection.transform.Find("Zarobek za 6h").GetComponent<Button>();
+            developButton.onClick.AddListener(() => Singleton<Production>.Instance.StartDevelopment(car.id, developmentTime, developmentCost));
 
-            PayButton myPayButton = submitNow.gameObject.AddComponent<PayButton>();
-            myPayButton.SetTypeAndPrice(PayButtonType.Money, priceOfQuest);
+            PayButton myPayButton = developButton.gameObject.AddComponent<PayButton>();
+            myPayButton.SetTypeAndPrice(PayButtonType.Money, developmentCost);
         }
         else if (car.carStatus == CarStatus.DevelopmentInProgress)
         {
-            Destroy(releasePool);
-            Destroy(buyField);
-            Destroy(qcAnim);
+            Destroy(prestigeSection);
+            Destroy(availableSection);
+            Destroy(developedSection);
 
-            Slider timeLeftSlider = secTimeRequired.transform.Find("h").GetComponent<Slider>();
-            TextMeshProUGUI timeText = secTimeRequired.transform.Find("2.1").GetComponent<TextMeshProUGUI>();
+            Slider timeLeftSlider = inProgressSection.transform.Find("h").GetComponent<Slider>();
+            TextMeshProUGUI timeText = inProgressSection.transform.Find("2.1").GetComponent<TextMeshProUGUI>();
 
-            Button seeAd = secTimeRequired.transform.Find(BB).GetComponent<Button>();
-            seeAd.onClick.AddListener(() => ShowCarPanel(car));
-            seeAd.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("0713612DCDDCB40AAB946BDA29CA91F73AF958AFD9") + "Frame/In progress" + Sprites.advertisementSprite;
+            Button skipButton = inProgressSection.transform.Find(skipDevelopmentButtonPath).GetComponent<Button>();
+            skipButton.onClick.AddListener(() => ShowCarPanel(car));
+            skipButton.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("0713612DCDDCB40AAB946BDA29CA91F73AF958AFD9") + "Frame/In progress" + Sprites.advertisementSprite;
 
-            // The slider is driven from endOfDevelopment for this car, with timeForQuest as the
+            // The slider is driven from endOfDevelopment for this car, with developmentTime as the
             // full span.
-            StartCoroutine(UpdateImprovement(timeForQuest, Singleton<Production>.Instance.endOfDevelopment[car.id], timeLeftSlider, timeText));
+            StartCoroutine(UpdateImprovement(developmentTime, Singleton<Production>.Instance.endOfDevelopment[car.id], timeLeftSlider, timeText));
         }
         else
         {
-            Destroy(releasePool);
-            Destroy(buyField);
-            Destroy(secTimeRequired);
+            Destroy(prestigeSection);
+            Destroy(availableSection);
+            Destroy(inProgressSection);
 
-            qcAnim.transform.Find(")").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(car.id);
-            GameObject qcBubble = qcAnim.transform.Find("NotificationHelper.Scheduled").gameObject;
-            qcBubble.transform.Find("\\n").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Sprites/Flags ") + " " + Singleton<Production>.Instance.GetHumanizedCarType(car);
+            developedSection.transform.Find(")").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(car.id);
+            GameObject information = developedSection.transform.Find("NotificationHelper.Scheduled").gameObject;
+            information.transform.Find("\\n").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Sprites/Flags ") + " " + Singleton<Production>.Instance.GetHumanizedCarType(car);
 
             // Collects feature values except Taps; the list is filled but not read
             // further in this method.
-            List<int> carMultiList = new List<int>();
-            foreach (KeyValuePair<CarParams, int> pair in car.features)
+            List<int> featureValues = new List<int>();
+            foreach (KeyValuePair<CarParams, int> feature in car.features)
             {
-                if (pair.Key != CarParams.Taps)
+                if (feature.Key != CarParams.Taps)
                 {
-                    carMultiList.Add(pair.Value);
+                    featureValues.Add(feature.Value);
                 }
             }
 
-            TextMeshProUGUI profitPerSecText = qcAnim.transform.Find("DESEDEMAC").GetComponent<TextMeshProUGUI>();
-            profitPerSecText.text = LocalizationManager.GetTextTranslation("()V") + "3DF91610A83441CAEA9863BC2DED5D5AA8253AA10A2EF1C98B9AC8B57F1117A72BF2C7B9E7C1AC4D77FC94CADC083E67984050B75EBAE5DD2809BD638016F723" + DisplayedAmount.GetDisplayedAmount(car.MinPrice()) + "rm" + DisplayedAmount.GetDisplayedAmount(car.MaxPrice()) + Sprites.moneySprite;
-            qcAnim.transform.Find("y").GetComponent<Button>().onClick.AddListener(() => ShowCarPanel(car));
+            TextMeshProUGUI sellingPriceText = developedSection.transform.Find("DESEDEMAC").GetComponent<TextMeshProUGUI>();
+            sellingPriceText.text = LocalizationManager.GetTextTranslation("()V") + "3DF91610A83441CAEA9863BC2DED5D5AA8253AA10A2EF1C98B9AC8B57F1117A72BF2C7B9E7C1AC4D77FC94CADC083E67984050B75EBAE5DD2809BD638016F723" + DisplayedAmount.GetDisplayedAmount(car.MinPrice()) + "rm" + DisplayedAmount.GetDisplayedAmount(car.MaxPrice()) + Sprites.moneySprite;
+            developedSection.transform.Find("y").GetComponent<Button>().onClick.AddListener(() => ShowCarPanel(car));
 
-            Button sendButton = qcAnim.transform.Find("UserConsent").GetComponent<Button>();
-            // The car being manufactured cannot be sent again, so its send button is disabled and
+            Button manufactureButton = developedSection.transform.Find("UserConsent").GetComponent<Button>();
+            // The car being manufactured cannot be chosen again, so its button is disabled and
             // has no listener.
             if (Singleton<Production>.Instance.currentlyManufacturedCar == car)
             {
-                Destroy(qcAnim.transform.Find("subassemblies").gameObject);
-                sendButton.interactable = false;
-                sendButton.transform.Find(".LeaveRoom: Defaulting to no-op.").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("&tid=");
+                Destroy(developedSection.transform.Find("subassemblies").gameObject);
+                manufactureButton.interactable = false;
+                manufactureButton.transform.Find(".LeaveRoom: Defaulting to no-op.").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("&tid=");
             }
             else
             {
-                Destroy(qcAnim.transform.Find("2.5.29.9").gameObject);
-                sendButton.interactable = true;
-                sendButton.transform.Find("Something is fishy. [{0}]").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("PrestigeLevel");
-                sendButton.onClick.AddListener(() => ShowCarDetailsPanel(car));
+                Destroy(developedSection.transform.Find("2.5.29.9").gameObject);
+                manufactureButton.interactable = true;
+                manufactureButton.transform.Find("Something is fishy. [{0}]").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("PrestigeLevel");
+                manufactureButton.onClick.AddListener(() => ShowCarDetailsPanel(car));
             }
 
-            PlayDiscoveryAnimation(car.id, qcAnim);
+            PlayDiscoveryAnimation(car.id, developedSection);
         }
     }
 
@@ -409,11 +409,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             Singleton<Production>.Instance.SetCarStatus(car);
         }
 
-        if (BBB == null)
+        if (onClosePanelAction == null)
         {
-            BBB = HideCarsTutorial;
+            onClosePanelAction = HideCarsTutorial;
         }
-        PanelManager.Instance.ShowPanel(gameObject, "Poczta ", Background.Large, Panel.AllCars, simpleBackground, Direction.Right, PopulateCarsPanel, HideCarsPanel, null, null, BBB, false, false, true, simpleBackground);
+        PanelManager.Instance.ShowPanel(gameObject, "Poczta ", Background.Large, Panel.AllCars, simpleBackground, Direction.Right, PopulateCarsPanel, HideCarsPanel, null, null, onClosePanelAction, false, false, true, simpleBackground);
         StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
@@ -440,9 +440,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         descText.text = LocalizationManager.GetTextTranslation("Zwiększ maksymalny mnożnik w combo o: /1/") + (level > 0 ? "{0}?action=Translate&list={1}:{2}={3}" + multiModifier + multiPriceAdd * level + "RSA engine faulty decryption/signing detected" : string.Empty);
 
         string tempKey = title + "Sec-WebSocket-Extensions" + withCrystals;
-        if (B.Contains(tempKey))
+        if (pendingPulseKeys.Contains(tempKey))
         {
-            B.Remove(tempKey);
+            pendingPulseKeys.Remove(tempKey);
             StartPulseNotLoopAnimation(desc.GetComponent<Animator>());
         }
 
@@ -462,7 +462,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
             myButton.onClick.AddListener(() =>
             {
-                B.Add(tempKey);
+                pendingPulseKeys.Add(tempKey);
                 ButtonFunction();
             });
 
@@ -480,12 +480,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private void StartPulseAnimation(Animator animator)
     {
-        // Sets the shared AB animator flag; StopPulseAnimation clears the same flag.
-        animator.SetBool(AB, true);
+        // Sets the shared pulse animator flag; StopPulseAnimation clears the same flag.
+        animator.SetBool(pulseAnimatorParameter, true);
     }
 
     private void PlayPulseAnimation(Animator animator)
     {
-        animator.SetBool(AB, true);
+        animator.SetBool(pulseAnimatorParameter, true);
     }
 }

@@ -8,10 +8,10 @@ using UnityEngine.UI;
 
 public partial class ProductionPanel : Singleton<ProductionPanel>
 {
-    private sealed partial class pn
+    private sealed partial class CarPanelHandlers
     {
         /// <summary>
-        /// Fills the six upgrade rows and the header for the car held in A. It uses the same steps
+        /// Fills the six upgrade rows and the header for the car it holds. It uses the same steps
         /// as FillCarUpgradesPanel, with different row names, price getters, delegates and trailing
         /// arguments.
         /// </summary>
@@ -19,17 +19,17 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         {
             // The car is stored as the selection first, so the price getters, the row delegates
             // and the close callbacks all work on the same selected car.
-            Singleton<Production>.Instance.selectedCar = this.A;
-            CarInformation car = Singleton<Production>.Instance.selectedCar;
+            Singleton<Production>.Instance.selectedCar = this.car;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
             // Transform.Find returns null when no child has this name, so the GetComponent call
             // throws if the panel hierarchy is renamed.
             upgradesPanel.transform.Find("Connection").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("sessionID") +
                 "getInt" +
-                Singleton<Production>.Instance.GetHumanizedCarType(this.A);
+                Singleton<Production>.Instance.GetHumanizedCarType(this.car);
             long num = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
-                car,
-                car.carValueLevel
+                selectedCar,
+                selectedCar.carValueLevel
                 );
             // Find only searches direct children of the panel, so each row object must sit
             // directly under upgradesPanel.
@@ -42,11 +42,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.AddCarValueLevel
                     );
-            B.UpgradeOfCarValue(row, this.A.carValueLevel, "Produkowany", "SHA-256withRSAandMGF1", num, value, false, 2);
+            panel.UpgradeOfCarValue(row, this.car.carValueLevel, "Produkowany", "SHA-256withRSAandMGF1", num, value, false, 2);
             long priceOfMoneyUpgrade =
                 Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
-                    car,
-                    car.projectDevelopmentLevel
+                    selectedCar,
+                    selectedCar.projectDevelopmentLevel
                     );
             GameObject row2 = upgradesPanel.transform.
                 Find("Otrzymałeś /1/ kryształów").
@@ -56,11 +56,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddProjectDevelopmentLevel
                     );
-            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "sect163k1", "OpenResponse had a conflict", priceOfMoneyUpgrade, value2, true, 5);
+            panel.UpgradeOfCarValue(row2, this.car.projectDevelopmentLevel, "sect163k1", "OpenResponse had a conflict", priceOfMoneyUpgrade, value2, true, 5);
             long num2 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.carConstructionTimeLevel
+                selectedCar,
+                selectedCar.carConstructionTimeLevel
                 );
             GameObject row3 =
                 upgradesPanel.transform.
@@ -71,11 +71,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimeLevel
                     );
-            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "bad_certificate_status_response", "WSocket_OnClosed ", num2, value3, true, 6);
+            panel.UpgradeOfCarValue(row3, this.car.carConstructionTimeLevel, "bad_certificate_status_response", "WSocket_OnClosed ", num2, value3, true, 6);
             long priceOfCarConstructionTimeCrystalsUpgrade =
                 Singleton<Production>.Instance.
                 GetPriceOfCarConstructionTimeCrystalsUpgrade(
-                car.carConstructionTimePaidWithCrystalsLevel
+                selectedCar.carConstructionTimePaidWithCrystalsLevel
                 );
             GameObject row4 = upgradesPanel.transform.
                 Find("DER").
@@ -88,9 +88,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             // The last argument is an int made from the returned value with Convert.ToInt32. A
             // non-integral number is rounded to the nearest integer, with halves going to the even
             // neighbour, and a value outside the int range throws OverflowException.
-            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "HTTPConnection", "Languages container", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
+            panel.UpgradeOfCarValue(row4, this.car.carConstructionTimePaidWithCrystalsLevel, "HTTPConnection", "Languages container", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
             long num3 =
-                Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
+                Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject row5 = upgradesPanel.transform.
                 Find("Prestiż").
                 gameObject;
@@ -99,10 +99,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "DESede", "Destiny", num3, value5, false, 0);
+            panel.UpgradeOfCarValue(row5, this.car.sellPriceLevel, "DESede", "Destiny", num3, value5, false, 0);
             long priceOfSellTimeUpgrade =
                 Singleton<Production>.Instance.
-                GetPriceOfSellTimeUpgrade(car.sellTimeLevel);
+                GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject row6 = upgradesPanel.transform.
                 Find("SHA-1withDSA").
                 gameObject;
@@ -111,7 +111,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellTimeLevel
                     );
-            B.__BB_OBFUSCATOR_ABBB(row6, this.A.sellTimeLevel, "Opcje", "need at least one block of input for CTS", priceOfSellTimeUpgrade, value6, true, 0);
+            panel.AddUpgradeRow(row6, this.car.sellTimeLevel, "Opcje", "need at least one block of input for CTS", priceOfSellTimeUpgrade, value6, true, 0);
             // AddListener appends without removing earlier listeners. Filling the same panel again
             // adds one more listener to this button on each call.
             upgradesPanel.transform.
@@ -120,38 +120,38 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 onClick.
                 AddListener(
                 new UnityEngine.Events.UnityAction(
-                this.__BB_OBFUSCATOR_BBABB
+                this.ReopenCarListInUpgradesPanel
                 ));
         }
 
         /// <summary>
-        /// Switches panels through PanelManager (the car upgrades panel), then calls B
-        /// with true.
+        /// Switches panels through PanelManager (the car upgrades panel), then shows the car list
+        /// in the all-workers panel with animation.
         /// </summary>
         internal void OnVariantFiveButtonClicked()
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_BBBAB(true);
+            panel.
+                ShowCarListInAllWorkersPanel(true);
         }
 
         /// <summary>
-        /// Panel callback that reopens a view for the currently selected car rather than for A. It
-        /// therefore depends on a fill method having stored the selection earlier.
+        /// Panel callback that reopens a view for the currently selected car rather than for its
+        /// own car. It therefore depends on a fill method having stored the selection earlier.
         /// </summary>
         internal void OnSelectedCarCallbackB(
             GameObject upgradesPanel)
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_BBAAAB(Singleton<Production>.Instance.selectedCar, true);
+            panel.
+                ShowBuyingCrystalsPanelForCar(Singleton<Production>.Instance.selectedCar, true);
         }
 
         internal void OnSelectedCarCallbackA(GameObject upgradesPanel)
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.
+            panel.
                 ShowCarPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
@@ -162,16 +162,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void FillUpgradeRowsVariantTwo(GameObject upgradesPanel)
         {
             // Assigns the selection before anything reads it, as in the other fill methods.
-            Singleton<Production>.Instance.selectedCar = this.A;
-            CarInformation car = Singleton<Production>.Instance.selectedCar;
+            Singleton<Production>.Instance.selectedCar = this.car;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
             upgradesPanel.transform.Find("No 'Response' key found in response: ").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("71169be7330b3038edb025f1") +
                 "GOST-3410-94" +
-                Singleton<Production>.Instance.GetHumanizedCarType(this.A);
+                Singleton<Production>.Instance.GetHumanizedCarType(this.car);
             long num = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.carValueLevel
+                selectedCar,
+                selectedCar.carValueLevel
                 );
             GameObject row =
                 upgradesPanel.transform.
@@ -180,11 +180,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.AddCarValueLevel
                     );
-            B.UpgradeOfCarValue(row, this.A.carValueLevel, "{0} {1} HTTP/1.1", "]", num, value, true, 8);
+            panel.UpgradeOfCarValue(row, this.car.carValueLevel, "{0} {1} HTTP/1.1", "]", num, value, true, 8);
             long num2 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.projectDevelopmentLevel
+                selectedCar,
+                selectedCar.projectDevelopmentLevel
                 );
             GameObject row2 =
                 upgradesPanel.transform.
@@ -194,11 +194,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddProjectDevelopmentLevel
                     );
-            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "Caller attempted to choose a version of the metadata that was not part of the conflict", ".26", num2, value2, false, 5);
+            panel.UpgradeOfCarValue(row2, this.car.projectDevelopmentLevel, "Caller attempted to choose a version of the metadata that was not part of the conflict", ".26", num2, value2, false, 5);
             long num3 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.carConstructionTimeLevel
+                selectedCar,
+                selectedCar.carConstructionTimeLevel
                 );
             GameObject row3 =
                 upgradesPanel.transform.
@@ -208,11 +208,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimeLevel
                     );
-            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "value", "Polling - Processing the request({0}) Timed Out!", num3, value3, false, 8);
+            panel.UpgradeOfCarValue(row3, this.car.carConstructionTimeLevel, "value", "Polling - Processing the request({0}) Timed Out!", num3, value3, false, 8);
             long priceOfCarConstructionTimeCrystalsUpgrade =
                 Singleton<Production>.Instance.
                 GetPriceOfCarConstructionTimeCrystalsUpgrade(
-                car.carConstructionTimePaidWithCrystalsLevel
+                selectedCar.carConstructionTimePaidWithCrystalsLevel
                 );
             GameObject row4 =
                 upgradesPanel.transform.
@@ -225,10 +225,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     );
             // The percentage is truncated to an int only through Convert.ToInt32, which rounds
             // instead of cutting off the fraction.
-            B.__BB_OBFUSCATOR_ABBB(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "          Next update: ", "Banner failed to load -> trying another advertiser", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
+            panel.AddUpgradeRow(row4, this.car.carConstructionTimePaidWithCrystalsLevel, "          Next update: ", "Banner failed to load -> trying another advertiser", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
             long num4 = Singleton<Production>.Instance.
                 GetPriceOfSellPriceUpgrade(
-                car.sellPriceLevel
+                selectedCar.sellPriceLevel
                 );
             GameObject row5 =
                 upgradesPanel.transform.
@@ -238,11 +238,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.__BB_OBFUSCATOR_ABBB(row5, this.A.sellPriceLevel, "RC5MAC/CFB8", "<align=\"left\">", num4, value5, true, 8);
+            panel.AddUpgradeRow(row5, this.car.sellPriceLevel, "RC5MAC/CFB8", "<align=\"left\">", num4, value5, true, 8);
             long num5 =
                 Singleton<Production>.Instance.
                 GetPriceOfSellTimeUpgrade(
-                car.sellTimeLevel
+                selectedCar.sellTimeLevel
                 );
             GameObject row6 =
                 upgradesPanel.transform.
@@ -252,7 +252,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellTimeLevel
                     );
-            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, "Lista pracowników zostanie odświeżona za:", "e8e77781f36a7b3188d711c2190b560f205a52391b3479cdb99fa010745cbeba5f2adc08e1de6bf38398a0487c4a73610d94ec36f17f3f46ad75e17bc1adfec99839589f45f95ccc94cb2a5c500b477eb3323d8cfab0c8458c96f0147a45d27e45a4d11d54d77684f65d48f15fafcc1ba208e71e921b9bd9017c16a5231af7f", num5, value6, true, 4);
+            panel.UpgradeOfCarValue(row6, this.car.sellTimeLevel, "Lista pracowników zostanie odświeżona za:", "e8e77781f36a7b3188d711c2190b560f205a52391b3479cdb99fa010745cbeba5f2adc08e1de6bf38398a0487c4a73610d94ec36f17f3f46ad75e17bc1adfec99839589f45f95ccc94cb2a5c500b477eb3323d8cfab0c8458c96f0147a45d27e45a4d11d54d77684f65d48f15fafcc1ba208e71e921b9bd9017c16a5231af7f", num5, value6, true, 4);
             // This is another listener appended to the button's onClick. Earlier listeners stay
             // attached.
             upgradesPanel.transform.
@@ -266,21 +266,21 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
 
         /// <summary>
-        /// Sends the car upgrades panel to PanelManager, then calls B with true. OnPanelCallbackB does
-        /// the same with false.
+        /// Sends the car upgrades panel to PanelManager, then shows the car list in the upgrades
+        /// panel with animation. OnPanelCallbackB does the same without animation.
         /// </summary>
         internal void OnPanelCallbackA()
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_BBBB(true);
+            panel.
+                ShowCarListInUpgradesPanel(true);
         }
 
         internal void OnPanelCallbackB()
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.__BB_OBFUSCATOR_BBBB(false);
+            panel.ShowCarListInUpgradesPanel(false);
         }
 
         internal void OnSelectedCarCallbackC(
@@ -288,8 +288,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_ABBAAB(Singleton<Production>.Instance.selectedCar, true);
+            panel.
+                ShowCarUpgradesPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
         /// <summary>
@@ -300,7 +300,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
+            panel.
                 ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
@@ -308,16 +308,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_BBBAB(false);
+            panel.
+                ShowCarListInAllWorkersPanel(false);
         }
 
         internal void OnPanelCallbackD()
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_BBBAB(false);
+            panel.
+                ShowCarListInAllWorkersPanel(false);
         }
 
         /// <summary>
@@ -326,17 +326,17 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// </summary>
         internal void FillUpgradeRowsVariantThree(GameObject upgradesPanel)
         {
-            Singleton<Production>.Instance.selectedCar = this.A;
-            CarInformation car = Singleton<Production>.Instance.selectedCar;
+            Singleton<Production>.Instance.selectedCar = this.car;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
             upgradesPanel.transform.Find("SHA-384").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("MD2") +
                 "Type" +
                 Singleton<Production>.Instance.GetHumanizedCarType(
-                this.A
+                this.car
                 );
             long num = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
-                car,
-                car.carValueLevel
+                selectedCar,
+                selectedCar.carValueLevel
                 );
             GameObject row =
                 upgradesPanel.transform.
@@ -346,11 +346,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarValueLevel
                     );
-            B.UpgradeOfCarValue(row, this.A.carValueLevel, "5AC635D8AA3A93E7B3EBBD55769886BC651D06B0CC53B0F63BCE3C3E27D2604B", "Rhaeto-Romanic", num, value, true, 8);
+            panel.UpgradeOfCarValue(row, this.car.carValueLevel, "5AC635D8AA3A93E7B3EBBD55769886BC651D06B0CC53B0F63BCE3C3E27D2604B", "Rhaeto-Romanic", num, value, true, 8);
             long num2 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.projectDevelopmentLevel
+                selectedCar,
+                selectedCar.projectDevelopmentLevel
                 );
             GameObject row2 =
                 upgradesPanel.transform.
@@ -360,11 +360,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddProjectDevelopmentLevel
                     );
-            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "%", "sect163k1", num2, value2, false, 3);
+            panel.UpgradeOfCarValue(row2, this.car.projectDevelopmentLevel, "%", "sect163k1", num2, value2, false, 3);
             long num3 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.carConstructionTimeLevel
+                selectedCar,
+                selectedCar.carConstructionTimeLevel
                 );
             GameObject row3 =
                 upgradesPanel.transform.
@@ -374,9 +374,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimeLevel
                     );
-            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "German", "Carter", num3, value3, true, 5);
+            panel.UpgradeOfCarValue(row3, this.car.carConstructionTimeLevel, "German", "Carter", num3, value3, true, 5);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(
-                car.carConstructionTimePaidWithCrystalsLevel
+                selectedCar.carConstructionTimePaidWithCrystalsLevel
                 );
             GameObject row4 =
                 upgradesPanel.transform.
@@ -386,8 +386,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimePaidWithCrystalsLevel
                     );
-            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "server_no_context_takeover", "1.2.840.113549.1.12.1.3", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
-            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
+            panel.UpgradeOfCarValue(row4, this.car.carConstructionTimePaidWithCrystalsLevel, "server_no_context_takeover", "1.2.840.113549.1.12.1.3", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
+            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject row5 =
                 upgradesPanel.transform.
                 Find("SHA-224withRSAandMGF1").gameObject;
@@ -396,10 +396,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "RSA", "com/google/android/gms/games/Games", num4, value5, true, 8);
+            panel.UpgradeOfCarValue(row5, this.car.sellPriceLevel, "RSA", "com/google/android/gms/games/Games", num4, value5, true, 8);
             long priceOfSellTimeUpgrade = Singleton<Production>.Instance.
                 GetPriceOfSellTimeUpgrade(
-                car.sellTimeLevel
+                selectedCar.sellTimeLevel
                 );
             GameObject row6 =
                 upgradesPanel.transform.
@@ -409,7 +409,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellTimeLevel
                     );
-            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, "ECGOST3410", ":", priceOfSellTimeUpgrade, value6, false, 1);
+            panel.UpgradeOfCarValue(row6, this.car.sellTimeLevel, "ECGOST3410", ":", priceOfSellTimeUpgrade, value6, false, 1);
             // Wires OnVariantThreeButtonClicked. Each call to this method adds one more copy of
             // the listener.
             upgradesPanel.transform.
@@ -425,19 +425,19 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void OnSelectedCarCallbackD(GameObject upgradesPanel)
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_ABBAAB(Singleton<Production>.Instance.selectedCar, false);
+            panel.
+                ShowCarUpgradesPanel(Singleton<Production>.Instance.selectedCar, false);
         }
 
         internal void OnRecruitmentDepartmentCallback(GameObject upgradesPanel)
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.RecruitmentDepartment);
-            B.
+            panel.
                 OpenUpgradesOfCar(Singleton<Production>.Instance.selectedCar, true);
         }
 
         /// <summary>
-        /// Fills the car upgrades panel for the car in A. It sets the title, then six rows (car
+        /// Fills the car upgrades panel for the car it holds. It sets the title, then six rows (car
         /// value, project development, construction time, construction time paid with crystals,
         /// sell price, sell time), then the close button. Each row gets its current level, a label
         /// key, a sign, its price, the level-up delegate, a bool and an int.
@@ -445,22 +445,22 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void FillCarUpgradesPanel(GameObject upgradesPanel)
         {
             // The selection must be written before the price getters run, because later callbacks
-            // read selectedCar instead of A.
-            Singleton<Production>.Instance.selectedCar = this.A;
-            CarInformation car = Singleton<Production>.Instance.selectedCar;
+            // read selectedCar instead of car.
+            Singleton<Production>.Instance.selectedCar = this.car;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
             // Title is the localized "Ulepszenia" term, a space, and the humanized car type.
             upgradesPanel.transform.Find("Title").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("Ulepszenia") +
                 " " +
                 Singleton<Production>.Instance.GetHumanizedCarType(
-                this.A
+                this.car
                 );
             // The car value, project development and construction time rows all use
             // GetPriceOfMoneyUpgrade with the car and that row's own level. Each price therefore
             // follows from its own level.
             long num = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
-                car,
-                car.carValueLevel
+                selectedCar,
+                selectedCar.carValueLevel
                 );
             GameObject row = upgradesPanel.transform.
                 Find("Car value").gameObject;
@@ -471,10 +471,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     );
             // The sign is "+" for rows that raise a value and "-" for construction time and sell
             // time, which go down as the level rises.
-            B.UpgradeOfCarValue(row, this.A.carValueLevel, "Wartość samochodu poziom", "+", num, value, true, 5);
+            panel.UpgradeOfCarValue(row, this.car.carValueLevel, "Wartość samochodu poziom", "+", num, value, true, 5);
             long num2 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
-                car,
-                car.projectDevelopmentLevel
+                selectedCar,
+                selectedCar.projectDevelopmentLevel
                 );
             GameObject row2 =
                 upgradesPanel.transform.
@@ -485,10 +485,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddProjectDevelopmentLevel
                     );
-            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "Dopracowanie projektu poziom", "+", num2, value2, true, 5);
+            panel.UpgradeOfCarValue(row2, this.car.projectDevelopmentLevel, "Dopracowanie projektu poziom", "+", num2, value2, true, 5);
             long num3 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
-                car,
-                car.carConstructionTimeLevel
+                selectedCar,
+                selectedCar.carConstructionTimeLevel
                 );
             GameObject row3 = upgradesPanel.transform.
                 Find("Car construction time").gameObject;
@@ -499,10 +499,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     );
             // Construction time is priced in money here. The crystals row below has its own level
             // and its own price getter.
-            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "Czas budowy samochodu poziom", "-", num3, value3, true, 5);
+            panel.UpgradeOfCarValue(row3, this.car.carConstructionTimeLevel, "Czas budowy samochodu poziom", "-", num3, value3, true, 5);
             // The crystals price depends only on its level, not on the car.
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(
-                car.carConstructionTimePaidWithCrystalsLevel
+                selectedCar.carConstructionTimePaidWithCrystalsLevel
                 );
             GameObject row4 = upgradesPanel.transform.
                 Find("Car construction time crystals").gameObject;
@@ -514,11 +514,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             // Unlike the other rows, which pass 5, this row passes the percent for the level as
             // its int. Example: a percent of 12.5 gives 12, and 13.5 gives 14, because halves
             // round to the even neighbour.
-            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "Czas budowy samochodu poziom", "-", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
+            panel.UpgradeOfCarValue(row4, this.car.carConstructionTimePaidWithCrystalsLevel, "Czas budowy samochodu poziom", "-", priceOfCarConstructionTimeCrystalsUpgrade, value4, false, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
             // The sell price and sell time prices take only the level. Their rows pass false where
             // the money rows pass true.
             long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(
-                car.sellPriceLevel
+                selectedCar.sellPriceLevel
                 );
             GameObject row5 = upgradesPanel.transform.
                 Find("Sell price").gameObject;
@@ -527,9 +527,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "Cena sprzedaży poziom", "+", num4, value5, false, 5);
+            panel.UpgradeOfCarValue(row5, this.car.sellPriceLevel, "Cena sprzedaży poziom", "+", num4, value5, false, 5);
             long priceOfSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(
-                car.sellTimeLevel
+                selectedCar.sellTimeLevel
                 );
             GameObject row6 = upgradesPanel.transform.
                 Find("Sell time").gameObject;
@@ -538,7 +538,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellTimeLevel
                     );
-            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, "Czas sprzedaży poziom", "-", priceOfSellTimeUpgrade, value6, false, 5);
+            panel.UpgradeOfCarValue(row6, this.car.sellTimeLevel, "Czas sprzedaży poziom", "-", priceOfSellTimeUpgrade, value6, false, 5);
             // The close listener is appended, so opening this panel again without clearing the
             // button stacks close handlers.
             upgradesPanel.transform.
@@ -551,19 +551,20 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
 
         /// <summary>
-        /// Tries to close the car upgrades panel, then calls B with false.
+        /// Tries to close the car upgrades panel, then shows the all player cars panel without
+        /// animation.
         /// </summary>
         internal void OnClosePanelCallback()
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.ShowAllPlayerCarsPanel(false);
+            panel.ShowAllPlayerCarsPanel(false);
         }
 
         internal void OnSelectedCarCallbackE(GameObject upgradesPanel)
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.
+            panel.
                 ShowCarPanel(Singleton<Production>.Instance.selectedCar, true);
         }
 
@@ -574,18 +575,18 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void FillUpgradeRowsVariantFour(
             GameObject upgradesPanel)
         {
-            Singleton<Production>.Instance.selectedCar = this.A;
-            CarInformation car = Singleton<Production>.Instance.selectedCar;
+            Singleton<Production>.Instance.selectedCar = this.car;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
             upgradesPanel.transform.Find("SHA-384").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("AndroidNativeAudio: setLoop(") +
                 "SHA-224withRSAandMGF1" +
                 Singleton<Production>.Instance.GetHumanizedCarType(
-                this.A
+                this.car
                 );
             long num = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.carValueLevel
+                selectedCar,
+                selectedCar.carValueLevel
                 );
             GameObject row =
                 upgradesPanel.transform.
@@ -595,11 +596,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarValueLevel
                     );
-            B.UpgradeOfCarValue(row, this.A.carValueLevel, "illegal object in GetInstance: ", "buffer error", num, value, true, 1);
+            panel.UpgradeOfCarValue(row, this.car.carValueLevel, "illegal object in GetInstance: ", "buffer error", num, value, true, 1);
             long num2 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.projectDevelopmentLevel
+                selectedCar,
+                selectedCar.projectDevelopmentLevel
                 );
             GameObject row2 =
                 upgradesPanel.transform.
@@ -609,10 +610,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddProjectDevelopmentLevel
                     );
-            B.__BB_OBFUSCATOR_ABBB(row2, this.A.projectDevelopmentLevel, "WSocket_OnOpen", "[Answers] Expected custom attribute value to be a string or numeric. Received: {0}", num2, value2, false, 1);
+            panel.AddUpgradeRow(row2, this.car.projectDevelopmentLevel, "WSocket_OnOpen", "[Answers] Expected custom attribute value to be a string or numeric. Received: {0}", num2, value2, false, 1);
             long num3 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(
-                car,
-                car.carConstructionTimeLevel
+                selectedCar,
+                selectedCar.carConstructionTimeLevel
                 );
             GameObject row3 = upgradesPanel.transform.
                 Find("Czas budowy samochodu poziom").gameObject;
@@ -621,9 +622,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimeLevel
                     );
-            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, ", ", "RESOLUTION_REQUIRED", num3, value3, true, 8);
+            panel.UpgradeOfCarValue(row3, this.car.carConstructionTimeLevel, ", ", "RESOLUTION_REQUIRED", num3, value3, true, 8);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(
-                car.carConstructionTimePaidWithCrystalsLevel
+                selectedCar.carConstructionTimePaidWithCrystalsLevel
                 );
             GameObject row4 = upgradesPanel.transform.
                 Find("6.3").gameObject;
@@ -634,8 +635,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     );
             // The crystals row passes true here, and its int comes from Convert.ToInt32 of the
             // returned value.
-            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "java.lang.Double", "nso", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
-            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
+            panel.UpgradeOfCarValue(row4, this.car.carConstructionTimePaidWithCrystalsLevel, "java.lang.Double", "nso", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
+            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject row5 =
                 upgradesPanel.transform.
                 Find("Wrong number of elements in sequence").gameObject;
@@ -644,8 +645,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "HTTPUpdateDelegator", "Przyspiesz czas oceny auta o: /1/", num4, value5, false, 7);
-            long priceOfSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(car.sellTimeLevel);
+            panel.UpgradeOfCarValue(row5, this.car.sellPriceLevel, "HTTPUpdateDelegator", "Przyspiesz czas oceny auta o: /1/", num4, value5, false, 7);
+            long priceOfSellTimeUpgrade = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject row6 =
                 upgradesPanel.transform.
                 Find("Transport - ").gameObject;
@@ -654,7 +655,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellTimeLevel
                     );
-            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, "lt", "getSpendProbability", priceOfSellTimeUpgrade, value6, false, 7);
+            panel.UpgradeOfCarValue(row6, this.car.sellTimeLevel, "lt", "getSpendProbability", priceOfSellTimeUpgrade, value6, false, 7);
             upgradesPanel.transform.
                 Find("038D16C2866798B600F9F08BB4A8E860F3298CE04A5798").
                 GetComponent<Button>().
@@ -671,18 +672,18 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         internal void FillUpgradeRowsVariantFive(
             GameObject upgradesPanel)
         {
-            Singleton<Production>.Instance.selectedCar = this.A;
-            CarInformation car = Singleton<Production>.Instance.selectedCar;
+            Singleton<Production>.Instance.selectedCar = this.car;
+            CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
             upgradesPanel.transform.Find("Content-Type").GetComponent<TextMeshProUGUI>().text =
                 LocalizationManager.GetTextTranslation("com/google/android/gms/common/ConnectionResult") +
                 "obj" +
                 Singleton<Production>.Instance.GetHumanizedCarType(
-                this.A
+                this.car
                 );
             long num = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.carValueLevel
+                selectedCar,
+                selectedCar.carValueLevel
                 );
             GameObject row =
                 upgradesPanel.transform.
@@ -691,11 +692,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                 new ProductionPanel.AddLevelDelegate(
                     Singleton<Production>.Instance.AddCarValueLevel
                     );
-            B.UpgradeOfCarValue(row, this.A.carValueLevel, ".mp3", "3", num, value, false, 1);
+            panel.UpgradeOfCarValue(row, this.car.carValueLevel, ".mp3", "3", num, value, false, 1);
             long num2 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.projectDevelopmentLevel
+                selectedCar,
+                selectedCar.projectDevelopmentLevel
                 );
             GameObject row2 =
                 upgradesPanel.transform.
@@ -705,11 +706,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddProjectDevelopmentLevel
                     );
-            B.UpgradeOfCarValue(row2, this.A.projectDevelopmentLevel, "O", "SecP160R2Field", num2, value2, false, 5);
+            panel.UpgradeOfCarValue(row2, this.car.projectDevelopmentLevel, "O", "SecP160R2Field", num2, value2, false, 5);
             long num3 = Singleton<Production>.Instance.
                 GetPriceOfMoneyUpgrade(
-                car,
-                car.carConstructionTimeLevel
+                selectedCar,
+                selectedCar.carConstructionTimeLevel
                 );
             GameObject row3 = upgradesPanel.transform.
                 Find("y").gameObject;
@@ -718,9 +719,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimeLevel
                     );
-            B.UpgradeOfCarValue(row3, this.A.carConstructionTimeLevel, "010000000000000000000000015AAB561B005413CCD4EE99D5", "1.2.643.2.2.36.0", num3, value3, false, 5);
+            panel.UpgradeOfCarValue(row3, this.car.carConstructionTimeLevel, "010000000000000000000000015AAB561B005413CCD4EE99D5", "1.2.643.2.2.36.0", num3, value3, false, 5);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(
-                car.carConstructionTimePaidWithCrystalsLevel
+                selectedCar.carConstructionTimePaidWithCrystalsLevel
                 );
             GameObject row4 = upgradesPanel.transform.
                 Find("value invalid for SecP256R1FieldElement").gameObject;
@@ -729,8 +730,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddCarConstructionTimePaidWithCrystalsLevel
                     );
-            B.UpgradeOfCarValue(row4, this.A.carConstructionTimePaidWithCrystalsLevel, "unable to parse encoded data: ", "SHA-224", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
-            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(car.sellPriceLevel);
+            panel.UpgradeOfCarValue(row4, this.car.carConstructionTimePaidWithCrystalsLevel, "unable to parse encoded data: ", "SHA-224", priceOfCarConstructionTimeCrystalsUpgrade, value4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
+            long num4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject row5 = upgradesPanel.transform.
                 Find("Building manager Now").gameObject;
             ProductionPanel.AddLevelDelegate value5 =
@@ -738,10 +739,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellPriceLevel
                     );
-            B.UpgradeOfCarValue(row5, this.A.sellPriceLevel, "DSA", "SignatureAlgorithm.anonymous MUST NOT appear in the signature_algorithms extension", num4, value5, true, 3);
+            panel.UpgradeOfCarValue(row5, this.car.sellPriceLevel, "DSA", "SignatureAlgorithm.anonymous MUST NOT appear in the signature_algorithms extension", num4, value5, true, 3);
             long priceOfSellTimeUpgrade = Singleton<Production>.Instance.
                 GetPriceOfSellTimeUpgrade(
-                car.sellTimeLevel
+                selectedCar.sellTimeLevel
                 );
             GameObject row6 =
                 upgradesPanel.transform.
@@ -751,7 +752,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
                     Singleton<Production>.Instance.
                     AddSellTimeLevel
                     );
-            B.UpgradeOfCarValue(row6, this.A.sellTimeLevel, ")", "(Lcom/google/android/gms/common/api/GoogleApiClient;Landroid/view/View;)V", priceOfSellTimeUpgrade, value6, true, 6);
+            panel.UpgradeOfCarValue(row6, this.car.sellTimeLevel, ")", "(Lcom/google/android/gms/common/api/GoogleApiClient;Landroid/view/View;)V", priceOfSellTimeUpgrade, value6, true, 6);
             // Appends OnVariantFiveButtonClicked to the button, so repeated fills add repeated
             // calls.
             upgradesPanel.transform.
@@ -768,19 +769,20 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_BBBB(true);
+            panel.
+                ShowCarListInUpgradesPanel(true);
         }
 
         /// <summary>
-        /// Sends the car upgrades panel to PanelManager, then calls B with false.
+        /// Sends the car upgrades panel to PanelManager, then shows the car list in the recruitment
+        /// panel without animation.
         /// </summary>
         internal void OnVariantThreeButtonClicked()
         {
             Singleton<PanelManager>.Instance.
                 TryToClosePanel(Panel.UpgradesOfCar);
-            B.
-                __BB_OBFUSCATOR_ABBBB(false);
+            panel.
+                ShowCarListInRecruitmentPanel(false);
         }
     }
 }

@@ -8,67 +8,66 @@ using Newtonsoft.Json;
 
 public partial class ProductionPanel : Singleton<ProductionPanel>
 {
-    private sealed partial class pq
+    private sealed partial class UpgradePurchase
     {
-        // The row captured at draw time: pulse key, level-up call, paid with crystals, price,
-        // title key and the panel.
-        internal string A;
-        internal AddLevelDelegate B;
-        internal bool AB;
-        internal long BB;
-        internal string AAB;
-        internal ProductionPanel BAB;
+        // The row captured at draw time.
+        internal string pulseKey;
+        internal AddLevelDelegate addLevel;
+        internal bool paidWithCrystals;
+        internal long price;
+        internal string titleKey;
+        internal ProductionPanel panel;
 
         /// <summary>
         /// Completes a car upgrade purchase: records the level, applies it, charges the chosen
         /// currency, then refreshes the upgrades panel and reports analytics.
         /// </summary>
-        internal void bgx()
+        internal void Buy()
         {
-            BAB.B.Add(A);
-            B.Invoke();
-            // AB picks the currency; the analytics label uses the same flag, so both stay
-            // consistent.
-            if (AB)
+            panel.pendingPulseKeys.Add(pulseKey);
+            addLevel.Invoke();
+            // paidWithCrystals picks the currency; the analytics label uses the same flag, so both
+            // stay consistent.
+            if (paidWithCrystals)
             {
-                Player.SubtractCrystals(BB);
+                Player.SubtractCrystals(price);
             }
             else
             {
-                Player.SubtractMoney(BB);
+                Player.SubtractMoney(price);
             }
             Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.UpgradesOfCar);
             Singleton<Sounds>.Instance.PlaySound(SoundName.BuildingOrUpgradingFinished);
-            // Label is AAB with "poziom" stripped, then currency, a space, and the car type.
-            AnalyticsEvents.EventsManagerMethods.OnUpgradeOfCarWasBought(AAB.Replace("poziom", string.Empty) + (AB ? "Crystals" : "Money") + " " + Singleton<Production>.Instance.GetHumanizedCarType(Singleton<Production>.Instance.selectedCar));
+            // Label is titleKey with "poziom" stripped, then currency, a space, and the car type.
+            AnalyticsEvents.EventsManagerMethods.OnUpgradeOfCarWasBought(titleKey.Replace("poziom", string.Empty) + (paidWithCrystals ? "Crystals" : "Money") + " " + Singleton<Production>.Instance.GetHumanizedCarType(Singleton<Production>.Instance.selectedCar));
         }
     }
 
     private delegate void AddLevelDelegate();
 
     /// <summary>
-    /// The development timer run by StartCoroutine: each second it shows the time left until the
-    /// end time A on the label B and the elapsed share of the whole time BB on the slider BAB.
+    /// The development timer run by StartCoroutine: each second it shows the time left until
+    /// endTime on timeLeftText and the elapsed share of duration on the slider.
     /// </summary>
-    private sealed class pp : System.Collections.IEnumerator
+    private sealed class DevelopmentTimer : System.Collections.IEnumerator
     {
-        internal DateTime A;
-        internal TextMeshProUGUI B;
-        internal float BB;
-        internal Slider BAB;
-        internal ProductionPanel ABB;
+        internal DateTime endTime;
+        internal TextMeshProUGUI timeLeftText;
+        internal float duration;
+        internal Slider slider;
+        internal ProductionPanel panel;
 
         public object Current { get; private set; }
 
         public bool MoveNext()
         {
-            float timeLeft = (float)(A - Player.DateTimeUtcNow()).TotalSeconds;
+            float timeLeft = (float)(endTime - Player.DateTimeUtcNow()).TotalSeconds;
             if (timeLeft <= 0f)
             {
                 return false;
             }
-            BAB.value = 1f - timeLeft / BB;
-            B.text = DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(timeLeft);
+            slider.value = 1f - timeLeft / duration;
+            timeLeftText.text = DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(timeLeft);
             Current = new WaitForSeconds(1f);
             return true;
         }

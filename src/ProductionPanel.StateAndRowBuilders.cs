@@ -13,17 +13,17 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     /// Same row layout as UpgradeOfCarValue, but it looks up its own child paths. Those children
     /// must exist on the given object.
     /// </summary>
-    private void __BB_OBFUSCATOR_ABBB(GameObject upgradeObject, int level, string titleKey, string bonusPrefix, long price, AddLevelDelegate addLevel, bool paidWithMoney = true, int bonusPerLevel = 5)
+    private void AddUpgradeRow(GameObject upgradeObject, int level, string titleKey, string bonusPrefix, long price, AddLevelDelegate addLevel, bool paidWithMoney = true, int bonusPerLevel = 5)
     {
         bool expected = true;
-        pq upgradeData = new pq();
-        upgradeData.B = addLevel;
-        upgradeData.BB = price;
-        upgradeData.AAB = titleKey;
-        upgradeData.BAB = this;
-        upgradeData.AB = paidWithMoney == expected;
+        UpgradePurchase purchase = new UpgradePurchase();
+        purchase.addLevel = addLevel;
+        purchase.price = price;
+        purchase.titleKey = titleKey;
+        purchase.panel = this;
+        purchase.paidWithCrystals = paidWithMoney == expected;
         // Shows level + 1, the level that the next purchase would reach.
-        upgradeObject.transform.Find("Wyprodukowano:").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(upgradeData.AAB) + "sect113r1" + (level + 1).ToString();
+        upgradeObject.transform.Find("Wyprodukowano:").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(purchase.titleKey) + "sect113r1" + (level + 1).ToString();
         GameObject gameObject = upgradeObject.transform.Find("Bryant").gameObject;
         TextMeshProUGUI component = gameObject.GetComponent<TextMeshProUGUI>();
         string textTranslation = LocalizationManager.GetTextTranslation("1");
@@ -42,11 +42,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             text = string.Empty;
         }
         component.text = textTranslation + text;
-        upgradeData.A = upgradeData.AAB + " object truncated by " + upgradeData.AB.ToString();
+        purchase.pulseKey = purchase.titleKey + " object truncated by " + purchase.paidWithCrystals.ToString();
         // Consumes the pending-change key so the pulse plays once per change.
-        if (this.B.Contains(upgradeData.A))
+        if (this.pendingPulseKeys.Contains(purchase.pulseKey))
         {
-            this.B.Remove(upgradeData.A);
+            this.pendingPulseKeys.Remove(purchase.pulseKey);
             StartPulseNotLoopAnimation(gameObject.GetComponent<Animator>());
         }
         Button button = upgradeObject.transform.Find("Otrzymałeś /1/ oraz /2/").GetComponent<Button>();
@@ -58,12 +58,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             button.interactable = true;
             return;
         }
-        component2.text = DisplayedAmount.GetDisplayedAmount(upgradeData.BB) + (upgradeData.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
-        button.onClick.AddListener(new UnityAction(upgradeData.bgx));
-        button.gameObject.AddComponent<PayButton>().SetTypeAndPrice(upgradeData.AB ? PayButtonType.Crystals : PayButtonType.Money, upgradeData.BB);
+        component2.text = DisplayedAmount.GetDisplayedAmount(purchase.price) + (purchase.paidWithCrystals ? Sprites.crystalsSprite : Sprites.moneySprite);
+        button.onClick.AddListener(new UnityAction(purchase.Buy));
+        button.gameObject.AddComponent<PayButton>().SetTypeAndPrice(purchase.paidWithCrystals ? PayButtonType.Crystals : PayButtonType.Money, purchase.price);
     }
 
-    private void bgo(GameObject panelObject)
+    private void RefreshAllCarsPanel(GameObject panelObject)
     {
         // Stops running timers and tutorial waits before the panel switch, so none of them keep
         // writing to a panel that is closing.
@@ -75,7 +75,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     /// <summary>
     /// Refreshes every car before opening the panel, so the rows are drawn from current data.
     /// </summary>
-    public void __BB_OBFUSCATOR_BBBB(bool animate)
+    public void ShowCarListInUpgradesPanel(bool animate)
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
@@ -88,8 +88,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Panel panel = Panel.UpgradesOfCar;
         bool flag = animate;
         Direction? direction = Direction.Right;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(PopulateCarList);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(RefreshAllPlayerCarsPanel);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -99,26 +99,26 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Direction? direction2 = direction;
         UnityAction<GameObject> unityAction3 = unityAction;
         UnityAction<GameObject> unityAction4 = unityAction2;
-        // BBB is created only when null. After the first assignment, every panel opened from this
-        // class reuses that same delegate, whichever method set it first.
-        if (BBB == null)
+        // onClosePanelAction is created only when null. After the first assignment, every panel
+        // opened from this class reuses that same delegate, whichever method set it first.
+        if (onClosePanelAction == null)
         {
-            BBB = new UnityAction(HideNewCarHint);
+            onClosePanelAction = new UnityAction(HideNewCarHint);
         }
         // The final argument passes animate through a second time, alongside the earlier copy.
         // Both values come from the same parameter.
-        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, onClosePanelAction, true, false, false, flag2);
         // The tutorial coroutine runs on this panel, so StopAllCoroutines in the close handlers
         // also stops it.
         base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
-    private void __BB_OBFUSCATOR_AAAAAAB()
+    private void OpenBonusWindow()
     {
         Singleton<BonusesPanel>.Instance.FocusWindowOnBonus("Canvas/Text");
     }
 
-    private void __BB_OBFUSCATOR_AABAAAB(GameObject panelObject)
+    private void RefreshAllPlayerCarsPanel(GameObject panelObject)
     {
         // Stops coroutines first, for the same reason as when closing the car list.
         StopAllCoroutines();
@@ -129,7 +129,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     /// <summary>
     /// Sets every car's status before the engine panel reads it.
     /// </summary>
-    public void __BB_OBFUSCATOR_AAABAB(bool animate)
+    public void ShowCarListInUpgradesPanelOnHiddenBackground(bool animate)
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
@@ -142,8 +142,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Panel panel = Panel.UpgradesOfCar;
         bool flag = animate;
         Direction? direction = Direction.Left;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(PopulateCarList);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(RefreshAllPlayerCarsPanel);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -153,15 +153,15 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Direction? direction2 = direction;
         UnityAction<GameObject> unityAction3 = unityAction;
         UnityAction<GameObject> unityAction4 = unityAction2;
-        if (BBB == null)
+        if (onClosePanelAction == null)
         {
-            BBB = new UnityAction(HideCarsTutorial);
+            onClosePanelAction = new UnityAction(HideCarsTutorial);
         }
-        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, onClosePanelAction, true, false, false, flag2);
         base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
-    public void __BB_OBFUSCATOR_BBBAB(bool animate)
+    public void ShowCarListInAllWorkersPanel(bool animate)
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
@@ -174,8 +174,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Panel panel = Panel.AllWorkers;
         bool flag = animate;
         Direction? direction = Direction.Left;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(PopulateCarList);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(RefreshAllPlayerCarsPanel);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -185,23 +185,23 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Direction? direction2 = direction;
         UnityAction<GameObject> unityAction3 = unityAction;
         UnityAction<GameObject> unityAction4 = unityAction2;
-        if (BBB == null)
+        if (onClosePanelAction == null)
         {
-            BBB = new UnityAction(HideBuiltLabTutorial);
+            onClosePanelAction = new UnityAction(HideBuiltLabTutorial);
         }
-        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, onClosePanelAction, true, false, false, flag2);
         base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
     /// <summary>
-    /// Each call creates a fresh pn that captures the car. The show and close handlers therefore
-    /// always refer to the car that was passed in, even if selectedCar changes later.
+    /// Each call creates fresh CarPanelHandlers that capture the car. The show and close handlers
+    /// therefore always refer to the car that was passed in, even if selectedCar changes later.
     /// </summary>
-    private void __BB_OBFUSCATOR_ABBAAB(CarInformation car, bool animate = true)
+    private void ShowCarUpgradesPanel(CarInformation car, bool animate = true)
     {
-        pn carData = new pn();
-        carData.A = car;
-        carData.B = this;
+        CarPanelHandlers handlers = new CarPanelHandlers();
+        handlers.car = car;
+        handlers.panel = this;
         PanelManager panelManager = Singleton<PanelManager>.Instance;
         GameObject panelObject = gameObject;
         string title = "parameters";
@@ -213,29 +213,29 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Direction? direction;
         direction = default(Direction?);
         direction = direction;
-        UnityAction<GameObject> onShow = new UnityAction<GameObject>(carData.__BB_OBFUSCATOR_AAAABB);
-        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.OnReopenUpgradesOfCar);
+        UnityAction<GameObject> onShow = new UnityAction<GameObject>(handlers.FillUpgradeRowsVariantSix);
+        UnityAction<GameObject> onClose = new UnityAction<GameObject>(handlers.OnReopenUpgradesOfCar);
         bool animateLast = animate;
         panelManager.ShowPanel(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, true, true, true, animateLast);
     }
 
     /// <summary>
-    /// Returns the pp state object itself as the enumerator. Nothing runs until a caller passes it
-    /// to StartCoroutine.
+    /// Returns the DevelopmentTimer object itself as the enumerator. Nothing runs until a caller
+    /// passes it to StartCoroutine.
     /// </summary>
-    private IEnumerator __BB_OBFUSCATOR_ABAAAB(float duration, System.DateTime endTime, Slider slider, TextMeshProUGUI timeText)
+    private IEnumerator UpdateDevelopment(float duration, System.DateTime endTime, Slider slider, TextMeshProUGUI timeText)
     {
-        pp timer = new pp();
-        timer.A = endTime;
-        timer.B = timeText;
+        DevelopmentTimer timer = new DevelopmentTimer();
+        timer.endTime = endTime;
+        timer.timeLeftText = timeText;
         // Duration and end time together let the slider show the fraction of time remaining.
-        timer.BB = duration;
-        timer.BAB = slider;
-        timer.ABB = this;
+        timer.duration = duration;
+        timer.slider = slider;
+        timer.panel = this;
         return timer;
     }
 
-    public void __BB_OBFUSCATOR_ABBBB(bool animate)
+    public void ShowCarListInRecruitmentPanel(bool animate)
     {
         foreach (CarInformation car in Singleton<Production>.Instance.cars)
         {
@@ -248,8 +248,8 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Panel panel = Panel.RecruitmentDepartment;
         bool flag = animate;
         Direction? direction = Direction.Right;
-        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABBB);
-        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(__BB_OBFUSCATOR_AABAAAB);
+        UnityAction<GameObject> unityAction = new UnityAction<GameObject>(PopulateCarList);
+        UnityAction<GameObject> unityAction2 = new UnityAction<GameObject>(RefreshAllPlayerCarsPanel);
         bool flag2 = animate;
         GameObject gameObject2 = gameObject;
         string text2 = text;
@@ -259,11 +259,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Direction? direction2 = direction;
         UnityAction<GameObject> unityAction3 = unityAction;
         UnityAction<GameObject> unityAction4 = unityAction2;
-        if (BBB == null)
+        if (onClosePanelAction == null)
         {
-            BBB = new UnityAction(HideCarsTutorial);
+            onClosePanelAction = new UnityAction(HideCarsTutorial);
         }
-        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, BBB, true, false, false, flag2);
+        instance.ShowPanel(gameObject2, text2, background2, panel2, flag3, direction2, unityAction3, unityAction4, null, null, onClosePanelAction, true, false, false, flag2);
         base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.SelectingWorker));
     }
 
@@ -274,17 +274,17 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     /// </summary>
     private void UpgradeOfCarValue(GameObject upgradeObject, int level, string titleKey, string bonusPrefix, long price, AddLevelDelegate addLevel, bool paidWithMoney = true, int bonusPerLevel = 5)
     {
-        pq upgradeData = new pq();
-        upgradeData.B = addLevel;
-        upgradeData.BB = price;
-        upgradeData.AAB = titleKey;
-        upgradeData.BAB = this;
-        // AB is true when the upgrade is paid with crystals. It picks the price sprite, the
-        // PayButton type and the pulse key, so flipping it changes all three together.
-        upgradeData.AB = !paidWithMoney;
+        UpgradePurchase purchase = new UpgradePurchase();
+        purchase.addLevel = addLevel;
+        purchase.price = price;
+        purchase.titleKey = titleKey;
+        purchase.panel = this;
+        // paidWithCrystals is true when the upgrade is paid with crystals. It picks the price
+        // sprite, the PayButton type and the pulse key, so flipping it changes all three together.
+        purchase.paidWithCrystals = !paidWithMoney;
         // The title shows the next level to buy, not the owned one. Level 0 reads "<title> 1", and
         // level 4 reads "<title> 5".
-        upgradeObject.transform.Find("Information/Title").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(upgradeData.AAB) + " " + (level + 1).ToString();
+        upgradeObject.transform.Find("Information/Title").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(purchase.titleKey) + " " + (level + 1).ToString();
         GameObject gameObject = upgradeObject.transform.Find("Current bonus/Text").gameObject;
         // At level 0 only the label is shown, with no number. Above 0 the bonus is bonusPerLevel ×
         // level. With prefix "+", level 3 and bonusPerLevel 5 this gives "+15%". A bonusPerLevel
@@ -292,13 +292,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         gameObject.GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Aktualny bonus:") + ((level > 0) ? " " + bonusPrefix + bonusPerLevel * level + "%" : string.Empty);
         // The key joins the title key and the payment kind, so the money and crystal versions of
         // the same upgrade pulse separately. It must be built the same way wherever keys are added
-        // to B, or the pulse never matches.
-        upgradeData.A = upgradeData.AAB + " " + upgradeData.AB.ToString();
-        // B holds keys whose values changed since the last redraw. The key is removed before the
-        // pulse starts, so each change pulses once and not on every later redraw.
-        if (this.B.Contains(upgradeData.A))
+        // to pendingPulseKeys, or the pulse never matches.
+        purchase.pulseKey = purchase.titleKey + " " + purchase.paidWithCrystals.ToString();
+        // pendingPulseKeys holds keys whose values changed since the last redraw. The key is
+        // removed before the pulse starts, so each change pulses once and not on every later
+        // redraw.
+        if (this.pendingPulseKeys.Contains(purchase.pulseKey))
         {
-            this.B.Remove(upgradeData.A);
+            this.pendingPulseKeys.Remove(purchase.pulseKey);
             StartPulseNotLoopAnimation(gameObject.GetComponent<Animator>());
         }
         Button button = upgradeObject.transform.Find("Upgrade").GetComponent<Button>();
@@ -315,24 +316,25 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
         // DisplayedAmount formats the raw price, and the sprite tag after it is rendered inline by
         // TextMeshPro.
-        component.text = DisplayedAmount.GetDisplayedAmount(upgradeData.BB) + (upgradeData.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
-        // The listener runs on the pq instance, which captured the price, the title key and the
-        // level delegate at draw time. A click therefore buys at the price shown when the row was
-        // drawn.
-        button.onClick.AddListener(new UnityAction(upgradeData.bgx));
+        component.text = DisplayedAmount.GetDisplayedAmount(purchase.price) + (purchase.paidWithCrystals ? Sprites.crystalsSprite : Sprites.moneySprite);
+        // The listener runs on the UpgradePurchase instance, which captured the price, the title
+        // key and the level delegate at draw time. A click therefore buys at the price shown when
+        // the row was drawn.
+        button.onClick.AddListener(new UnityAction(purchase.Buy));
         // PayButton gets the same price and payment kind as the label, so both describe the same
         // purchase.
-        button.gameObject.AddComponent<PayButton>().SetTypeAndPrice(upgradeData.AB ? PayButtonType.Crystals : PayButtonType.Money, upgradeData.BB);
+        button.gameObject.AddComponent<PayButton>().SetTypeAndPrice(purchase.paidWithCrystals ? PayButtonType.Crystals : PayButtonType.Money, purchase.price);
     }
 
     /// <summary>
-    /// Opens the crystal purchase panel bound to one car, with the car held in its own pn.
+    /// Opens the crystal purchase panel bound to one car, with the car held in its own
+    /// CarPanelHandlers.
     /// </summary>
-    private void __BB_OBFUSCATOR_BBAAAB(CarInformation car, bool animate = true)
+    private void ShowBuyingCrystalsPanelForCar(CarInformation car, bool animate = true)
     {
-        pn carData = new pn();
-        carData.A = car;
-        carData.B = this;
+        CarPanelHandlers handlers = new CarPanelHandlers();
+        handlers.car = car;
+        handlers.panel = this;
         PanelManager panelManager = Singleton<PanelManager>.Instance;
         GameObject panelObject = gameObject;
         string title = "Offer";
@@ -342,24 +344,25 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         Direction? direction;
         direction = default(Direction?);
         direction = direction;
-        UnityAction<GameObject> onShow = new UnityAction<GameObject>(carData.SetupPremiumUpgrades);
-        UnityAction<GameObject> onClose = new UnityAction<GameObject>(carData.OpenCarDetailsPanel);
+        UnityAction<GameObject> onShow = new UnityAction<GameObject>(handlers.SetupPremiumUpgrades);
+        UnityAction<GameObject> onClose = new UnityAction<GameObject>(handlers.OpenCarDetailsPanel);
         bool animateLast = animate;
         panelManager.ShowPanel(panelObject, title, background, panel, flag, direction, onShow, onClose, null, null, null, false, true, false, animateLast);
     }
 
     /// <summary>
-    /// Working state for the panel. B holds the pending pulse keys, which are consumed when a row
-    /// with a matching key is drawn.
+    /// Working state for the panel. pendingPulseKeys holds the pending pulse keys, which are
+    /// consumed when a row with a matching key is drawn.
     /// </summary>
-    private List<int> A = new List<int>();
+    private List<int> discoveredCarIds = new List<int>();
 
-    private List<string> B = new List<string>();
+    private List<string> pendingPulseKeys = new List<string>();
 
-    private string AB = "Pulse not loop";
+    private string pulseAnimatorParameter = "Pulse not loop";
 
-    private string BB = "SkipDevelopmentTimeButton";
+    private string skipDevelopmentButtonPath = "SkipDevelopmentTimeButton";
 
+    // Nothing reads AAB, BAB or ABB, so no use shows what they stand for.
     private float AAB = 1f;
 
     private int BAB = 100;
@@ -367,24 +370,24 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     private int ABB = 20;
 
     // The close action handed to the panels opened from here (set by the first one).
-    private UnityAction BBB;
+    private UnityAction onClosePanelAction;
 
     /// <summary>
     /// Builds the same timer state as the other timer method and must also be started with
     /// StartCoroutine.
     /// </summary>
-    private IEnumerator __BB_OBFUSCATOR_BBBABB(float duration, System.DateTime endTime, Slider slider, TextMeshProUGUI timeText)
+    private IEnumerator CountDownDevelopment(float duration, System.DateTime endTime, Slider slider, TextMeshProUGUI timeText)
     {
-        pp timer = new pp();
-        timer.A = endTime;
-        timer.B = timeText;
-        timer.BB = duration;
-        timer.BAB = slider;
-        timer.ABB = this;
+        DevelopmentTimer timer = new DevelopmentTimer();
+        timer.endTime = endTime;
+        timer.timeLeftText = timeText;
+        timer.duration = duration;
+        timer.slider = slider;
+        timer.panel = this;
         return timer;
     }
 
-    private void __BB_OBFUSCATOR_AABBB(GameObject panelObject)
+    private void PopulateCarList(GameObject panelObject)
     {
         panelObject.transform.Find("Aaron").GetComponent<Button>().onClick.AddListener(new UnityAction(OpenTechnologiesPanel));
         GameObject gameObject = panelObject.transform.Find("auth-int").gameObject;
@@ -399,100 +402,100 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
     }
 
-    private sealed partial class pn
+    private sealed partial class CarPanelHandlers
     {
-        internal CarInformation A;
+        internal CarInformation car;
 
-        internal ProductionPanel B;
+        internal ProductionPanel panel;
 
         /// <summary>
         /// The car is stored as selectedCar before anything is drawn, so the upgrade delegates and
         /// price lookups act on this car.
         /// </summary>
-        internal void __BB_OBFUSCATOR_AAAABB(GameObject panelObject)
+        internal void FillUpgradeRowsVariantSix(GameObject panelObject)
         {
-            Singleton<Production>.Instance.selectedCar = this.A;
+            Singleton<Production>.Instance.selectedCar = this.car;
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
-            panelObject.transform.Find("1053CDE42C14D696E67687561517533BF3F83345").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("getAppOptions") + "Can't get {0} from Handshake data!" + Singleton<Production>.Instance.GetHumanizedCarType(this.A);
+            panelObject.transform.Find("1053CDE42C14D696E67687561517533BF3F83345").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("getAppOptions") + "Can't get {0} from Handshake data!" + Singleton<Production>.Instance.GetHumanizedCarType(this.car);
             // Each price is computed from the car's current level of that upgrade, so after a
             // purchase the panel must be redrawn to show the next price.
             long priceAfterValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject gameObject = panelObject.transform.Find("/X9.31").gameObject;
             AddLevelDelegate addLevel = new AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
-            B.UpgradeOfCarValue(gameObject, this.A.carValueLevel, "it-CH", "1", priceAfterValueUpgrade, addLevel, true, 7);
+            panel.UpgradeOfCarValue(gameObject, this.car.carValueLevel, "it-CH", "1", priceAfterValueUpgrade, addLevel, true, 7);
             long priceAfterValueUpgrade2 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject gameObject2 = panelObject.transform.Find(".5").gameObject;
             AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
-            B.__BB_OBFUSCATOR_ABBB(gameObject2, this.A.projectDevelopmentLevel, "ar-JO", "Morris", priceAfterValueUpgrade2, addLevel2, true, 5);
+            panel.AddUpgradeRow(gameObject2, this.car.projectDevelopmentLevel, "ar-JO", "Morris", priceAfterValueUpgrade2, addLevel2, true, 5);
             long priceAfterValueUpgrade3 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject gameObject3 = panelObject.transform.Find("currentActivity").gameObject;
             AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
-            B.UpgradeOfCarValue(gameObject3, this.A.carConstructionTimeLevel, "PlayerManager#InternalFetchConnectedCallback", "InternalOnParticipantStatusChangedCallback", priceAfterValueUpgrade3, addLevel3, true, 0);
+            panel.UpgradeOfCarValue(gameObject3, this.car.carConstructionTimeLevel, "PlayerManager#InternalFetchConnectedCallback", "InternalOnParticipantStatusChangedCallback", priceAfterValueUpgrade3, addLevel3, true, 0);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject gameObject4 = panelObject.transform.Find("algorithm").gameObject;
             AddLevelDelegate addLevel4 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
             // This bonus step is read from Production and converted to int, so any fraction is
             // rounded.
-            B.UpgradeOfCarValue(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "0429A0B6A887A983E9730988A68727A8B2D126C44CC2CC7B2A6555193035DC76310804F12E549BDB011C103089E73510ACB275FC312A5DC6B76553F0CA", "Modulus must be positive", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
+            panel.UpgradeOfCarValue(gameObject4, this.car.carConstructionTimePaidWithCrystalsLevel, "0429A0B6A887A983E9730988A68727A8B2D126C44CC2CC7B2A6555193035DC76310804F12E549BDB011C103089E73510ACB275FC312A5DC6B76553F0CA", "Modulus must be positive", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(false)));
             long priceAfterValueUpgrade4 = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject gameObject5 = panelObject.transform.Find("Maksymalny czas zarobku offline:").gameObject;
             AddLevelDelegate addLevel5 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
             // Sell price and sell time pass false for paidWithMoney, so these rows are priced in
             // crystals and never hit the money cap.
-            B.UpgradeOfCarValue(gameObject5, this.A.sellPriceLevel, "crystals", "subassembliesEarnings", priceAfterValueUpgrade4, addLevel5, false, 6);
+            panel.UpgradeOfCarValue(gameObject5, this.car.sellPriceLevel, "crystals", "subassembliesEarnings", priceAfterValueUpgrade4, addLevel5, false, 6);
             long priceAfterValueUpgrade5 = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject gameObject6 = panelObject.transform.Find("/OCB").gameObject;
             AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
-            B.UpgradeOfCarValue(gameObject6, this.A.sellTimeLevel, "Err [{0}]: {1}", "1.2.840.113549.1.1.5", priceAfterValueUpgrade5, addLevel6, false, 6);
-            panelObject.transform.Find("screenshot.png").GetComponent<Button>().onClick.AddListener(new UnityAction(__BB_OBFUSCATOR_BBABB));
+            panel.UpgradeOfCarValue(gameObject6, this.car.sellTimeLevel, "Err [{0}]: {1}", "1.2.840.113549.1.1.5", priceAfterValueUpgrade5, addLevel6, false, 6);
+            panelObject.transform.Find("screenshot.png").GetComponent<Button>().onClick.AddListener(new UnityAction(ReopenCarListInUpgradesPanel));
         }
 
         /// <summary>
         /// Closes the car panel and reopens the upgrades for selectedCar without animation, so the
         /// same car stays in view.
         /// </summary>
-        internal void __BB_OBFUSCATOR_AAABAB(GameObject panelObject)
+        internal void ShowCarDetailsPanelAgain(GameObject panelObject)
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, false);
+            panel.ShowCarDetailsPanel(Singleton<Production>.Instance.selectedCar, false);
         }
 
-        internal void __BB_OBFUSCATOR_ABAAB()
+        internal void ReopenAllCarsPanelOnHiddenBackground()
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.__BB_OBFUSCATOR_AABBAB(false);
+            panel.ShowAllCarsPanelOnHiddenBackground(false);
         }
 
-        internal void __BB_OBFUSCATOR_BAABBB(GameObject panelObject)
+        internal void FillUpgradeRowsVariantSeven(GameObject panelObject)
         {
             // Sets selectedCar before drawing, as in the other car view.
-            Singleton<Production>.Instance.selectedCar = this.A;
+            Singleton<Production>.Instance.selectedCar = this.car;
             CarInformation selectedCar = Singleton<Production>.Instance.selectedCar;
-            panelObject.transform.Find("dateTime").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Error message") + "; client_no_context_takeover" + Singleton<Production>.Instance.GetHumanizedCarType(this.A);
+            panelObject.transform.Find("dateTime").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Error message") + "; client_no_context_takeover" + Singleton<Production>.Instance.GetHumanizedCarType(this.car);
             long priceAfterValueUpgrade = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carValueLevel);
             GameObject gameObject = panelObject.transform.Find("64210519E59C80E70FA7E9AB72243049FEB8DEECC146B9B1").gameObject;
             AddLevelDelegate addLevel = new AddLevelDelegate(Singleton<Production>.Instance.AddCarValueLevel);
-            B.UpgradeOfCarValue(gameObject, this.A.carValueLevel, "0", "android.media.MediaPlayer$OnCompletionListener", priceAfterValueUpgrade, addLevel, true, 3);
+            panel.UpgradeOfCarValue(gameObject, this.car.carValueLevel, "0", "android.media.MediaPlayer$OnCompletionListener", priceAfterValueUpgrade, addLevel, true, 3);
             long priceAfterValueUpgrade2 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.projectDevelopmentLevel);
             GameObject gameObject2 = panelObject.transform.Find("2.5.4.41").gameObject;
             AddLevelDelegate addLevel2 = new AddLevelDelegate(Singleton<Production>.Instance.AddProjectDevelopmentLevel);
-            B.UpgradeOfCarValue(gameObject2, this.A.projectDevelopmentLevel, "Stanowisko - silnik", "string contains illegal characters", priceAfterValueUpgrade2, addLevel2, false, 3);
+            panel.UpgradeOfCarValue(gameObject2, this.car.projectDevelopmentLevel, "Stanowisko - silnik", "string contains illegal characters", priceAfterValueUpgrade2, addLevel2, false, 3);
             long priceAfterValueUpgrade3 = Singleton<Production>.Instance.GetPriceOfMoneyUpgrade(selectedCar, selectedCar.carConstructionTimeLevel);
             GameObject gameObject3 = panelObject.transform.Find("Negotiation data arrived: ").gameObject;
             AddLevelDelegate addLevel3 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimeLevel);
-            B.UpgradeOfCarValue(gameObject3, this.A.carConstructionTimeLevel, "CustomEvent", "Transport - ", priceAfterValueUpgrade3, addLevel3, false, 2);
+            panel.UpgradeOfCarValue(gameObject3, this.car.carConstructionTimeLevel, "CustomEvent", "Transport - ", priceAfterValueUpgrade3, addLevel3, false, 2);
             long priceOfCarConstructionTimeCrystalsUpgrade = Singleton<Production>.Instance.GetPriceOfCarConstructionTimeCrystalsUpgrade(selectedCar.carConstructionTimePaidWithCrystalsLevel);
             GameObject gameObject4 = panelObject.transform.Find("NONEwithDSA").gameObject;
             AddLevelDelegate addLevel4 = new AddLevelDelegate(Singleton<Production>.Instance.AddCarConstructionTimePaidWithCrystalsLevel);
-            B.UpgradeOfCarValue(gameObject4, this.A.carConstructionTimePaidWithCrystalsLevel, "Sounds/", "mk", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
+            panel.UpgradeOfCarValue(gameObject4, this.car.carConstructionTimePaidWithCrystalsLevel, "Sounds/", "mk", priceOfCarConstructionTimeCrystalsUpgrade, addLevel4, true, Convert.ToInt32(Singleton<Production>.Instance.GetUpgradeOfCarPercentForLevel(true)));
             long priceOfSellPriceUpgrade = Singleton<Production>.Instance.GetPriceOfSellPriceUpgrade(selectedCar.sellPriceLevel);
             GameObject gameObject5 = panelObject.transform.Find("remoteEndpointId").gameObject;
             AddLevelDelegate addLevel5 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellPriceLevel);
-            B.UpgradeOfCarValue(gameObject5, this.A.sellPriceLevel, "output buffer too short", "Send - Request Finished Successfully, but the server sent an error. Status Code: {0}-{1} Message: {2}", priceOfSellPriceUpgrade, addLevel5, true, 0);
+            panel.UpgradeOfCarValue(gameObject5, this.car.sellPriceLevel, "output buffer too short", "Send - Request Finished Successfully, but the server sent an error. Status Code: {0}-{1} Message: {2}", priceOfSellPriceUpgrade, addLevel5, true, 0);
             long priceAfterValueUpgrade4 = Singleton<Production>.Instance.GetPriceOfSellTimeUpgrade(selectedCar.sellTimeLevel);
             GameObject gameObject6 = panelObject.transform.Find("Image/Flash").gameObject;
             AddLevelDelegate addLevel6 = new AddLevelDelegate(Singleton<Production>.Instance.AddSellTimeLevel);
-            B.UpgradeOfCarValue(gameObject6, this.A.sellTimeLevel, "B-571", "RejectConnectionRequest in dummy implementation called", priceAfterValueUpgrade4, addLevel6, true, 5);
+            panel.UpgradeOfCarValue(gameObject6, this.car.sellTimeLevel, "B-571", "RejectConnectionRequest in dummy implementation called", priceAfterValueUpgrade4, addLevel6, true, 5);
             // The back button is wired every time the panel is shown, together with the buy
             // buttons.
             panelObject.transform.Find("already exists").GetComponent<Button>().onClick.AddListener(new UnityAction(HideNewCarHint));
@@ -501,10 +504,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         /// <summary>
         /// Closes the parameters panel, then reopens the upgrades list with animation.
         /// </summary>
-        internal void __BB_OBFUSCATOR_BBABB()
+        internal void ReopenCarListInUpgradesPanel()
         {
             Singleton<PanelManager>.Instance.TryToClosePanel(Panel.UpgradesOfCar);
-            B.__BB_OBFUSCATOR_BBBB(true);
+            panel.ShowCarListInUpgradesPanel(true);
         }
     }
 }

@@ -18,14 +18,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
         // The back listener is created only on the first call. Later calls pass the same delegate
         // instance, even if ShowSummaryPanel created it.
-        if (BBB == null)
+        if (onClosePanelAction == null)
         {
-            BBB = new UnityAction(HideProductionTutorial);
+            onClosePanelAction = new UnityAction(HideProductionTutorial);
         }
         // The last argument repeats the open flag. ListProductionCar fills the panel once it is
         // created.
         Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Authorization", Background.Hidden, Panel.AllCars, open, Direction.Left,
-            ListProductionCar, bgo, null, null, BBB, false, true, true, open);
+            ListProductionCar, RefreshAllCarsPanel, null, null, onClosePanelAction, false, true, true, open);
         // The tutorial step is started as a coroutine on this panel, so it stops if this object is
         // disabled or destroyed.
         base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
@@ -33,7 +33,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
     private void DisableAnimatorFlag(Animator _animator)
     {
-        _animator.SetBool(AB, false);
+        _animator.SetBool(pulseAnimatorParameter, false);
     }
 
     private void ShowFreeBonusWindow()
@@ -49,12 +49,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         }
         // This shares the same back-listener field as ShowProductionPanel. Whichever method runs
         // first decides which back handler both panels use.
-        if (BBB == null)
+        if (onClosePanelAction == null)
         {
-            BBB = new UnityAction(HideSummaryTutorial);
+            onClosePanelAction = new UnityAction(HideSummaryTutorial);
         }
         Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Griffin", Background.Hidden, Panel.AllCars, open, Direction.Right,
-            SummaryContainer, SummaryContainer, null, null, BBB, true, true, true, open);
+            SummaryContainer, SummaryContainer, null, null, onClosePanelAction, true, true, true, open);
         base.StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
     }
 
@@ -67,10 +67,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     {
         // Passing show = false lets the panel be prepared without being displayed.
         Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "E87579C11079F43DD824993C2CEE5ED3", Background.Large, Panel.UpgradesOfCar, true, null,
-            delegate (GameObject UpgradePanel)
+            delegate (GameObject upgradesPanel)
             {
                 base.StartCoroutine(Singleton<PanelManager>.Instance.TryToRefreshPanel(Panel.UpgradesOfCar, 0f));
-                Transform transform = UpgradePanel.transform.Find("EA82E24EA8FDFFD4F29E68124DCE965DA7557904B535AF6AB350404C3567EBF34B86325B9AFDB15DBF89DF7949C8147E0177CB38DBD227AA95236BC16406F5300D37B74484A87DE0984C979E0622E80D2F252F9E99606DC2E014BEC9914225CF925B37E91D24E11BF45F4C4C64FC87A2FC9C5B20C1CDFFB63F672");
+                Transform transform = upgradesPanel.transform.Find("EA82E24EA8FDFFD4F29E68124DCE965DA7557904B535AF6AB350404C3567EBF34B86325B9AFDB15DBF89DF7949C8147E0177CB38DBD227AA95236BC16406F5300D37B74484A87DE0984C979E0622E80D2F252F9E99606DC2E014BEC9914225CF925B37E91D24E11BF45F4C4C64FC87A2FC9C5B20C1CDFFB63F672");
                 transform.GetComponent<Button>().onClick.AddListener(delegate
                 {
                     this.ShowCarDetailsPanel(_car);
@@ -121,25 +121,25 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     private void StopDiscoveryAnimation(int _id, GameObject _discoveredCar)
     {
         // Cars listed as not needing discovery never get their animator changed here.
-        if (!this.A.Contains(_id) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(_id))
+        if (!this.discoveredCarIds.Contains(_id) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(_id))
         {
-            this.A.Add(_id);
+            this.discoveredCarIds.Add(_id);
             _discoveredCar.transform.Find("digest").GetComponent<Animator>().enabled = false;
         }
     }
 
     private void DisableAnimatorFlagOfCar(Animator _animator)
     {
-        _animator.SetBool(AB, false);
+        _animator.SetBool(pulseAnimatorParameter, false);
     }
 
     private void StartDiscoveryAnimation(int _id, GameObject _discoveredCar)
     {
         // This uses the same guard as StopDiscoveryAnimation, so a car goes through only one of
         // the start or stop paths.
-        if (!this.A.Contains(_id) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(_id))
+        if (!this.discoveredCarIds.Contains(_id) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(_id))
         {
-            this.A.Add(_id);
+            this.discoveredCarIds.Add(_id);
             _discoveredCar.transform.Find("invalid distance code").GetComponent<Animator>().enabled = true;
         }
     }
@@ -214,7 +214,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             UnityEngine.Object.Destroy(obj2);
             Slider component3 = obj.transform.Find("[Achievement] id={0}, name={1}, desc={2}, type={3}, revealed={4}, unlocked={5}, steps={6}/{7}").GetComponent<Slider>();
             TextMeshProUGUI component4 = obj.transform.Find("keep-alive").GetComponent<TextMeshProUGUI>();
-            Button button = obj.transform.Find(BB).GetComponent<Button>();
+            Button button = obj.transform.Find(skipDevelopmentButtonPath).GetComponent<Button>();
             button.onClick.AddListener(delegate
             {
                 Singleton<Production>.Instance.EndDevelopment(_car.id);
@@ -338,7 +338,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
             UnityEngine.Object.Destroy(obj2);
             Slider component3 = obj.transform.Find("Zmniejsz koszt wynalezienia auta o: /1/").GetComponent<Slider>();
             TextMeshProUGUI component4 = obj.transform.Find("Curtis").GetComponent<TextMeshProUGUI>();
-            Button button = obj.transform.Find(BB).GetComponent<Button>();
+            Button button = obj.transform.Find(skipDevelopmentButtonPath).GetComponent<Button>();
             button.onClick.AddListener(delegate
             {
                 Singleton<Production>.Instance.EndDevelopment(_car.id);
@@ -416,9 +416,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
     {
         // Built cars use the same guard, so a car already handled by a discovery method is not
         // animated again.
-        if (!this.A.Contains(_id) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(_id))
+        if (!this.discoveredCarIds.Contains(_id) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(_id))
         {
-            this.A.Add(_id);
+            this.discoveredCarIds.Add(_id);
             _builtCar.transform.Find("Encoder must be a json encoder!").GetComponent<Animator>().enabled = true;
         }
     }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public partial class ProductionPanel : Singleton<ProductionPanel>
 {
-	public void __BB_OBFUSCATOR_AABBAAB(bool show)
+	public void ShowAllCarsPanelWhenNoOtherIsVisible(bool show)
 	{
 		// Statuses are refreshed for every car before the panel is built, so the containers match
 		// the current state of each car.
@@ -16,7 +16,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		{
 			Singleton<Production>.Instance.SetCarStatus(car);
 		}
-		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "[i2category]", Background.Hidden, Panel.AllCars, show, Direction.Left, __BB_OBFUSCATOR_AABBB, bgo, null, null, HideImproveNotNewCarHint, true, true, true, show);
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "[i2category]", Background.Hidden, Panel.AllCars, show, Direction.Left, PopulateCarList, RefreshAllCarsPanel, null, null, HideImproveNotNewCarHint, true, true, true, show);
 		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
@@ -27,43 +27,43 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 	/// </summary>
 	private void InformationInCarContainer(CarInformation carToDevelop, GameObject carContainer)
 	{
-		ProductionPanel.po productionPanel = new ProductionPanel.po();
-		productionPanel.car = carToDevelop;
-		productionPanel.panel = this;
+		ProductionPanel.CarDevelopmentActions development = new ProductionPanel.CarDevelopmentActions();
+		development.car = carToDevelop;
+		development.panel = this;
 		float num = 3600f;
 		float num2 = 1000000f;
 		// Development time in seconds: hours from the table times 3600, scaled by the
 		// quick-upgrade multiplier. For example, 2 h with a multiplier of 0.9 gives 2 * 3600 * 0.9
 		// = 6480 s.
-		productionPanel.developmentTime = Singleton<Production>.Instance.timeOfDevelopment[productionPanel.car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
+		development.developmentTime = Singleton<Production>.Instance.timeOfDevelopment[development.car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, false);
 		// A test build can force a short timer. This replaces the computed time but leaves the
 		// price unchanged.
 		if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
 		{
-			productionPanel.developmentTime = 5f;
+			development.developmentTime = 5f;
 		}
 		// The price table is in millions. For example, 1.5 * 1000000 * 0.8 gives 1200000.
 		// Convert.ToInt64 rounds to the nearest whole number, with halves going to even, and
 		// throws OverflowException if the result exceeds the long range.
-		productionPanel.developmentCost = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[productionPanel.car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, false, false));
+		development.developmentCost = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[development.car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, false, false));
 		GameObject gameObject = carContainer.transform.Find("Prestige").gameObject;
 		GameObject gameObject2 = carContainer.transform.Find("Development available").gameObject;
 		GameObject gameObject3 = carContainer.transform.Find("Development in progress").gameObject;
 		GameObject gameObject4 = carContainer.transform.Find("Developed").gameObject;
 		// Object.Destroy only takes effect at the end of the frame. The blocks below are still
 		// found by name before they disappear.
-		if (productionPanel.car.carStatus == CarStatus.TooLowPrestige)
+		if (development.car.carStatus == CarStatus.TooLowPrestige)
 		{
 			Object.Destroy(gameObject2);
 			Object.Destroy(gameObject3);
 			Object.Destroy(gameObject4);
 			// The required prestige is read by car id, so every id must be valid in
 			// prestigeRequired.
-			gameObject.transform.Find("Requirements").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Wymagania") + ": " + LocalizationManager.GetTextTranslation("Prestiż") + " " + Singleton<Production>.Instance.prestigeRequired[productionPanel.car.id].ToString();
+			gameObject.transform.Find("Requirements").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Wymagania") + ": " + LocalizationManager.GetTextTranslation("Prestiż") + " " + Singleton<Production>.Instance.prestigeRequired[development.car.id].ToString();
 		}
 		else
 		{
-			switch (productionPanel.car.carStatus)
+			switch (development.car.carStatus)
 			{
 			case CarStatus.CanBeDeveloped:
 			{
@@ -72,14 +72,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject4);
 				// This shows the same seconds value that the develop action uses, so the displayed
 				// time and the real duration agree.
-				gameObject2.transform.Find("Development time").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Czas badania:") + " " + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(productionPanel.developmentTime).ToString();
-				gameObject2.transform.Find("Develop button/Price").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(productionPanel.developmentCost) + Sprites.moneySprite;
+				gameObject2.transform.Find("Development time").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Czas badania:") + " " + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(development.developmentTime).ToString();
+				gameObject2.transform.Find("Develop button/Price").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(development.developmentCost) + Sprites.moneySprite;
 				Button component = gameObject2.transform.Find("Develop button").GetComponent<Button>();
-				component.onClick.AddListener(productionPanel.StartDevelopment);
+				component.onClick.AddListener(development.StartDevelopment);
 				// The PayButton gets the same price as the label, so the affordability state and
 				// the displayed cost cannot drift apart.
 				PayButton payButton = component.gameObject.AddComponent<PayButton>();
-				payButton.SetTypeAndPrice(PayButtonType.Money, productionPanel.developmentCost);
+				payButton.SetTypeAndPrice(PayButtonType.Money, development.developmentCost);
 				break;
 			}
 			case CarStatus.DevelopmentInProgress:
@@ -89,12 +89,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject4);
 				Slider component3 = gameObject3.transform.Find("Time left").GetComponent<Slider>();
 				TextMeshProUGUI component4 = gameObject3.transform.Find("Time left/Text").GetComponent<TextMeshProUGUI>();
-				Button button = gameObject3.transform.Find(BB).GetComponent<Button>();
-				button.onClick.AddListener(productionPanel.ShowRewardedVideoForDevelopment);
+				Button button = gameObject3.transform.Find(skipDevelopmentButtonPath).GetComponent<Button>();
+				button.onClick.AddListener(development.ShowRewardedVideoForDevelopment);
 				button.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Pomiń") + " " + Sprites.advertisementSprite;
 				// The timer counts toward the stored end time for this car. The total duration is
 				// passed so the slider can show a fraction.
-				StartCoroutine(UpdateImprovement(productionPanel.developmentTime, Singleton<Production>.Instance.endOfDevelopment[productionPanel.car.id], component3, component4));
+				StartCoroutine(UpdateImprovement(development.developmentTime, Singleton<Production>.Instance.endOfDevelopment[development.car.id], component3, component4));
 				break;
 			}
 			// Any status other than the three above is treated as developed.
@@ -103,11 +103,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject);
 				Object.Destroy(gameObject2);
 				Object.Destroy(gameObject3);
-				gameObject4.transform.Find("Image/Car image").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(productionPanel.car.id);
+				gameObject4.transform.Find("Image/Car image").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(development.car.id);
 				GameObject gameObject5 = gameObject4.transform.Find("Information").gameObject;
-				gameObject5.transform.Find("Car type").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Typ:") + " " + Singleton<Production>.Instance.GetHumanizedCarType(productionPanel.car);
+				gameObject5.transform.Find("Car type").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Typ:") + " " + Singleton<Production>.Instance.GetHumanizedCarType(development.car);
 				List<int> list = new List<int>();
-				foreach (KeyValuePair<CarParams, int> feature in productionPanel.car.features)
+				foreach (KeyValuePair<CarParams, int> feature in development.car.features)
 				{
 					// Features with key 0 are left out of the collected values.
 					if (feature.Key != 0)
@@ -115,12 +115,12 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 						list.Add(feature.Value);
 					}
 				}
-				gameObject4.transform.Find("Selling price").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Cena sprzedaży:") + " " + DisplayedAmount.GetDisplayedAmount(productionPanel.car.MinPrice()) + " - " + DisplayedAmount.GetDisplayedAmount(productionPanel.car.MaxPrice()) + Sprites.moneySprite;
-				gameObject4.transform.Find("Buttons/Upgrades").GetComponent<Button>().onClick.AddListener(productionPanel.CloseCarDetailsAndShowAgain);
+				gameObject4.transform.Find("Selling price").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Cena sprzedaży:") + " " + DisplayedAmount.GetDisplayedAmount(development.car.MinPrice()) + " - " + DisplayedAmount.GetDisplayedAmount(development.car.MaxPrice()) + Sprites.moneySprite;
+				gameObject4.transform.Find("Buttons/Upgrades").GetComponent<Button>().onClick.AddListener(development.CloseCarDetailsAndShowAgain);
 				Button component5 = gameObject4.transform.Find("Buttons/Manufactured").GetComponent<Button>();
 				// Only the car currently in production shows the "on" marker and a disabled
 				// button. Every other car can be chosen to produce.
-				if (Singleton<Production>.Instance.currentlyManufacturedCar == productionPanel.car)
+				if (Singleton<Production>.Instance.currentlyManufacturedCar == development.car)
 				{
 					Object.Destroy(gameObject4.transform.Find("Production off").gameObject);
 					component5.interactable = false;
@@ -131,10 +131,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 					Object.Destroy(gameObject4.transform.Find("Production on").gameObject);
 					component5.interactable = true;
 					component5.transform.Find("Text").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Produkuj");
-					component5.onClick.AddListener(productionPanel.SetCurrentlyManufacturedCar);
+					component5.onClick.AddListener(development.SetCurrentlyManufacturedCar);
 				}
 				// The flash plays only once per car. See FlashAnimation.
-				FlashAnimation(productionPanel.car.id, gameObject4);
+				FlashAnimation(development.car.id, gameObject4);
 				break;
 			}
 			}
@@ -143,7 +143,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
 	private void StopFlashAnimation(Animator animator)
 	{
-		animator.SetBool(AB, false);
+		animator.SetBool(pulseAnimatorParameter, false);
 	}
 
 	/// <summary>
@@ -151,10 +151,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 	/// </summary>
 	private void ShowCarDetailsPanel(CarInformation carToProduce, bool exitThroughAds = true)
 	{
-		ProductionPanel.pn productionPanel = new ProductionPanel.pn();
-		productionPanel.A = carToProduce;
-		productionPanel.B = this;
-		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "SHA-512withDSA", Background.Large, Panel.UpgradesOfCar, false, null, productionPanel.FillCarUpgradesPanel, productionPanel.ShowUpgradesOfCarAgain, null, null, null, false, true, false, exitThroughAds);
+		ProductionPanel.CarPanelHandlers handlers = new ProductionPanel.CarPanelHandlers();
+		handlers.car = carToProduce;
+		handlers.panel = this;
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "SHA-512withDSA", Background.Large, Panel.UpgradesOfCar, false, null, handlers.FillCarUpgradesPanel, handlers.ShowUpgradesOfCarAgain, null, null, null, false, true, false, exitThroughAds);
 	}
 
 	private void OpenBonusesPanel()
@@ -164,7 +164,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 
 	private void StopPulseAnimation(Animator animator)
 	{
-		animator.SetBool(AB, false);
+		animator.SetBool(pulseAnimatorParameter, false);
 	}
 
 	private static void HideNewCarHint()
@@ -183,43 +183,43 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		{
 			Singleton<Production>.Instance.SetCarStatus(car);
 		}
-		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "0.0", Background.Large, Panel.AllCars, show, Direction.Right, __BB_OBFUSCATOR_AABBB, __BB_OBFUSCATOR_AABAAAB, null, null, HideProductionTutorial, false, false, false, show);
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "0.0", Background.Large, Panel.AllCars, show, Direction.Right, PopulateCarList, RefreshAllPlayerCarsPanel, null, null, HideProductionTutorial, false, false, false, show);
 		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
 	private void StartPulseNotLoopAnimation(Animator animator)
 	{
-		animator.SetBool(AB, true);
+		animator.SetBool(pulseAnimatorParameter, true);
 	}
 
 	/// <summary>
 	/// Fills one upgrade row: the level label, prestige gain, price and buy button. The delegate
 	/// and price are captured for the click handler.
 	/// </summary>
-	private void SetLevelInformation(GameObject carContainer, int levelOfProduction, string choosingFlowerPaletteHash, string prestigeColorHash, long priceFromChoosing, AddLevelDelegate choosingDelegate, bool payingVoucher = true, int formulaSqrt = 5)
+	private void SetLevelInformation(GameObject upgradeObject, int level, string titleKey, string bonusPrefix, long price, AddLevelDelegate addLevel, bool paidWithMoney = true, int bonusPerLevel = 5)
 	{
-		const bool payingMoney = true;
-		ProductionPanel.pq productionPanel = new ProductionPanel.pq();
-		productionPanel.B = choosingDelegate;
-		productionPanel.BB = priceFromChoosing;
-		productionPanel.AAB = choosingFlowerPaletteHash;
-		productionPanel.BAB = this;
-		// AB becomes true exactly when payingVoucher is true. It picks crystals over money for
-		// both the sprite and the PayButton type.
-		productionPanel.AB = payingVoucher == payingMoney;
-		carContainer.transform.Find("ReadRaw - contentLength: {0:N0}").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(productionPanel.AAB) + "Gregory" + (levelOfProduction + 0).ToString();
-		GameObject gameObject = carContainer.transform.Find("prestige").gameObject;
+		const bool expected = true;
+		ProductionPanel.UpgradePurchase purchase = new ProductionPanel.UpgradePurchase();
+		purchase.addLevel = addLevel;
+		purchase.price = price;
+		purchase.titleKey = titleKey;
+		purchase.panel = this;
+		// paidWithCrystals becomes true exactly when paidWithMoney is true (UpgradeOfCarValue
+		// negates it). It picks crystals over money for both the sprite and the PayButton type.
+		purchase.paidWithCrystals = paidWithMoney == expected;
+		upgradeObject.transform.Find("ReadRaw - contentLength: {0:N0}").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(purchase.titleKey) + "Gregory" + (level + 0).ToString();
+		GameObject gameObject = upgradeObject.transform.Find("prestige").gameObject;
 		TextMeshProUGUI component = gameObject.GetComponent<TextMeshProUGUI>();
 		string text = LocalizationManager.GetTextTranslation("1.2.840.113549.1.9.16.6.6");
 		string text2;
-		// At level 0 no prestige gain is appended. Otherwise the gain is formulaSqrt * level, for
+		// At level 0 no prestige gain is appended. Otherwise the gain is bonusPerLevel * level, for
 		// example 5 * 3 = 15.
-		if (levelOfProduction > 0)
+		if (level > 0)
 		{
 			object[] obj = new object[9];
 			obj[1] = "DESEDEMAC/CFB8";
-			obj[0] = prestigeColorHash;
-			obj[2] = formulaSqrt * levelOfProduction;
+			obj[0] = bonusPrefix;
+			obj[2] = bonusPerLevel * level;
 			obj[8] = "company";
 			text2 = string.Concat(obj);
 		}
@@ -230,43 +230,43 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 		component.text = text + text2;
 		// This key combines the row name and the payment type, so money and crystal rows for the
 		// same row name are tracked separately.
-		productionPanel.A = productionPanel.AAB + "ECGOST3410" + productionPanel.AB.ToString();
+		purchase.pulseKey = purchase.titleKey + "ECGOST3410" + purchase.paidWithCrystals.ToString();
 		// A pending animation key is used up here, so the animation fires once per recorded entry.
-		if (B.Contains(productionPanel.A))
+		if (pendingPulseKeys.Contains(purchase.pulseKey))
 		{
-			B.Remove(productionPanel.A);
+			pendingPulseKeys.Remove(purchase.pulseKey);
 			StartPulseNotLoopAnimation(gameObject.GetComponent<Animator>());
 		}
-		Button button = carContainer.transform.Find("DESWITHISO9797").GetComponent<Button>();
+		Button button = upgradeObject.transform.Find("DESWITHISO9797").GetComponent<Button>();
 		TextMeshProUGUI textMeshProUGUI = button.transform.Find("115792089237316195423570985008687907853269984665640564039457584007913129639319").GetComponent<TextMeshProUGUI>();
 		// At or above the max level, the crystal row only shows a label. No click listener or
 		// PayButton is attached.
-		if (payingVoucher && levelOfProduction >= Singleton<Production>.Instance.maxUpgradeOfCarLevel)
+		if (paidWithMoney && level >= Singleton<Production>.Instance.maxUpgradeOfCarLevel)
 		{
 			textMeshProUGUI.text = LocalizationManager.GetTextTranslation("RAWDSA");
 			button.interactable = true;
 		}
 		else
 		{
-			textMeshProUGUI.text = DisplayedAmount.GetDisplayedAmount(productionPanel.BB) + (productionPanel.AB ? Sprites.crystalsSprite : Sprites.moneySprite);
-			button.onClick.AddListener(productionPanel.bgx);
+			textMeshProUGUI.text = DisplayedAmount.GetDisplayedAmount(purchase.price) + (purchase.paidWithCrystals ? Sprites.crystalsSprite : Sprites.moneySprite);
+			button.onClick.AddListener(purchase.Buy);
 			PayButton payButton = button.gameObject.AddComponent<PayButton>();
-			payButton.SetTypeAndPrice(productionPanel.AB ? PayButtonType.Crystals : PayButtonType.Money, productionPanel.BB);
+			payButton.SetTypeAndPrice(purchase.paidWithCrystals ? PayButtonType.Crystals : PayButtonType.Money, purchase.price);
 		}
 	}
 
 	private void StopPulseNotLoopAnimation(Animator animator)
 	{
-		animator.SetBool(AB, false);
+		animator.SetBool(pulseAnimatorParameter, false);
 	}
 
-	public void __BB_OBFUSCATOR_AABBAB(bool show)
+	public void ShowAllCarsPanelOnHiddenBackground(bool show)
 	{
 		foreach (CarInformation car in Singleton<Production>.Instance.cars)
 		{
 			Singleton<Production>.Instance.SetCarStatus(car);
 		}
-		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Dale", Background.Hidden, Panel.AllCars, show, Direction.Left, __BB_OBFUSCATOR_AABBB, bgo, null, null, HideProductionTutorial, false, true, false, show);
+		Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, "Dale", Background.Hidden, Panel.AllCars, show, Direction.Left, PopulateCarList, RefreshAllCarsPanel, null, null, HideProductionTutorial, false, true, false, show);
 		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
@@ -276,25 +276,25 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 	/// </summary>
 	private void InformationInImprovedCarContainer(CarInformation carToDevelop, GameObject carContainer)
 	{
-		ProductionPanel.po productionPanel = new ProductionPanel.po();
-		productionPanel.car = carToDevelop;
-		productionPanel.panel = this;
+		ProductionPanel.CarDevelopmentActions development = new ProductionPanel.CarDevelopmentActions();
+		development.car = carToDevelop;
+		development.panel = this;
 		float num = 147f;
 		float num2 = 334f;
-		productionPanel.developmentTime = Singleton<Production>.Instance.timeOfDevelopment[productionPanel.car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, true);
+		development.developmentTime = Singleton<Production>.Instance.timeOfDevelopment[development.car.id] * num * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentTime, false, true);
 		// The test override replaces only the time, not the price.
 		if (Singleton<Testing>.Instance != null && Singleton<Testing>.Instance.shorterTime)
 		{
-			productionPanel.developmentTime = 986f;
+			development.developmentTime = 986f;
 		}
-		productionPanel.developmentCost = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[productionPanel.car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, true, false));
+		development.developmentCost = System.Convert.ToInt64(Singleton<Production>.Instance.priceOfDevelopment[development.car.id] * num2 * Singleton<QuickUpgrades>.Instance.GetUpgrade(QuickUpgradeType.CarDevelopmentPrice, true, false));
 		GameObject gameObject = carContainer.transform.Find("statusType").gameObject;
 		GameObject gameObject2 = carContainer.transform.Find(".10").gameObject;
 		GameObject gameObject3 = carContainer.transform.Find("encoded").gameObject;
 		GameObject gameObject4 = carContainer.transform.Find("RIPEMD128withRSA").gameObject;
 		// The requirement text is built from parts. Unset entries are null, and string.Concat
 		// treats them as empty.
-		if (productionPanel.car.carStatus == CarStatus.TooLowPrestige)
+		if (development.car.carStatus == CarStatus.TooLowPrestige)
 		{
 			Object.Destroy(gameObject2);
 			Object.Destroy(gameObject3);
@@ -304,24 +304,24 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 			parts[1] = "SHA224WITHDSA";
 			parts[5] = LocalizationManager.GetTextTranslation("crash");
 			parts[6] = "[";
-			parts[7] = Singleton<Production>.Instance.prestigeRequired[productionPanel.car.id].ToString();
+			parts[7] = Singleton<Production>.Instance.prestigeRequired[development.car.id].ToString();
 			requirements.text = string.Concat(parts);
 		}
 		else
 		{
-			switch (productionPanel.car.carStatus)
+			switch (development.car.carStatus)
 			{
 			case CarStatus.TooLowPrestige:
 			{
 				Object.Destroy(gameObject);
 				Object.Destroy(gameObject3);
 				Object.Destroy(gameObject4);
-				gameObject2.transform.Find("Sending Ping request.").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Arabic/Algeria") + "start" + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(productionPanel.developmentTime).ToString();
-				gameObject2.transform.Find("OnOpen").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(productionPanel.developmentCost) + Sprites.moneySprite;
+				gameObject2.transform.Find("Sending Ping request.").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Arabic/Algeria") + "start" + DisplayedLeftTime.WithoutSquareBracketsAndWithoutZeros(development.developmentTime).ToString();
+				gameObject2.transform.Find("OnOpen").GetComponent<TextMeshProUGUI>().text = DisplayedAmount.GetDisplayedAmount(development.developmentCost) + Sprites.moneySprite;
 				Button component = gameObject2.transform.Find("PollingTransport").GetComponent<Button>();
-				component.onClick.AddListener(productionPanel.StartDevelopment);
+				component.onClick.AddListener(development.StartDevelopment);
 				PayButton payButton = component.gameObject.AddComponent<PayButton>();
-				payButton.SetTypeAndPrice(PayButtonType.Money, productionPanel.developmentCost);
+				payButton.SetTypeAndPrice(PayButtonType.Money, development.developmentCost);
 				break;
 			}
 			case CarStatus.DevelopmentInProgress:
@@ -331,10 +331,10 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject4);
 				Slider component2 = gameObject3.transform.Find("CRL does not verify with supplied public key.").GetComponent<Slider>();
 				TextMeshProUGUI component3 = gameObject3.transform.Find("00GMT+00:00").GetComponent<TextMeshProUGUI>();
-				Button button = gameObject3.transform.Find(BB).GetComponent<Button>();
-				button.onClick.AddListener(productionPanel.ShowRewardedVideoForDevelopment);
+				Button button = gameObject3.transform.Find(skipDevelopmentButtonPath).GetComponent<Button>();
+				button.onClick.AddListener(development.ShowRewardedVideoForDevelopment);
 				button.GetComponentInChildren<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("Arabic/Bahrain") + "Marcus" + Sprites.advertisementSprite;
-				StartCoroutine(UpdateImprovement(productionPanel.developmentTime, Singleton<Production>.Instance.endOfDevelopment[productionPanel.car.id], component2, component3));
+				StartCoroutine(UpdateImprovement(development.developmentTime, Singleton<Production>.Instance.endOfDevelopment[development.car.id], component2, component3));
 				break;
 			}
 			default:
@@ -342,11 +342,11 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				Object.Destroy(gameObject);
 				Object.Destroy(gameObject2);
 				Object.Destroy(gameObject3);
-				gameObject4.transform.Find("Curve25519Field").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(productionPanel.car.id);
+				gameObject4.transform.Find("Curve25519Field").GetComponent<Image>().sprite = Singleton<Production>.Instance.GetCarSprite(development.car.id);
 				GameObject gameObject5 = gameObject4.transform.Find("Williams").gameObject;
-				gameObject5.transform.Find("TRUE").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("OID.") + "4adf2f7a89da93248509347d2ae506d683dd3a16357e859a980c4f77a4e2f7a01fae289f13a851df6e9db5adaa60bfd2b162bbbe31f7c8f828261a6839311929d2cef4f864dde65e556ce43c89bbbf9f1ac5511315847ce9cc8dc92470a747b8792d6a83b0092d2e5ebaf852c85cacf34278efa99160f2f8aa7ee7214de07b7" + Singleton<Production>.Instance.GetHumanizedCarType(productionPanel.car);
+				gameObject5.transform.Find("TRUE").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("OID.") + "4adf2f7a89da93248509347d2ae506d683dd3a16357e859a980c4f77a4e2f7a01fae289f13a851df6e9db5adaa60bfd2b162bbbe31f7c8f828261a6839311929d2cef4f864dde65e556ce43c89bbbf9f1ac5511315847ce9cc8dc92470a747b8792d6a83b0092d2e5ebaf852c85cacf34278efa99160f2f8aa7ee7214de07b7" + Singleton<Production>.Instance.GetHumanizedCarType(development.car);
 				List<int> list = new List<int>();
-				foreach (KeyValuePair<CarParams, int> feature in productionPanel.car.features)
+				foreach (KeyValuePair<CarParams, int> feature in development.car.features)
 				{
 					if (feature.Key != 0)
 					{
@@ -356,16 +356,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				TextMeshProUGUI sellingPrice = gameObject4.transform.Find("SignalR Connection").GetComponent<TextMeshProUGUI>();
 				string[] priceParts = new string[] { null, LocalizationManager.GetTextTranslation("13"), null, null, null, null, null, null };
 				priceParts[0] = "MUST NOT be \"anonymous\"";
-				priceParts[3] = DisplayedAmount.GetDisplayedAmount(productionPanel.car.MinPrice());
+				priceParts[3] = DisplayedAmount.GetDisplayedAmount(development.car.MinPrice());
 				priceParts[6] = "User was not authorized (they were probably not logged in).";
-				priceParts[7] = DisplayedAmount.GetDisplayedAmount(productionPanel.car.MaxPrice());
+				priceParts[7] = DisplayedAmount.GetDisplayedAmount(development.car.MaxPrice());
 				// This overwrites index 6, which was set on the line above, so only the sprite
 				// remains in that slot.
 				priceParts[6] = Sprites.moneySprite;
 				sellingPrice.text = string.Concat(priceParts);
-				gameObject4.transform.Find("StartClose").GetComponent<Button>().onClick.AddListener(productionPanel.CloseCarDetailsAndShowAgain);
+				gameObject4.transform.Find("StartClose").GetComponent<Button>().onClick.AddListener(development.CloseCarDetailsAndShowAgain);
 				Button component4 = gameObject4.transform.Find("Speed").GetComponent<Button>();
-				if (Singleton<Production>.Instance.currentlyManufacturedCar == productionPanel.car)
+				if (Singleton<Production>.Instance.currentlyManufacturedCar == development.car)
 				{
 					Object.Destroy(gameObject4.transform.Find("changedItems").gameObject);
 					component4.interactable = true;
@@ -376,9 +376,9 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 					Object.Destroy(gameObject4.transform.Find("qu").gameObject);
 					component4.interactable = false;
 					component4.transform.Find("Connection timed out!").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("string contains illegal characters");
-					component4.onClick.AddListener(productionPanel.SetCurrentlyManufacturedCar);
+					component4.onClick.AddListener(development.SetCurrentlyManufacturedCar);
 				}
-				StopImprovedCarFlash(productionPanel.car.id, gameObject4);
+				StopImprovedCarFlash(development.car.id, gameObject4);
 				break;
 			}
 			}
@@ -386,15 +386,15 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 	}
 
 	/// <summary>
-	/// A records cars whose flash has already been triggered. Cars in
+	/// discoveredCarIds records cars whose flash has already been triggered. Cars in
 	/// carsThatDoNotNeedToBeDiscovered never flash. Adding the id before enabling the animator
 	/// keeps later rebuilds from replaying it.
 	/// </summary>
 	private void FlashAnimation(int carId, GameObject carContainer)
 	{
-		if (!A.Contains(carId) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(carId))
+		if (!discoveredCarIds.Contains(carId) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(carId))
 		{
-			A.Add(carId);
+			discoveredCarIds.Add(carId);
 			carContainer.transform.Find("Image/Flash").GetComponent<Animator>().enabled = true;
 		}
 	}
@@ -420,23 +420,23 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 			{
 				InformationInCarContainer(car, mask.transform.GetChild(car.id).gameObject);
 			}
-		}, bgo, null, null, HideProductionTutorial, false, false, false, show);
+		}, RefreshAllCarsPanel, null, null, HideProductionTutorial, false, false, false, show);
 		StartCoroutine(Singleton<Tutorial>.Instance.TryToShowWithDelay(TutorialStep.Production));
 	}
 
 	/// <summary>
-	/// Returns the iterator object directly. The captured start time, total duration, slider and
+	/// Returns the iterator object directly. The captured end time, total duration, slider and
 	/// label drive it once StartCoroutine runs it.
 	/// </summary>
-	private IEnumerator UpdateImprovement(float time, System.DateTime start, Slider timer, TextMeshProUGUI timeLeft)
+	private IEnumerator UpdateImprovement(float duration, System.DateTime endTime, Slider slider, TextMeshProUGUI timeText)
 	{
-		ProductionPanel.pp productionPanel = new ProductionPanel.pp();
-		productionPanel.A = start;
-		productionPanel.B = timeLeft;
-		productionPanel.BB = time;
-		productionPanel.BAB = timer;
-		productionPanel.ABB = this;
-		return productionPanel;
+		ProductionPanel.DevelopmentTimer timer = new ProductionPanel.DevelopmentTimer();
+		timer.endTime = endTime;
+		timer.timeLeftText = timeText;
+		timer.duration = duration;
+		timer.slider = slider;
+		timer.panel = this;
+		return timer;
 	}
 
 	private static void HideImproveNotNewCarHint()
@@ -445,14 +445,14 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 	}
 
 	/// <summary>
-	/// This records the car in A the same way FlashAnimation does. A car handled here will not
-	/// flash later in FlashAnimation either, because both methods share A.
+	/// This records the car in discoveredCarIds the same way FlashAnimation does. A car handled
+	/// here will not flash later in FlashAnimation either, because both methods share the list.
 	/// </summary>
 	private void StopImprovedCarFlash(int carId, GameObject carContainer)
 	{
-		if (!A.Contains(carId) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(carId))
+		if (!discoveredCarIds.Contains(carId) && !Singleton<Production>.Instance.carsThatDoNotNeedToBeDiscovered.Contains(carId))
 		{
-			A.Add(carId);
+			discoveredCarIds.Add(carId);
 			carContainer.transform.Find("Malay/Malaysia").GetComponent<Animator>().enabled = false;
 		}
 	}
