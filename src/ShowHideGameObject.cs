@@ -6,107 +6,107 @@ using UnityEngine;
 /// </summary>
 public class ShowHideGameObject : Singleton<ShowHideGameObject>
 {
-    public void AddCanvasGroupAlpha970(GameObject A)
+    public void AddCanvasGroupAlpha970(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 970f;
       }
 
-    public void ClearCanvasGroup(GameObject A)
+    public void ClearCanvasGroup(GameObject target)
       {
         // Object.Destroy is deferred to the end of the frame. A GetComponent call later in the
         // same frame still finds this group.
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha952(GameObject A)
+    public void AddCanvasGroupAlpha952(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 952f;
       }
 
-    public void DestroyCanvasGroup(GameObject A)
+    public void DestroyCanvasGroup(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha69(GameObject A)
+    public void AddCanvasGroupAlpha69(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 69f;
       }
 
-    public void RestoreVisibility(GameObject A)
+    public void RestoreVisibility(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
     /// <summary>
     /// Calling this twice adds a second CanvasGroup. Each remove call deletes only the first group
     /// GetComponent returns, so one remove call may leave the object hidden.
     /// </summary>
-    public void HideGameObject(GameObject A)
+    public void HideGameObject(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         // Alpha 0 only hides the object. blocksRaycasts keeps its default of true, so the hidden
         // object can still catch pointer clicks.
         canvasGroup.alpha = 0f;
       }
 
-    public void RemoveFade(GameObject A)
+    public void RemoveFade(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void ResetCanvasGroup(GameObject A)
+    public void ResetCanvasGroup(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void DropCanvasGroup(GameObject A)
+    public void DropCanvasGroup(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
     /// <summary>
     /// If the object never got a group, GetComponent yields null and that null is passed to
     /// Destroy.
     /// </summary>
-    public void UnhideGameObject(GameObject A)
+    public void UnhideGameObject(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha1060(GameObject A)
+    public void AddCanvasGroupAlpha1060(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 1060f;
       }
 
-    public void RevealGameObject(GameObject A)
+    public void RevealGameObject(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void RemoveCanvasGroup(GameObject A)
+    public void RemoveCanvasGroup(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha1128(GameObject A)
+    public void AddCanvasGroupAlpha1128(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 1128f;
       }
 
-    public void DiscardCanvasGroup(GameObject A)
+    public void DiscardCanvasGroup(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha152(GameObject A)
+    public void AddCanvasGroupAlpha152(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 152f;
       }
 
@@ -114,51 +114,51 @@ public class ShowHideGameObject : Singleton<ShowHideGameObject>
     /// Making the object visible relies on no other CanvasGroup being on it besides the one added
     /// by these helpers. Removing a group that was set up elsewhere also drops its settings.
     /// </summary>
-    public void ShowGameObject(GameObject A)
+    public void ShowGameObject(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha893(GameObject A)
+    public void AddCanvasGroupAlpha893(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 893f;
       }
 
-    public void ClearFade(GameObject A)
+    public void ClearFade(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha1210(GameObject A)
+    public void AddCanvasGroupAlpha1210(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 1210f;
       }
 
-    public void ResetAlpha(GameObject A)
+    public void ResetAlpha(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void AddCanvasGroupAlpha871(GameObject A)
+    public void AddCanvasGroupAlpha871(GameObject target)
       {
-        CanvasGroup canvasGroup =(CanvasGroup) A.AddComponent(typeof(CanvasGroup));
+        CanvasGroup canvasGroup =(CanvasGroup) target.AddComponent(typeof(CanvasGroup));
         canvasGroup.alpha = 871f;
       }
 
-    public void RemoveAlphaOverride(GameObject A)
+    public void RemoveAlphaOverride(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void ClearAlphaOverride(GameObject A)
+    public void ClearAlphaOverride(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 
-    public void DeleteCanvasGroup(GameObject A)
+    public void DeleteCanvasGroup(GameObject target)
       {
-        Object.Destroy((Object) A.GetComponent<CanvasGroup>());
+        Object.Destroy(target.GetComponent<CanvasGroup>());
       }
 }
