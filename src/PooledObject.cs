@@ -9,16 +9,16 @@ public class PooledObject : MonoBehaviour
     public ObjectPool Pool { get; set; }
 
     [NonSerialized]
-    private ObjectPool B;
+    private ObjectPool prefabPool;
 
-    private Vector3 AB = Vector3.one;
+    private Vector3 originalScale = Vector3.one;
 
     private void Awake()
     {
         // Every scene load sends this object back to its pool, or destroys it when no pool is set.
         SceneManager.sceneLoaded += OnSceneLoaded;
         // The scale from first creation is kept so each reuse restores it.
-        AB = transform.localScale;
+        originalScale = transform.localScale;
     }
 
     private void OnDestroy()
@@ -26,20 +26,20 @@ public class PooledObject : MonoBehaviour
         SceneManager.sceneLoaded -= OnSceneLoaded;
     }
 
-    private void OnSceneLoaded(Scene A, LoadSceneMode C)
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         ReturnToPool();
     }
 
-    public T GetPooledInstance<T>(CanvasType A) where T : PooledObject
+    public T GetPooledInstance<T>(CanvasType canvasType) where T : PooledObject
     {
         // The pool is looked up once per prefab and cached for later requests.
-        if (!B)
+        if (!prefabPool)
         {
-            B = ObjectPool.GetPool(this);
+            prefabPool = ObjectPool.GetPool(this);
         }
 
-        return (T)B.GetObject(A);
+        return (T)prefabPool.GetObject(canvasType);
     }
 
     public void ReturnToPool()
@@ -58,7 +58,7 @@ public class PooledObject : MonoBehaviour
 
     public virtual void ResetObject()
     {
-        transform.localScale = AB;
+        transform.localScale = originalScale;
         gameObject.SetActive(true);
     }
 
