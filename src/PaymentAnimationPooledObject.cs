@@ -10,25 +10,25 @@ public class PaymentAnimationPooledObject : PooledObject
         {
             // Looks up the child label once and caches it, so the first read needs a
             // TextMeshProUGUI somewhere under this object.
-            if (A == null)
+            if (cachedText == null)
             {
-                A = GetComponentInChildren<TextMeshProUGUI>();
+                cachedText = GetComponentInChildren<TextMeshProUGUI>();
             }
-            return A;
+            return cachedText;
         }
-        private set { A = value; }
+        private set { cachedText = value; }
     }
 
-    private TextMeshProUGUI A;
+    private TextMeshProUGUI cachedText;
 
     /// <summary>
     /// Colour is applied with the text, so a reused label never keeps the previous payment's
     /// colour.
     /// </summary>
-    public void SetText(string A, Color B)
+    public void SetText(string text, Color color)
     {
-        Text.text = A;
-        Text.color = B;
+        Text.text = text;
+        Text.color = color;
     }
 
     public override void ResetObject()
