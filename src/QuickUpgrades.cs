@@ -77,13 +77,13 @@ public class QuickUpgrades : Singleton<QuickUpgrades>
     {
         // Percent-type upgrades become a multiplier. ComboMultiplier and SuperPlaneChances are
         // excluded and get the raw sum even when they are percent-based.
-        var isBooleanFeature = QUdata.upgrades.Any(A => A.type == type && A.featureType == QuickUpgradeFeatureType.Percent)
+        var isBooleanFeature = QUdata.upgrades.Any(upgrade => upgrade.type == type && upgrade.featureType == QuickUpgradeFeatureType.Percent)
                                && type != QuickUpgradeType.ComboMultiplier
                                && type != QuickUpgradeType.SuperPlaneChances;
 
         var sumOfPositiveFeatures = QUdata.upgrades
-                                      .Where(A => A.type == type)
-                                      .Sum(A => A.GetCurrentFeature(A.level));
+                                      .Where(upgrade => upgrade.type == type)
+                                      .Sum(upgrade => upgrade.GetCurrentFeature(upgrade.level));
 
         // Abs is applied before negation, so passing both flags always yields a value of zero or
         // less.
@@ -142,15 +142,15 @@ public class QuickUpgrades : Singleton<QuickUpgrades>
         // RawMaterialPrices and StorehouseCapacity upgrades are not counted toward an era's
         // upgrade total.
         return QUdata.upgrades
-                     .Count(A => A.era == era
-                                 && A.type != QuickUpgradeType.RawMaterialPrices
-                                 && A.type != QuickUpgradeType.StorehouseCapacity);
+                     .Count(upgrade => upgrade.era == era
+                                 && upgrade.type != QuickUpgradeType.RawMaterialPrices
+                                 && upgrade.type != QuickUpgradeType.StorehouseCapacity);
     }
 
     public int GetSumOfUpgrades()
     {
         // Crystal-paid levels are excluded, so they never advance the era.
-        return QUdata.upgrades.Where(A => A.payButtonType != PayButtonType.Crystals).Sum(A => A.level);
+        return QUdata.upgrades.Where(upgrade => upgrade.payButtonType != PayButtonType.Crystals).Sum(upgrade => upgrade.level);
     }
 
     public QuickUpgradeData GetUpgradeData(int index)
@@ -202,10 +202,10 @@ public class QuickUpgrades : Singleton<QuickUpgrades>
     /// </summary>
     void AddUpgrade(QuickUpgradeData item)
     {
-        var hasSameUpgradeType = QUdata.upgrades.Any(A => A.type == item.type && A.era == item.era && A.payButtonType == item.payButtonType);
+        var hasSameUpgradeType = QUdata.upgrades.Any(upgrade => upgrade.type == item.type && upgrade.era == item.era && upgrade.payButtonType == item.payButtonType);
         if (hasSameUpgradeType)
         {
-            var data = QUdata.upgrades.First(A => A.type == item.type && A.era == item.era && A.payButtonType == item.payButtonType);
+            var data = QUdata.upgrades.First(upgrade => upgrade.type == item.type && upgrade.era == item.era && upgrade.payButtonType == item.payButtonType);
             item.level = data.level;
         }
 
