@@ -42,23 +42,23 @@ public class ImportData
             // earned totals below.
             ulong.TryParse(PlayerPrefs.GetString("subassembliesEarnings"), out extraCoins);
         }
-        ulong num = 0;
+        ulong coins = 0;
         if (PlayerPrefs.HasKey("Monety"))
         {
-            ulong.TryParse(PlayerPrefs.GetString("Monety"), out num);
-            SaveGame.SaveUlong("money", num + extraCoins, false);
+            ulong.TryParse(PlayerPrefs.GetString("Monety"), out coins);
+            SaveGame.SaveUlong("money", coins + extraCoins, false);
         }
-        ulong num2 = 0;
+        ulong totalCoins = 0;
         if (PlayerPrefs.HasKey("TotalCoins"))
         {
-            ulong.TryParse(PlayerPrefs.GetString("TotalCoins"), out num2);
-            SaveGame.SaveUlong("earnedMoney", num2 + extraCoins, false);
+            ulong.TryParse(PlayerPrefs.GetString("TotalCoins"), out totalCoins);
+            SaveGame.SaveUlong("earnedMoney", totalCoins + extraCoins, false);
         }
-        ulong num3 = 0;
+        ulong totalCoinsCurrentPrestige = 0;
         if (PlayerPrefs.HasKey("totalCoinsCurrentPrestige"))
         {
-            ulong.TryParse(PlayerPrefs.GetString("totalCoinsCurrentPrestige"), out num3);
-            SaveGame.SaveUlong("earnedMoneyCurrentPrestige", num3 + extraCoins, false);
+            ulong.TryParse(PlayerPrefs.GetString("totalCoinsCurrentPrestige"), out totalCoinsCurrentPrestige);
+            SaveGame.SaveUlong("earnedMoneyCurrentPrestige", totalCoinsCurrentPrestige + extraCoins, false);
         }
         if (PlayerPrefs.HasKey("WalutaString"))
         {
@@ -77,16 +77,16 @@ public class ImportData
         {
             // The space-separated percentages are summed: "1.5 2" gives 3.5. float.Parse uses the
             // current culture and throws on bad input.
-            string[] array = PlayerPrefs.GetString("wzrostWartosciPojazdow").Split(new char[]
+            string[] percentages = PlayerPrefs.GetString("wzrostWartosciPojazdow").Split(new char[]
             {
                 ' '
             }, StringSplitOptions.RemoveEmptyEntries);
-            float num4 = 0f;
-            for (int i = 0; i < array.Length; i++)
+            float percentSum = 0f;
+            for (int i = 0; i < percentages.Length; i++)
             {
-                num4 += float.Parse(array[i]);
+                percentSum += float.Parse(percentages[i]);
             }
-            SaveGame.SaveFloat("percentOfIncreasePriceOfCars", num4, false);
+            SaveGame.SaveFloat("percentOfIncreasePriceOfCars", percentSum, false);
         }
         if (PlayerPrefs.HasKey("parking"))
         {
@@ -116,20 +116,20 @@ public class ImportData
         AchievementsData achievementsData = Achievements.GetAchievementsData();
         foreach (Achievement achievement in achievementsData.achievements)
         {
-            string text = achievement.target;
+            string oldKey = achievement.target;
             // The target text is rewritten to match the form the old keys were stored under.
-            if (text.EndsWith("pracowników"))
+            if (oldKey.EndsWith("pracowników"))
             {
-                text = text.Replace("x", "15");
+                oldKey = oldKey.Replace("x", "15");
             }
-            else if (text.EndsWith("produkcyjną"))
+            else if (oldKey.EndsWith("produkcyjną"))
             {
-                text = text.Replace("linię", "linie");
+                oldKey = oldKey.Replace("linię", "linie");
             }
             // The old level is 1-based, and a missing key reads as 1, giving level 0.
-            achievement.level = PlayerPrefs.GetInt(text, 1) - 1;
+            achievement.level = PlayerPrefs.GetInt(oldKey, 1) - 1;
             // The amount is kept as a string. A non-numeric value throws and ends the import.
-            achievement.amount = Convert.ToInt64(PlayerPrefs.GetString(text + "ilosc", "0"));
+            achievement.amount = Convert.ToInt64(PlayerPrefs.GetString(oldKey + "ilosc", "0"));
         }
         Singleton<Player>.Instance.SaveAchievements(achievementsData);
     }
@@ -212,46 +212,46 @@ public class ImportData
                 bonusesData.bonusesWithLevels.Add(keyValuePair.Key, PlayerPrefs.GetInt(keyValuePair.Value));
             }
         }
-        List<string> list = new List<string>
+        List<string> earningsBonusNames = new List<string>
         {
             "Bonus do zarobków na 4h",
             "Bonus do zarobków na 8h",
             "Bonus do zarobków na 12h"
         };
-        int num = 4;
-        for (int i = 0; i < list.Count; i++)
+        int hoursStep = 4;
+        for (int i = 0; i < earningsBonusNames.Count; i++)
         {
             // The keys read are dataZakonczeniaProfit4, dataZakonczeniaProfit8 and
             // dataZakonczeniaProfit12, following 4 * (i + 1).
-            string text = "dataZakonczeniaProfit" + (num * (i + 1)).ToString();
+            string endDateKey = "dataZakonczeniaProfit" + (hoursStep * (i + 1)).ToString();
 
             try
             {
-                if (PlayerPrefs.HasKey(text))
+                if (PlayerPrefs.HasKey(endDateKey))
                 {
                     // Only the 4 h and 8 h keys become entries of their own. The 12 h key is
                     // folded into the 8 h entry, so the 12 h name is never stored as a key.
-                    if (i < list.Count - 1)
+                    if (i < earningsBonusNames.Count - 1)
                     {
-                        bonusesData.bonusesWithEndDate.Add(list[i], StringToDateTime(PlayerPrefs.GetString(text)));
+                        bonusesData.bonusesWithEndDate.Add(earningsBonusNames[i], StringToDateTime(PlayerPrefs.GetString(endDateKey)));
                     }
-                    else if (bonusesData.bonusesWithEndDate.ContainsKey(list[i - 1]))
+                    else if (bonusesData.bonusesWithEndDate.ContainsKey(earningsBonusNames[i - 1]))
                     {
                         // The remaining hours of the 12 h bonus extend the 8 h end date. If the 8
                         // h one ends in 2 h and the 12 h one in 5 h, the 8 h entry ends in 7 h.
-                        double hours = (StringToDateTime(PlayerPrefs.GetString(text)) - DateTime.UtcNow).TotalHours;
-                        bonusesData.bonusesWithEndDate[list[i - 1]] = bonusesData.bonusesWithEndDate[list[i - 1]].AddHours(hours);
+                        double hours = (StringToDateTime(PlayerPrefs.GetString(endDateKey)) - DateTime.UtcNow).TotalHours;
+                        bonusesData.bonusesWithEndDate[earningsBonusNames[i - 1]] = bonusesData.bonusesWithEndDate[earningsBonusNames[i - 1]].AddHours(hours);
                     }
                     else
                     {
                         // With no 8 h entry, the 12 h end date is stored under the 8 h name.
-                        bonusesData.bonusesWithEndDate.Add(list[i - 1], StringToDateTime(PlayerPrefs.GetString(text)));
+                        bonusesData.bonusesWithEndDate.Add(earningsBonusNames[i - 1], StringToDateTime(PlayerPrefs.GetString(endDateKey)));
                     }
                 }
             }
             catch (System.Exception e)
             {
-                Crashlytics.RecordCustomException(e.Message, "Could not parse: " + PlayerPrefs.GetString(text), e.StackTrace);
+                Crashlytics.RecordCustomException(e.Message, "Could not parse: " + PlayerPrefs.GetString(endDateKey), e.StackTrace);
             }
         }
         // The running total restarts at now, so the value set at the top of the method is not
@@ -299,10 +299,10 @@ public class ImportData
     private static Worker GetWorker(int id)
     {
         Worker result = new Worker();
-        string d = "Pracownik";
-        string d2 = "danePracownika";
-        string text = PlayerPrefs.GetString(d + " " + id.ToString() + " " + d2);
-        string[] array = text.Split(new char[]
+        string workerPrefix = "Pracownik";
+        string workerDataSuffix = "danePracownika";
+        string workerRecord = PlayerPrefs.GetString(workerPrefix + " " + id.ToString() + " " + workerDataSuffix);
+        string[] fields = workerRecord.Split(new char[]
         {
             ' '
         }, StringSplitOptions.RemoveEmptyEntries);
@@ -310,46 +310,46 @@ public class ImportData
         // available, 2 the wages, 3 the perk code, 7 the stand, 9 and 10 the binary dates, 11 to
         // 13 the characteristics, and the last field is the training flag. A shorter record throws
         // here, and nothing in this method catches it.
-        result.name = array[0].Replace(".", " ");
-        result.availableTraining = Convert.ToInt32(array[1]);
-        result.wages = Convert.ToInt32(array[2]);
-        SetPerk(result, array);
+        result.name = fields[0].Replace(".", " ");
+        result.availableTraining = Convert.ToInt32(fields[1]);
+        result.wages = Convert.ToInt32(fields[2]);
+        SetPerk(result, fields);
         // Runs after SetPerk and before the flags below, which compare each characteristic against
         // these maximums.
         result.SetMaxCharacteristics();
-        result.workInformation.standName = array[7].Replace(".", " ").Replace("Stanowisko - ", string.Empty);
+        result.workInformation.standName = fields[7].Replace(".", " ").Replace("Stanowisko - ", string.Empty);
         try
         {
-            result.dates.dateOfReceiptOfAvailableTraining = StringToDateTime(array[9]);
+            result.dates.dateOfReceiptOfAvailableTraining = StringToDateTime(fields[9]);
         }
         catch (System.Exception e)
         {
             // An unreadable training date falls back to 24 hours after the old game time.
             result.dates.dateOfReceiptOfAvailableTraining = dataFromFile.gameTime.AddHours(24.0);
-            Crashlytics.RecordCustomException(e.Message, "Could not parse: " + array[9], e.StackTrace);
+            Crashlytics.RecordCustomException(e.Message, "Could not parse: " + fields[9], e.StackTrace);
         }
         try
         {
-            result.dates.dateOfReceiptOfSalary = StringToDateTime(array[10]);
+            result.dates.dateOfReceiptOfSalary = StringToDateTime(fields[10]);
         }
         catch (System.Exception e2)
         {
             result.dates.dateOfReceiptOfSalary = dataFromFile.gameTime;
-            Crashlytics.RecordCustomException(e2.Message, "Could not parse: " + array[10], e2.StackTrace);
+            Crashlytics.RecordCustomException(e2.Message, "Could not parse: " + fields[10], e2.StackTrace);
         }
-        int num = 5;
+        int scaleDivisor = 5;
         // Stored values are five times the new scale, and integer division truncates them. 23
         // becomes 4.
-        result.characteristics.accuracy = Convert.ToInt32(array[11]) / num;
-        result.characteristics.speed = Convert.ToInt32(array[12]) / num;
-        result.characteristics.strength = Convert.ToInt32(array[13]) / num;
+        result.characteristics.accuracy = Convert.ToInt32(fields[11]) / scaleDivisor;
+        result.characteristics.speed = Convert.ToInt32(fields[12]) / scaleDivisor;
+        result.characteristics.strength = Convert.ToInt32(fields[13]) / scaleDivisor;
         result.trainingInformation.trainingEffects.willAccuracyIncrease = (result.characteristics.accuracy < result.characteristics.maxAccuracy);
         result.trainingInformation.trainingEffects.willSpeedIncrease = (result.characteristics.speed < result.characteristics.maxSpeed);
         result.trainingInformation.trainingEffects.willStrengthIncrease = (result.characteristics.strength < result.characteristics.maxStrength);
         // Loyalty is the only perk whose wages do not rise with training.
         result.trainingInformation.trainingEffects.willWagesIncrease = (result.Perk != Perks.Loyalty);
-        result.trains = (array.Last<string>() == Yes);
-        result.trainingInformation.amountOfTrainingCompleted = PlayerPrefs.GetInt(d + " Szkolenie " + id.ToString(), 0);
+        result.trains = (fields.Last<string>() == Yes);
+        result.trainingInformation.amountOfTrainingCompleted = PlayerPrefs.GetInt(workerPrefix + " Szkolenie " + id.ToString(), 0);
         // A worker still training when imported completes that training at once. The completed
         // count rises by one, and each characteristic below its maximum rises by one.
         if (result.trains)
@@ -382,8 +382,8 @@ public class ImportData
     {
         // Codes 2 and 6 both map to Outstanding. Any code outside 1 to 7 leaves the perk at the
         // Worker default.
-        int num = Convert.ToInt32(workerData[3]);
-        switch (num)
+        int perkCode = Convert.ToInt32(workerData[3]);
+        switch (perkCode)
         {
             case 1:
                 worker.Perk = Perks.Speed;
@@ -444,34 +444,34 @@ public class ImportData
     {
         // Era 0 means at least one stand is not built yet. Only when all stands are built does the
         // climb start at 1.
-        int num = data.productionController.stands.Values.Any((StandData stand) => !WasStandBuilt(stand.state)) ? 0 : 1;
-        int num2 = 5;
-        int num3 = 10;
-        int num4 = 5;
+        int era = data.productionController.stands.Values.Any((StandData stand) => !WasStandBuilt(stand.state)) ? 0 : 1;
+        int standLevelsPerEra = 5;
+        int storehouseLevelsPerEra = 10;
+        int maxEra = 5;
         // Moving from era n to n + 1 needs a lowest stand level of at least 5n - 1 and a
         // storehouse level of at least 10n - 1. Era 1 needs 4 and 9 to reach 2. The result never
         // goes above 5.
-        while (num >= 1 && num < num4 && GetMinStandUpgradeLevel(data) >= num2 * num - 1 && data.storehouse.level >= num3 * num - 1)
+        while (era >= 1 && era < maxEra && GetMinStandUpgradeLevel(data) >= standLevelsPerEra * era - 1 && data.storehouse.level >= storehouseLevelsPerEra * era - 1)
         {
-            num++;
+            era++;
         }
-        return num;
+        return era;
     }
 
     private static string GetCarName(int carId)
     {
-        int num = 0;
+        int index = 0;
         foreach (KeyValuePair<Assets.Scripts.Production_line.OfflineIncome.CarType, Dictionary<Assets.Scripts.Production_line.OfflineIncome.CarParams, int>> keyValuePair in Assets.Scripts.Production_line.OfflineIncome.Car.CarTable)
         {
             // The car id is the position in CarTable's enumeration. An id beyond the table returns
             // null.
-            if (num == carId)
+            if (index == carId)
             {
                 // Inserts a space before every capital letter except the first, so "AbCd" becomes
                 // "Ab Cd".
                 return Regex.Replace(keyValuePair.Key.ToString(), "(?!^)([A-Z])", " $1");
             }
-            num++;
+            index++;
         }
         return null;
     }
@@ -498,24 +498,24 @@ public class ImportData
     private static void LoadMailbox()
     {
         MailboxData mailboxData = new MailboxData();
-        string path = "przeczytana";
+        string readSuffix = "przeczytana";
         int i = 1;
         // Messages are numbered from 1, and reading stops at the first missing index.
         while (PlayerPrefs.HasKey("Poczta " + i.ToString() + " wiadomosc"))
         {
-            string str = "Poczta " + i.ToString() + " ";
+            string keyPrefix = "Poczta " + i.ToString() + " ";
             try
             {
                 // Read messages are dropped, and one bad date loses only that message.
-                if (PlayerPrefs.GetString(str + path) != Yes)
+                if (PlayerPrefs.GetString(keyPrefix + readSuffix) != Yes)
                 {
-                    Mail item = new Mail(PlayerPrefs.GetString(str + "wiadomosc"), StringToDateTime(PlayerPrefs.GetString(str + "data")));
+                    Mail item = new Mail(PlayerPrefs.GetString(keyPrefix + "wiadomosc"), StringToDateTime(PlayerPrefs.GetString(keyPrefix + "data")));
                     mailboxData.messages.Add(item);
                 }
             }
             catch (System.Exception e)
             {
-                Crashlytics.RecordCustomException(e.Message, "Could not parse: " + PlayerPrefs.GetString(str + "data"), e.StackTrace);
+                Crashlytics.RecordCustomException(e.Message, "Could not parse: " + PlayerPrefs.GetString(keyPrefix + "data"), e.StackTrace);
             }
             i++;
         }
@@ -526,31 +526,30 @@ public class ImportData
 
     private static void LoadDailyLogin()
     {
-        string text = "datyOdebranNagrody";
-        if (PlayerPrefs.HasKey(text))
+        string key = "datyOdebranNagrody";
+        if (PlayerPrefs.HasKey(key))
         {
             DailyLoginData dailyLoginData = new DailyLoginData();
-            int num = 6;
-            dailyLoginData.rewards = new DailyLoginReward[num];
-            for (int i = 0; i < num; i++)
+            int rewardsCount = 6;
+            dailyLoginData.rewards = new DailyLoginReward[rewardsCount];
+            for (int i = 0; i < rewardsCount; i++)
             {
                 dailyLoginData.rewards[i] = new DailyLoginReward();
             }
             DailyLogin.SetPrices(dailyLoginData.rewards);
-            List<DateTime> list = new List<DateTime>();
-            string text2 = PlayerPrefs.GetString(text);
-            string[] array = text2.Split(new char[]
+            List<DateTime> collectionDates = new List<DateTime>();
+            string datesText = PlayerPrefs.GetString(key);
+            string[] dateTexts = datesText.Split(new char[]
             {
                 ' ',
                 ' '
             }, StringSplitOptions.RemoveEmptyEntries);
-            string[] array2 = array;
-            for (int j = 0; j < array2.Length; j++)
+            for (int j = 0; j < dateTexts.Length; j++)
             {
-                string dateText = array2[j];
+                string dateText = dateTexts[j];
                 try
                 {
-                    list.Add(StringToDateTime(dateText));
+                    collectionDates.Add(StringToDateTime(dateText));
                 }
                 catch (System.Exception e)
                 {
@@ -561,16 +560,16 @@ public class ImportData
             }
             // Data is saved only with 1 to 5 parsed dates. None, or all six, leaves the daily
             // login unsaved.
-            if (list.Count != num && list.Count != 0)
+            if (collectionDates.Count != rewardsCount && collectionDates.Count != 0)
             {
-                for (int k = 0; k < num; k++)
+                for (int k = 0; k < rewardsCount; k++)
                 {
                     if (k == 0)
                     {
                         // The first reward opens two days before the evening boundary of its
                         // collection date, and each later reward opens one day after the one
                         // before it.
-                        dailyLoginData.rewards[k].nearestTimeWhenPlayerCanCollectReward = PeriodOfTime.GetEveningDateTime(list[k]).AddDays(-2.0);
+                        dailyLoginData.rewards[k].nearestTimeWhenPlayerCanCollectReward = PeriodOfTime.GetEveningDateTime(collectionDates[k]).AddDays(-2.0);
                     }
                     else
                     {
@@ -578,7 +577,7 @@ public class ImportData
                     }
                     // The first list.Count rewards are marked collected. The rest get a state from
                     // CanCollect.
-                    if (k < list.Count)
+                    if (k < collectionDates.Count)
                     {
                         dailyLoginData.rewards[k].state = RewardState.Collected;
                     }
@@ -618,13 +617,13 @@ public class ImportData
     private static void LoadProduction()
     {
         ProductionData productionData = new ProductionData();
-        string path = "Odkryty";
-        string text = "-KoniecBadania";
-        string d = "-Wartość samochodu poziom";
-        string d2 = "-Dopracowanie projektu poziom";
-        string d3 = "-Czas budowy samochodu poziom";
-        string text2 = "Produkowany";
-        List<string> list = new List<string>
+        string developedValue = "Odkryty";
+        string researchEndSuffix = "-KoniecBadania";
+        string carValueLevelSuffix = "-Wartość samochodu poziom";
+        string projectDevelopmentLevelSuffix = "-Dopracowanie projektu poziom";
+        string constructionTimeLevelSuffix = "-Czas budowy samochodu poziom";
+        string manufacturedCarKey = "Produkowany";
+        List<string> carNames = new List<string>
         {
             "Compact",
             "Sedan",
@@ -645,57 +644,57 @@ public class ImportData
         };
         // Cars are numbered by their order in CarTable. The name list below must follow the same
         // order, because its index is used into cars.
-        int num = 0;
+        int carId = 0;
         foreach (KeyValuePair<Assets.Scripts.Production_line.OfflineIncome.CarType, Dictionary<Assets.Scripts.Production_line.OfflineIncome.CarParams, int>> keyValuePair in Assets.Scripts.Production_line.OfflineIncome.Car.CarTable)
         {
-            CarInformation item = new CarInformation(keyValuePair.Key, CarStatus.Developed, keyValuePair.Value, num, false);
+            CarInformation item = new CarInformation(keyValuePair.Key, CarStatus.Developed, keyValuePair.Value, carId, false);
             productionData.cars.Add(item);
-            num++;
+            carId++;
         }
-        num = 0;
-        foreach (string text3 in list)
+        carId = 0;
+        foreach (string carName in carNames)
         {
-            string text4 = text3 + text;
-            if (PlayerPrefs.GetString(text3) == path)
+            string researchEndKey = carName + researchEndSuffix;
+            if (PlayerPrefs.GetString(carName) == developedValue)
             {
-                productionData.developedCars.Add(num);
+                productionData.developedCars.Add(carId);
             }
-            else if (PlayerPrefs.HasKey(text4))
+            else if (PlayerPrefs.HasKey(researchEndKey))
             {
                 try
                 {
                     // Research time left is measured in old game time and divided by 4 before it
                     // is counted from now. Eight hours left becomes 2 hours from UtcNow. This
                     // relies on LoadDataFromFile having run first.
-                    double num2 = (StringToDateTime(PlayerPrefs.GetString(text4)) - dataFromFile.gameTime).TotalHours / 4.0;
-                    productionData.endOfDevelopment.Add(num, DateTime.UtcNow.AddHours(num2));
+                    double hoursLeft = (StringToDateTime(PlayerPrefs.GetString(researchEndKey)) - dataFromFile.gameTime).TotalHours / 4.0;
+                    productionData.endOfDevelopment.Add(carId, DateTime.UtcNow.AddHours(hoursLeft));
                 }
                 catch (System.Exception e)
                 {
-                    Crashlytics.RecordCustomException(e.Message, "Could not parse: " + PlayerPrefs.GetString(text4), e.StackTrace);
+                    Crashlytics.RecordCustomException(e.Message, "Could not parse: " + PlayerPrefs.GetString(researchEndKey), e.StackTrace);
                 }
             }
             // Old levels are 1-based. Missing or zero values clamp to 0.
-            productionData.cars[num].carValueLevel = Math.Max(0, PlayerPrefs.GetInt(text3 + d, 0) - 1);
-            productionData.cars[num].projectDevelopmentLevel = Math.Max(0, PlayerPrefs.GetInt(text3 + d2, 0) - 1);
-            productionData.cars[num].carConstructionTimeLevel = Math.Max(0, PlayerPrefs.GetInt(text3 + d3, 0) - 1);
-            num++;
+            productionData.cars[carId].carValueLevel = Math.Max(0, PlayerPrefs.GetInt(carName + carValueLevelSuffix, 0) - 1);
+            productionData.cars[carId].projectDevelopmentLevel = Math.Max(0, PlayerPrefs.GetInt(carName + projectDevelopmentLevelSuffix, 0) - 1);
+            productionData.cars[carId].carConstructionTimeLevel = Math.Max(0, PlayerPrefs.GetInt(carName + constructionTimeLevelSuffix, 0) - 1);
+            carId++;
         }
         // Uses the stored name, or the first car when the key is absent. A name not in the list
         // gives -1.
-        productionData.currentlyManufacturedCarId = list.IndexOf(PlayerPrefs.GetString(text2, list[0]));
+        productionData.currentlyManufacturedCarId = carNames.IndexOf(PlayerPrefs.GetString(manufacturedCarKey, carNames[0]));
         Singleton<Player>.Instance.SaveProduction(productionData);
     }
 
     private static void LoadHumanResources()
     {
         HumanResourcesData humanResourcesData = new HumanResourcesData();
-        string path = "Zatrudniony";
+        string employedPrefix = "Zatrudniony";
         // Up to three slots, numbered 0 to 2, are read for each stand and for the maintenance
         // role.
         for (int i = 0; i <= 2; i++)
         {
-            foreach (string text in new List<string>
+            foreach (string role in new List<string>
             {
                 "Stanowisko - rama",
                 "Stanowisko - zawieszenie",
@@ -705,33 +704,32 @@ public class ImportData
                 "Konserwator"
             })
             {
-                string text2 = string.Concat(new string[]
+                string slotKey = string.Concat(new string[]
                 {
-                    path,
+                    employedPrefix,
                     " ",
-                    text,
+                    role,
                     " ",
                     i.ToString()
                 });
-                if (PlayerPrefs.HasKey(text2))
+                if (PlayerPrefs.HasKey(slotKey))
                 {
-                    humanResourcesData.employedWorkers.Add(GetWorker(PlayerPrefs.GetInt(text2)));
+                    humanResourcesData.employedWorkers.Add(GetWorker(PlayerPrefs.GetInt(slotKey)));
                     // Imported employees are marked as already shown, so their flash animation
                     // does not play.
                     humanResourcesData.workersForWhomFlashAnimationWasShown.Add(humanResourcesData.employedWorkers.Last<Worker>().id);
                 }
             }
         }
-        string text3 = "Pracownicy";
-        string text4 = PlayerPrefs.GetString(text3);
-        string[] array = text4.Split(new char[]
+        string workersKey = "Pracownicy";
+        string workerIdsText = PlayerPrefs.GetString(workersKey);
+        string[] workerIds = workerIdsText.Split(new char[]
         {
             ' '
         }, StringSplitOptions.RemoveEmptyEntries);
-        string[] array2 = array;
-        for (int j = 0; j < array2.Length; j++)
+        for (int j = 0; j < workerIds.Length; j++)
         {
-            string id = array2[j];
+            string id = workerIds[j];
             // A non-numeric id in the list throws, and nothing catches it.
             humanResourcesData.notEmployedWorkers.Add(GetWorker(Convert.ToInt32(id)));
         }
@@ -747,62 +745,61 @@ public class ImportData
     private static void LoadTasks()
     {
         TasksData tasksData = new TasksData();
-        string path = "Zadania";
-        string d = "przyjeteZadanie";
-        string d2 = "czasWyswietleniaNastepnychZadan";
-        string d3 = "ostatnieNoweZadania";
-        string d4 = "iloscWyprodukowanychSamochodow";
-        string e = "dataKoncaZadania";
+        string tasksKey = "Zadania";
+        string acceptedTaskKey = "przyjeteZadanie";
+        string nextTasksTimeKey = "czasWyswietleniaNastepnychZadan";
+        string lastNewTasksKey = "ostatnieNoweZadania";
+        string carsBuiltKey = "iloscWyprodukowanychSamochodow";
+        string taskEndDateKey = "dataKoncaZadania";
         try
         {
-            if (PlayerPrefs.HasKey(path))
+            if (PlayerPrefs.HasKey(tasksKey))
             {
                 tasksData.tasksToSelectFrom = new List<Task>();
-                string text = PlayerPrefs.GetString(path);
-                string[] array = text.Split(new char[]
+                string taskIdsText = PlayerPrefs.GetString(tasksKey);
+                string[] taskIds = taskIdsText.Split(new char[]
                 {
                     ' ',
                     ' '
                 }, StringSplitOptions.RemoveEmptyEntries);
-                bool flag = PlayerPrefs.HasKey(d);
+                bool hasAcceptedTask = PlayerPrefs.HasKey(acceptedTaskKey);
                 // Returns 0 when the key is missing, which the WaitingForNewTask check below
                 // treats as no accepted task.
-                int selectedTaskId = PlayerPrefs.GetInt(d);
-                string[] array2 = array;
-                for (int i = 0; i < array2.Length; i++)
+                int selectedTaskId = PlayerPrefs.GetInt(acceptedTaskKey);
+                for (int i = 0; i < taskIds.Length; i++)
                 {
-                    string text2 = array2[i];
-                    tasksData.tasksToSelectFrom.Add(GetTask(text2));
-                    if (flag && selectedTaskId.ToString() == text2)
+                    string taskId = taskIds[i];
+                    tasksData.tasksToSelectFrom.Add(GetTask(taskId));
+                    if (hasAcceptedTask && selectedTaskId.ToString() == taskId)
                     {
                         tasksData.selectedTask = tasksData.tasksToSelectFrom.Last<Task>();
                         // The start time is the old end date minus the task length in seconds.
-                        tasksData.selectedTask.startedAt = StringToDateTime(PlayerPrefs.GetString(e)).AddSeconds((double)(-(double)tasksData.selectedTask.time));
+                        tasksData.selectedTask.startedAt = StringToDateTime(PlayerPrefs.GetString(taskEndDateKey)).AddSeconds((double)(-(double)tasksData.selectedTask.time));
                     }
                 }
                 if (tasksData.selectedTask == null)
                 {
                     // An accepted id that matched no listed task is handled as not selected.
-                    flag = false;
+                    hasAcceptedTask = false;
                 }
-                if (PlayerPrefs.HasKey(d2))
+                if (PlayerPrefs.HasKey(nextTasksTimeKey))
                 {
                     try
                     {
-                        tasksData.timeWhenNewTasksWillBeAvailable = StringToDateTime(PlayerPrefs.GetString(d2));
+                        tasksData.timeWhenNewTasksWillBeAvailable = StringToDateTime(PlayerPrefs.GetString(nextTasksTimeKey));
                     }
                     catch
                     {
                         // An unreadable date deletes its key, so the HasKey check below fails and
                         // the waiting state is not chosen.
-                        PlayerPrefs.DeleteKey(d2);
+                        PlayerPrefs.DeleteKey(nextTasksTimeKey);
                     }
                 }
-                if (selectedTaskId == 0 && PlayerPrefs.HasKey(d2) && DateTime.UtcNow < tasksData.timeWhenNewTasksWillBeAvailable)
+                if (selectedTaskId == 0 && PlayerPrefs.HasKey(nextTasksTimeKey) && DateTime.UtcNow < tasksData.timeWhenNewTasksWillBeAvailable)
                 {
                     tasksData.state = TasksState.WaitingForNewTask;
                 }
-                else if (flag)
+                else if (hasAcceptedTask)
                 {
                     tasksData.state = TasksState.Selected;
                 }
@@ -810,40 +807,40 @@ public class ImportData
                 {
                     tasksData.state = TasksState.NotSelected;
                 }
-                if (PlayerPrefs.HasKey(d3))
+                if (PlayerPrefs.HasKey(lastNewTasksKey))
                 {
-                    tasksData.timeWhenTasksWereCreated = StringToDateTime(PlayerPrefs.GetString(d3));
+                    tasksData.timeWhenTasksWereCreated = StringToDateTime(PlayerPrefs.GetString(lastNewTasksKey));
                 }
-                tasksData.numberOfCarsBuilt = PlayerPrefs.GetInt(d4);
+                tasksData.numberOfCarsBuilt = PlayerPrefs.GetInt(carsBuiltKey);
                 Singleton<Player>.Instance.SaveTasks(tasksData);
             }
         }
-        catch (System.Exception e2)
+        catch (System.Exception e)
         {
-            Crashlytics.RecordCustomException(e2.Message, "Could not parse: " + PlayerPrefs.GetString(e) + ", " + PlayerPrefs.GetString(d2) + " or " + PlayerPrefs.GetString(d3), e2.StackTrace);
+            Crashlytics.RecordCustomException(e.Message, "Could not parse: " + PlayerPrefs.GetString(taskEndDateKey) + ", " + PlayerPrefs.GetString(nextTasksTimeKey) + " or " + PlayerPrefs.GetString(lastNewTasksKey), e.StackTrace);
         }
     }
 
     private static void LoadTutorial()
     {
         TutorialData tutorialData = new TutorialData();
-        string path = "OpisZakladki";
-        int num = 15;
-        int num2 = 19;
-        for (int i = 0; i < num; i++)
+        string tabDescriptionPrefix = "OpisZakladki";
+        int tutorialStepsCount = 15;
+        int tabDescriptionStepsEnd = 19;
+        for (int i = 0; i < tutorialStepsCount; i++)
         {
             // Steps 0 to 14 read Samouczek 0 to 14.
             TutorialStepShown(tutorialData, i, "Samouczek", (TutorialStep)i);
         }
-        for (int j = num; j < num2; j++)
+        for (int j = tutorialStepsCount; j < tabDescriptionStepsEnd; j++)
         {
             // Steps 15 to 18 read OpisZakladki 0 to 3.
-            TutorialStepShown(tutorialData, j - num, path, (TutorialStep)j);
+            TutorialStepShown(tutorialData, j - tutorialStepsCount, tabDescriptionPrefix, (TutorialStep)j);
         }
         // Bonuses is read from OpisZakladki 5.
-        TutorialStepShown(tutorialData, 5, path, TutorialStep.Bonuses);
-        string path2 = "pominSamouczek";
-        tutorialData.skip = (PlayerPrefs.GetString(path2) == "tak");
+        TutorialStepShown(tutorialData, 5, tabDescriptionPrefix, TutorialStep.Bonuses);
+        string skipTutorialKey = "pominSamouczek";
+        tutorialData.skip = (PlayerPrefs.GetString(skipTutorialKey) == "tak");
         Singleton<Player>.Instance.SaveTutorial(tutorialData);
     }
 }
