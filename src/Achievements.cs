@@ -47,7 +47,7 @@ public class Achievements : Singleton<Achievements> {
 				data.achievements[i].UpdateRewardCanBeCollected();
 			// The menu pulse is only started here, never stopped, and only when at least one
 			// reward is waiting.
-			if( data.achievements.Any(A=>A.rewardCanBeCollected == true) )
+			if( data.achievements.Any(entry=>entry.rewardCanBeCollected == true) )
 				Singleton<AchievementsPanel>.Instance.StartOrStopMenuPulseAnimation (true);
 		} 
 	}
@@ -66,12 +66,12 @@ public class Achievements : Singleton<Achievements> {
 	private void RemoveAchievement(AchievementType type) {
 		// Only the first entry of the type is removed; a duplicate would remain. A missing type is
 		// a no-op.
-		if(data.achievements.Any(A=>A.type == type))
-			data.achievements.Remove(data.achievements.First(A=>A.type == type));
+		if(data.achievements.Any(entry=>entry.type == type))
+			data.achievements.Remove(data.achievements.First(entry=>entry.type == type));
 	}	
 
 	private long GetSumOfAmounts() {
-		return data.achievements.Sum(A=>A.amount);
+		return data.achievements.Sum(entry=>entry.amount);
 	}
 
 	public void AddAmountToAchievement(long amount, AchievementType type) {
@@ -85,7 +85,7 @@ public class Achievements : Singleton<Achievements> {
 	public void AddOrSetAmountForAchievement(long amount, AchievementType type, bool withOutAction = true) {
 		if(data == null)
 			Start();
-		Achievement achievement = data.achievements.FirstOrDefault(A=>A.type == type);
+		Achievement achievement = data.achievements.FirstOrDefault(entry=>entry.type == type);
 		// The values from before the change are kept so the panel can compare the old and new
 		// amount, level and collect state.
 		long amountBefore = achievement.amount;
