@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 public class InternetConnectionChecker : Singleton<InternetConnectionChecker> {
-    private bool _hasInternet = true;
+    private bool _noCheckFinished = true;
     private bool _connected;
     private bool _isSearching;
     private float _lastCheckedTime;
@@ -22,8 +22,8 @@ public class InternetConnectionChecker : Singleton<InternetConnectionChecker> {
 
     void _CheckConnection(UnityAction<bool> cb) {
         // The cached answer is used only once a check has finished, since completion clears
-        // _hasInternet, and only within CACHE_TIME_OUT seconds of it.
-        if (!_hasInternet && Time.time - _lastCheckedTime < CACHE_TIME_OUT) {
+        // _noCheckFinished, and only within CACHE_TIME_OUT seconds of it.
+        if (!_noCheckFinished && Time.time - _lastCheckedTime < CACHE_TIME_OUT) {
             cb(_connected);
             return;
         }
@@ -35,22 +35,22 @@ public class InternetConnectionChecker : Singleton<InternetConnectionChecker> {
         }
     }
 
-    private void CompleteWithResult(bool A) {
+    private void CompleteWithResult(bool isConnected) {
         _lastCheckedTime = Time.time;
-        _connected = A;
-        _hasInternet = false;
+        _connected = isConnected;
+        _noCheckFinished = false;
         // Every waiting callback gets the same result, and the list is emptied before another
         // check can start.
         var count = _callbacks.Count;
         for (var index = 0; index < count; index++) {
-            _callbacks[index](A);
+            _callbacks[index](isConnected);
         }
         _callbacks.Clear();
         _isSearching = false;
     }
 
-    void AddCallback(UnityAction<bool> A) {
-        _callbacks.Add(A);
+    void AddCallback(UnityAction<bool> callback) {
+        _callbacks.Add(callback);
     }
 
     [DebuggerHidden] private IEnumerator IsConnectedCoroutine() {
@@ -61,14 +61,14 @@ public class InternetConnectionChecker : Singleton<InternetConnectionChecker> {
             yield break;
         }
 
-        Ping p = new Ping(URL);
+        Ping ping = new Ping(URL);
 
         float startTime = Time.time;
 
         bool timeOut = false;
 
         while (!timeOut) {
-            if (p.isDone) {
+            if (ping.isDone) {
                 CompleteWithResult(true);
                 yield break;
             }
@@ -80,7 +80,7 @@ public class InternetConnectionChecker : Singleton<InternetConnectionChecker> {
         }
         // After TIME_OUT seconds the ping state is read one last time, so a reply in the final
         // frame still counts.
-        CompleteWithResult(p.isDone);
+        CompleteWithResult(ping.isDone);
     }
 
     private static bool IsNetworkReachable()
