@@ -12,13 +12,13 @@ public class TrainingPanel : Singleton<TrainingPanel>
 
 	private Worker worker;
 
-	private GameObject wagesGameObject;
+	private GameObject wagesArrow;
 
-	private GameObject accuracyGameObject;
+	private GameObject accuracyArrow;
 
-	private GameObject speedGameObject;
+	private GameObject speedArrow;
 
-	private GameObject strengthGameObject;
+	private GameObject strengthArrow;
 
 	private GameObject accuracyLockAtStart;
 
@@ -75,18 +75,18 @@ public class TrainingPanel : Singleton<TrainingPanel>
 
 	private void ShowArrows()
 	{
-		wagesGameObject.SetActive(worker.trainingInformation.trainingEffects.willWagesIncrease);
-		accuracyGameObject.SetActive(worker.trainingInformation.trainingEffects.willAccuracyIncrease);
-		speedGameObject.SetActive(worker.trainingInformation.trainingEffects.willSpeedIncrease);
-		strengthGameObject.SetActive(worker.trainingInformation.trainingEffects.willStrengthIncrease);
+		wagesArrow.SetActive(worker.trainingInformation.trainingEffects.willWagesIncrease);
+		accuracyArrow.SetActive(worker.trainingInformation.trainingEffects.willAccuracyIncrease);
+		speedArrow.SetActive(worker.trainingInformation.trainingEffects.willSpeedIncrease);
+		strengthArrow.SetActive(worker.trainingInformation.trainingEffects.willStrengthIncrease);
 	}
 
 	private void HideArrows()
 	{
-		wagesGameObject.SetActive(false);
-		accuracyGameObject.SetActive(false);
-		speedGameObject.SetActive(false);
-		strengthGameObject.SetActive(false);
+		wagesArrow.SetActive(false);
+		accuracyArrow.SetActive(false);
+		speedArrow.SetActive(false);
+		strengthArrow.SetActive(false);
 	}
 
 	private void HideLocksForCharacteristic(int characteristic, GameObject lockAtStart, GameObject lockAtHalf)
@@ -118,13 +118,13 @@ public class TrainingPanel : Singleton<TrainingPanel>
 
 	private void UpdateProgressbar(GameObject statistics, int characteristic)
 	{
-		Slider component = statistics.transform.Find("Progressbar").GetComponent<Slider>();
-		component.value = (float)characteristic;
+		Slider progressbar = statistics.transform.Find("Progressbar").GetComponent<Slider>();
+		progressbar.value = (float)characteristic;
 		// The end marker stays visible only when the bar is exactly full; it is never re-enabled
 		// here, so reusing a panel whose marker was hidden leaves it hidden.
-		if (component.normalizedValue != 1f)
+		if (progressbar.normalizedValue != 1f)
 		{
-			component.transform.Find("End").gameObject.SetActive(false);
+			progressbar.transform.Find("End").gameObject.SetActive(false);
 		}
 	}
 
@@ -147,16 +147,16 @@ public class TrainingPanel : Singleton<TrainingPanel>
 		workerInformation.transform.Find("Available training").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetTrainingInformation(worker);
 		workerInformation.transform.Find("Perk").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetPerkInformation(worker);
 		workerInformation.transform.Find("Wages").GetComponent<TextMeshProUGUI>().text = Singleton<HumanResources>.Instance.GetWagesInformation(worker, false);
-		wagesGameObject = workerInformation.transform.Find("Arrow").gameObject;
+		wagesArrow = workerInformation.transform.Find("Arrow").gameObject;
 		GameObject accuracy = panel.transform.Find("Accuracy").gameObject;
 		UpdateProgressbar(accuracy, worker.characteristics.accuracy);
-		SetFields(accuracy, ref accuracyGameObject, ref accuracyLockAtStart, ref accuracyLockAtHalf);
+		SetFields(accuracy, ref accuracyArrow, ref accuracyLockAtStart, ref accuracyLockAtHalf);
 		GameObject speed = panel.transform.Find("Speed").gameObject;
 		UpdateProgressbar(speed, worker.characteristics.speed);
-		SetFields(speed, ref speedGameObject, ref speedLockAtStart, ref speedLockAtHalf);
+		SetFields(speed, ref speedArrow, ref speedLockAtStart, ref speedLockAtHalf);
 		GameObject strength = panel.transform.Find("Strength").gameObject;
 		UpdateProgressbar(strength, worker.characteristics.strength);
-		SetFields(strength, ref strengthGameObject, ref strengthLockAtStart, ref strengthLockAtHalf);
+		SetFields(strength, ref strengthArrow, ref strengthLockAtStart, ref strengthLockAtHalf);
 		trainingInProgress = panel.transform.Find("Training in progress").gameObject;
 		trainingProgress = trainingInProgress.transform.Find("Training progress").GetComponent<TextMeshProUGUI>();
 		trainingProgressbar = panel.transform.Find("Training in progress/Training progressbar").GetComponent<Slider>();
