@@ -33,7 +33,7 @@ public class Testing : Singleton<Testing>
     [HideInInspector] public bool serverError;
     [HideInInspector] public int companyPoints;
 
-    bool isShowButtons;
+    bool areButtonsHidden;
 
 	private void Update()
 	{
@@ -111,10 +111,10 @@ public class Testing : Singleton<Testing>
 
     public void HideShowButtons()
     {
-        isShowButtons = !isShowButtons;
-        // The label names the action the next tap will do. When isShowButtons is true the other
+        areButtonsHidden = !areButtonsHidden;
+        // The label names the action the next tap will do. When areButtonsHidden is true the other
         // controls are hidden, so the button reads "Show buttons".
-        hideShowButtonsText.text = isShowButtons ? "Show buttons" : "Hide Buttons";
+        hideShowButtonsText.text = areButtonsHidden ? "Show buttons" : "Hide Buttons";
         foreach (Transform item in gameObject.transform.Find("Container"))
         {
             if (item.GetComponent<Button>() != null || item.GetComponent<Toggle>() != null)
@@ -122,7 +122,7 @@ public class Testing : Singleton<Testing>
                 // The toggle button stays visible, otherwise the panel could not be shown again.
                 if (item != hideShowButtonsButtons.transform)
                 {
-                    item.gameObject.SetActive(!isShowButtons);
+                    item.gameObject.SetActive(!areButtonsHidden);
                 }
             }
         }
@@ -229,14 +229,14 @@ public class Testing : Singleton<Testing>
             // Employs one worker per stand numbered 1 to numberOfStands, matched by stand name.
             // First throws if no stand has that number or no unemployed worker fits that stand, so
             // the pool must hold a worker for every stand.
-            Singleton<HumanResources>.Instance.EmployWorker(HumanResources.data.notEmployedWorkers.First(a => a.workInformation.standName == Singleton<ProductionController>.Instance.stands.First(b => b.number == i + 1).standName));
+            Singleton<HumanResources>.Instance.EmployWorker(HumanResources.data.notEmployedWorkers.First(worker => worker.workInformation.standName == Singleton<ProductionController>.Instance.stands.First(stand => stand.number == i + 1).standName));
         }
 
         // One extra worker for the "Konserwator" stand is hired after the numbered stands. This
         // also throws if the pool has no such worker.
         Singleton<HumanResources>.Instance.EmployWorker(
             HumanResources.data.notEmployedWorkers.First(
-                a => a.workInformation.standName == "Konserwator"));
+                worker => worker.workInformation.standName == "Konserwator"));
     }
 
     public void Powerups()
