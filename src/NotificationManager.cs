@@ -13,8 +13,8 @@ public class NotificationManager : Singleton<NotificationManager>
 	/// <summary>
 	/// Arguments pass through unchanged; the icon defaults to Bell.
 	/// </summary>
-	public static void SendWithAppIcon(TimeSpan A, string B, string AB, Color BB, Assets.SimpleAndroidNotifications.Enums.NotificationIcon AAB = Assets.SimpleAndroidNotifications.Enums.NotificationIcon.Bell, bool BAB = false) {
-		Assets.SimpleAndroidNotifications.NotificationManager.SendWithAppIcon(A, B, AB, BB, AAB, BAB);
+	public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, Assets.SimpleAndroidNotifications.Enums.NotificationIcon smallIcon = Assets.SimpleAndroidNotifications.Enums.NotificationIcon.Bell, bool silent = false) {
+		Assets.SimpleAndroidNotifications.NotificationManager.SendWithAppIcon(delay, title, message, smallIconColor, smallIcon, silent);
 	}
 	public static void CancelAll() {
 		Assets.SimpleAndroidNotifications.NotificationManager.CancelAll();
