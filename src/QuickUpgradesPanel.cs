@@ -24,19 +24,19 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
     private void UpdateLockedEraContainer()
     {
         // Null until OnPanelLoaded sets it, and it stays null when the panel opens at era 10.
-        if ((Object)(object)highestUnlockedLvlContainer == (Object)null)
+        if (highestUnlockedLvlContainer == null)
         {
             return;
         }
-        EraContainerUI component = highestUnlockedLvlContainer.GetComponent<EraContainerUI>();
-        ((Graphic)component.era).color = SharedData.NAVY_BLUE;
-        ((TMP_Text)component.era).text = LocalizationManager.GetTextTranslation("Era") + " " + Singleton<QuickUpgrades>.Instance.GetEra();
-        UpdateButtonsInEraContainer(component, true);
+        EraContainerUI eraContainerUI = highestUnlockedLvlContainer.GetComponent<EraContainerUI>();
+        eraContainerUI.era.color = SharedData.NAVY_BLUE;
+        eraContainerUI.era.text = LocalizationManager.GetTextTranslation("Era") + " " + Singleton<QuickUpgrades>.Instance.GetEra();
+        UpdateButtonsInEraContainer(eraContainerUI, true);
     }
 
     private void SetDataInQuickUpgradeDataContainer(QuickUpgradeData quickUpgradeData, QuickUpgradeUI quickUpgradeEraContainer)
     {
-        ((TMP_Text)quickUpgradeEraContainer.title).text = quickUpgradeData.GetTitle();
+        quickUpgradeEraContainer.title.text = quickUpgradeData.GetTitle();
         quickUpgradeEraContainer.image.sprite = Singleton<QuickUpgrades>.Instance.upgradeSprites.First((UpgradeSprite item) => item.upgrade == quickUpgradeData.type).sprite;
         if (quickUpgradeData.CanBuyLevel())
         {
@@ -45,16 +45,16 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
             long price = quickUpgradeData.GetPrice();
             bool isMoneyPriceType = quickUpgradeData.payButtonType == PayButtonType.Money;
 
-            ((TMP_Text)quickUpgradeEraContainer.buyText).text = "UPGRADE\n" + DisplayedAmount.GetDisplayedAmount(price) + " " + (isMoneyPriceType ? Sprites.moneySprite : Sprites.crystalsSprite);
-            ((UnityEvent)quickUpgradeEraContainer.buy.onClick).RemoveAllListeners();
-            ((UnityEvent)quickUpgradeEraContainer.buy.onClick).AddListener(delegate
+            quickUpgradeEraContainer.buyText.text = "UPGRADE\n" + DisplayedAmount.GetDisplayedAmount(price) + " " + (isMoneyPriceType ? Sprites.moneySprite : Sprites.crystalsSprite);
+            quickUpgradeEraContainer.buy.onClick.RemoveAllListeners();
+            quickUpgradeEraContainer.buy.onClick.AddListener(delegate
             {
                 Singleton<QuickUpgrades>.Instance.BuyLevel(quickUpgradeData);
                 // Under the testing flag one click buys five levels in total, but the payment
                 // below is charged once for the first price only.
                 if (Singleton<Testing>.Instance.shorterTime)
                 {
-                    for (int num26 = 0; num26 < 4; num26++)
+                    for (int i = 0; i < 4; i++)
                     {
                         Singleton<QuickUpgrades>.Instance.BuyLevel(quickUpgradeData);
                     }
@@ -87,21 +87,21 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
 
                 UpdateMissingUpgradesForNextEra();
             });
-            ((Component)quickUpgradeEraContainer.buy).GetComponent<PayButton>().SetTypeAndPrice(isMoneyPriceType ? PayButtonType.Money : PayButtonType.Crystals, price);
+            quickUpgradeEraContainer.buy.GetComponent<PayButton>().SetTypeAndPrice(isMoneyPriceType ? PayButtonType.Money : PayButtonType.Crystals, price);
         }
         else
         {
-            ((Selectable)quickUpgradeEraContainer.buy).interactable = false;
-            ((TMP_Text)quickUpgradeEraContainer.buyText).text = LocalizationManager.GetTextTranslation("MAX");
+            quickUpgradeEraContainer.buy.interactable = false;
+            quickUpgradeEraContainer.buyText.text = LocalizationManager.GetTextTranslation("MAX");
             // Removing PayButton from a maxed card keeps it from changing the disabled button's
             // state again.
-            Destroy((Object)((Component)quickUpgradeEraContainer.buy).GetComponent<PayButton>());
+            Destroy(quickUpgradeEraContainer.buy.GetComponent<PayButton>());
         }
         quickUpgradeEraContainer.progress.value = quickUpgradeData.GetProgress();
         // The right end cap of the bar is shown only once the upgrade cannot be levelled any
         // further.
         quickUpgradeEraContainer.progressRightEnd.SetActive(!quickUpgradeData.CanBuyLevel());
-        ((TMP_Text)quickUpgradeEraContainer.progressDescription).text = quickUpgradeData.GetProgressDescription();
+        quickUpgradeEraContainer.progressDescription.text = quickUpgradeData.GetProgressDescription();
     }
 
     private void UpdateMissingUpgradesForNextEra()
@@ -111,9 +111,9 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
         {
             return;
         }
-        if ((Object)(object)highestUnlockedLvlContainerEraText != (Object)null)
+        if (highestUnlockedLvlContainerEraText != null)
         {
-            ((TMP_Text)highestUnlockedLvlContainerEraText).text = LocalizationManager.GetTextTranslation("Kup jeszcze /1/ ulepszeń, aby odblokować kolejne").Replace("/1/", Singleton<QuickUpgrades>.Instance.missingUpgradesForNextEra.ToString());
+            highestUnlockedLvlContainerEraText.text = LocalizationManager.GetTextTranslation("Kup jeszcze /1/ ulepszeń, aby odblokować kolejne").Replace("/1/", Singleton<QuickUpgrades>.Instance.missingUpgradesForNextEra.ToString());
         }
     }
 
@@ -125,13 +125,13 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
     public void UpdateSumOfUpgrades()
     {
         // Can be called before the panel has been loaded; in that case it does nothing.
-        if ((Object)(object)quickUpgradePanelUI == (Object)null || (Object)(object)quickUpgradePanelUI.piggybankText == (Object)null)
+        if (quickUpgradePanelUI == null || quickUpgradePanelUI.piggybankText == null)
         {
             return;
         }
         int crystalsReward = Singleton<QuickUpgrades>.Instance.GetCrystalsReward();
-        ((Selectable)(object)quickUpgradePanelUI.piggybank).interactable = crystalsReward > 0;
-        ((TMP_Text)quickUpgradePanelUI.piggybankText).text = crystalsReward + " " + Sprites.crystalsSprite;
+        quickUpgradePanelUI.piggybank.interactable = crystalsReward > 0;
+        quickUpgradePanelUI.piggybankText.text = crystalsReward + " " + Sprites.crystalsSprite;
     }
 
     private void OnPanelLoaded(GameObject prefab)
@@ -139,58 +139,57 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
         era = Singleton<QuickUpgrades>.Instance.GetEra();
         quickUpgradePanelUI = prefab.GetComponent<QuickUpgradePanelUI>();
         StartCoroutine(Singleton<PanelManager>.Instance.SetScrollRect(Panel.QuickUpgrades, quickUpgradePanelUI.scrollRect, true, false));
-        ((UnityEvent)quickUpgradePanelUI.piggybank.onClick).AddListener(Singleton<PiggyBankPanel>.Instance.ShowPanel);
+        quickUpgradePanelUI.piggybank.onClick.AddListener(Singleton<PiggyBankPanel>.Instance.ShowPanel);
         UpdateSumOfUpgrades();
-        int num = 0;
+        int upgradeIndex = 0;
         hiddenEraContainers.Clear();
         bool isLastEra = era == 10;
-        // Builds the ten era containers in order; the upgrade index num runs across all eras, so
+        // Builds the ten era containers in order; the upgrade index upgradeIndex runs across all eras, so
         // each era consumes the next upgrades from the shared list.
         for (int i = 0; i < 10; i++)
         {
-            // flag marks the current era (the one being worked towards); when the era is 10 no
+            // isCurrentEra marks the current era (the one being worked towards); when the era is 10 no
             // container is treated as current and nothing is hidden.
-            bool flag = i == era && !isLastEra;
-            bool flag2 = i >= era && !isLastEra;
-            int num2 = Singleton<QuickUpgrades>.Instance.UpgradesInEra(i + 1);
-            GameObject gameObject = Object.Instantiate(quickUpgradePanelUI.GetEraContainer(num2), quickUpgradePanelUI.eraContainersParent.transform);
-            ((Component)gameObject.transform).gameObject.SetActive(value: true);
-            EraContainerUI component = gameObject.GetComponent<EraContainerUI>();
-            ((TMP_Text)component.era).text = LocalizationManager.GetTextTranslation("Era") + " " + (i + 1);
-            for (int j = 0; j < component.upgrades.Count; j++)
+            bool isCurrentEra = i == era && !isLastEra;
+            bool isCurrentOrLaterEra = i >= era && !isLastEra;
+            int upgradesInEra = Singleton<QuickUpgrades>.Instance.UpgradesInEra(i + 1);
+            GameObject eraContainer = Object.Instantiate(quickUpgradePanelUI.GetEraContainer(upgradesInEra), quickUpgradePanelUI.eraContainersParent.transform);
+            eraContainer.transform.gameObject.SetActive(value: true);
+            EraContainerUI eraContainerUI = eraContainer.GetComponent<EraContainerUI>();
+            eraContainerUI.era.text = LocalizationManager.GetTextTranslation("Era") + " " + (i + 1);
+            for (int j = 0; j < eraContainerUI.upgrades.Count; j++)
             {
-                QuickUpgradeData upgradeData = Singleton<QuickUpgrades>.Instance.GetUpgradeData(num);
+                QuickUpgradeData upgradeData = Singleton<QuickUpgrades>.Instance.GetUpgradeData(upgradeIndex);
                 // RawMaterialPrices and StorehouseCapacity entries get no slot on this screen;
-                // they are skipped without using up a slot, so num can advance by more than the
+                // they are skipped without using up a slot, so upgradeIndex can advance by more than the
                 // slot count.
                 while (upgradeData.type == QuickUpgradeType.RawMaterialPrices || upgradeData.type == QuickUpgradeType.StorehouseCapacity)
                 {
-                    num++;
-                    upgradeData = Singleton<QuickUpgrades>.Instance.GetUpgradeData(num);
+                    upgradeIndex++;
+                    upgradeData = Singleton<QuickUpgrades>.Instance.GetUpgradeData(upgradeIndex);
                 }
-                QuickUpgradeUI quickUpgradeEraContainer = component.upgrades[j];
+                QuickUpgradeUI quickUpgradeEraContainer = eraContainerUI.upgrades[j];
                 SetDataInQuickUpgradeDataContainer(upgradeData, quickUpgradeEraContainer);
-                num++;
+                upgradeIndex++;
             }
             // Buy buttons are shown only for eras below the current one; the current era and later
             // eras start with their buttons hidden.
-            UpdateButtonsInEraContainer(component, !flag2);
-            if (flag)
+            UpdateButtonsInEraContainer(eraContainerUI, !isCurrentOrLaterEra);
+            if (isCurrentEra)
             {
-                highestUnlockedLvlContainer = gameObject;
-                highestUnlockedLvlContainerEraText = component.era;
-                ((Graphic)(object)highestUnlockedLvlContainerEraText).color = SharedData.GREEN;
+                highestUnlockedLvlContainer = eraContainer;
+                highestUnlockedLvlContainerEraText = eraContainerUI.era;
+                highestUnlockedLvlContainerEraText.color = SharedData.GREEN;
                 UpdateMissingUpgradesForNextEra();
             }
             else if (!isLastEra)
             {
                 // Eras past the current one start inactive and are queued in ascending order, so
                 // ShowHiddenEraContainer always reveals the next era first.
-                bool flag3 = i > era;
-                if (flag3)
+                if (i > era)
                 {
-                    ((Component)(object)gameObject.transform).gameObject.SetActive(value: false);
-                    hiddenEraContainers.Add(gameObject);
+                    eraContainer.transform.gameObject.SetActive(value: false);
+                    hiddenEraContainers.Add(eraContainer);
                 }
             }
         }
@@ -204,7 +203,7 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
 
     public void ShowPanel(bool show)
     {
-        Singleton<PanelManager>.Instance.ShowPanel(((Component)(object)base.transform).gameObject, "Badania", Background.Large, Panel.QuickUpgrades, show, Direction.Left, OnPanelLoaded, null, null, null, Singleton<QuickUpgrades>.Instance.KillAllAnims, false, false, false, true);
+        Singleton<PanelManager>.Instance.ShowPanel(base.transform.gameObject, "Badania", Background.Large, Panel.QuickUpgrades, show, Direction.Left, OnPanelLoaded, null, null, null, Singleton<QuickUpgrades>.Instance.KillAllAnims, false, false, false, true);
     }
 
     public void PulseSafe()
@@ -225,7 +224,7 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
             // receives the missing-upgrades hint.
             highestUnlockedLvlContainer = hiddenEraContainers[0].gameObject;
             highestUnlockedLvlContainerEraText = highestUnlockedLvlContainer.GetComponent<EraContainerUI>().era;
-            ((Graphic)(object)highestUnlockedLvlContainerEraText).color = SharedData.GREEN;
+            highestUnlockedLvlContainerEraText.color = SharedData.GREEN;
             hiddenEraContainers[0].gameObject.SetActive(value: true);
             hiddenEraContainers.RemoveAt(0);
         }
@@ -235,7 +234,7 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
     {
         for (int i = 0; i < eraContainerUI.upgrades.Count; i++)
         {
-            ((Component)(object)eraContainerUI.upgrades[i].buy).gameObject.SetActive(isInteractable);
+            eraContainerUI.upgrades[i].buy.gameObject.SetActive(isInteractable);
         }
     }
 }
