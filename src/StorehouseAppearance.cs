@@ -92,19 +92,19 @@ public class StorehouseAppearance : MonoBehaviour
 	private void InstantiateTimer()
 	{
 		timerContainer = Object.Instantiate((GameObject)Resources.Load("Build or upgrade timer"), timer.transform);
-		TextMeshProUGUI component = timerContainer.transform.Find("Frame/In progress").GetComponent<TextMeshProUGUI>();
-		component.text = LocalizationManager.GetTextTranslation("Trwa modernizacja:");
+		TextMeshProUGUI inProgressText = timerContainer.transform.Find("Frame/In progress").GetComponent<TextMeshProUGUI>();
+		inProgressText.text = LocalizationManager.GetTextTranslation("Trwa modernizacja:");
 		timeLeft = timerContainer.transform.Find("Frame/Time").GetComponent<Text>();
-		Button component2 = timerContainer.transform.Find("Skip currency button").GetComponent<Button>();
-		component2.onClick.AddListener((UnityAction)storehouse.SkipUpgradeTime);
-		skipCrystalsText = ((Component)component2.transform.Find("Skip")).GetComponent<TextMeshProUGUI>();
+		Button skipButton = timerContainer.transform.Find("Skip currency button").GetComponent<Button>();
+		skipButton.onClick.AddListener(storehouse.SkipUpgradeTime);
+		skipCrystalsText = skipButton.transform.Find("Skip").GetComponent<TextMeshProUGUI>();
 		// The max skip price is looked up for level + 2, and it must be set before
 		// SetSkipCrystalsButtonText(0f), which reads it.
 		storehouse.skipCrystalsMaxPrice = UpgradeTimeAndPrice.Instance.AmountOfCrystalsToSkipUpgradeOfParkingOrStorehouse(storehouse.level + 2);
-		storehouse.payButton = component2.gameObject.AddComponent<PayButton>();
+		storehouse.payButton = skipButton.gameObject.AddComponent<PayButton>();
 		SetSkipCrystalsButtonText(0f);
 		StartCoroutine(storehouse.payButton.UpdateSetInteractable(PayButtonType.Crystals, refreshInterval));
-		((UnityEvent)timerContainer.transform.Find("Reduce by 45% button").GetComponent<Button>().onClick).AddListener((UnityAction)delegate
+		timerContainer.transform.Find("Reduce by 45% button").GetComponent<Button>().onClick.AddListener(delegate
 		{
 			Ads.Instance.ShowAd(delegate
 			{
@@ -114,12 +114,12 @@ public class StorehouseAppearance : MonoBehaviour
 		});
 	}
 
-	private void SetSkipCrystalsButtonText(float count)
+	private void SetSkipCrystalsButtonText(float progress)
 	{
 		// Price falls linearly with the elapsed fraction and is rounded up, then held between 1
 		// and the max. Example: max 20, fraction 0.42 gives ceil(11.6) = 12; near the end it stays
 		// at 1 rather than 0.
-		storehouse.payButton.price = System.Convert.ToUInt64(Mathf.Clamp(Mathf.CeilToInt((1f - count) * storehouse.skipCrystalsMaxPrice), 1, storehouse.skipCrystalsMaxPrice));
+		storehouse.payButton.price = System.Convert.ToUInt64(Mathf.Clamp(Mathf.CeilToInt((1f - progress) * storehouse.skipCrystalsMaxPrice), 1, storehouse.skipCrystalsMaxPrice));
 		skipCrystalsText.text = LocalizationManager.GetTextTranslation("Pomiń") + " " + storehouse.payButton.price.ToString() + " " + Sprites.crystalsSprite;
 	}
 
@@ -137,7 +137,7 @@ public class StorehouseAppearance : MonoBehaviour
 	public void OnStartUpgrading()
 	{
 		StartCoroutine(UpdateUpgradingUI());
-		((Component)graphicsContainer).gameObject.SetActive(false);
+		graphicsContainer.gameObject.SetActive(false);
 		upgradesContainer.SetActive(false);
 		Object.Instantiate((GameObject)Resources.Load("Animations/Upgrading storehouse"), upgradingContainer.transform);
 	}
@@ -145,7 +145,7 @@ public class StorehouseAppearance : MonoBehaviour
 	public void OnFinishUpgrading()
 	{
 		Object.Destroy(timerContainer);
-		((Component)graphicsContainer).gameObject.SetActive(true);
+		graphicsContainer.gameObject.SetActive(true);
 		upgradesContainer.SetActive(true);
 		UpdateAppearance();
 		upgradeButton.SetActive(true);
@@ -153,20 +153,20 @@ public class StorehouseAppearance : MonoBehaviour
 		// animation.
 		if (upgradingContainer.transform.childCount > 0)
 		{
-			Object.Destroy(((Component)upgradingContainer.transform.GetChild(0)).gameObject);
+			Object.Destroy(upgradingContainer.transform.GetChild(0).gameObject);
 		}
 	}
 
 	public void CreateNewSubassemblyStarted()
 	{
 		upgradeButton.SetActive(false);
-		((Component)storehouseProgressbar).gameObject.SetActive(true);
+		storehouseProgressbar.gameObject.SetActive(true);
 	}
 
 	public void CreateNewSubassemblyFinished()
 	{
 		storehouseProgressbar.SetValue(0f, false);
-		((Component)storehouseProgressbar).gameObject.SetActive(false);
+		storehouseProgressbar.gameObject.SetActive(false);
 		upgradeButton.SetActive(true);
 	}
 }
