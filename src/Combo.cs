@@ -60,7 +60,7 @@ public class Combo : Singleton<Combo>
 
 	public void UpdatePercent()
 	{
-		((TMP_Text)percentText).text = ((percent > 0) ? GetPercent().ToString() : "0") + "%";
+		percentText.text = ((percent > 0) ? GetPercent().ToString() : "0") + "%";
 	}
 
 	public void AddPercent()
