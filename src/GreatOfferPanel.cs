@@ -15,10 +15,10 @@ public class GreatOfferPanel : MonoBehaviour
         // the two packs' localized price labels.
         Singleton<PanelManager>.Instance.ShowPanel(gameObject, "Super oferta", Background.MediumWithLines, Panel.GreatOffer, true, Direction.Left, delegate (GameObject go)
         {
-            GreatOfferPanelUI component = go.GetComponent<GreatOfferPanelUI>();
-            ((TMP_Text)component.oldPrice).text = DisplayedAmount.Get(GetPrice(component.priceCrystals.text) + GetPrice(component.priceBoxes.text));
-            ((TMP_Text)component.amountOfBoxes).text = (9 - ((Singleton<RawMaterials>.Instance.GetState() != 0) ? 1 : 0)).ToString();
-            ((UnityEngine.Events.UnityEvent<Product>)(object)component.buy.onPurchaseComplete).AddListener(delegate (Product product)
+            GreatOfferPanelUI offerUI = go.GetComponent<GreatOfferPanelUI>();
+            offerUI.oldPrice.text = DisplayedAmount.Get(GetPrice(offerUI.priceCrystals.text) + GetPrice(offerUI.priceBoxes.text));
+            offerUI.amountOfBoxes.text = (9 - ((Singleton<RawMaterials>.Instance.GetState() != 0) ? 1 : 0)).ToString();
+            ((UnityEngine.Events.UnityEvent<Product>)(object)offerUI.buy.onPurchaseComplete).AddListener(delegate (Product product)
             {
                 Singleton<GreatOffer>.Instance.Buy(product);
                 // Closing is deferred one frame so the purchase handler finishes before the panel
@@ -31,20 +31,20 @@ public class GreatOfferPanel : MonoBehaviour
     private float GetPrice(string textPrice)
     {
         // In the Windows editor the fixed test price is parsed instead of the store label.
-        string text = ((Application.platform == RuntimePlatform.WindowsEditor) ? _testPrice : textPrice);
-        text = text.Trim();
-        for (int i = 0; i < text.Length; i++)
+        string priceText = ((Application.platform == RuntimePlatform.WindowsEditor) ? _testPrice : textPrice);
+        priceText = priceText.Trim();
+        for (int i = 0; i < priceText.Length; i++)
         {
-            if (!IsCharPartOfPrice(text[i]))
+            if (!IsCharPartOfPrice(priceText[i]))
             {
                 // Stepping i back after Remove keeps the next character from being skipped.
-                text = text.Remove(i, 1);
+                priceText = priceText.Remove(i, 1);
                 i--;
             }
         }
         // A decimal comma becomes a dot so invariant parsing accepts "10,00". Thousands separators
         // or stray punctuation make Parse throw.
-        return float.Parse(text.Replace(",", "."), CultureInfo.InvariantCulture);
+        return float.Parse(priceText.Replace(",", "."), CultureInfo.InvariantCulture);
     }
 
     private bool IsCharPartOfPrice(char c)
