@@ -17,7 +17,7 @@ public class PayButton : MonoBehaviour, IPointerDownHandler
 	{
 		get
 		{
-            if ((UnityEngine.Object)this.button == null)
+            if (this.button == null)
             {
                 this.button = base.GetComponent<Button>();
             }
@@ -59,11 +59,10 @@ public class PayButton : MonoBehaviour, IPointerDownHandler
             interactable = Player.HasEnoughCrystals(Convert.ToInt64(this.price));
 		}
         this.Button.interactable = interactable;
-        QuickButtons component = this.transform.parent.GetComponent<QuickButtons>();
-		bool flag = component != null;
-		if (flag)
+        QuickButtons quickButtons = this.transform.parent.GetComponent<QuickButtons>();
+		if (quickButtons != null)
 		{
-            component.UpdateButtons(false);
+            quickButtons.UpdateButtons(false);
 		}
 	}
 
