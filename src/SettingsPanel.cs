@@ -146,8 +146,8 @@ public class SettingsPanel : Singleton<SettingsPanel>
     /// </summary>
     private void SetLanguages(GameObject panel)
     {
-        GameObject gameObject = panel.transform.Find("Languages container").gameObject;
-        int num = 0;
+        GameObject languagesContainer = panel.transform.Find("Languages container").gameObject;
+        int slotIndex = 0;
         using (Dictionary<SystemLanguage, Language>.Enumerator enumerator = Singleton<Settings>.Instance.languages.GetEnumerator())
         {
             while (enumerator.MoveNext())
@@ -155,15 +155,15 @@ public class SettingsPanel : Singleton<SettingsPanel>
                 // Copied per iteration, so each click handler keeps its own language key.
                 KeyValuePair<SystemLanguage, Language> localLanguage = enumerator.Current;
                 bool isSelected = Singleton<Settings>.Instance.selectedLanguage == localLanguage.Key;
-                GameObject gameObject2 = gameObject.transform.GetChild(num++).gameObject;
-                gameObject2.transform.Find("Background").GetComponent<Image>().enabled = isSelected;
-                gameObject2.transform.Find("Name").GetComponent<TextMeshProUGUI>().text = localLanguage.Value.name;
-                gameObject2.transform.Find("Flag").GetComponent<Image>().sprite
+                GameObject languageSlot = languagesContainer.transform.GetChild(slotIndex++).gameObject;
+                languageSlot.transform.Find("Background").GetComponent<Image>().enabled = isSelected;
+                languageSlot.transform.Find("Name").GetComponent<TextMeshProUGUI>().text = localLanguage.Value.name;
+                languageSlot.transform.Find("Flag").GetComponent<Image>().sprite
                     = Singleton<Flags>.Instance.GetCountryFlag(localLanguage.Value.countryCode);
                 // The current language gets no handler, so clicking it does nothing.
                 if (!isSelected)
                 {
-                    gameObject2.GetComponent<Button>().onClick.AddListener(delegate
+                    languageSlot.GetComponent<Button>().onClick.AddListener(delegate
                     {
                         Singleton<Settings>.Instance.SetSelectedLanguage(localLanguage.Key);
                         PanelManager.Instance.TryToRefreshPanel(Panel.Settings);
