@@ -62,15 +62,15 @@ public class DailyLoginPanel : Singleton<DailyLoginPanel>
 			rewards[i].UpdateAppearance();
 		}
 		infoText = panel.transform.Find("Time to collection").GetComponent<TextMeshProUGUI>();
-		Button component = panel.transform.Find("Collect").GetComponent<Button>();
-		bool flag = Singleton<DailyLogin>.Instance.CanRewardBeCollected();
-		component.interactable = flag;
+		Button collectButton = panel.transform.Find("Collect").GetComponent<Button>();
+		bool canCollect = Singleton<DailyLogin>.Instance.CanRewardBeCollected();
+		collectButton.interactable = canCollect;
 		// The listener is taken off before it is added, since Refresh and ReopenPanel both lead
 		// back here.
-		component.onClick.RemoveListener(Singleton<DailyLogin>.Instance.CollectReward);
-		component.onClick.AddListener(Singleton<DailyLogin>.Instance.CollectReward);
-		collectAnimator = component.GetComponent<Animator>();
-		StartOrStopCollectButtonPulseAnimation(flag);
+		collectButton.onClick.RemoveListener(Singleton<DailyLogin>.Instance.CollectReward);
+		collectButton.onClick.AddListener(Singleton<DailyLogin>.Instance.CollectReward);
+		collectAnimator = collectButton.GetComponent<Animator>();
+		StartOrStopCollectButtonPulseAnimation(canCollect);
 		Singleton<DailyLogin>.Instance.UpdateNearestTimeAfterPlayerCanAcceptReward(true);
 		StartCoroutine(UpdateAppearance());
 	}
