@@ -25,13 +25,13 @@ public class OfflineIncomePanel : Singleton<OfflineIncomePanel> {
 
     private Dictionary<string, char> animatedDigits = new Dictionary<string, char>();
 
-    private void UpdateTimeContainer(string num) {
-        time.transform.Find("Hour 1/Text").GetComponent<TextMeshProUGUI>().text = num[0].ToString();
-        time.transform.Find("Hour 2/Text").GetComponent<TextMeshProUGUI>().text = num[1].ToString();
-        time.transform.Find("Minute 1/Text").GetComponent<TextMeshProUGUI>().text = num[2].ToString();
-        time.transform.Find("Minute 2/Text").GetComponent<TextMeshProUGUI>().text = num[3].ToString();
-        time.transform.Find("Second 1/Text").GetComponent<TextMeshProUGUI>().text = num[4].ToString();
-        time.transform.Find("Second 2/Text").GetComponent<TextMeshProUGUI>().text = num[5].ToString();
+    private void UpdateTimeContainer(string digits) {
+        time.transform.Find("Hour 1/Text").GetComponent<TextMeshProUGUI>().text = digits[0].ToString();
+        time.transform.Find("Hour 2/Text").GetComponent<TextMeshProUGUI>().text = digits[1].ToString();
+        time.transform.Find("Minute 1/Text").GetComponent<TextMeshProUGUI>().text = digits[2].ToString();
+        time.transform.Find("Minute 2/Text").GetComponent<TextMeshProUGUI>().text = digits[3].ToString();
+        time.transform.Find("Second 1/Text").GetComponent<TextMeshProUGUI>().text = digits[4].ToString();
+        time.transform.Find("Second 2/Text").GetComponent<TextMeshProUGUI>().text = digits[5].ToString();
     }
 
     private void OnAdButtonWasPressed() {
