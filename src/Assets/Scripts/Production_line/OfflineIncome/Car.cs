@@ -195,9 +195,9 @@ namespace Assets.Scripts.Production_line.OfflineIncome
         /// Overwrites the count given at construction; GetCarSellValue reads it on each call, so
         /// the price follows the latest value.
         /// </summary>
-        public void SetIdealPartsNumber(int num)
+        public void SetIdealPartsNumber(int idealParts)
         {
-            idealPartsNumber = num;
+            idealPartsNumber = idealParts;
         }
 
         /// <summary>
@@ -239,15 +239,15 @@ namespace Assets.Scripts.Production_line.OfflineIncome
             }
 
             // Compact: 200+100+300+200+200 = 1000, so the range is 2000 to 4000.
-            int num = GetTotalResourceCost();
-            int num2 = num * 2;
-            int num3 = num * 4;
+            int resourceCost = GetTotalResourceCost();
+            int minValue = resourceCost * 2;
+            int maxValue = resourceCost * 4;
             // Each ideal part adds a fifth of the gap; Compact with 3 parts gives 2000*3/5 = 1200,
             // total 3200. Integer division floors, and counts above 5 push the price past four
             // times the cost.
-            int num4 = (num3 - num2) * idealPartsNumber / 5;
-            int num5 = num2 + num4;
-            return num5;
+            int idealPartsBonus = (maxValue - minValue) * idealPartsNumber / 5;
+            int sellValue = minValue + idealPartsBonus;
+            return sellValue;
         }
 
         /// <summary> Create Sold Car </summary>
