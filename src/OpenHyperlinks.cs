@@ -17,10 +17,10 @@ public class OpenHyperlinks : MonoBehaviour, IPointerClickHandler
     {
         // A null camera suits a Screen Space Overlay canvas. The result is -1 when no link is
         // under the pointer.
-        int num = TMP_TextUtilities.FindIntersectingLink(GetComponent<TextMeshProUGUI>(), Input.mousePosition, null);
-        if (num != -1)
+        int linkIndex = TMP_TextUtilities.FindIntersectingLink(GetComponent<TextMeshProUGUI>(), Input.mousePosition, null);
+        if (linkIndex != -1)
         {
-            TMP_LinkInfo linkInfo = GetComponent<TMP_Text>().textInfo.linkInfo[num];
+            TMP_LinkInfo linkInfo = GetComponent<TMP_Text>().textInfo.linkInfo[linkIndex];
             // The link ID is whatever GetLink put in the link tag, so that URL opens as given.
             Application.OpenURL(linkInfo.GetLinkID());
         }
