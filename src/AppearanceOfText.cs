@@ -35,18 +35,18 @@ public class AppearanceOfText : Singleton<AppearanceOfText>
 
 	public void ResizeAndColor(List<Text> cMons, List<TextMeshProUGUI> bMons)
 	{
-		float num = 7.5f;
+		float addedHeight = 7.5f;
 		foreach (Text cMon in cMons)
 		{
 			cMon.color = SharedData.ORANGE;
 			// Each call adds 7.5 to the height again, so repeated calls keep growing the label.
-			cMon.GetComponent<RectTransform>().sizeDelta += new Vector2(0f, num);
+			cMon.GetComponent<RectTransform>().sizeDelta += new Vector2(0f, addedHeight);
 			cMon.font = legacyFont;
 		}
 		foreach (TextMeshProUGUI bMon in bMons)
 		{
 			bMon.color = SharedData.ORANGE;
-			bMon.GetComponent<RectTransform>().sizeDelta += new Vector2(0f, num);
+			bMon.GetComponent<RectTransform>().sizeDelta += new Vector2(0f, addedHeight);
 		}
 	}
 }
