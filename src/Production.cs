@@ -228,8 +228,8 @@ public class Production : Singleton<Production>
     {
         // An end time already past gives a negative wait, which Unity treats as elapsed, so
         // overdue work finishes right away.
-        var s = (float)(timeOfDevelopmentEnd - Player.DateTimeUtcNow()).TotalSeconds;
-        StartCoroutine(EndDevelopmentCoroutine(carId, s));
+        var secondsLeft = (float)(timeOfDevelopmentEnd - Player.DateTimeUtcNow()).TotalSeconds;
+        StartCoroutine(EndDevelopmentCoroutine(carId, secondsLeft));
     }
 
     public void SetCarStatus(CarInformation ci)
