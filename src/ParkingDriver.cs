@@ -43,8 +43,8 @@ public class ParkingDriver : Singleton<ParkingDriver>
         // Cars with higher MovingPriority go first. On a tie, arriving cars go highest spot number
         // first, and cars waiting to leave go lowest spot number first, since their number is
         // negated.
-        List<ParkingCar> list = Singleton<Parking>.Instance.parkingCars.OrderByDescending(c => c.MovingPriority()).ThenByDescending(c => c.GetParkingSpotNumber() * (c.state == ParkingCarState.WaitingToLeave ? -1 : 1)).ToList();
-        foreach (ParkingCar car in list)
+        List<ParkingCar> carsInMoveOrder = Singleton<Parking>.Instance.parkingCars.OrderByDescending(c => c.MovingPriority()).ThenByDescending(c => c.GetParkingSpotNumber() * (c.state == ParkingCarState.WaitingToLeave ? -1 : 1)).ToList();
+        foreach (ParkingCar car in carsInMoveOrder)
         {
             // This is a recursive call with bTry set, so every car that moves starts another pass
             // over the waiting cars.
