@@ -256,8 +256,8 @@ public class ParkingCar : MonoBehaviour
         // Each car type owns two consecutive sprites in Sprites/Cars, so type 2 starts at index 4.
         // Throws if the sheet has fewer sprites than typeId * 2 + 1.
         int frameNumber = typeId * 2;
-        var array = Resources.LoadAll<Sprite>("Sprites/Cars");
-        graphics.sprite = array[frameNumber];
+        var carSprites = Resources.LoadAll<Sprite>("Sprites/Cars");
+        graphics.sprite = carSprites[frameNumber];
     }
 
     public void RemoveCarFromParking()
