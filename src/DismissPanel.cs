@@ -42,12 +42,12 @@ public class DismissPanel : Singleton<DismissPanel>
     {
         // Kept in a field so the ad callback can fire the same worker after the ad ends.
         this.worker = worker;
-        Singleton<PanelManager>.Instance.ShowPanel(this.gameObject, string.Empty, Background.Small, Panel.Dismiss, false, null, (obj)
+        Singleton<PanelManager>.Instance.ShowPanel(this.gameObject, string.Empty, Background.Small, Panel.Dismiss, false, null, (panel)
         =>
         {
             // The price is three wages, e.g. a wage of 50 gives 150.
             int cost = worker.Wages() * 3;
-            Button button = obj.transform.Find("Pay/Button").GetComponent<Button>();
+            Button button = panel.transform.Find("Pay/Button").GetComponent<Button>();
             // Only the cost computed when the panel is set up is captured and charged.
             button.onClick.AddListener(delegate{Pay(cost);});
                 
@@ -56,7 +56,7 @@ public class DismissPanel : Singleton<DismissPanel>
             PayButton buyButton = button.gameObject.AddComponent<PayButton>();
             buyButton.SetTypeAndPrice(PayButtonType.Money, cost);
 
-            obj.transform.Find("Advertisement/Button").GetComponent<Button>().onClick.AddListener(Advertisement);
+            panel.transform.Find("Advertisement/Button").GetComponent<Button>().onClick.AddListener(Advertisement);
         }, null, null, null, null, false, false, false, true);
     }
 }

@@ -5,14 +5,14 @@ public class ReportProblemResultPanel : Singleton<ReportProblemResultPanel>
 {
     public void ShowPanel(bool success)
     {
-        Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, string.Empty, Background.MediumOrange, Panel.ReportProblemResult, false, null, delegate(GameObject obj)
+        Singleton<PanelManager>.Instance.ShowPanel(base.gameObject, string.Empty, Background.MediumOrange, Panel.ReportProblemResult, false, null, delegate(GameObject panel)
         {
             // Exactly one of the two messages is active, chosen by the captured success flag.
-            obj.transform.Find("Thank you information").gameObject.SetActive(success);
-            obj.transform.Find("Something went wrong information").gameObject.SetActive(!success);
+            panel.transform.Find("Thank you information").gameObject.SetActive(success);
+            panel.transform.Find("Something went wrong information").gameObject.SetActive(!success);
             // The listener is added every time the panel is set up, so repeated showings may stack
             // close handlers.
-            obj.transform.Find("Close").GetComponent<Button>().onClick.AddListener(delegate
+            panel.transform.Find("Close").GetComponent<Button>().onClick.AddListener(delegate
             {
                 Singleton<PanelManager>.Instance.TryToClosePanel(Panel.ReportProblemResult);
             });
