@@ -39,47 +39,47 @@ public class RoutesTracer : Singleton<RoutesTracer>
 			list.Add("underground");
 			return list;
 		}
-		List<string> value;
-		int key = waypoint.GetParkingSpotNumber();
+		List<string> route;
+		int spotNumber = waypoint.GetParkingSpotNumber();
 		// A cached route is returned as the same list instance every time, so changes made by a
 		// caller also change later results.
-		routesToParkingSpot.TryGetValue(key, out value);
-		if (value != null)
+		routesToParkingSpot.TryGetValue(spotNumber, out route);
+		if (route != null)
 		{
-			return value;
+			return route;
 		}
 		list = new List<string>();
 		list.Add("init");
-		value = list;
+		route = list;
 		if (waypoint.id == "underground")
 		{
-			value.Add("underground_turn_1");
+			route.Add("underground_turn_1");
 		}
-		value.AddRange(new List<string> { "pass", "entrance", "waypoint00" });
+		route.AddRange(new List<string> { "pass", "entrance", "waypoint00" });
 		// Spots 1-18 take the waypoint19/20 branch first and then walk up from waypoint01; later
 		// spots walk up from waypoint11.
-		bool flag = key <= firstRowSize + secondRowSize;
-		if (flag)
+		bool isInFirstTwoRows = spotNumber <= firstRowSize + secondRowSize;
+		if (isInFirstTwoRows)
 		{
-			List<string> second = value;
+			List<string> second = route;
 			list = new List<string>();
 			list.Add("waypoint19");
 			list.Add("waypoint20");
 			second.AddRange(list);
 		}
-		int num = 1;
-		if (!flag)
+		int firstWaypoint = 1;
+		if (!isInFirstTwoRows)
 		{
-			num += firstRowSize;
+			firstWaypoint += firstRowSize;
 		}
-		for (int num2 = GetPreParkingSpotWaypoint(key), i = num; i <= num2; i++)
+		for (int lastWaypoint = GetPreParkingSpotWaypoint(spotNumber), i = firstWaypoint; i <= lastWaypoint; i++)
 		{
-			value.Add("waypoint" + i.ToString().PadLeft(2, '0'));
+			route.Add("waypoint" + i.ToString().PadLeft(2, '0'));
 		}
-		value.Add("parkingSpot" + key.ToString().PadLeft(2, '0'));
+		route.Add("parkingSpot" + spotNumber.ToString().PadLeft(2, '0'));
 		// Add throws on a duplicate key, but this is reached only after the cache lookup missed.
-		routesToParkingSpot.Add(key, value);
-		return value;
+		routesToParkingSpot.Add(spotNumber, route);
+		return route;
 	}
 
 	/// <summary>
@@ -101,33 +101,33 @@ public class RoutesTracer : Singleton<RoutesTracer>
 				"underground", "underground_turn_3", "underground_turn_4", "underground_turn_5", "underground_turn_5_1", "underground_turn_6", "underground_turn_7", "away"
 			};
 		}
-		List<string> list;
-		int num = waypoint.GetParkingSpotNumber();
-		routesToAway.TryGetValue(num, out list);
-		if (list != null)
+		List<string> route;
+		int spotNumber = waypoint.GetParkingSpotNumber();
+		routesToAway.TryGetValue(spotNumber, out route);
+		if (route != null)
 		{
-			return list;
+			return route;
 		}
-		list = new List<string> { "init" };
+		route = new List<string> { "init" };
 		if (waypoint.id == "underground")
 		{
-			list.Add("underground_turn_1");
+			route.Add("underground_turn_1");
 		}
-		list.AddRange(new List<string> { "parkingSpot" + num.ToString().PadLeft(2, '0') });
-		bool flag = num <= firstRowSize + secondRowSize;
-		int preParkingSpotWaypoint = GetPreParkingSpotWaypoint(num);
+		route.AddRange(new List<string> { "parkingSpot" + spotNumber.ToString().PadLeft(2, '0') });
+		bool isInFirstTwoRows = spotNumber <= firstRowSize + secondRowSize;
+		int preParkingSpotWaypoint = GetPreParkingSpotWaypoint(spotNumber);
 		// The walk continues from the pre-spot waypoint up to 10 for spots 1-18, or up to 18 for
 		// later spots.
-		for (int num2 = (flag ? firstRowSize : (firstRowSize + secondRowSize)), i = preParkingSpotWaypoint; i <= num2; i++)
+		for (int lastWaypoint = (isInFirstTwoRows ? firstRowSize : (firstRowSize + secondRowSize)), i = preParkingSpotWaypoint; i <= lastWaypoint; i++)
 		{
-			list.Add("waypoint" + i.ToString().PadLeft(2, '0'));
+			route.Add("waypoint" + i.ToString().PadLeft(2, '0'));
 		}
-		if (flag)
+		if (isInFirstTwoRows)
 		{
-			list.AddRange(new string[2] { "waypoint21", "waypoint22" });
+			route.AddRange(new string[2] { "waypoint21", "waypoint22" });
 		}
-		list.AddRange(new string[4] { "waypoint23", "exit", "halfway_exit", "away" });
-		routesToAway.Add(num, list);
-		return list;
+		route.AddRange(new string[4] { "waypoint23", "exit", "halfway_exit", "away" });
+		routesToAway.Add(spotNumber, route);
+		return route;
 	}
 }
