@@ -505,8 +505,8 @@ public class Parking : Singleton<Parking>
     /// <param name="amount">ilosc o jaka np.zwiekszdamy w tym przypadku jest to wartosc ceny samochodu</param>
     private void ShowPrice(GameObject obj, long amount)
     {
-        var text = obj.transform.Find("Canvas/Text").GetComponent<TextMeshProUGUI>();
-        text.text = DisplayedAmount.GetDisplayedAmount(amount);
+        var priceText = obj.transform.Find("Canvas/Text").GetComponent<TextMeshProUGUI>();
+        priceText.text = DisplayedAmount.GetDisplayedAmount(amount);
     }
 
     /// <summary>
