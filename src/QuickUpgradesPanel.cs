@@ -79,7 +79,7 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
                 {
                     this.era = era;
                     UpdateLockedEraContainer();
-                    if (era != 10)
+                    if (era != QuickUpgrades.maxEra)
                     {
                         ShowHiddenEraContainer();
                     }
@@ -107,7 +107,7 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
     private void UpdateMissingUpgradesForNextEra()
     {
         // At era 10 no further era can be unlocked, so the unlock hint is left unchanged.
-        if (Singleton<QuickUpgrades>.Instance.GetEra() == 10)
+        if (Singleton<QuickUpgrades>.Instance.GetEra() == QuickUpgrades.maxEra)
         {
             return;
         }
@@ -143,10 +143,10 @@ public class QuickUpgradesPanel : Singleton<QuickUpgradesPanel>
         UpdateSumOfUpgrades();
         int upgradeIndex = 0;
         hiddenEraContainers.Clear();
-        bool isLastEra = era == 10;
+        bool isLastEra = era == QuickUpgrades.maxEra;
         // Builds the ten era containers in order; the upgrade index upgradeIndex runs across all eras, so
         // each era consumes the next upgrades from the shared list.
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < QuickUpgrades.maxEra; i++)
         {
             // isCurrentEra marks the current era (the one being worked towards); when the era is 10 no
             // container is treated as current and nothing is hidden.
