@@ -84,8 +84,8 @@ public class Subassemblies : Singleton<Subassemblies>
 		while (data.timeLeft >= 0f)
 		{
 			data.timeLeft -= time * OfflineIncomeManager.timeScale;
-			float val = (timeToEnd - data.timeLeft) / timeToEnd * 100f;
-			Singleton<Storehouse>.Instance.appearance.storehouseProgressbar.SetValue(val, false);
+			float progressPercent = (timeToEnd - data.timeLeft) / timeToEnd * 100f;
+			Singleton<Storehouse>.Instance.appearance.storehouseProgressbar.SetValue(progressPercent, false);
 			Singleton<Player>.Instance.SaveSubassemblies(data);
 			yield return new WaitForSeconds(time);
 		}
