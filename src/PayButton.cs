@@ -80,8 +80,7 @@ public class PayButton : MonoBehaviour, IPointerDownHandler
 	public void OnPointerDown(PointerEventData eventData)
 	{
         // Only a crystal button that is disabled offers the crystal-buying panel.
-        bool flag = this.type == PayButtonType.Crystals && !this.Button.interactable;
-		if (flag)
+		if (this.type == PayButtonType.Crystals && !this.Button.interactable)
 		{
 			Singleton<BuyingCrystalsPanel>.Instance.Show();
 		}
