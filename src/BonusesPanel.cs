@@ -142,9 +142,9 @@ public class BonusesPanel : Singleton<BonusesPanel> {
       TextMeshProUGUI description = bonusContainer.transform.Find("Description").GetComponent<TextMeshProUGUI>();
       // The first "/1/" is filled with the improvement description; for money bonuses a later
       // Replace fills any remaining "/1/" with the income amount.
-      description.text = bonuses[x].type == BonusType.Money
-        ? ReplaceFirst(LocalizationManager.GetTextTranslation(bonuses[x].description), "/1/", bonuses[x].GetDescriptionOfAddedImprovement(false))
-        : LocalizationManager.GetTextTranslation(bonuses[x].description).Replace("/1/", bonuses[x].GetDescriptionOfAddedImprovement(false));
+      string descriptionText = LocalizationManager.GetTextTranslation(bonuses[x].description);
+      string improvement = bonuses[x].GetDescriptionOfAddedImprovement(false);
+      description.text = bonuses[x].type == BonusType.Money ? ReplaceFirst(descriptionText, "/1/", improvement) : descriptionText.Replace("/1/", improvement);
 
       if (bonuses[x].type == BonusType.Money) {
         // The money price is recomputed from current income on every refresh, so it tracks
