@@ -43,6 +43,15 @@ namespace Game.Tests
             return offer;
         }
 
+        static Transform MaintenancePersonRow => Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Maintenance person");
+
+        /// <summary>Hires the first offer for the maintenance person from the open office.</summary>
+        static void HireTheMaintenancePerson()
+        {
+            Tap(MaintenancePersonRow.Find("No worker/Employ"));
+            Tap(Shown(RecruitmentDepartmentPanel.Instance, "Recruitment Department").Find("Workers/Worker 1/Employ"));
+        }
+
         /// <summary>Opens the worker's training from the office and starts it.</summary>
         static void Train()
         {
@@ -140,18 +149,13 @@ namespace Game.Tests
             global::Player.AddMoney(300000);
             foreach (Stand stand in ProductionController.Instance.stands) Build(stand);
             Menu.Instance.HumanResourcesButton();
-            Transform row = Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Maintenance person");
-            Tap(row.Find("No worker/Employ"));
-            Tap(Shown(RecruitmentDepartmentPanel.Instance, "Recruitment Department").Find("Workers/Worker 1/Employ"));
+            HireTheMaintenancePerson();
             Engine.Frame(); // nothing to repair: he waits in the office
-            row = Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Maintenance person");
-            Tap(row.Find("Worker employed/Buttons/Dismiss"));
+            Tap(MaintenancePersonRow.Find("Worker employed/Buttons/Dismiss"));
             Tap(Shown(DismissPanel.Instance, "Dismissal panel").Find("Pay/Button"));
             FirstStand.data.unitsProduced = FirstStand.durablityMin;
 
-            row = Shown(AllWorkersPanel.Instance, "All workers").Find("Mask/Content/Maintenance person");
-            Tap(row.Find("No worker/Employ"));
-            Tap(Shown(RecruitmentDepartmentPanel.Instance, "Recruitment Department").Find("Workers/Worker 1/Employ"));
+            HireTheMaintenancePerson();
 
             Player.RunUntil(() => FirstStand.unitsProduced == 0, 60f);
             Assert.Empty(Engine.Exceptions);
