@@ -1,3 +1,5 @@
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using I2.Loc;
 using Newtonsoft.Json;
@@ -33,7 +35,16 @@ namespace Game.Tests
             Assert.True(Options.Find("Sound/Off").gameObject.activeSelf);
             Assert.Equal(other, global::Settings.Instance.selectedLanguage);
             Assert.Equal(other.ToString(), LocalizationManager.CurrentLanguage);
-            LocalizationManager.CurrentLanguage = ""; // the device's language is static: the next tests start without one
+
+            // The second start is the host in a new process, as the player's is: no plug-in keeps a language in memory.
+            Host.Commands.Quit();
+            var host = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(System.AppContext.BaseDirectory, "Host.dll"))
+                { RedirectStandardInput = true, RedirectStandardOutput = true });
+            host.StandardInput.Write("wait 5\nget Settings.selectedLanguage\nquit\n");
+            host.StandardInput.Close();
+            string printed = host.StandardOutput.ReadToEnd();
+            host.WaitForExit();
+            Assert.Contains("Settings.selectedLanguage = " + other, printed);
         }
 
         [Fact]

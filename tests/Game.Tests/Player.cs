@@ -15,7 +15,6 @@ namespace Game.Tests
             string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
             Engine.Reset();
-            I2.Loc.LocalizationManager.CurrentLanguage = string.Empty; // a static of the plug-in: a new player's language
             Host.Scenes.RegisterAll();
             return dir;
         }

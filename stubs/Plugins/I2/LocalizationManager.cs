@@ -1,7 +1,7 @@
 // Stands in for the I2 Localization plug-in (an Asset Store package; not in the tree, on no
 // registry): LocalizationManager and the Localize component as the game and the in-tree I2 pieces
 // call them. No language source is shipped, so there are no languages and a term comes back as
-// itself; CurrentLanguage holds what was set.
+// itself; CurrentLanguage keeps what was set in PlayerPrefs, so it stands over a restart.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
@@ -17,19 +17,20 @@ namespace I2.Loc
 
     public static class LocalizationManager
     {
-        private static string currentLanguage = string.Empty;
+        private const string LanguageKey = "I2 Language";
         private static bool changingCultureInfo;
 
         /// <summary>The loaded language sources: none, as no source is shipped.</summary>
         public static List<LanguageSourceData> Sources = new List<LanguageSourceData>();
 
-        /// <summary>The language the game asked for; it is kept as set.</summary>
+        /// <summary>The language the game asked for, kept in PlayerPrefs (written at the next save of
+        /// the prefs) and given back on the next start.</summary>
         public static string CurrentLanguage
         {
-            get { return currentLanguage; }
+            get { return PlayerPrefs.GetString(LanguageKey, string.Empty); }
             set
             {
-                currentLanguage = value ?? string.Empty;
+                PlayerPrefs.SetString(LanguageKey, value ?? string.Empty);
                 if (changingCultureInfo)
                     SetCurrentCulture();
             }
@@ -67,7 +68,7 @@ namespace I2.Loc
         {
             foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.NeutralCultures))
             {
-                if (culture.EnglishName == currentLanguage)
+                if (culture.EnglishName == CurrentLanguage)
                 {
                     Thread.CurrentThread.CurrentCulture = culture;
                     return;
