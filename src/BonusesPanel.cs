@@ -190,7 +190,9 @@ public class BonusesPanel : Singleton<BonusesPanel> {
       string bonusTitle = bonuses[x].title;
 
       if (Singleton<Bonuses>.Instance.CanBuy(bonuses[x])) {
-        button.interactable = true;
+        // The ad bonus follows the ad's availability, as its AdButton does; PayButton below sets a
+        // crystal bonus's button by the crystals.
+        button.interactable = isPriceCrystal || Singleton<Ads>.Instance.IsAdAvailable();
         if (isPriceCrystal) {
           PayButton payButton = buyButton.GetComponent<PayButton>();
 

@@ -116,6 +116,7 @@ namespace Game.Tests
             Assert.False(Bonuses.Instance.BonusToEarningsIsOn());
 
             AnAdIsWatched();
+            Engine.Frame(); // the ad's availability turns its button on
             Tap(buy);
             Assert.True(Bonuses.Instance.BonusToEarningsIsOn());
             Assert.InRange((Bonuses.Instance.timeWhenBonusToEarningsWillFinish - DateTime.UtcNow).TotalHours, 1.99, 2);

@@ -148,12 +148,16 @@ namespace Game.Tests
             int price = bonus.GetPrice();
 
             Menu.Instance.BonusesButton();
+            Engine.RunFor(1f);
             Tap(BonusBuyButton(title));
 
             Assert.Equal(1, bonus.level);
             Assert.Equal(crystals - price, global::Player.Instance.crystals);
             Assert.Equal(1.05f, Bonuses.Instance.GetBonusToEarnings(), 3);
             Assert.True(bonus.GetPrice() > price);
+            // The buy refreshed the panel: the crystal bonus can be bought again, the ad bonus waits for an ad.
+            Assert.True(BonusBuyButton(title).GetComponent<Button>().interactable);
+            Assert.False(BonusBuyButton(Bonuses.Instance.bonuses.First(b => b.GetPrice() == 0).title).GetComponent<Button>().interactable);
 
             Tap(BonusBuyButton("Czas przygotowania magazynu - permanentnie")); // its step is -5: it takes time off
             Assert.Equal(0.975f, Bonuses.Instance.GetReduceTimeOfProductPreparationInStorehouse(), 3);
