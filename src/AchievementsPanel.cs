@@ -90,17 +90,17 @@ public class AchievementsPanel : Singleton<AchievementsPanel>
             // Increment before the skip check so completed achievements still use up an index.
             index++;
 
+            if (index == 3)
+            {
+                offsetSpriteIndex++;
+            }
+
             if (achievement.NoMoreLevels())
             {
                 continue;
             }
 
             var container = Instantiate(template, template.transform.parent);
-
-            if (index == 3)
-            {
-                offsetSpriteIndex++;
-            }
 
             // Sprite choice rests on list position, not on which achievements are shown. Index
             // counts every achievement, skipped ones too, so a hidden one never shifts the sprites

@@ -271,9 +271,9 @@ public class MaintenancePerson : Singleton<MaintenancePerson>
                 }
 
                 // Container children are ordered from the office toward the stand, or from the
-                // lower stand number to the higher. Going to the office, or from stand 2 to stand
-                // 5, reverses that order.
-                bool shouldReversePath = destination == officeLastStand || (startPoint.Equals(officeLastStand) == false && GoesToStandWithHigherNumber());
+                // lower stand number to the higher. Going to the office, or from stand 5 to stand
+                // 2, reverses that order.
+                bool shouldReversePath = destination == officeLastStand || (startPoint.Equals(officeLastStand) == false && GoesToStandWithHigherNumber() == false);
 
                 if (shouldReversePath)
                 {

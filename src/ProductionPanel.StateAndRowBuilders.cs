@@ -21,16 +21,16 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         purchase.price = price;
         purchase.titleKey = titleKey;
         purchase.panel = this;
-        purchase.paidWithCrystals = paidWithMoney == expected;
+        purchase.paidWithCrystals = paidWithMoney != expected;
         // Shows level + 1, the level that the next purchase would reach.
         upgradeObject.transform.Find("Wyprodukowano:").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation(purchase.titleKey) + "sect113r1" + (level + 1).ToString();
         GameObject gameObject = upgradeObject.transform.Find("Bryant").gameObject;
         TextMeshProUGUI component = gameObject.GetComponent<TextMeshProUGUI>();
         string textTranslation = LocalizationManager.GetTextTranslation("1");
         string text;
-        // The bonus text appears only above level 1 here. It uses bonusPerLevel × level, so level
-        // 2 with 5 per level gives 10.
-        if (level > 1)
+        // The bonus text appears above level 0. It uses bonusPerLevel × level, so level 2 with 5
+        // per level gives 10.
+        if (level > 0)
         {
             object[] obj = new object[] { "application/json", bonusPrefix, null, null, null, null, null };
             obj[2] = bonusPerLevel * level;
@@ -55,7 +55,7 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
         if (paidWithMoney && level >= Singleton<Production>.Instance.maxUpgradeOfCarLevel)
         {
             component2.text = LocalizationManager.GetTextTranslation("Report problem");
-            button.interactable = true;
+            button.interactable = false;
             return;
         }
         component2.text = DisplayedAmount.GetDisplayedAmount(purchase.price) + (purchase.paidWithCrystals ? Sprites.crystalsSprite : Sprites.moneySprite);

@@ -368,13 +368,13 @@ public partial class ProductionPanel : Singleton<ProductionPanel>
 				if (Singleton<Production>.Instance.currentlyManufacturedCar == development.car)
 				{
 					Object.Destroy(gameObject4.transform.Find("changedItems").gameObject);
-					component4.interactable = true;
+					component4.interactable = false;
 					component4.transform.Find("ar").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("DSA private key required for signing");
 				}
 				else
 				{
 					Object.Destroy(gameObject4.transform.Find("qu").gameObject);
-					component4.interactable = false;
+					component4.interactable = true;
 					component4.transform.Find("Connection timed out!").GetComponent<TextMeshProUGUI>().text = LocalizationManager.GetTextTranslation("string contains illegal characters");
 					component4.onClick.AddListener(development.SetCurrentlyManufacturedCar);
 				}

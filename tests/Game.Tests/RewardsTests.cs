@@ -135,6 +135,18 @@ namespace Game.Tests
             Assert.Equal(crystals, global::Player.Instance.crystals);
         }
 
+        [Fact]
+        public void AFinishedAchievementLeavesTheSpritesOfTheOnesAfterItInPlace()
+        {
+            Player.NewGame();
+            Achievement finished = Goal(AchievementType.Crystals); // the third in the list
+            finished.level = finished.amountsRequired.Count;
+
+            Menu.Instance.AchievementsButton();
+
+            Assert.Equal("achievements_4", Goal(AchievementType.Achievement).container.transform.Find("Image").GetComponent<Image>().sprite.name);
+        }
+
         static Transform BonusBuyButton(string title) =>
             Shown(BonusesPanel.Instance).Find("Mask/Content").GetChild(Bonuses.Instance.GetBonusIndex(title)).Find("Buy");
 

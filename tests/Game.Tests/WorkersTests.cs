@@ -162,6 +162,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheMaintenancePersonWalksFromOneStandToAHigherOneAlongTheirPathInOrder()
+        {
+            Player.NewGame();
+            global::Player.AddMoney(300000);
+            foreach (Stand stand in ProductionController.Instance.stands) Build(stand);
+            // The path between two stands, its points ordered from the lower stand to the higher.
+            var path = new GameObject("Stand 1 - Stand 2");
+            for (int point = 1; point <= 2; point++)
+            {
+                var pointObject = new GameObject(point.ToString());
+                pointObject.transform.SetParent(path.transform);
+                pointObject.transform.position = new Vector3(point, 0f, 0f);
+            }
+            MaintenancePerson.Instance.pathContainers.Add(path);
+            FirstStand.data.unitsProduced = FirstStand.durablityMin;
+            Stand second = ProductionController.Instance.stands[1];
+            second.data.unitsProduced = second.durablityMin;
+
+            Menu.Instance.HumanResourcesButton();
+            HireTheMaintenancePerson();
+            // His animation's teleport event moves him to the point he walks to.
+            Transform person = MaintenancePerson.Instance.transform.Find("Maintenance person animation(Clone)");
+            person.gameObject.AddComponent<MaintenancePersonAnimationHelper>();
+            person.GetComponent<Animator>().AddClipEvent("teleport", 0.1f, "Teleport");
+
+            // From stand 1 he goes on to stand 2 and ends at the path's last point, by stand 2.
+            Player.RunUntil(() => MaintenancePerson.Instance.transform.position == new Vector3(2f, 0f, 0f), 60f);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void DismissingAWorkerForThreeWagesFreesTheStand()
         {
             NewGameWithTheFirstStandBuilt();
