@@ -33,6 +33,14 @@ namespace Game.Tests
             Build(FirstStand);
         }
 
+        /// <summary>A new game with all five stands built (they cost 236,000).</summary>
+        static void NewGameWithEveryStandBuilt()
+        {
+            Player.NewGame();
+            global::Player.AddMoney(300000);
+            foreach (Stand stand in ProductionController.Instance.stands) Build(stand);
+        }
+
         /// <summary>Opens the office from the menu and hires the first stand's offer in that slot.</summary>
         static Worker Hire(int slot)
         {
@@ -145,9 +153,7 @@ namespace Game.Tests
         [Fact]
         public void AMaintenancePersonHiredAgainGoesToRepairTheStandThatNeedsIt()
         {
-            Player.NewGame();
-            global::Player.AddMoney(300000);
-            foreach (Stand stand in ProductionController.Instance.stands) Build(stand);
+            NewGameWithEveryStandBuilt();
             Menu.Instance.HumanResourcesButton();
             HireTheMaintenancePerson();
             Engine.Frame(); // nothing to repair: he waits in the office
@@ -164,9 +170,7 @@ namespace Game.Tests
         [Fact]
         public void TheMaintenancePersonWalksFromOneStandToAHigherOneAlongTheirPathInOrder()
         {
-            Player.NewGame();
-            global::Player.AddMoney(300000);
-            foreach (Stand stand in ProductionController.Instance.stands) Build(stand);
+            NewGameWithEveryStandBuilt();
             // The path between two stands, its points ordered from the lower stand to the higher.
             var path = new GameObject("Stand 1 - Stand 2");
             for (int point = 1; point <= 2; point++)
